@@ -1,0 +1,8 @@
+namespace PatientProfile {
+	/// <summary>
+	/// Summary description for InputsSetEventHandler.
+	/// </summary>
+	public delegate void InputsSetEventHandler(object sender, 
+		InputsSetEventArgs e);
+
+}

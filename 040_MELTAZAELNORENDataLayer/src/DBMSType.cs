@@ -1,0 +1,7 @@
+namespace MELTAZA.ELNOREN.DataLayer
+{
+	/// <summary>
+	/// Enumuration of database types
+	/// </summary>
+	public enum DBMSType { jet = 0 ,sql , sqlce};
+}

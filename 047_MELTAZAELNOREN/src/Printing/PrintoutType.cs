@@ -1,0 +1,12 @@
+namespace MELTAZA.ELNOREN.Printing
+{
+    /// <summary>
+    /// Values are explicit, so persisted or compared numbers stay fixed if members are reordered.
+    /// </summary>
+    public enum PrintoutType
+    {
+        NotAnOrder = 0,
+        Order = 1,
+        CopyOfOrder = 2
+    }
+}

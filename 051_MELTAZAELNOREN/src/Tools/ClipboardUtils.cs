@@ -1,0 +1,44 @@
+using System;
+using System.Windows.Forms;
+
+namespace MELTAZA.ELNOREN.Tools
+{
+    /// <summary>
+    /// Summary description for ClipboardUtils.
+    /// </summary>
+    public static class ClipboardUtils
+    {
+
+        public static bool CopyToClipboard(object myData, bool remainOnClipboard)
+        {
+            bool returnValue = false;
+            if (myData != null)
+            {
+                try
+                {
+                    Clipboard.SetDataObject(myData, remainOnClipboard);
+                    returnValue = true;
+                }
+                catch
+                {
+                    Console.WriteLine("Could not copy data to clipboard.");
+                }
+            }
+
+            return returnValue;
+        }
+
+        public static object GetPatientDataFromClipboard(Type format)
+        {
+            object returnValue = null;
+            IDataObject iData = Clipboard.GetDataObject();
+            if (iData.GetDataPresent(format))
+            {
+                returnValue = (object)iData.GetData(format);
+            }
+            return returnValue;
+        }
+
+
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Collections;
+
+namespace IxmeVik
+{
+	/// <summary>
+	/// Orders row items by SortIndex; anything else passed in throws ArgumentException.
+	/// </summary>
+	public class RowItemSortComparer : IComparer
+	{
+
+		public int Compare(Object x, Object y)
+		{
+			if (x != null && y != null && x is ZenleViaItem && y is ZenleViaItem)
+			{
+				int retVal = ((ZenleViaItem)x).SortIndex.CompareTo(((ZenleViaItem)y).SortIndex);
+				// Equal indexes are reported as greater instead of equal, so the comparer is not
+				// symmetric for ties.
+				if (retVal == 0)
+				{
+					retVal = 1;
+				}
+				return retVal;
+			}
+			else
+			{
+				throw new ArgumentException("Can only compare ZenleViaItem object types");
+			}
+		}
+	}
+}
