@@ -25,6 +25,19 @@ namespace MELTAZA.ELNOREN.Data
         private DateTime timestamp;
 
         /// <summary>
+        /// A package with no version label and no timestamp.
+        /// </summary>
+        public PropertyPackage(string packageGroupName, string packageName)
+            : this(packageGroupName, packageName, "", DateTime.MinValue)
+        {
+        }
+
+        public PropertyPackage(string packageGroupName, string packageName, string versionLabel)
+            : this(packageGroupName, packageName, versionLabel, DateTime.MinValue)
+        {
+        }
+
+        /// <summary>
         /// Leaves the version label as an empty string rather than null.
         /// </summary>
         public PropertyPackage(string packageGroupName, string packageName, DateTime timestamp)

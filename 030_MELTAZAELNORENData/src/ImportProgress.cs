@@ -185,7 +185,7 @@ namespace MELTAZA.ELNOREN.Data
                 AskMessage = translation.GetTranslation(18022, AskMessage);
             }
             // Cancellation is raised only on Yes. Without a subscriber, Yes has no effect.
-            if (MessageBox.Show(this, AskMessage, Title, WelvoFen.YesNo) == System.Windows.Forms.DialogResult.Yes)
+            if (MessageBox.Show(this, AskMessage, Title, MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
             {
                 // Send message to caller
                 if (CancelDBImport != null)

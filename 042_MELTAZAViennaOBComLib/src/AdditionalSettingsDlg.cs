@@ -268,7 +268,7 @@ namespace MELTAZA.Vienna.OBComLib
 				MessageBox.Show("The '" + lblVersionIds.Text + "' field must contain at least one string\n" +
 								"Multiple strings must be separated by a ','.", 
 					"Invalid String",
-					WelvoFen.OK,
+					MessageBoxButtons.OK,
 					MessageBoxIcon.Warning);
 				txtAcceptedVersions.Focus();
 				txtAcceptedVersions.SelectAll();
@@ -284,7 +284,7 @@ namespace MELTAZA.Vienna.OBComLib
 				{
 					MessageBox.Show("The '" + lblVersionCmd.Text + "' must contain a command string.",
 						"Invalid String",
-						WelvoFen.OK,
+						MessageBoxButtons.OK,
 						MessageBoxIcon.Warning);
 					txtVersionCmd.Focus();
 					txtVersionCmd.SelectAll();
@@ -302,7 +302,7 @@ namespace MELTAZA.Vienna.OBComLib
 					MessageBox.Show("The '" + lblName.Text + "' field must contain at least one string\n" +
 						"Multiple strings must be separated by a ','.", 
 						"Invalid String",
-						WelvoFen.OK,
+						MessageBoxButtons.OK,
 						MessageBoxIcon.Warning);
 					txtName.Focus();
 					txtName.SelectAll();
@@ -321,7 +321,7 @@ namespace MELTAZA.Vienna.OBComLib
 				{
 					MessageBox.Show("The '" + lblBluetoothPin.Text + "' field must be empty or contain a 4 digit number in decimal format",
 						"Invalid String",
-						WelvoFen.OK,
+						MessageBoxButtons.OK,
 						MessageBoxIcon.Warning);;
 					txtPinCode.Focus();
 					txtPinCode.SelectAll();
@@ -338,7 +338,7 @@ namespace MELTAZA.Vienna.OBComLib
 				{
 					MessageBox.Show("The '" + lblAssignedNumber.Text + "' field must contain one or more 4 digit numbers in hexadecimal format",
 						"Invalid String",
-						WelvoFen.OK,
+						MessageBoxButtons.OK,
 						MessageBoxIcon.Warning);
 					txtAsssignedNumber.Focus();
 					txtAsssignedNumber.SelectAll();

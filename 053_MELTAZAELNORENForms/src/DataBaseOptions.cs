@@ -422,7 +422,7 @@ namespace MELTAZA.ELNOREN.Forms
                         OnGetTranslation(13157,
                         "Please select a database from your local hard drive"),
                         OnGetTranslation(10000,
-                        "Data Station"), WelvoFen.OK, MessageBoxIcon.Warning);
+                        "Data Station"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
             // Disposed explicitly because a dialog shown with ShowDialog is not disposed when it

@@ -897,7 +897,7 @@ namespace MELTAZA.ELNOREN.Data
                 message = message + stackTrace;
             }
 
-            MessageBox.Show(message, functionName, WelvoFen.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
+            MessageBox.Show(message, functionName, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
         }
 
         #endregion  Private static methods

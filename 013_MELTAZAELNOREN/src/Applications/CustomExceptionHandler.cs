@@ -62,7 +62,7 @@ namespace MELTAZA.ELNOREN.Applications
                     // A failure inside the error dialog is treated as fatal: it is logged, shown
                     // in a plain message box, and the application exits regardless of user choice.
                     OBFileUtilities.WriteOBLog("Fatal Error in exception dialog", "Exception Message: " + ex2.Message);
-                    MessageBox.Show("Fatal Error" + Environment.NewLine + Environment.NewLine + ex2.ToString(), "Fatal Error", WelvoFen.OK, MessageBoxIcon.Stop);
+                    MessageBox.Show("Fatal Error" + Environment.NewLine + Environment.NewLine + ex2.ToString(), "Fatal Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 }
                 finally
                 {

@@ -94,7 +94,7 @@ namespace MELTAZA.ELNOREN.Forms
 			{
 				string caption = GetTranslation(10000, "Contoso Data Station");
 				string errorMsg = GetTranslation(30208, "Please enter valid email address!");
-				MessageBox.Show( this, errorMsg, caption, WelvoFen.OK, MessageBoxIcon.Error );
+				MessageBox.Show( this, errorMsg, caption, MessageBoxButtons.OK, MessageBoxIcon.Error );
 				// Without this, buttonOK's own DialogResult would close the form. None keeps it
 				// open so the address can be corrected.
 				DialogResult = DialogResult.None;

@@ -635,7 +635,7 @@ namespace MELTAZA.ELNOREN.Forms
 				if (contactName.Length == 0)
 				{
 					string msg = this.GetTranslation(12011, "Please enter/select a contact person");
-					MessageBox.Show(this, msg, Application.ProductName, WelvoFen.OK, MessageBoxIcon.Error);
+					MessageBox.Show(this, msg, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return;
 				}
 
@@ -667,7 +667,7 @@ namespace MELTAZA.ELNOREN.Forms
 				catch (OBRegistrationLicenceInvalidProductCodeException)
 				{
 					MessageBox.Show(this, this.GetTranslation(-1, "Invalid Product Code"),
-						"Registration", WelvoFen.OK, MessageBoxIcon.Warning);
+						"Registration", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					return;
 				}
 				try
@@ -712,7 +712,7 @@ namespace MELTAZA.ELNOREN.Forms
 							else
 							{
 								MessageBox.Show(this, this.GetTranslation(16035), 
-									"Registration", WelvoFen.OK, MessageBoxIcon.Warning);
+									"Registration", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 							}
 							break;
 						default:
@@ -723,7 +723,7 @@ namespace MELTAZA.ELNOREN.Forms
 				catch (OBRegistrationLicenceFailedWrongLicenceCodeException)
 				{
 					MessageBox.Show(this, this.GetTranslation(16035), 
-						"Registration", WelvoFen.OK, MessageBoxIcon.Warning);
+						"Registration", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
 				catch (OBRegistrationLicenceExpiredException)
 				{
@@ -733,7 +733,7 @@ namespace MELTAZA.ELNOREN.Forms
 					// date in short date format.
 					ltext = ltext.Replace("%Date%", dtext);
 					MessageBox.Show(this, ltext, "Registration", 
-						WelvoFen.OK, MessageBoxIcon.Warning);
+						MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
 				catch (OBRegistrationException oe)
 				{

@@ -92,7 +92,7 @@ namespace ValvoVik
 			{
 				if( txtProgName.Text == strStdProgName )
 				{
-					MessageBox.Show( m_strSpecifiedNameOfStdProg, m_strSpecifiedNameOfStdProgTitle, WelvoFen.OK );
+					MessageBox.Show( m_strSpecifiedNameOfStdProg, m_strSpecifiedNameOfStdProgTitle, MessageBoxButtons.OK );
 					return;
 				}
 			}
@@ -104,7 +104,7 @@ namespace ValvoVik
 				if( strItemName.Length > 0 && strItemName == txtProgName.Text )
 				{
 					string strQuestion = m_strReallyOverwriteProgram.Replace( "%PROGNAME%", strItemName );
-					if( MessageBox.Show( strQuestion, m_strReallyOverwriteProgramTitle, WelvoFen.YesNo, MessageBoxIcon.Question ) == DialogResult.No )
+					if( MessageBox.Show( strQuestion, m_strReallyOverwriteProgramTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) == DialogResult.No )
 					{
 						return;
 					}
@@ -120,7 +120,7 @@ namespace ValvoVik
 
 		private void btnDelete_Click_1(object sender, System.EventArgs e)
 		{
-			DialogResult dlgResult = MessageBox.Show( "Do you really want to delete the selected items?", "Delete program(s)", WelvoFen.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2 );
+			DialogResult dlgResult = MessageBox.Show( "Do you really want to delete the selected items?", "Delete program(s)", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2 );
 			if( dlgResult != DialogResult.Yes )
 			{
 				return;

@@ -912,7 +912,7 @@ namespace MELTAZA.ELNOREN.Editors
                     {
                         // After this message Translator remains null, and each later call to
                         // InitialiseTranslator shows the message again.
-                        MessageBox.Show("Translation database not found: " + translationDBPath, "Text database missing", WelvoFen.OK, MessageBoxIcon.Stop);
+                        MessageBox.Show("Translation database not found: " + translationDBPath, "Text database missing", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     }
                 }
             }

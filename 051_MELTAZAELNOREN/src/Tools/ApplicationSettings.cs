@@ -761,7 +761,7 @@ namespace MELTAZA.ELNOREN.Tools
 			{
 				EnsureFileWritable(allUserConfigFilePath);
 				allUserConfig.WriteXml(allUserConfigFilePath,XmlWriteMode.IgnoreSchema);
-				ObdeRen.SetAllUserAccessRights(allUserConfigFilePath);
+				OBFileUtilities.SetAllUserAccessRights(allUserConfigFilePath);
 			}
 			catch(IOException e)
 			{
@@ -954,7 +954,7 @@ namespace MELTAZA.ELNOREN.Tools
 			}
 			catch(ArgumentException)
 			{
-				MessageBox.Show("The element \"" + setting + "\" isn't specified in " + mySection + ". It should be added to the Project File Settings.xsd.","Error",WelvoFen.OK,MessageBoxIcon.Error);
+				MessageBox.Show("The element \"" + setting + "\" isn't specified in " + mySection + ". It should be added to the Project File Settings.xsd.","Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 				return false;
 			}
           

@@ -567,7 +567,7 @@ namespace MELTAZA.ELNOREN.Forms
 			
 			text = GetTranslation(16310, text);
 			
-			MessageBox.Show(this, text, caption, WelvoFen.OK, MessageBoxIcon.Information);
+			MessageBox.Show(this, text, caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 		
 		private void ClearHandles()
@@ -691,7 +691,7 @@ namespace MELTAZA.ELNOREN.Forms
 			if (iconNames.Length != imageListIcons.Images.Count
 			    || imageListSourceStatus.Images.Count != status.Length)
 			{
-				MessageBox.Show(this, "The number of icons provided does not match the number of names provided. Please check source code!","CreateIconsAddToImageListJobType", WelvoFen.OK, MessageBoxIcon.Exclamation);
+				MessageBox.Show(this, "The number of icons provided does not match the number of names provided. Please check source code!","CreateIconsAddToImageListJobType", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
 			else
 			{
@@ -756,7 +756,7 @@ namespace MELTAZA.ELNOREN.Forms
 					else
 					{
 						MessageBox.Show(this, GetTranslation(16010),
-						                Application.ProductName, WelvoFen.OK, MessageBoxIcon.Exclamation);
+						                Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					}
 				}
 				else
@@ -781,7 +781,7 @@ namespace MELTAZA.ELNOREN.Forms
 				DialogResult result = MessageBox.Show(this, 
 				                                      GetTranslation(16011),
 				                                      GetTranslation(16012),
-				                                      WelvoFen.YesNo,
+				                                      MessageBoxButtons.YesNo,
 				                                      MessageBoxIcon.Exclamation,
 				                                      MessageBoxDefaultButton.Button2);
 				if (result == DialogResult.Yes)
@@ -821,7 +821,7 @@ namespace MELTAZA.ELNOREN.Forms
 					DialogResult result = MessageBox.Show(this, 
 					                                      GetTranslation(16006),
 					                                      GetTranslation(16007),
-					                                      WelvoFen.YesNo,
+					                                      MessageBoxButtons.YesNo,
 					                                      MessageBoxIcon.Exclamation,
 					                                      MessageBoxDefaultButton.Button2);
 					// Only an explicit No cancels. Any other result goes on to delete every
@@ -886,7 +886,7 @@ namespace MELTAZA.ELNOREN.Forms
 							result = MessageBox.Show(this,
                               GetTranslation(20113),
                               GetTranslation(20111),
-                              WelvoFen.YesNo,
+                              MessageBoxButtons.YesNo,
                               MessageBoxIcon.Exclamation,
                               MessageBoxDefaultButton.Button2);
 							if (result == DialogResult.No)

@@ -267,7 +267,7 @@ namespace MELTAZA.ELNOREN.Forms
                             string message = GetTranslation(21203, "Möchten Sie die Aufgabe %CustomerJobRef% umbennen?");
                             message = message.Replace("%CustomerJobRef%", jobIndexListItem.Text);
                             string caption = GetTranslation(21204, "Aufgabe umbenennen");
-                            DialogResult result = MessageBox.Show(this, message, caption, WelvoFen.YesNo);
+                            DialogResult result = MessageBox.Show(this, message, caption, MessageBoxButtons.YesNo);
                             if (result == DialogResult.Yes)
                             {
                                 // A throwaway job with only PatientID and the new reference is
@@ -287,7 +287,7 @@ namespace MELTAZA.ELNOREN.Forms
                                     message += Environment.NewLine + "Bitte verwenden Sie eine neue Bezeichnung.";
                                     message = GetTranslation(21205, message);
                                     message = message.Replace("%CustomerJobRef%", e.Label);
-                                    MessageBox.Show(this, message, caption, WelvoFen.OK, MessageBoxIcon.Warning);
+                                    MessageBox.Show(this, message, caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                     e.CancelEdit = true;
                                 }
                             }

@@ -67,11 +67,11 @@ namespace MELTAZA.ELNOREN.Forms
 				}
 				else if (CurrentSoftwareEdition() == SoftwareEdition.NonCompanyWithPriceCode)
 				{
-					MessageBox.Show(this, this.GetTranslation(16008), this.GetTranslation(16009), WelvoFen.OK, MessageBoxIcon.Error);
+					MessageBox.Show(this, this.GetTranslation(16008), this.GetTranslation(16009), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 				else
 				{
-					MessageBox.Show(this, this.GetTranslation(16026), this.GetTranslation(16009), WelvoFen.OK, MessageBoxIcon.Error);
+					MessageBox.Show(this, this.GetTranslation(16026), this.GetTranslation(16009), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 			}
 			
@@ -82,7 +82,7 @@ namespace MELTAZA.ELNOREN.Forms
 		{
 			// Yes saves and maps a failed save to Cancel, so the caller stays on this patient; No
 			// reloads the selected list row to discard the edits; Cancel changes nothing.
-			DialogResult dialogResult = PatientDetailsMessageBox(WelvoFen.YesNoCancel);
+			DialogResult dialogResult = PatientDetailsMessageBox(MessageBoxButtons.YesNoCancel);
 			switch (dialogResult)
 			{
 				case DialogResult.Yes:

@@ -316,7 +316,7 @@ namespace MELTAZA.ELNOREN.Forms
 				{
 					if (this.CurrentJob.JobID >= 0)
 					{
-						DialogResult res = this.JobDetailsMessageBox(WelvoFen.YesNo);
+						DialogResult res = this.JobDetailsMessageBox(MessageBoxButtons.YesNo);
 						if (res == DialogResult.Yes)
 						{
 							this.CurrentJob.Notes = this.obNoteJob.NotesText;
@@ -346,7 +346,7 @@ namespace MELTAZA.ELNOREN.Forms
 			catch(DBConcurrencyException)
 			{
 				string message = GetTranslation(16004, "Someone has changed the patient details before! Overwrite?");
-				DialogResult res = MessageBox.Show(message, Application.ProductName, WelvoFen.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
+				DialogResult res = MessageBox.Show(message, Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 				if (res == DialogResult.No)
 				{
 					// Images are not stored on the No and Yes paths; only the first save attempt
@@ -357,7 +357,7 @@ namespace MELTAZA.ELNOREN.Forms
 				else if (res == DialogResult.Cancel)
 				{
 					message = GetTranslation(16005, "Patient data not updated!");
-					MessageBox.Show(message, Name, WelvoFen.OK, MessageBoxIcon.Information);
+					MessageBox.Show(message, Name, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				}
 				else 
 				{

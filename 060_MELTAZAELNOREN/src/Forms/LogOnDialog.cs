@@ -324,7 +324,7 @@ namespace MELTAZA.ELNOREN.Forms
                 // Text ID 15522 is also used for the OK button text and the window title.
                 string title = OnGetTranslation(15522, "Data Station");
 
-                MessageBox.Show(ParentForm, ve.NotValidatedMessage, title, WelvoFen.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(ParentForm, ve.NotValidatedMessage, title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 // Same as above: None cancels the close that buttonOK's DialogResult.OK would
                 // cause.
                 base.DialogResult = System.Windows.Forms.DialogResult.None;

@@ -664,7 +664,7 @@ namespace MELTAZA.ELNOREN.Forms.Controls
                 }
                 else
                 {
-                    MessageBox.Show(this, invalidElements.ValidationMessage, Application.ProductName, WelvoFen.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(this, invalidElements.ValidationMessage, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             else
@@ -699,7 +699,7 @@ namespace MELTAZA.ELNOREN.Forms.Controls
             catch (System.Data.DBConcurrencyException)
             {
                 // Concurrency violation detected
-                DialogResult result = MessageBox.Show(this, GetTranslation(16003), Application.ProductName, WelvoFen.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button3);
+                DialogResult result = MessageBox.Show(this, GetTranslation(16003), Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button3);
                 // Cancel is the default button, so pressing Enter cancels. Yes repeats the write
                 // with the last argument set to true. No returns true without a second write, so
                 // the caller treats the save as finished. Cancel, or any other result, returns

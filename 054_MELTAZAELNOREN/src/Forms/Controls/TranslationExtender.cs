@@ -15,7 +15,7 @@ namespace MELTAZA.ELNOREN.Forms.Controls
     {
         #region "Members"
 
-        private IZalmeZa translator;
+        private IOBTranslation translator;
 
         private readonly Dictionary<Control,ControlTranslationInfo> translatedControls = new Dictionary<Control, ControlTranslationInfo>();
 
@@ -262,7 +262,7 @@ namespace MELTAZA.ELNOREN.Forms.Controls
         }
 
         [Browsable(false)]
-        public IZalmeZa Translator
+        public IOBTranslation Translator
         {
             get { return translator; }
             set { translator = value; }

@@ -815,7 +815,7 @@ namespace MELTAZA.ELNOREN.Editors{
                     m_nSecurityLevel = 0;
                     m_oElb.SecurityLevelSet((byte)0);
                     string strLogMsg = "Invaid DataStation startup for ValvoVik 1.2. Missing result of user name and password check. Please contact Contoso software support for solving this problem.";
-                    MessageBox.Show(strLogMsg, "Internal Error", WelvoFen.OK);
+                    MessageBox.Show(strLogMsg, "Internal Error", MessageBoxButtons.OK);
                 }
             }
         }
@@ -845,7 +845,7 @@ namespace MELTAZA.ELNOREN.Editors{
         public virtual void RegistrationCheck() {
             MELTAZA.Vienna.Registration.WOBR6RUNT oRegCheck = new MELTAZA.Vienna.Registration.WOBR6RUNT();
             if (oRegCheck == null || !oRegCheck.DLLloaded) {
-                System.Windows.Forms.MessageBox.Show("Fatal, internal error", "Couldn't load dll OBR6RUNT.dll at 1rst Editor.", WelvoFen.OK);
+                System.Windows.Forms.MessageBox.Show("Fatal, internal error", "Couldn't load dll OBR6RUNT.dll at 1rst Editor.", MessageBoxButtons.OK);
                 return;
             }
             oRegCheck.PCversion = "";
@@ -1271,7 +1271,7 @@ namespace MELTAZA.ELNOREN.Editors{
                             // the failed command and 0 gives up. After giving up, the connecting
                             // state is dropped.
                             m.Result = IntPtr.Zero;
-                            if (MessageBox.Show(m_strCommFailedAtCmd + " " + nCmd.ToString(), m_strCommErrCaption, WelvoFen.RetryCancel) == DialogResult.Retry) {
+                            if (MessageBox.Show(m_strCommFailedAtCmd + " " + nCmd.ToString(), m_strCommErrCaption, MessageBoxButtons.RetryCancel) == DialogResult.Retry) {
                                 m.Result = (IntPtr)1;
                             }
                             if (m.Result == IntPtr.Zero) {
@@ -2481,7 +2481,7 @@ namespace MELTAZA.ELNOREN.Editors{
                     // question dialog which asks the user if the program should be stored as custom program
                     string strMsg = translate(55174);
                     string strFormatedMsg = strMsg.Replace("%PROGNAME%", m_oIniFiles.CurrElbProgname);
-                    DialogResult iAnswer = MessageBox.Show(strFormatedMsg, translate(55173), WelvoFen.YesNo);
+                    DialogResult iAnswer = MessageBox.Show(strFormatedMsg, translate(55173), MessageBoxButtons.YesNo);
                     if (iAnswer == DialogResult.No) {
                         return;
                     }
@@ -3144,7 +3144,7 @@ namespace MELTAZA.ELNOREN.Editors{
                     } else {
                         strMsg = translate(55190);
                     }
-                    DialogResult iAnswer = MessageBox.Show(strMsg, "Save settings", WelvoFen.YesNoCancel);
+                    DialogResult iAnswer = MessageBox.Show(strMsg, "Save settings", MessageBoxButtons.YesNoCancel);
                     if (DialogResult.No == iAnswer) {
                         m_bSuspendOnIdleCheck = bPrevSuspendState;
                         return false; // --> don't stop the dumping at the function's exit...

@@ -368,7 +368,7 @@ namespace MELTAZA.TORTALIN.ArchiveData
         protected void OnDeleteEx(object sender,EventArgs e) {
             DialogResult res=MessageBox.Show(TranslateItem(0,"DeleteConfirmation"),
                                              TranslateItem(0,"DeleteSignal"),
-                                             WelvoFen.YesNo,
+                                             MessageBoxButtons.YesNo,
                                              MessageBoxIcon.Exclamation,
                                              MessageBoxDefaultButton.Button2);
             if(res==DialogResult.Yes && this.listFiles.SelectedItems.Count>0)
@@ -605,7 +605,7 @@ namespace MELTAZA.TORTALIN.ArchiveData
             if(newname.Length>nMax) {
                 if(showInfo)
                     MessageBox.Show(TranslateItem(55253,"FileNameTooLong").Replace("%NAMELEN%",nMax.ToString()),
-                                    TranslateItem(55255,"FileNameTooLongCaption"),WelvoFen.OK,MessageBoxIcon.Warning);
+                                    TranslateItem(55255,"FileNameTooLongCaption"),MessageBoxButtons.OK,MessageBoxIcon.Warning);
                 return true;
             }
             return false;
@@ -624,7 +624,7 @@ namespace MELTAZA.TORTALIN.ArchiveData
                 if(item.Text ==FileName) {
                     if(showInfo) 
                         MessageBox.Show(TranslateItem(55254,"FileNameExists"),
-                            TranslateItem(55256,"FileNameExistsCaption"),WelvoFen.OK,MessageBoxIcon.Warning);
+                            TranslateItem(55256,"FileNameExistsCaption"),MessageBoxButtons.OK,MessageBoxIcon.Warning);
                     return (int)items.IndexOf(item);
                 }
             }

@@ -407,10 +407,10 @@ namespace MELTAZA.Vienna.GarsaNixLib
             break;
           case GarsaNixModul.ErrorCode.BluetoothAdapterNotAvailable:
             MessageBox.Show("Automatic Bluetooth Connection not possible!\nFabrikam Bluetooth Adapter not found!",
-                            "GarsaNixLIb: ERROR", WelvoFen.OK, MessageBoxIcon.Error);
+                            "GarsaNixLIb: ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
             break;
           case GarsaNixModul.ErrorCode.SelectedComPortNotAvailable:
-            MessageBox.Show("Selected port is not available", "GarsaNixLib: ERROR", WelvoFen.OK, MessageBoxIcon.Error);
+            MessageBox.Show("Selected port is not available", "GarsaNixLib: ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
             break;
           default:
             break;
@@ -523,7 +523,7 @@ namespace MELTAZA.Vienna.GarsaNixLib
         }
         else
         {
-          MessageBox.Show("You must close the connection first!", "Additional Settings ...", WelvoFen.OK, MessageBoxIcon.Warning);
+          MessageBox.Show("You must close the connection first!", "Additional Settings ...", MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
         chkAdditionSettings.Checked = false;
       }

@@ -695,7 +695,7 @@ namespace MELTAZA.TORTALIN.ValvoVik.Editors
         protected bool PrompForYesOrNo(string strPromp, string strCaption)
         {
             // Button2 makes No the default, so pressing Enter does not confirm a delete.
-            DialogResult dr = MessageBox.Show(strPromp, strCaption, WelvoFen.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
+            DialogResult dr = MessageBox.Show(strPromp, strCaption, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2);
             return (dr == DialogResult.Yes);
         }
 		protected virtual string ArchiveClassName { get { return OpenSaveDlg.ArchiveClassName; } }

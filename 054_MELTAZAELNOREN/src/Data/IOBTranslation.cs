@@ -6,7 +6,7 @@ namespace MELTAZA.ELNOREN.Data
     /// <summary>
     /// Interface needed for Translator classes used by TranslatorExtender. Do not delete.
     /// </summary>
-    public interface IZalmeZa
+    public interface IOBTranslation
     {
         /// <summary>
         /// Gets the translation for a specific TextID in the current Language, or the default value if not found.

@@ -12,7 +12,7 @@ using System.Reflection;
 
 namespace MELTAZA.ELNOREN.Data
 {
-    public class ZalmeZa : IZalmeZa, IDisposable
+    public class OBTranslation : IOBTranslation, IDisposable
     {
         // Class Vars
 
@@ -33,7 +33,7 @@ namespace MELTAZA.ELNOREN.Data
         /// Constructor.
         /// </summary>
         /// <param name="pathName"></param>
-        public ZalmeZa(String pathName)
+        public OBTranslation(String pathName)
             :this(pathName, "English", false)
         {
         }
@@ -42,12 +42,12 @@ namespace MELTAZA.ELNOREN.Data
         /// </summary>
         /// <param name="pathName"></param>
         /// <param name="initialLanguage"></param>
-        public ZalmeZa(String pathName, String initialLanguage)
+        public OBTranslation(String pathName, String initialLanguage)
             : this(pathName, initialLanguage, false)
         {
         }
 
-        public ZalmeZa(String pathName, String initialLanguage, bool xml)
+        public OBTranslation(String pathName, String initialLanguage, bool xml)
         {
             logging = false;
             cachedText = new System.Collections.Hashtable();

@@ -19,7 +19,7 @@ namespace MELTAZA.ELNOREN.Tools
 	/// Static helpers for access rights, file associations, the shared log, database backup and
 	/// drive checks.
 	/// </summary>
-	public class ObdeRen
+	public class OBFileUtilities
 	{
         /// <summary>
         /// This flag is shared by all callers. Only one CopyFileAsync may run at a time, or one
@@ -28,7 +28,7 @@ namespace MELTAZA.ELNOREN.Tools
         private static bool copyFinished = false;
         private static bool sdsLoggingActive = false;
 
-		public ObdeRen()
+		public OBFileUtilities()
 		{
 		}
 		
