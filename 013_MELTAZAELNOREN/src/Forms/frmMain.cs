@@ -3,36 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using MELTAZA.ELNOREN.Application;
-using MELTAZA.ELNOREN.Application.Manager;
 using MELTAZA.ELNOREN.Forms.Controls;
-using MELTAZA.ELNOREN.Forms.Menu;
-using MELTAZA.ELNOREN.Forms.ScreenManagement;
-using MELTAZA.ELNOREN.Forms.Workflow;
-using MELTAZA.ELNOREN.SupportedDevices;
-using MELTAZA.ELNOREN.SupportedDevices.Setting;
-using MELTAZA.OBAPL.ApplicationInterfaces;
-using MELTAZA.OBAPL.ApplicationServices;
-using MELTAZA.OBAPL.CoreModul;
-using MELTAZA.OBAPL.DBUpdateManager;
-using MELTAZA.OBAPL.FormsMetaDataGenerator;
-using MELTAZA.OBAPL.LicenceManager;
-using MELTAZA.OBAPL.PluginManager;
-using MELTAZA.OBPT.File;
-using MELTAZA.OBPT.GenericDialogs;
-using MELTAZA.OBPT.ImportExport;
-using MELTAZA.OBPT.ImportExport.Pluggability;
-using MELTAZA.OBPT.JobManagement;
-using MELTAZA.OBPT.LogonManagement;
-using MELTAZA.OBPT.ManufacturingEmailService;
-using MELTAZA.OBPT.ManufacturingEmailService.Interfaces;
-using MELTAZA.OBPT.Middleware;
-using MELTAZA.OBPT.ShortcutKey;
-using MELTAZA.OBPT.UpdateDependencyService;
-using MELTAZA.OBPT.UpdateDependencyService.Interfaces;
-using MELTAZA.OBPT.UpdateManagement;
-using SELNERIO.PluginManager;
-using OperatingSystem=MELTAZA.OBPT.OS.OperatingSystem;
 
 namespace MELTAZA.ELNOREN.Forms {
 	public partial class frmMain : System.Windows.Forms.Form {

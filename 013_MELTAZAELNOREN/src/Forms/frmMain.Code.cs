@@ -1,0 +1,323 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+
+using MELTAZA.ELNOREN.Data;
+using MELTAZA.ELNOREN.Forms.Controls;
+
+namespace MELTAZA.ELNOREN.Forms {
+	/// <summary>
+	/// The main window: the menus, the header strip with one tab a screen, and the panel that
+	/// shows the selected screen. The layout is built by InitializeComponent (frmMain.cs).
+	/// </summary>
+	public partial class frmMain {
+		#region controls
+		private System.ComponentModel.IContainer components = null;
+		private Panel pnlMain;
+		private OBHeaderStrip obHeaderStrip;
+		private MenuStrip mnuStripMain;
+		private OBMenuStripItem mnuFile;
+		private OBMenuStripSeparator mnuFileSeparator1;
+		private OBMenuStripItem mnuFileSave;
+		private OBMenuStripSeparator mnuFileSeparator2;
+		private OBMenuStripSeparator mnuFileSeparator3;
+		private OBMenuStripItem mnuFilePageSetup;
+		private OBMenuStripItem mnuFilePrint;
+		private OBMenuStripSeparator mnuFileSeparator5;
+		private OBMenuStripItem mnuFileImpExp;
+		private OBMenuStripItem mnuFileImpExpExportOBD;
+		private OBMenuStripItem mnuFileImpExpImportOBD;
+		private OBMenuStripItem mnuFileImpExpImportBD4;
+		private ToolStripMenuItem mnuFileImpExpExportBD4;
+		private OBMenuStripSeparator mnuFileSeparator6;
+		private OBMenuStripItem mnuFileCloseJob;
+		private ToolStripSeparator toolStripSeparator1;
+		private OBMenuStripItem mnuExtraLogoutUser;
+		private OBMenuStripSeparator mnuFileSeparator7;
+		private OBMenuStripItem mnuFileExit;
+		private OBMenuStripItem mnuEdit;
+		private ToolStripMenuItem mnuEditUndo;
+		private ToolStripMenuItem mnuEditRedo;
+		private ToolStripSeparator mnuEditSeparator1;
+		private ToolStripMenuItem mnuEditCut;
+		private ToolStripMenuItem mnuEditCopy;
+		private ToolStripMenuItem mnuEditPaste;
+		private ToolStripSeparator mnuEditSeparator2;
+		private ToolStripMenuItem mnuEditSelectAll;
+		private OBMenuStripItem mnuExtras;
+		private OBMenuStripItem mnuExtraRefresh;
+		private OBMenuStripSeparator mnuExtrasSeparator;
+		private OBMenuStripItem mnuExtrasChangePassword;
+		private OBMenuStripItem mnuExtrasDeleteLoggedinUser;
+		private OBMenuStripSeparator mnuExtrasSeparator2;
+		private OBMenuStripItem mnuExtrasSynchronize;
+		private OBMenuStripSeparator mnuExtrasSeparator3;
+		private OBMenuStripItem mnuExtrasOptions;
+		private OBMenuStripItem mnuExtrasOptionsDesigner;
+		private OBMenuStripItem mnuExtrasJobLanguageOptions;
+		private OBMenuStripItem mnuWindow;
+		private OBMenuStripItem mnuHelp;
+		private OBMenuStripItem mnuHelpDSHelp;
+		private OBMenuStripSeparator MnuHelpSep1;
+		private OBMenuStripItem mnuHelpLicence;
+		private OBMenuStripItem mnuHelpUpdate;
+		private OBMenuStripSeparator mnuHelpSep2;
+		private OBMenuStripItem mnuHelpAbout;
+		private OBMenuStripItem mnuDebug;
+		private OBMenuStripItem mnuCreateConfigFiles;
+		private OBMenuStripItem mnuDebugOrder;
+		private OBMenuStripItem mnuDebugShowMergeOrder;
+		private OBMenuStripItem mnuDebugSoftwareEdition;
+		private OBMenuStripItem mnuDebugSoftwareEditionStandard;
+		private OBMenuStripItem mnuDebugSoftwareEditionProfessional;
+		private OBMenuStripItem mnuDebugSoftwareEditionProduction;
+		private OBMenuStripItem mnuDebugDB;
+		private OBMenuStripItem mnuDebugDBCreateNew;
+		private OBMenuStripItem mnuDebugDBImport;
+		private OBMenuStripItem mnuDebugConfirmEmail;
+		private OBMenuStripItem mnuDebugConfirmEmailImport;
+		private OBMenuStripItem mnuDebugConfirmEmailManufacturing;
+		private OBMenuStripItem mnuDebugConfirmEmailClose;
+		private OBMenuStripItem mnuDebugCollectLibraryValueSets;
+		private OBMenuStripItem mnuDebugViewLibraryValueSets;
+		private OBMenuStripItem mnuReadLicenceInfo;
+		private ToolStripMenuItem dataStationRestartToolStripMenuItem;
+		private OBMenuStripItem mnuDebugResolution;
+		private OBMenuStripItem mnuDebugResolution1024x600;
+		private OBMenuStripItem mnuDebugResolution1024x768;
+		private OBMenuStripItem mnuIconSave;
+		private OBMenuStripItem mnuIconPrint;
+		private OBMenuStripItem mnuDebugGarbageCollect;
+		#endregion
+
+		#region static members
+		/// <summary>
+		/// The program's texts (DataStationText.dat beside the program), read by the forms it
+		/// opens.
+		/// </summary>
+		public static OBTranslation DSTranslation;
+		#endregion
+
+		#region constructors
+		public frmMain()
+		{
+			InitializeComponent();
+		}
+		#endregion
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && components != null)
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		#region menu and header strip handlers
+
+		private void dataStationRestartToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 13.
+		}
+
+		private void menuItemCreateConfigfiles_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 13.
+		}
+
+		private void mnuDebugCollectLibraryValueSets_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 13.
+		}
+
+		private void mnuDebugConfirmEmailClose_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 13.
+		}
+
+		private void mnuDebugConfirmEmailImport_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 13.
+		}
+
+		private void mnuDebugConfirmEmailManufacturing_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 13.
+		}
+
+		private void mnuDebugDBCreateNew_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 9.
+		}
+
+		private void mnuDebugDBImport_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 9.
+		}
+
+		private void mnuDebugGarbageCollect_Click(object sender, EventArgs e)
+		{
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+		}
+
+		private void mnuDebugOrder_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 13.
+		}
+
+		private void mnuDebugResolution1024x600_Click(object sender, EventArgs e)
+		{
+			WindowState = FormWindowState.Normal;
+			Size = new Size(1024, 600);
+		}
+
+		private void mnuDebugResolution1024x768_Click(object sender, EventArgs e)
+		{
+			WindowState = FormWindowState.Normal;
+			Size = new Size(1024, 768);
+		}
+
+		private void mnuDebugShowMergeOrders_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 13.
+		}
+
+		private void mnuDebugViewLibraryValueSets_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 13.
+		}
+
+		private void mnuExtraLogoutUser_Click_1(object sender, EventArgs e)
+		{
+			// Filled by issue 5.
+		}
+
+		private void mnuExtrasChangePassword_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 5.
+		}
+
+		private void mnuExtrasDeleteLoggedinUser_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 5.
+		}
+
+		private void mnuExtrasJobLanguageOptions_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 6.
+		}
+
+		private void mnuExtrasOptions_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 7.
+		}
+
+		private void mnuFile_DropDownOpening(object sender, EventArgs e)
+		{
+			// Filled by issue 6.
+		}
+
+		private void mnuFileCloseJob_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 6.
+		}
+
+		private void mnuFileExit_Click(object sender, EventArgs e)
+		{
+			Close();
+		}
+
+		private void mnuFileImpExp_DropDownOpening(object sender, EventArgs e)
+		{
+			// Filled by issue 9.
+		}
+
+		private void mnuFileImpExpExportBD4_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 9.
+		}
+
+		private void mnuFileImpExpExportOBD_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 9.
+		}
+
+		private void mnuFileImpExpImportBD4_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 9.
+		}
+
+		private void mnuFileImpExpImportOBD_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 9.
+		}
+
+		private void mnuFilePageSetup_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 10.
+		}
+
+		private void mnuFileSave_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 6.
+		}
+
+		private void mnuHelpAbout_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 8.
+		}
+
+		private void mnuHelpDSHelp_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 8.
+		}
+
+		private void mnuHelpLicence_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 8.
+		}
+
+		private void mnuHelpUpdate_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 6.
+		}
+
+		private void mnuIconSave_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 6.
+		}
+
+		private void mnuReadLicenceInfo_Click_Click(object sender, EventArgs e)
+		{
+			// Filled by issue 8.
+		}
+
+		private void obHeaderStrip_LogoutClick(object sender, EventArgs e)
+		{
+			// Filled by issue 5.
+		}
+
+		private void obHeaderStrip_TabChanged(object sender, string tabName)
+		{
+			// Filled by issue 5.
+		}
+
+		private void obHeaderStrip_TabChanging(object sender, string currentTabName, string newTabName, ref bool cancel)
+		{
+			// Filled by issue 5.
+		}
+
+		private void SoftwareEditionChange(object sender, EventArgs e)
+		{
+			// Filled by issue 13.
+		}
+		#endregion
+	}
+}
