@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
 using MELTAZA.ELNOREN.Applications;
-using MELTAZA.ELNOREN.Applications.BaseApi;
 using MELTAZA.ELNOREN.Data;
-using MELTAZA.ELNOREN.Api.Translation;
 
 namespace MELTAZA.ELNOREN.Tools
 {

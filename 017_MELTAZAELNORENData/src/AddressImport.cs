@@ -253,7 +253,7 @@ namespace MELTAZA.ELNOREN.Data
 						DataRowView SourceAddress = sourceAddressesView[SourceAddressRow];
 
 						// update the address
-						TargetAddressID = this.UpdateAddressDetails(SourceAddress, insertAddressDetailsCmd, AddressTypeEnum.atCompany);
+						TargetAddressID = this.UpdateAddressDetails(SourceAddress, insertAddressDetailsCmd, AddressTypeEnum.Company);
 
 						// UpdateAddressDetails returns -1 when the insert fails; in that case the
 						// company row is left without an address.
@@ -304,7 +304,7 @@ namespace MELTAZA.ELNOREN.Data
 						DataRowView SourceAddress = sourceAddressesView[SourceAddressRow];
 
 						// update the address
-						TargetAddressID = this.UpdateAddressDetails(SourceAddress, insertAddressDetailsCmd, AddressTypeEnum.atGroup);
+						TargetAddressID = this.UpdateAddressDetails(SourceAddress, insertAddressDetailsCmd, AddressTypeEnum.Group);
 
 						if (TargetAddressID >= 0)
 						{
@@ -353,7 +353,7 @@ namespace MELTAZA.ELNOREN.Data
 						DataRowView SourceAddress = sourceAddressesView[SourceAddressRow];
 
 						// update the address
-						TargetAddressID = this.UpdateAddressDetails(SourceAddress, insertAddressDetailsCmd, AddressTypeEnum.atPatient);
+						TargetAddressID = this.UpdateAddressDetails(SourceAddress, insertAddressDetailsCmd, AddressTypeEnum.Patient);
 
 						if (TargetAddressID >= 0)
 						{

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using MELTAZA.Vienna.LorvorixSftCommon;
+using MELTAZA.Vienna.ElbSftCommon;
 
 namespace MELTAZA.Vienna.OBUICtrls.ConnectionProgress
 {

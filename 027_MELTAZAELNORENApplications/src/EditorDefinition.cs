@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using OBCommonTypes.FileUtilities;
 
 namespace MELTAZA.ELNOREN.Applications
 {
@@ -287,7 +286,7 @@ namespace MELTAZA.ELNOREN.Applications
                 this.TextID = sourceDefinition.TextID;
                 if (this.EditorDLL == null)
                 {
-                    this.EditorDLL = new OBCommonTypes.FileUtilities.OBFileReference(sourceDefinition.EditorDLL.OBRootPath);
+                    this.EditorDLL = new OBFileReference(sourceDefinition.EditorDLL.OBRootPath);
                 }
                 else
                 {

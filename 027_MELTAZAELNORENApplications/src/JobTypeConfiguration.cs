@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ApplicationContentsInterfaces;
 using System;
 
 namespace MELTAZA.ELNOREN.Applications

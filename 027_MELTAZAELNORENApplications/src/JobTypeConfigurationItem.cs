@@ -1,4 +1,3 @@
-using ApplicationContentsInterfaces;
 
 namespace MELTAZA.ELNOREN.Applications
 {

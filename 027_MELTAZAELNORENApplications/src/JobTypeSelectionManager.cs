@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using ApplicationContentsInterfaces;
 
 namespace MELTAZA.ELNOREN.Applications
 {

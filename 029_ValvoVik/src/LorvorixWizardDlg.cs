@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using CustomerButtons;
 
-using MELTAZA.Vienna.ElraVioCommon;
+using MELTAZA.Vienna.ElbSftCommon;
 
 namespace ValvoVik
 {

@@ -1,5 +1,4 @@
 using System;
-using OBCommonType;
 
 namespace MELTAZA.ELNOREN.Data
 {

@@ -2,8 +2,6 @@ namespace MELTAZA.ELNOREN.Data
 {
 	using System.IO;
 	using System.Data;
-	using MELTAZA.ELNOREN.ELNORENPlugins;
-	using OBCommonType;
 
 	/// <summary>
 	/// This interface defines the methods a DLL plugin should have in order to supply country settings. 

@@ -1484,7 +1484,7 @@ namespace MELTAZA.ELNOREN.DataLayer
             IPatientDetails patDet = new PatientDetails();
 
             patDet.PatientID = DBUtilities.ConvertToInt(GetRowValue(cr, "PatientID"));
-            patDet.DateOfBirth = DateTimeUtilities.ConvertToDateTime(GetRowValue(cr, "DateOfBirth"));
+            patDet.DateOfBirth = DBUtilities.ConvertToDateTime(GetRowValue(cr, "DateOfBirth"));
             patDet.FirstName = DBUtilities.ConvertToString(GetRowValue(cr, "FirstName"));
             patDet.LastName = DBUtilities.ConvertToString(GetRowValue(cr, "LastName"));
             patDet.Notes = DBUtilities.ConvertToString(GetRowValue(cr, "Notes"));
@@ -2467,8 +2467,8 @@ namespace MELTAZA.ELNOREN.DataLayer
             IJobIndex jobDetails = new JobIndex();
             jobDetails.JobID = DBUtilities.ConvertToInt(dt.Rows[i]["JobID"]);
             jobDetails.CustomersJobRef = DBUtilities.ConvertToString(dt.Rows[i]["CustomersJobRef"]);
-            jobDetails.DateCreated = DateTimeUtilities.ConvertToDateTime(dt.Rows[i]["DateCreated"]);
-            jobDetails.DateSaved = DateTimeUtilities.ConvertToDateTime(dt.Rows[i]["DateSaved"]);
+            jobDetails.DateCreated = DBUtilities.ConvertToDateTime(dt.Rows[i]["DateCreated"]);
+            jobDetails.DateSaved = DBUtilities.ConvertToDateTime(dt.Rows[i]["DateSaved"]);
             jobDetails.JobType = DBUtilities.ConvertToString(dt.Rows[i]["JobType"]);
             jobDetails.PatientID = DBUtilities.ConvertToInt(dt.Rows[i]["PatientID"]);
             jobDetails.JobGUID = DBUtilities.ConvertToGUIDString(dt.Rows[i]["JobGUID"]);
@@ -3622,18 +3622,18 @@ namespace MELTAZA.ELNOREN.DataLayer
                             theOrder.OrderID = DBUtilities.ConvertToInt(dt.Rows[i]["OrderID"]);
                             theOrder.AddressID = DBUtilities.ConvertToInt(dt.Rows[i]["AddressID"]);
                             theOrder.TechnicianID = DBUtilities.ConvertToInt(dt.Rows[i]["TechnicianID"]);
-                            theOrder.DateRequired = DateTimeUtilities.ConvertToDateTime(dt.Rows[i]["DateRequired"]);
-                            theOrder.DateSent = DateTimeUtilities.ConvertToDateTime(dt.Rows[i]["DateSent"]);
-                            theOrder.ToolPathDate = DateTimeUtilities.ConvertToDateTime(dt.Rows[i]["ToolPathDate"]);
-                            theOrder.DateForwarded = DateTimeUtilities.ConvertToDateTime(dt.Rows[i]["DateForwarded"]);
-                            theOrder.DateToBeDispached = DateTimeUtilities.ConvertToDateTime(dt.Rows[i]["DateToBeDispached"]);
+                            theOrder.DateRequired = DBUtilities.ConvertToDateTime(dt.Rows[i]["DateRequired"]);
+                            theOrder.DateSent = DBUtilities.ConvertToDateTime(dt.Rows[i]["DateSent"]);
+                            theOrder.ToolPathDate = DBUtilities.ConvertToDateTime(dt.Rows[i]["ToolPathDate"]);
+                            theOrder.DateForwarded = DBUtilities.ConvertToDateTime(dt.Rows[i]["DateForwarded"]);
+                            theOrder.DateToBeDispached = DBUtilities.ConvertToDateTime(dt.Rows[i]["DateToBeDispached"]);
                             theOrder.FileName = DBUtilities.ConvertToString(dt.Rows[i]["FileName"]);
                             theOrder.FileType = DBUtilities.ConvertToString(dt.Rows[i]["FileType"]);
                             theOrder.OrderGUID = DBUtilities.ConvertToGUID(dt.Rows[i]["OrderGUID"]);
                             theOrder.CustomerOrderRef = DBUtilities.ConvertToString(dt.Rows[i]["CustomerOrderRef"]);
                             theOrder.JobID = DBUtilities.ConvertToInt(dt.Rows[i]["JobID"]);
-                            theOrder.OrderCreatedDate = DateTimeUtilities.ConvertToDateTime(dt.Rows[i]["OrderCreatedDate"]);
-                            theOrder.DateClosed = DateTimeUtilities.ConvertToDateTime(dt.Rows[i]["DateClosed"]);
+                            theOrder.OrderCreatedDate = DBUtilities.ConvertToDateTime(dt.Rows[i]["OrderCreatedDate"]);
+                            theOrder.DateClosed = DBUtilities.ConvertToDateTime(dt.Rows[i]["DateClosed"]);
                             theOrder.PartDelivery = DBUtilities.ConvertToBool(dt.Rows[i]["PartDelivery"]);
                             theOrder.CustomerLanguage = DBUtilities.ConvertToString(dt.Rows[i]["CustomerLanguage"]);
                             theOrder.OrderNote = DBUtilities.ConvertToString(dt.Rows[i]["OrderNote"]);

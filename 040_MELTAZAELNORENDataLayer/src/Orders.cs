@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using MELTAZA.ELNOREN.Data;
 using MELTAZA.ELNOREN.Tools;
-using MELTAZA.ELNOREN.Interfaces.Plugins;
 
 namespace MELTAZA.ELNOREN.DataLayer
 {

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Collections;
 using MELTAZA.ELNOREN.Data;
 using MELTAZA.ELNOREN.Tools;
-using MELTAZA.ELNOREN.Interfaces.Plugins;
 
 namespace MELTAZA.ELNOREN.DataLayer
 {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using MELTAZA.PETS.OBDeviceRemoting;
-using MELTAZA.PETS.OBDeviceRemoting.OBBluetoothProtocol;
 using MELTAZA.Vienna.OBComLib.Common;
 
 namespace MELTAZA.Vienna.OBComLib

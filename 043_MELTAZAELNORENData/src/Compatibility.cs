@@ -3,9 +3,6 @@ using System.Data;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
-using OBDataBlob;
-using OBTranslation;
-using DBUtilities;
 using MELTAZA.ELNOREN.Tools;
 
 namespace MELTAZA.ELNOREN.Data {

@@ -9,8 +9,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using DataDynamics.ActiveReports.Viewer;
-using MELTAZA.ELNOREN.Modules;
-using MELTAZA.ELNOREN.Utility;
 
 #endregion
 

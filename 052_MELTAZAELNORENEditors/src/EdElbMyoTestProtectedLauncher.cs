@@ -1,8 +1,4 @@
-using MELTAZA.ELNOREN.Commands;
-using MELTAZA.ELNOREN.Configuration;
 using MELTAZA.ELNOREN.Data;
-using MELTAZA.ELNOREN.Data.Patient;
-using MELTAZA.ELNOREN.Util;
 
 namespace MELTAZA.ELNOREN.Editors
 {

@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using MELTAZA.ELNOREN.DataLayer;
-using MELTAZA.ELNOREN.Interface;
 using MELTAZA.ELNOREN.Tools;
 
 namespace MELTAZA.ELNOREN.Data

@@ -4,7 +4,6 @@ using System.Collections;
 using MELTAZA.ELNOREN.DataLayer;
 using MELTAZA.ELNOREN.Data;
 using System.Globalization;
-using OBUtility.Utilities;
 
 /// Class Implements the Manual Sort by columns comparision
 public class ListViewColumnSorter : IComparer

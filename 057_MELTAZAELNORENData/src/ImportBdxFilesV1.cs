@@ -8,11 +8,9 @@ using System.Text;
 using System.Windows.Forms;
 using MELTAZA.ELNOREN.DataLayer;
 
-using OBMessageFormatEx = MELTAZA.CompatibilityAPI.OBMessageFormatExInterop.OBMessageFormatEx;
 
 using ADODB;
 
-using MELTAZA.BD3Adapters;
 using MELTAZA.ELNOREN.Tools;
 
 
@@ -44,6 +42,10 @@ namespace MELTAZA.ELNOREN.Data
         private string originalFileName;
         private string xmlTxt;
         private string encryptKey;
+        /// <summary>
+        /// The native crypt library beside the program; its wrapper returns -1 when it is missing.
+        /// </summary>
+        private OBCryptoSystemWrap cryptoSystem = new OBCryptoSystemWrap(Path.Combine(Application.StartupPath, "OBCryptSystem.dll"));
 
         #endregion  Private instance variables
 
@@ -327,7 +329,7 @@ namespace MELTAZA.ELNOREN.Data
 
             if (encrypted)
             {
-                if (OBCryptoSystem.DoCrypt(data, a.Length, "FILE_CRYPT_KEY_PLACEHOLDER") == 0)
+                if (cryptoSystem.DoCrypt(data, a.Length, "FILE_CRYPT_KEY_PLACEHOLDER") == 0)
                 {
                     success = true;
                 }
@@ -632,7 +634,7 @@ namespace MELTAZA.ELNOREN.Data
 
                         if (doDecrypt)
                         {
-                            OBCryptoSystem.DoCrypt(cushionCode, val.Length, "CUSHION_CRYPT_KEY_PLACEHOLDER");
+                            cryptoSystem.DoCrypt(cushionCode, val.Length, "CUSHION_CRYPT_KEY_PLACEHOLDER");
                         }
 
                         this.dataBlob.SetJobValue(fieldName, cushionCode.ToString(), Category.Material, "noeditor");

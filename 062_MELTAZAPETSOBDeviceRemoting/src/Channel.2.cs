@@ -1,7 +1,6 @@
 namespace MELTAZA.PETS.OBDeviceRemoting
 {
 	using MELTAZA.Vienna.OBComLib;
-	using MELTAZA.Vienna.OBComLib.DeviceCommunication;
 
 	using MELTAZA.Vienna.OBComLib.Common;
 	using System.IO;

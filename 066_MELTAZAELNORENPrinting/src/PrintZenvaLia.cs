@@ -4,10 +4,7 @@ using System.IO;
 using System.Collections;
 using MELTAZA.ELNOREN.Data;
 using MELTAZA.ELNOREN.Printing;
-using MELTAZA.ELNOREN.Printing.ReportCommons;
 using System.Windows.Forms;
-using MELTAZA.ELNOREN.Printing.ReportCommons.Interfaces;
-using ARPrint;
 
 namespace MELTAZA.ELNOREN.Printing
 {

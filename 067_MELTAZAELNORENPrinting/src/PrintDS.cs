@@ -6,7 +6,6 @@ using MELTAZA.ELNOREN.Tools;
 using MELTAZA.ELNOREN.Data;
 using MELTAZA.ELNOREN.Applications;
 using System.IO;
-using ARPrint;
 
 namespace MELTAZA.ELNOREN.Printing
 {

@@ -1,9 +1,7 @@
 using System.Windows.Forms;
 
-using OBCLCommon;
 using MELTAZA.Vienna.OBComLib;
 using MELTAZA.Vienna.OBComLib.Common;
-using OBCLDeviceRemoting;
 using MELTAZA.PETS.OBDeviceRemoting;
 
 namespace WelvoFen

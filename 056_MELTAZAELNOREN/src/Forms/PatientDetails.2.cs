@@ -11,8 +11,6 @@ using MELTAZA.ELNOREN.Editors;
 using MELTAZA.ELNOREN.Data;
 using MELTAZA.ELNOREN.DataLayer;
 using MELTAZA.ELNOREN.Applications;
-using MELTAZA.ELNOREN.Applications.Attributes;
-using MELTAZA.ELNOREN.Scanner;
 using MELTAZA.ELNOREN.Tools;
 using MELTAZA.ELNOREN.Forms.Controls;
 #endregion
@@ -22,7 +20,7 @@ namespace MELTAZA.ELNOREN.Forms
 	/// <summary>
 	/// Description of PatientDetails.
 	/// </summary>
-	public partial class PatientDetails : Editor2
+	public partial class PatientDetails : Editor
 	{
 		#region Protected methods
 		

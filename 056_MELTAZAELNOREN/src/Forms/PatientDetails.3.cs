@@ -19,7 +19,7 @@ using MELTAZA.CI;
 #endregion
 
 namespace MELTAZA.ELNOREN.Forms {
-    public partial class PatientDetails : Editor2 {
+    public partial class PatientDetails : Editor {
         private void DisableJobNotesSelectionHandle() {
             selectionHandleJobNotes.Enabled = false;
             selectionHandleOrder.Enabled = false;

@@ -4,29 +4,13 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
-using DialogFormBaseCI.Interfaces;
-using DialogFormBaseCI.Classes;
-using OBAddressAPICI;
-using OBAddressAPICI.XMLInterface;
-using OBAddressAPICI.XMLObject;
-using OBCommonTypeCI;
-using OBCommonTypeCI.Interfaces;
-using OBCommonTypeCI.Classes.Directories;
 using MELTAZA.ELNOREN.Applications;
 using MELTAZA.ELNOREN.Data;
 using MELTAZA.ELNOREN.DataLayer;
 using MELTAZA.ELNOREN.Forms.Controls;
-using MELTAZA.ELNOREN.Forms.Dialogs;
-using MELTAZA.ELNOREN.Types;
 using MELTAZA.ELNOREN.Editors;
 using MELTAZA.CI;
-using MELTAZA.DSDL.Data;
-using AddIn.INVOICE;
-using AddIn.DOCUMENT;
 using System.IO.Compression;
-using MELTAZA.OB4.Shared;
-using MELTAZA.CI.Helpers;
-using OBFileUtilitiesCI;
 using System.Xml.XPath;
 
 namespace MELTAZA.ELNOREN.Forms
@@ -34,7 +18,7 @@ namespace MELTAZA.ELNOREN.Forms
     /// <summary>
     /// Hosting control for <b>PatientDetails</b>.
     /// </summary>
-    public partial class PatientDetails : Editor2
+    public partial class PatientDetails : Editor
     {
         #region events
         #region control event handler

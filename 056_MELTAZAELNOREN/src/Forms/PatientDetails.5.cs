@@ -17,7 +17,7 @@ namespace MELTAZA.ELNOREN.Forms
     using MELTAZA.CI;
     using MELTAZA.ELNOREN.Data;
 
-    public partial class PatientDetails : MELTAZA.ELNOREN.Editors.Editor2
+    public partial class PatientDetails : MELTAZA.ELNOREN.Editors.Editor
     {
         /// <summary>
         /// Opens the dialog for a new smart group.

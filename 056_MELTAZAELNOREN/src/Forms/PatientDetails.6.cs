@@ -4,25 +4,17 @@ using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using MELTAZA.ELNOREN.Applications;
-using MELTAZA.ELNOREN.Applications.Events;
-using MELTAZA.ELNOREN.Applications.Plugins;
-using MELTAZA.ELNOREN.Controls;
 using MELTAZA.ELNOREN.Data;
-using MELTAZA.ELNOREN.Data.Constants;
 using MELTAZA.ELNOREN.DataLayer;
 using MELTAZA.ELNOREN.Editors;
 using MELTAZA.ELNOREN.Forms.Controls;
-using MELTAZA.ELNOREN.InvalidElements;
-using MELTAZA.ELNOREN.OpalBridge;
-using MELTAZA.ELNOREN.Smartgroups;
-using Addresses = MELTAZA.ELNOREN.Addresses4;
 
 namespace MELTAZA.ELNOREN.Forms
 {
      /// <summary> 
     /// The Edit Data Form for the Patientdata.
     ///</summary>      
-    public partial class PatientDetails : Editor2
+    public partial class PatientDetails : Editor
     {
         public void CloseJob()
         {

@@ -4,14 +4,10 @@ using System.Windows.Forms;
 using MELTAZA.ELNOREN.Editors;
 using MELTAZA.ELNOREN.Applications;
 using MELTAZA.ELNOREN.DataLayer;
-using MELTAZA.ELNOREN.DataLayer.DataCommand;
-using MELTAZA.ELNOREN.DataLayer.DatabaseUtil;
-using MELTAZA.ELNOREN.DataLayer.DataCommand.PatientDetailCommand;
-using MELTAZA.ELNOREN.DataLayer.DataCommand.SmartGroupsCommand;
 
 namespace MELTAZA.ELNOREN.Forms
 {
-	public partial class PatientDetails : Editor2
+	public partial class PatientDetails : Editor
 	{
 		#region Methods
 		#region Event Methods

@@ -5,19 +5,15 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using System.Text.RegularExpressions;
-using OBFileUtilities;
 using MELTAZA.ELNOREN.DataLayer;
 using MELTAZA.ELNOREN.Applications;
 using MELTAZA.ELNOREN.Forms.Controls;
 using MELTAZA.ELNOREN.Forms;
-using MELTAZA.ELNOREN.Helper;
 using MELTAZA.ELNOREN.Editors;
-using OBBranding;
-using DBUtilities;
 
 namespace MELTAZA.ELNOREN.Forms
 {
-    public partial class PatientDetails : Editor2
+    public partial class PatientDetails : Editor
     {
         /// <summary>
         /// Designer-built layout: the six SelectionHandle panels all route Expanding and Collapsing

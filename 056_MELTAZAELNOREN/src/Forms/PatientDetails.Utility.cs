@@ -13,7 +13,7 @@ using MELTAZA.CI;
 
 namespace MELTAZA.ELNOREN.Forms
 {
-	public partial class PatientDetails : Editor2
+	public partial class PatientDetails : Editor
 	{
         #region Methods
         /// <summary>

@@ -25,7 +25,7 @@ namespace MELTAZA.ELNOREN.Forms
 	/// <summary>
 	/// Summary description for PatientDetails.
 	/// </summary>
-	public partial class PatientDetails : Editor2
+	public partial class PatientDetails : Editor
 	{
 		#region Private Fields
 		

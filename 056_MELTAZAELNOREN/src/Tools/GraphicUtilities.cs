@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using OBUtility.Utilities;
 
 namespace MELTAZA.ELNOREN.Tools
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MELTAZA.ELNOREN.Forms.ViewModels;
 using MELTAZA.ELNOREN.Forms.Controls;
-using MELTAZA.ELNOREN.Metadata.UserData;
 using System.Windows.Forms;
 
 namespace MELTAZA.ELNOREN.Applications

@@ -14,7 +14,7 @@ using MELTAZA.ELNOREN.Tools;
 
 namespace MELTAZA.ELNOREN.Editors
 {
-	public partial class JobTypeSelectionEditor : Editor2
+	public partial class JobTypeSelectionEditor : Editor
 	{
 		private ApplicationContentsManager applicationContentsManager;
 		string applicationDefinitionsRootPath;

@@ -3,17 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Globalization;
 
-using MELTAZA.Editor.Interface;
-using ConsultingWork.DBUtilities;
-using MELTAZA.Translation;
-using MELTAZA.CommonTypes;
-using MELTAZA.AlveRix.Utilities;
-using MELTAZA.AlveRix.BusinessLayer;
-using MELTAZA.AlveRix.DataLayer;
-using MELTAZA.AlveRix.Exceptions;
-using MELTAZA.AlveRix.Interface;
-using MELTAZA.FileUtilities;
-using MELTAZA.DataBlob;
 
 namespace MELTAZA.ELNOREN.Forms
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using MELTAZA.ELNOREN.Editors;
-using OBCL_Main;
 using MELTAZA.ELNOREN.Data;
 using MELTAZA.ELNOREN.Forms;
 using MELTAZA.ELNOREN.Editors.ZenvaLiaControls;
@@ -107,7 +106,7 @@ namespace MELTAZA.ELNOREN.Editors
 
 
 
-    public class BaseEditor : Editor2
+    public class BaseEditor : Editor
     {
         #region basic functions and constructor
 

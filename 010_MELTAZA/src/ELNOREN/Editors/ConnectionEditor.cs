@@ -1,11 +1,6 @@
-using MELTAZA.ELNOREN.ZenvaLia;
 using MELTAZA.ELNOREN.Editors.ZenvaLiaControls;
 using MELTAZA.ELNOREN.Forms;
-using MELTAZA.Vienna.DataBlob;
-using MELTAZA.Vienna.DetailInfo;
-using MELTAZA.Vienna.Editor;
 using MELTAZA.Vienna.Forms.Controls;
-using MELTAZA.Vienna.Multilanguage;
 using MELTAZA.Vienna.OBComLib;
 using MELTAZA.Vienna.OBComLib.Common;
 using System;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-using IEditor;
 using MELTAZA.ELNOREN.Data;
 
 

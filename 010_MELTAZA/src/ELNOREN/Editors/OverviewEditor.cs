@@ -5,7 +5,6 @@ using System.Data;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using IEditor;
 using MELTAZA.ELNOREN.Editors.ZenvaLiaControls;
 using MELTAZA.ELNOREN.Forms;
 

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using MELTAZA.ELNOREN.ZenvaLiaInterface;
-using MELTAZA.ELNOREN.SharedSD;
 using MELTAZA.ELNOREN.Editors.ZenvaLiaControls;
 using MELTAZA.ELNOREN.Forms;
 

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using System.IO;
 using MELTAZA.ELNOREN.Forms.Controls;
 using ValvoVik;
-using MELTAZA.ELNOREN.AppSettings;
-using MELTAZA.ELNOREN.EditorInterface;
 using MELTAZA.Vienna.OBComLib;
 using MELTAZA.Vienna.ElbSftCommon;
 
@@ -93,7 +91,7 @@ namespace MELTAZA.ELNOREN.Editors{
         public static string m_strEMGbtnText = "";
         public static string m_strProgSaveTMEM = "";
 
-        public static MELTAZA.Vienna.ElbSftCommon.ElbIniFiles m_oIniFiles = null;
+        public static MELTAZA.ELNOREN.Editors.ElbIniFiles m_oIniFiles = null;
         private static bool m_bIniFilesCreated = false;
 
         public ValvoVik.WRalneRex m_oElb = null;
@@ -130,7 +128,7 @@ namespace MELTAZA.ELNOREN.Editors{
         private static bool m_bSuspendOnIdleCheck = false;
         public static uint m_unOnIdleDumpBlockCnt = 0;
 
-        private static ValvoVik.ElbWizardDlg m_oWizardDlg = null;
+        private static ValvoVik.LorvorixWizardDlg m_oWizardDlg = null;
 
         private static eMteWzrdState m_eMteWzrdState = eMteWzrdState.eMwsConnection;
         private static eSelWzrdState m_eSelWzrdState = eSelWzrdState.eSwsSignalAndCoCo;
@@ -1859,7 +1857,7 @@ namespace MELTAZA.ELNOREN.Editors{
             bool bNewDlg = false;
             if (m_oWizardDlg == null) {// new wizard dialog!
                 bNewDlg = true;
-                m_oWizardDlg = new ElbWizardDlg();
+                m_oWizardDlg = new LorvorixWizardDlg();
                 m_oWizardDlg.ControlToLockTo = this;
                 m_oWizardDlg.Text = "";
                 m_oWizardDlg.BottomBtnClicked += new ButtonClicked(m_oWizardDlg_BottomBtnClicked);
@@ -3171,7 +3169,7 @@ namespace MELTAZA.ELNOREN.Editors{
             m_bSuspendOnIdleCheck = bPrevSuspendState;
             return false;
         }
-        public override MELTAZA.ELNOREN.EditorInterface.PrintableReportDetails[] GetPrintableReportDetails() {
+        public override MELTAZA.ELNOREN.Editors.PrintableReportDetails[] GetPrintableReportDetails() {
             return base.GetPrintableReportDetails();
         }
         protected override bool IsPrintable() {

@@ -4,8 +4,6 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Soap;
 
 using MELTAZA.ELNOREN.Data;			// abstract class for data storage/backup
-using ElbSftCommon;				// abstract class for data storage/backup
-using DataBlob;					// concrete class for data storage/backup
 
 namespace MELTAZA.ELNOREN.Editors
 {

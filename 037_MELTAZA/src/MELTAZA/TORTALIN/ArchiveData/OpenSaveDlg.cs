@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
-using MELTAZA.TORTALIN.Translation;
 using MELTAZA.TORTALIN.EMG;
 using Elbow=MELTAZA.TORTALIN.ValvoVik.EMG.ElbbowEMG;
 

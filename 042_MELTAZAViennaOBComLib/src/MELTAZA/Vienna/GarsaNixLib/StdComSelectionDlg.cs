@@ -5,20 +5,20 @@ using System.Collections.Generic;
 
 using System.Windows.Forms;
 using System.Drawing;
-using MELTAZA.Vienna.GarsaNixLib;
-using MELTAZA.Vienna.GarsaNixLib.Common;
+using MELTAZA.Vienna.OBComLib;
+using MELTAZA.Vienna.OBComLib.Common;
 
 #endregion
 
-namespace MELTAZA.Vienna.GarsaNixLib
+namespace MELTAZA.Vienna.OBComLib
 {
   /// <summary>
-  /// Connection dialog bound to one GarsaNixModul. The Connect button's caption doubles as its
+  /// Connection dialog bound to one OBComModul. The Connect button's caption doubles as its
   /// state: a click acts by comparing that caption with buttonText.
   /// </summary>
   public class StdComSelectionDlg : System.Windows.Forms.Form
   {
-    protected GarsaNixModul comModul;
+    protected OBComModul comModul;
 
     #region Private Declarations
     private const int TAB_INDEX_BLUETOOTH = 0;
@@ -84,7 +84,7 @@ namespace MELTAZA.Vienna.GarsaNixLib
     /// Fills the controls from the module's current port settings, then subscribes to its state
     /// changes. The handler is removed again in FormClosed.
     /// </summary>
-    public StdComSelectionDlg(GarsaNixModul comModul)
+    public StdComSelectionDlg(OBComModul comModul)
     {
       InitializeComponent();
 
@@ -100,7 +100,7 @@ namespace MELTAZA.Vienna.GarsaNixLib
       
       this.comModul = comModul;
 
-      cmbPort.Items.AddRange(GarsaNixModul.AvailablePortsShortNames);
+      cmbPort.Items.AddRange(OBComModul.AvailablePortsShortNames);
       // A stored port or speed missing from the list falls back to the first entry, which assumes
       // the list is not empty.
       if (cmbPort.Items.IndexOf(comModul.PortSettings.PortName) != -1)
@@ -108,27 +108,27 @@ namespace MELTAZA.Vienna.GarsaNixLib
       else
         cmbPort.SelectedIndex = 0;
 
-      for (int i = 0; i < GarsaNixModul.StdBaudRates.Length; ++i)
-        cmbSpeed.Items.Add(GarsaNixModul.StdBaudRates[i].ToString());
+      for (int i = 0; i < OBComModul.StdBaudRates.Length; ++i)
+        cmbSpeed.Items.Add(OBComModul.StdBaudRates[i].ToString());
       if (cmbSpeed.Items.IndexOf(comModul.PortSettings.BaudRate.ToString()) != -1)
         cmbSpeed.SelectedIndex = cmbSpeed.Items.IndexOf(comModul.PortSettings.BaudRate.ToString());
       else
         cmbSpeed.SelectedIndex = 0;
 
-      if (comModul.PortSettings.ConnectionMethod == MELTAZA.Vienna.GarsaNixLib.Common.ConnectionMethod.ComAuto)
+      if (comModul.PortSettings.ConnectionMethod == MELTAZA.Vienna.OBComLib.Common.ConnectionMethod.ComAuto)
         radioAutoConnect.Checked = true;
       else
         radioManualConnect.Checked = true;
 
       // Index 0 is the "Bluetooth" page; any other connection type selects the cable page.
-      if (comModul.PortSettings.ConnectionType == MELTAZA.Vienna.GarsaNixLib.Common.ConnectionType.BlueTooth)
+      if (comModul.PortSettings.ConnectionType == MELTAZA.Vienna.OBComLib.Common.ConnectionType.BlueTooth)
         tabControl1.SelectedIndex = 0;
       else
         tabControl1.SelectedIndex = 1;
 
       UpdateButtonText();
 
-      comModul.ConnectionStateChanged += new GarsaNixLib.ConnectionStateChangedEventHandler(comModul_ConnectionStateChanged);
+      comModul.ConnectionStateChanged += new OBComLib.ConnectionStateChangedEventHandler(comModul_ConnectionStateChanged);
 
       // Runs last so the inquiry checkbox and speed box match the tab, mode and port chosen above.
       CheckInquiryPossible();
@@ -299,7 +299,7 @@ namespace MELTAZA.Vienna.GarsaNixLib
     private void CheckInquiryPossible()
     {
       if ((tabControl1.SelectedIndex == TAB_INDEX_BLUETOOTH)
-          && (radioAutoConnect.Checked || ((cmbPort.Text != "") && (cmbPort.Text == GarsaNixModul.AutoBluetoothPortShortName))))
+          && (radioAutoConnect.Checked || ((cmbPort.Text != "") && (cmbPort.Text == OBComModul.AutoBluetoothPortShortName))))
       {
         chkInquiry.Visible = true;
       }
@@ -359,21 +359,21 @@ namespace MELTAZA.Vienna.GarsaNixLib
       {
         if (radioAutoConnect.Checked)
         {
-          comModul.PortSettings.ConnectionMethod = MELTAZA.Vienna.GarsaNixLib.Common.ConnectionMethod.ComAuto;
+          comModul.PortSettings.ConnectionMethod = MELTAZA.Vienna.OBComLib.Common.ConnectionMethod.ComAuto;
         }
         else if (radioManualConnect.Checked)
         {
-          comModul.PortSettings.ConnectionMethod = MELTAZA.Vienna.GarsaNixLib.Common.ConnectionMethod.ComManual;
+          comModul.PortSettings.ConnectionMethod = MELTAZA.Vienna.OBComLib.Common.ConnectionMethod.ComManual;
         }
 
         // Picks the connection type by the page caption, not by TAB_INDEX_BLUETOOTH.
         if (tabControl1.TabPages[tabControl1.SelectedIndex].Text == "Bluetooth")
         {
-          comModul.PortSettings.ConnectionType = MELTAZA.Vienna.GarsaNixLib.Common.ConnectionType.BlueTooth;
+          comModul.PortSettings.ConnectionType = MELTAZA.Vienna.OBComLib.Common.ConnectionType.BlueTooth;
         }
         else
         {
-          comModul.PortSettings.ConnectionType = MELTAZA.Vienna.GarsaNixLib.Common.ConnectionType.COM;
+          comModul.PortSettings.ConnectionType = MELTAZA.Vienna.OBComLib.Common.ConnectionType.COM;
         }
         comModul.PortSettings.PortName = cmbPort.Text;
         // Int32.Parse throws if the speed box holds text that is not a number.
@@ -397,19 +397,19 @@ namespace MELTAZA.Vienna.GarsaNixLib
           comModul.TryLastDeviceFirst = true;
           
         }
-        GarsaNixModul.ErrorCode returnCode = comModul.Connect();
+        OBComModul.ErrorCode returnCode = comModul.Connect();
         switch (returnCode)
         {
-          case GarsaNixModul.ErrorCode.OK:
+          case OBComModul.ErrorCode.OK:
             // Shows Cancel at once. Later state events set the caption again through
             // UpdateButtonText.
             tmpButton.Text = ButtonText[BTN_TEXT_IDX_CANCEL];
             break;
-          case GarsaNixModul.ErrorCode.BluetoothAdapterNotAvailable:
+          case OBComModul.ErrorCode.BluetoothAdapterNotAvailable:
             MessageBox.Show("Automatic Bluetooth Connection not possible!\nFabrikam Bluetooth Adapter not found!",
                             "GarsaNixLIb: ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
             break;
-          case GarsaNixModul.ErrorCode.SelectedComPortNotAvailable:
+          case OBComModul.ErrorCode.SelectedComPortNotAvailable:
             MessageBox.Show("Selected port is not available", "GarsaNixLib: ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
             break;
           default:
@@ -425,7 +425,7 @@ namespace MELTAZA.Vienna.GarsaNixLib
 
     protected virtual void StdComSelectionDlg_FormClosed(object sender, FormClosedEventArgs e)
     {
-      comModul.ConnectionStateChanged -= new GarsaNixLib.ConnectionStateChangedEventHandler(comModul_ConnectionStateChanged);
+      comModul.ConnectionStateChanged -= new OBComLib.ConnectionStateChangedEventHandler(comModul_ConnectionStateChanged);
       // Reports OK to the caller whenever the module is still connected, even if the user closed
       // the dialog by hand.
       if (this.comModul.ConnectionState == ConnectionState.Connected)

@@ -16,7 +16,7 @@ namespace MELTAZA.TORTALIN.ValvoVik.Editors
 	/// Summary description for ElbowEditor.
 	/// </summary>
 	[LoadableEditor(true)]
-	public class ElbowEditor : MELTAZA.ELNOREN.Editors.Editor2
+	public class ElbowEditor : MELTAZA.ELNOREN.Editors.Editor
 	{
         #region SPI
 
