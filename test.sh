@@ -1,8 +1,10 @@
 #!/usr/bin/env bash
-# Builds everything and runs all tests under Mono (xvfb-run: the tests create forms).
+# Builds everything and runs all tests under Mono (xvfb-run: the tests create forms). The console
+# runner is copied beside the program, so that Application.StartupPath is the program's folder.
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build tests/Tests.csproj -nologo -v q
-runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
+cp "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe* \
+	"${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.runner.*.dll bin/
 cd bin
-MONO_IOMAP=all xvfb-run -a mono "$runner" Tests.dll -noshadow -parallel none
+MONO_IOMAP=all xvfb-run -a mono xunit.console.exe Tests.dll -noshadow -parallel none "$@"

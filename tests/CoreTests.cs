@@ -1,0 +1,90 @@
+using System.Collections;
+using System.Linq;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using MELTAZA.ELNOREN.Applications;
+using MELTAZA.ELNOREN.Data;
+using MELTAZA.ELNOREN.Tools;
+using MELTAZA.ELNOREN.Tools.Undo;
+using Xunit;
+
+namespace DataStation.Tests
+{
+	public class CoreTests
+	{
+		[Fact]
+		public void DataBlobJobValuesSurviveSerialisationAndReadBack()
+		{
+			DataBlob blob = new DataBlob();
+			blob.SetJobValue("Weight", 72.5, Category.JobPublic, "test");
+			blob.SetJobValue("Sizes", new ArrayList { 38, 39 }, Category.JobPublic, "test");
+
+			StringWriter xml = new StringWriter();
+			blob.GetJobDataSet(SerialiseMode.smSerialiseComplexElementsOnly).WriteXml(xml, XmlWriteMode.WriteSchema);
+			DataSet stored = new DataSet();
+			stored.ReadXml(new StringReader(xml.ToString()), XmlReadMode.ReadSchema);
+
+			DataBlob reread = new DataBlob();
+			reread.SetJobDataSet(stored);
+			Assert.Equal(72.5, reread.GetJobValue("Weight"));
+			Assert.Equal(new ArrayList { 38, 39 }, (ArrayList)reread.GetJobValue("Sizes"));
+		}
+
+		[Fact]
+		public void CommandManagerUndoesAndRedoesAComboSelection()
+		{
+			OBComboBox combo = new OBComboBox();
+			combo.Items.AddRange(new object[] { "left", "right" });
+			combo.SelectedItem = "left";
+			combo.StoreCurrentValue();
+			combo.SelectedItem = "right";
+			CommandManager manager = new CommandManager();
+			manager.ExecuteCommand(new ComboValidateCommand(combo));
+
+			manager.Undo();
+			Assert.Equal("left", combo.SelectedItem);
+
+			combo.SelectedItem = "right";
+			manager.Redo();
+			manager.Undo();
+			Assert.Equal("left", combo.SelectedItem);
+		}
+
+		[Fact]
+		public void ReselectingTheSameComboItemLeavesNothingToUndo()
+		{
+			OBComboBox combo = new OBComboBox();
+			combo.Items.AddRange(new object[] { "left", "right" });
+			combo.SelectedItem = "right";
+			combo.StoreCurrentValue();
+			CommandManager manager = new CommandManager();
+			manager.ExecuteCommand(new ComboValidateCommand(combo));
+			combo.SelectedItem = "left";
+
+			manager.Undo();
+			Assert.Equal("left", combo.SelectedItem);
+		}
+
+		[Fact]
+		public void PluginManagerFindsTheAssemblyThatImplementsAPluginInterface()
+		{
+			PluginManager manager = new PluginManager(Application.StartupPath, typeof(IObPlugin));
+
+			ArrayList plugins = manager.ProbeAssemblies();
+
+			Assert.Contains(plugins.Cast<string>(), f => Path.GetFileName(f) == "Tests.dll");
+			Assert.DoesNotContain(plugins.Cast<string>(), f => Path.GetFileName(f) == "PluginManager.dll");
+		}
+
+		/// <summary>A plug-in for PluginManager to find.</summary>
+		public class SamplePlugin : IObPlugin
+		{
+			public string Identifier { get { return "sample"; } }
+			public string Name { get { return "sample"; } }
+			public string Language { get; set; }
+			public string RootPath { get; set; }
+			public bool Loadable { get { return true; } }
+		}
+	}
+}
