@@ -36,7 +36,7 @@ namespace MELTAZA.ELNOREN.Data
             myLoadable = true;    
 
             // our own fields
-            deliverablesType = DeliverablesType.custom;
+            deliverablesType = DeliverablesType.Custom;
             countryID = "Default";
             supportedJobType = "Compatibility";
         }
@@ -92,7 +92,7 @@ namespace MELTAZA.ELNOREN.Data
 		private string DeliverablesFilter()
 		{
 			string deliverablesFilter = "deliverables='custom'";
-			if(deliverablesType == DeliverablesType.ots)
+			if(deliverablesType == DeliverablesType.Ots)
 			{
 				deliverablesFilter = "deliverables='ots'";
 			}

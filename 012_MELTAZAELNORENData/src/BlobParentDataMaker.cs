@@ -48,9 +48,9 @@ namespace MELTAZA.ELNOREN.Data
 		/// <param name="dataBlob"></param>
 		private static void SetRelationNames ( DataBlob dataBlob )
 		{
-			dataBlob.SetParentDataRelationshipName ( ParentDataLevel.pdlPatient,   ParentDataLevel.pdlJob,     "PatientJob"   );
-			dataBlob.SetParentDataRelationshipName ( ParentDataLevel.pdlCompany,   ParentDataLevel.pdlPatient, "CompanyPatient" );
-			dataBlob.SetParentDataRelationshipName ( ParentDataLevel.pdlJob,       ParentDataLevel.pdlOrder,   "JobOrder"      );
+			dataBlob.SetParentDataRelationshipName ( ParentDataLevel.PatientLevel,   ParentDataLevel.JobLevel,     "PatientJob"   );
+			dataBlob.SetParentDataRelationshipName ( ParentDataLevel.CompanyLevel,   ParentDataLevel.PatientLevel, "CompanyPatient" );
+			dataBlob.SetParentDataRelationshipName ( ParentDataLevel.JobLevel,       ParentDataLevel.pdlOrder,   "JobOrder"      );
 		}
 
 		/// <summary>

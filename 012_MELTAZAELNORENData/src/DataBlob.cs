@@ -597,14 +597,14 @@ namespace MELTAZA.ELNOREN.Data {
 			get {
 				string retval = "";
 
-				object jobDateCreated = GetParentValue(ParentDataLevel.pdlJob, "DateCreated");
+				object jobDateCreated = GetParentValue(ParentDataLevel.JobLevel, "DateCreated");
 				if (jobDateCreated != null) {
 					DateTime date = (DateTime) jobDateCreated;
 
 					retval = date.ToShortDateString() + " " + ((DateTime) jobDateCreated).ToShortTimeString() + " - ";					
 				}
 
-				object ojr = GetParentValue(ParentDataLevel.pdlJob, "CustomersJobRef");
+				object ojr = GetParentValue(ParentDataLevel.JobLevel, "CustomersJobRef");
 				if (ojr != null) {
 					string ojrstr = (string) ojr;
 					if (ojrstr.Length > 0) {
@@ -1039,7 +1039,7 @@ namespace MELTAZA.ELNOREN.Data {
 				parentRow[key] = newValue;
 				retval = true;
 
-				if(key == parentDataJobIndexIDFieldName && level == ParentDataLevel.pdlJob) {
+				if(key == parentDataJobIndexIDFieldName && level == ParentDataLevel.JobLevel) {
 					//Set the Job rowfilter to the new Job Index ID
 					this.parentData.RowFilter = parentDataJobIndexIDFieldName + " = " + newValue.ToString();
 				}
@@ -1378,15 +1378,15 @@ namespace MELTAZA.ELNOREN.Data {
 
 			if(parentData != null && parentData.Count > 0) {
 				switch(whichLevel) {
-					case ParentDataLevel.pdlJob:
+					case ParentDataLevel.JobLevel:
 						retval = parentData[0].Row;
 						break;
 
-					case ParentDataLevel.pdlPatient:
+					case ParentDataLevel.PatientLevel:
 						retval = parentData[0].Row.GetParentRow(parentDataPatientJobRelationshipName);
 						break;
 
-					case ParentDataLevel.pdlCompany:
+					case ParentDataLevel.CompanyLevel:
 						retval = parentData[0].Row.GetParentRow(parentDataPatientJobRelationshipName).GetParentRow(parentDataCompanyPatientRelationshipName);
 						break;
 
@@ -1510,13 +1510,13 @@ namespace MELTAZA.ELNOREN.Data {
 
 		public string GetParentDataTableName(ParentDataLevel level) {
 			switch(level) {
-				case ParentDataLevel.pdlCompany:
+				case ParentDataLevel.CompanyLevel:
 					return this.parentDataCompanyTableName;
 
-				case ParentDataLevel.pdlPatient:
+				case ParentDataLevel.PatientLevel:
 					return this.parentDataPatientTableName;
 
-				case ParentDataLevel.pdlJob:
+				case ParentDataLevel.JobLevel:
 					return this.parentDataJobIndexTableName;
 
 				case ParentDataLevel.pdlOrder:
@@ -1535,15 +1535,15 @@ namespace MELTAZA.ELNOREN.Data {
 
 		public void SetParentDataTableName(ParentDataLevel level, string tableName) {
 			switch(level) {
-				case ParentDataLevel.pdlCompany:
+				case ParentDataLevel.CompanyLevel:
 					this.parentDataCompanyTableName = tableName;
 					break;
 
-				case ParentDataLevel.pdlPatient:
+				case ParentDataLevel.PatientLevel:
 					this.parentDataPatientTableName = tableName;
 					break;
 
-				case ParentDataLevel.pdlJob:
+				case ParentDataLevel.JobLevel:
 					this.parentDataJobIndexTableName = tableName;
 					break;
 
@@ -1563,13 +1563,13 @@ namespace MELTAZA.ELNOREN.Data {
 
 		public string GetParentDataIDFieldName(ParentDataLevel level) {
 			switch(level) {
-				case ParentDataLevel.pdlCompany:
+				case ParentDataLevel.CompanyLevel:
 					return this.parentDataCompanyIDFieldName;
 
-				case ParentDataLevel.pdlPatient:
+				case ParentDataLevel.PatientLevel:
 					return this.parentDataPatientIDFieldName;
 
-				case ParentDataLevel.pdlJob:
+				case ParentDataLevel.JobLevel:
 					return this.parentDataJobIndexIDFieldName;
 
 				case ParentDataLevel.pdlOrder:
@@ -1588,15 +1588,15 @@ namespace MELTAZA.ELNOREN.Data {
 
 		public void SetParentDataIDFieldName(ParentDataLevel level, string fieldName) {
 			switch(level) {
-				case ParentDataLevel.pdlCompany:
+				case ParentDataLevel.CompanyLevel:
 					this.parentDataCompanyIDFieldName = fieldName;
 					break;
 
-				case ParentDataLevel.pdlPatient:
+				case ParentDataLevel.PatientLevel:
 					this.parentDataPatientIDFieldName = fieldName;
 					break;
 
-				case ParentDataLevel.pdlJob:
+				case ParentDataLevel.JobLevel:
 					this.parentDataJobIndexIDFieldName = fieldName;
 					break;
 
@@ -1615,23 +1615,23 @@ namespace MELTAZA.ELNOREN.Data {
 		}
 
 		public string GetParentDataRelationshipName(ParentDataLevel parentLevel, ParentDataLevel childLevel) {
-			if(parentLevel == ParentDataLevel.pdlCompany && childLevel == ParentDataLevel.pdlPatient) {
+			if(parentLevel == ParentDataLevel.CompanyLevel && childLevel == ParentDataLevel.PatientLevel) {
 				return this.parentDataCompanyPatientRelationshipName;
 			}
 
-			if(parentLevel == ParentDataLevel.pdlPatient && childLevel == ParentDataLevel.pdlJob) {
+			if(parentLevel == ParentDataLevel.PatientLevel && childLevel == ParentDataLevel.JobLevel) {
 				return this.parentDataPatientJobRelationshipName;
 			}
 
-			if(parentLevel == ParentDataLevel.pdlJob && childLevel == ParentDataLevel.pdlOrder) {
+			if(parentLevel == ParentDataLevel.JobLevel && childLevel == ParentDataLevel.pdlOrder) {
 				return this.parentDataJobOrderRelationshipName;
 			}
 
-			if(parentLevel == ParentDataLevel.pdlAddress && childLevel == ParentDataLevel.pdlCompany) {
+			if(parentLevel == ParentDataLevel.pdlAddress && childLevel == ParentDataLevel.CompanyLevel) {
 				return this.parentDataAddressCompanyRelationshipName;
 			}
 
-			if(parentLevel == ParentDataLevel.pdlAddress && childLevel == ParentDataLevel.pdlPatient) {
+			if(parentLevel == ParentDataLevel.pdlAddress && childLevel == ParentDataLevel.PatientLevel) {
 				return this.parentDataAddressPatientRelationshipName;
 			}
 
@@ -1647,28 +1647,28 @@ namespace MELTAZA.ELNOREN.Data {
 		}
 
 		public void SetParentDataRelationshipName(ParentDataLevel parentLevel, ParentDataLevel childLevel, string relationshipName) {
-			if(parentLevel == ParentDataLevel.pdlCompany && childLevel == ParentDataLevel.pdlPatient) {
+			if(parentLevel == ParentDataLevel.CompanyLevel && childLevel == ParentDataLevel.PatientLevel) {
 				this.parentDataCompanyPatientRelationshipName = relationshipName;
 				return;
 			}
 
-			if(parentLevel == ParentDataLevel.pdlPatient && childLevel == ParentDataLevel.pdlJob) {
+			if(parentLevel == ParentDataLevel.PatientLevel && childLevel == ParentDataLevel.JobLevel) {
 				this.parentDataPatientJobRelationshipName = relationshipName;
 				return;
 			}
 
-			if(parentLevel == ParentDataLevel.pdlJob && childLevel == ParentDataLevel.pdlOrder) {
+			if(parentLevel == ParentDataLevel.JobLevel && childLevel == ParentDataLevel.pdlOrder) {
 				this.parentDataJobOrderRelationshipName = relationshipName;
 				UpdateAvailableOrders();
 				return;
 			}
 
-			if(parentLevel == ParentDataLevel.pdlCompany && childLevel == ParentDataLevel.pdlAddress) {
+			if(parentLevel == ParentDataLevel.CompanyLevel && childLevel == ParentDataLevel.pdlAddress) {
 				this.parentDataAddressCompanyRelationshipName = relationshipName;
 				return;
 			}
 
-			if(parentLevel == ParentDataLevel.pdlPatient && childLevel == ParentDataLevel.pdlAddress) {
+			if(parentLevel == ParentDataLevel.PatientLevel && childLevel == ParentDataLevel.pdlAddress) {
 				this.parentDataAddressPatientRelationshipName = relationshipName;
 				return;
 			}
@@ -1678,12 +1678,12 @@ namespace MELTAZA.ELNOREN.Data {
 				return;
 			}
 
-			if(childLevel == ParentDataLevel.pdlCompany && parentLevel == ParentDataLevel.pdlAddress) {
+			if(childLevel == ParentDataLevel.CompanyLevel && parentLevel == ParentDataLevel.pdlAddress) {
 				this.parentDataAddressCompanyRelationshipName = relationshipName;
 				return;
 			}
 
-			if(childLevel == ParentDataLevel.pdlPatient && parentLevel == ParentDataLevel.pdlAddress) {
+			if(childLevel == ParentDataLevel.PatientLevel && parentLevel == ParentDataLevel.pdlAddress) {
 				this.parentDataAddressPatientRelationshipName = relationshipName;
 				return;
 			}

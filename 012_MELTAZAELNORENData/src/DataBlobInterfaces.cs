@@ -868,19 +868,26 @@ namespace MELTAZA.ELNOREN.Data
     {
         smSerialiseAllElements,
         smSerialiseComplexElementsOnly,
-        smSerialiseNoElements
+        smSerialiseNoElements,
+        /// <summary>
+        /// The modes below serialise like smSerialiseComplexElementsOnly: only
+        /// smSerialiseAllElements and smSerialiseNoElements are treated apart.
+        /// </summary>
+        AllRecords,
+        PBD,
+        AllData
     }
 
     #region	Interfaces and Base Classes
 
     /// <summary>
-    /// Implicit values 0 to 5. pdlJob is 0, so an unassigned ParentDataLevel means pdlJob.
+    /// Implicit values 0 to 5. JobLevel is 0, so an unassigned ParentDataLevel means JobLevel.
     /// </summary>
     public enum ParentDataLevel
     {
-        pdlJob,
-        pdlPatient,
-        pdlCompany,
+        JobLevel,
+        PatientLevel,
+        CompanyLevel,
         /// <summary>
         /// Orders can be many per job, so order values also need an orderID; see
         /// GetParentOrderValue.

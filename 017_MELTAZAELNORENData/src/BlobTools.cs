@@ -46,9 +46,9 @@ namespace MELTAZA.ELNOREN.Data
         public static void SetParentDataSetRelations(IDataInspectable dataBlob, DataSet dsParentData)
 		{
             ((IDataStorable)dataBlob).SetParentDataView(dsParentData);
-            ((IDataStorable)dataBlob).SetParentDataRelationshipName(ParentDataLevel.PatientDetails, ParentDataLevel.JobDetails,	    "PatientJob");
-            ((IDataStorable)dataBlob).SetParentDataRelationshipName(ParentDataLevel.CompanyDetails, ParentDataLevel.PatientDetails,	"CompanyPatient");
-            ((IDataStorable)dataBlob).SetParentDataRelationshipName(ParentDataLevel.JobDetails, ParentDataLevel.OrderDetails,				"JobOrder");
+            ((IDataStorable)dataBlob).SetParentDataRelationshipName(ParentDataLevel.PatientLevel, ParentDataLevel.JobLevel,	    "PatientJob");
+            ((IDataStorable)dataBlob).SetParentDataRelationshipName(ParentDataLevel.CompanyLevel, ParentDataLevel.PatientLevel,	"CompanyPatient");
+            ((IDataStorable)dataBlob).SetParentDataRelationshipName(ParentDataLevel.JobLevel, ParentDataLevel.pdlOrder,				"JobOrder");
 		}
 
         private static void LoadEmbeddedResource(Assembly execAssembly, string resourceName, DataSet headData)

@@ -45,12 +45,12 @@ namespace MELTAZA.ELNOREN.Data
         {
             ((IDataStorable)dataBlob).SetParentDataView(dsParentData);
 
-            ((IDataStorable)dataBlob).SetParentDataRelationshipName(ParentDataLevel.ePatientLevel,
-                ParentDataLevel.eJobLevel, "PatientJob");
-            ((IDataStorable)dataBlob).SetParentDataRelationshipName(ParentDataLevel.eCompanyLevel,
-                ParentDataLevel.ePatientLevel, "CompanyPatient");
-            ((IDataStorable)dataBlob).SetParentDataRelationshipName(ParentDataLevel.eJobLevel,
-                ParentDataLevel.eOrderLevel, "JobOrder");
+            ((IDataStorable)dataBlob).SetParentDataRelationshipName(ParentDataLevel.PatientLevel,
+                ParentDataLevel.JobLevel, "PatientJob");
+            ((IDataStorable)dataBlob).SetParentDataRelationshipName(ParentDataLevel.CompanyLevel,
+                ParentDataLevel.PatientLevel, "CompanyPatient");
+            ((IDataStorable)dataBlob).SetParentDataRelationshipName(ParentDataLevel.JobLevel,
+                ParentDataLevel.pdlOrder, "JobOrder");
         }
 
         /// <summary>

@@ -248,10 +248,10 @@ namespace MELTAZA.ELNOREN.Data
 				// current texts.
 				switch((DbmsSys)connectionParameter.DatabaseSystem)
 				{
-					case DbmsSys.Local:
+					case DbmsSys.SqlServer:
 						SQLServerDatabase();
 						break;
-					case DbmsSys.LocalCompact:
+					case DbmsSys.SqlServerCe:
 						SQLServerCompactEditionDatabase();
 						break;
 					default:

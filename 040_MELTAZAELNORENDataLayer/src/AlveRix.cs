@@ -3542,17 +3542,17 @@ namespace MELTAZA.ELNOREN.DataLayer
         private static Orders OrderGetFromBlob(DataBlob blob)
         {
             Orders order = new Orders();
-            if (blob.ParentValueExists(ParentDataLevel.OrderLevel, "OrderID"))
+            if (blob.ParentValueExists(ParentDataLevel.pdlOrder, "OrderID"))
             {
-                order.OrderID = DBUtilities.ConvertToID(blob.GetParentValue(ParentDataLevel.OrderLevel, "OrderID"));
+                order.OrderID = DBUtilities.ConvertToID(blob.GetParentValue(ParentDataLevel.pdlOrder, "OrderID"));
             }
-            if (blob.ParentValueExists(ParentDataLevel.OrderLevel, "DateToBeDispached"))
+            if (blob.ParentValueExists(ParentDataLevel.pdlOrder, "DateToBeDispached"))
             {
-                order.DateToBeDispached = DBUtilities.ConvertToDateTimeSQL(blob.GetParentValue(ParentDataLevel.OrderLevel, "DateToBeDispached"));
+                order.DateToBeDispached = DBUtilities.ConvertToDateTimeSQL(blob.GetParentValue(ParentDataLevel.pdlOrder, "DateToBeDispached"));
             }
-            if (blob.ParentValueExists(ParentDataLevel.OrderLevel, "ToolPathDate"))
+            if (blob.ParentValueExists(ParentDataLevel.pdlOrder, "ToolPathDate"))
             {
-                order.ToolPathDate = DBUtilities.ConvertToDateTimeSQL(blob.GetParentValue(ParentDataLevel.OrderLevel, "ToolPathDate"));
+                order.ToolPathDate = DBUtilities.ConvertToDateTimeSQL(blob.GetParentValue(ParentDataLevel.pdlOrder, "ToolPathDate"));
             }
 
             return order;
@@ -3787,8 +3787,8 @@ namespace MELTAZA.ELNOREN.DataLayer
             {
                 orderTable.TableName = "Orders";
                 parentDataSet.Tables.Add(orderTable);
-                blob.SetParentDataTableName(ParentDataLevel.OrderLevel, orderTable.TableName);
-                blob.SetParentDataIDFieldName(ParentDataLevel.OrderLevel, "OrderID");
+                blob.SetParentDataTableName(ParentDataLevel.pdlOrder, orderTable.TableName);
+                blob.SetParentDataIDFieldName(ParentDataLevel.pdlOrder, "OrderID");
 
                 if (!parentDataSet.Relations.Contains("JO"))
                 {
@@ -4420,7 +4420,7 @@ namespace MELTAZA.ELNOREN.DataLayer
                     {
                         string patTableName = blob.GetParentDataTableName(ParentDataLevel.PatientLevel);
                         string jobIndexTableName = blob.GetParentDataTableName(ParentDataLevel.JobLevel);
-                        string orderTableName = blob.GetParentDataTableName(ParentDataLevel.OrderLevel);
+                        string orderTableName = blob.GetParentDataTableName(ParentDataLevel.pdlOrder);
                         string patIDField = blob.GetParentDataIDFieldName(ParentDataLevel.PatientLevel);
                         string jobIndexIDField = blob.GetParentDataIDFieldName(ParentDataLevel.JobLevel);
 
@@ -4602,7 +4602,7 @@ namespace MELTAZA.ELNOREN.DataLayer
                     blob.SetParentDataTableName(ParentDataLevel.JobLevel, jobIndexTable.TableName);
                     if (dtAddress != null)
                     {
-                        blob.SetParentDataTableName(ParentDataLevel.AddressLevel, dtAddress.TableName);
+                        blob.SetParentDataTableName(ParentDataLevel.pdlAddress, dtAddress.TableName);
                     }
 
                     
@@ -4612,7 +4612,7 @@ namespace MELTAZA.ELNOREN.DataLayer
                     blob.SetParentDataIDFieldName(ParentDataLevel.JobLevel, "JobID");
                     if (dtAddress != null)
                     {
-                        blob.SetParentDataIDFieldName(ParentDataLevel.AddressLevel, "AddressID");
+                        blob.SetParentDataIDFieldName(ParentDataLevel.pdlAddress, "AddressID");
                     }
 
                     AddRelation(dsParentData, "PJ", dtPatient.Columns["PatientID"], jobIndexTable.Columns["PatientID"]);
@@ -4638,8 +4638,8 @@ namespace MELTAZA.ELNOREN.DataLayer
                             {
                                 dtOrders.TableName = "Orders";
                                 dsParentData.Tables.Add(dtOrders);
-                                blob.SetParentDataTableName(ParentDataLevel.OrderLevel, dtOrders.TableName);
-                                blob.SetParentDataIDFieldName(ParentDataLevel.OrderLevel, "OrderID");
+                                blob.SetParentDataTableName(ParentDataLevel.pdlOrder, dtOrders.TableName);
+                                blob.SetParentDataIDFieldName(ParentDataLevel.pdlOrder, "OrderID");
                                 AddRelation(dsParentData, "JO", jobIndexTable.Columns["JobID"], dtOrders.Columns["JobID"]);
                             }
                             else //job has data, but no orders
@@ -4666,10 +4666,10 @@ namespace MELTAZA.ELNOREN.DataLayer
 
                     blob.SetParentDataRelationshipName(ParentDataLevel.PatientLevel, ParentDataLevel.JobLevel, "PJ");
                     blob.SetParentDataRelationshipName(ParentDataLevel.CompanyLevel, ParentDataLevel.PatientLevel, "CP");
-                    blob.SetParentDataRelationshipName(ParentDataLevel.JobLevel, ParentDataLevel.OrderLevel, "JO");
+                    blob.SetParentDataRelationshipName(ParentDataLevel.JobLevel, ParentDataLevel.pdlOrder, "JO");
                     if (dtAddress != null)
                     {
-                        blob.SetParentDataRelationshipName(ParentDataLevel.AddressLevel, ParentDataLevel.PatientLevel, "AP");
+                        blob.SetParentDataRelationshipName(ParentDataLevel.pdlAddress, ParentDataLevel.PatientLevel, "AP");
                     }
                     dsParentData.AcceptChanges();
                 }
@@ -4704,8 +4704,8 @@ namespace MELTAZA.ELNOREN.DataLayer
                 row["OrderID"] = -1;
                 orderTable.Rows.Add(row);
                 dsParentData.Tables.Add(orderTable);
-                blob.SetParentDataTableName(ParentDataLevel.OrderLevel, orderTable.TableName);
-                blob.SetParentDataIDFieldName(ParentDataLevel.OrderLevel, "OrderID");
+                blob.SetParentDataTableName(ParentDataLevel.pdlOrder, orderTable.TableName);
+                blob.SetParentDataIDFieldName(ParentDataLevel.pdlOrder, "OrderID");
                 DataRelation drOrders = new DataRelation("JO", jobIndexTable.Columns["JobID"], orderTable.Columns["JobID"]);
                 dsParentData.Relations.Add(drOrders);
             }
@@ -5059,7 +5059,7 @@ namespace MELTAZA.ELNOREN.DataLayer
         {
             int gnd = 0;
 
-            PatientGender rtn = PatientGender.Undefined;
+            PatientGender rtn = PatientGender.Unknown;
 
             if (obj != DBNull.Value && obj != null)
             {
@@ -5082,7 +5082,7 @@ namespace MELTAZA.ELNOREN.DataLayer
                             break;
                         case 2: rtn = PatientGender.Female;
                             break;
-                        default: rtn = PatientGender.Undefined;
+                        default: rtn = PatientGender.Unknown;
                             break;
                     }
                 }

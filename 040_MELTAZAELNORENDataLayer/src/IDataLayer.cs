@@ -18,7 +18,26 @@ namespace MELTAZA.ELNOREN.DataLayer
 		CreatedASC,
 		CreatedDESC,
 		ModifiedASC,
-		ModifiedDESC
+		ModifiedDESC,
+		/// <summary>
+		/// The job list's sorts. JobGet's SQL names only the members above, so these take its
+		/// default order.
+		/// </summary>
+		DateDesc,
+		JobDate,
+		JobDateDesc,
+		JobDateAscending,
+		JobDateDescending,
+		DateCreated,
+		DateModified,
+		DateModifiedReverse,
+		JobReference,
+		JobRefAscending,
+		JobRefDescending,
+		JobTicketNoAscending,
+		JobTicketNoDescending,
+		ProgressStatusAscending,
+		ProgressStatusDescending
 	}
 
     #endregion

@@ -2,7 +2,7 @@ namespace MELTAZA.ELNOREN
 {
 	public enum PatientType {Unknown, Man, Woman, Child};
 
-	public enum PatientGender {notKnown, female, male};
+	public enum PatientGender {Unknown, Female, Male, BothSexes};
 
 	public enum Side {unknown, left, right};
 
@@ -16,7 +16,7 @@ namespace MELTAZA.ELNOREN
 	/// <summary>
 	/// Summary description for OBEnumerations.
 	/// </summary>
-	public enum DeliverablesType {unspecified=0, custom, offTheShelf}
+	public enum DeliverablesType {Unspecified=0, Custom, Ots, unknown, DigitalAndPrint, Email}
 	/// <summary>
 	/// Starts at 1, so 0 is not a valid unit.
 	/// </summary>

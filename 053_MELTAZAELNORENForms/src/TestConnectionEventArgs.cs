@@ -23,7 +23,7 @@ namespace MELTAZA.ELNOREN.Forms
             this.dbms = DbmsSys.NA;
             // Defaults to integrated security, so user name and password are empty unless a caller
             // sets them.
-            this.connectionMethod = DbConnectionMethod.IntegratedSecurity;
+            this.connectionMethod = DbConnectionMethod.WaConnection;
         }
 
         //建構子

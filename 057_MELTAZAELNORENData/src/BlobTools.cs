@@ -59,16 +59,16 @@ namespace MELTAZA.ELNOREN.Data
 
 			// set the dataset relations
 			((IDataStorable)dataBlob).SetParentDataRelationshipName(
-				ParentDataLevel.PatientDetails,
-				ParentDataLevel.JobIndex,
+				ParentDataLevel.PatientLevel,
+				ParentDataLevel.JobLevel,
 				"PatientJob");
 			((IDataStorable)dataBlob).SetParentDataRelationshipName(
-				ParentDataLevel.CompanyDetails,
-				ParentDataLevel.PatientDetails,
+				ParentDataLevel.CompanyLevel,
+				ParentDataLevel.PatientLevel,
 				"CompanyPatient");
 			((IDataStorable)dataBlob).SetParentDataRelationshipName(
-				ParentDataLevel.JobIndex,
-				ParentDataLevel.Orders,
+				ParentDataLevel.JobLevel,
+				ParentDataLevel.pdlOrder,
 				"JobOrder");
 		}
 		#endregion

@@ -259,12 +259,12 @@ namespace MELTAZA.TORTALIN.PRINTING.EMG
             object th2 = null;
 
             // Each print with a non-empty note appends it, with a timestamp, to the stored
-            // professional notes. Printing twice stores the note twice.
+            // job notes. Printing twice stores the note twice.
             string myoNote = (string)this.DataBlob.GetPrintValue("myoNote", "");
             if (myoNote != "")
             {
                 string s = "";
-                object o = this.DataBlob.GetParentValue(ParentDataLevel.Professional, "Notes");
+                object o = this.DataBlob.GetParentValue(ParentDataLevel.JobLevel, "Notes");
                 // A database null in the stored notes is treated as empty text.
                 if (!Convert.IsDBNull(o))
                 {
@@ -272,7 +272,7 @@ namespace MELTAZA.TORTALIN.PRINTING.EMG
                 }
                 s += CRLF + CRLF + this.obTranslation.GetTranslation(55198) 
                     + " " + System.DateTime.Now.ToString("G") + " :" + CRLF + CRLF + myoNote;
-                this.DataBlob.SetParentValue(ParentDataLevel.Professional, "Notes", s);
+                this.DataBlob.SetParentValue(ParentDataLevel.JobLevel, "Notes", s);
             }
 
 

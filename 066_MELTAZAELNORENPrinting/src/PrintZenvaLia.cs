@@ -298,11 +298,11 @@ namespace MELTAZA.ELNOREN.Printing
                     this.whichARPrintReport.LabelTextReplace("ValueWeight", "--");
                 }
 
-                // Notes come from the parent Job1 level, not the job itself. When absent,
+                // Notes come from the parent JobLevel level, not the job itself. When absent,
                 // ValueNotes is left untouched rather than set to "" or "--".
-                if (this.DataBlob.ParentValueExists(ParentDataLevel.Job1, "Notes"))
+                if (this.DataBlob.ParentValueExists(ParentDataLevel.JobLevel, "Notes"))
                 {
-                    this.whichARPrintReport.LabelTextReplace("ValueNotes", (this.DataBlob.GetParentValue(ParentDataLevel.Job1, "Notes")).ToString());
+                    this.whichARPrintReport.LabelTextReplace("ValueNotes", (this.DataBlob.GetParentValue(ParentDataLevel.JobLevel, "Notes")).ToString());
                 }
 
                 // CLeg StandMode / DualMode / Basic / Facelift

@@ -123,9 +123,9 @@ namespace MELTAZA.ELNOREN.Printing
 		/// </summary>
 		private void PrepareCompanyValueLabels()
 		{
-			reportPrinter.LabelTextReplace("ValueCustomersJobReference", Convert.ToString(DataBlob.GetParentValue( ParentDataLevel.DataBlobParent, "CustomersJobRef")));
+			reportPrinter.LabelTextReplace("ValueCustomersJobReference", Convert.ToString(DataBlob.GetParentValue( ParentDataLevel.JobLevel, "CustomersJobRef")));
 
-			DateTime dtSaved = (DateTime)DataBlob.GetParentValue( ParentDataLevel.DataBlobParent, "DateSaved", DateTime.MinValue );
+			DateTime dtSaved = (DateTime)DataBlob.GetParentValue( ParentDataLevel.JobLevel, "DateSaved", DateTime.MinValue );
 			// Both 1 Jan 1850 and DateTime.MinValue count as "never saved", and today's date is
 			// printed in their place.
 			if (dtSaved != new DateTime(1850,1,1) && dtSaved != DateTime.MinValue)
@@ -159,12 +159,12 @@ namespace MELTAZA.ELNOREN.Printing
 			}
 			
 			//Patient data(personal info)
-			reportPrinter.LabelTextReplace("ValueLastName", Convert.ToString(DataBlob.GetParentValue( ParentDataLevel.DataBlobPatient, "LastName", "" )));
-			reportPrinter.LabelTextReplace("ValueFirstName", Convert.ToString(DataBlob.GetParentValue( ParentDataLevel.DataBlobPatient, "FirstName", "" )));
+			reportPrinter.LabelTextReplace("ValueLastName", Convert.ToString(DataBlob.GetParentValue( ParentDataLevel.PatientLevel, "LastName", "" )));
+			reportPrinter.LabelTextReplace("ValueFirstName", Convert.ToString(DataBlob.GetParentValue( ParentDataLevel.PatientLevel, "FirstName", "" )));
 			
 			// The default is PatientGender.Unknown, which falls through to the blank branch below.
 			// Convert.ToInt32 accepts either a boxed enum or a stored integer.
-			object oGender = DataBlob.GetParentValue( ParentDataLevel.DataBlobPatient, "Gender", PatientGender.Unknown );
+			object oGender = DataBlob.GetParentValue( ParentDataLevel.PatientLevel, "Gender", PatientGender.Unknown );
 			if(oGender!=null && oGender!=System.DBNull.Value)
 			{
 				PatientGender gender = (PatientGender)Convert.ToInt32( oGender );
@@ -187,7 +187,7 @@ namespace MELTAZA.ELNOREN.Printing
 			}
 			
 			// The insurance number is printed under the caption that lblPatientReference shows.
-			object o = DataBlob.GetParentValue( ParentDataLevel.DataBlobPatient, "InsuranceNumber", "" );
+			object o = DataBlob.GetParentValue( ParentDataLevel.PatientLevel, "InsuranceNumber", "" );
 			if(o != null && o != System.DBNull.Value)
 			{
 				reportPrinter.LabelTextReplace("ValuePatientReference", o.ToString() );
@@ -203,7 +203,7 @@ namespace MELTAZA.ELNOREN.Printing
 			{	
 				// Date of birth and patient address are filled only for Final printouts. Every
 				// other type hides the controls tagged "Confidential" instead.
-				DateTime dtDOB = (DateTime)DataBlob.GetParentValue( ParentDataLevel.DataBlobPatient, "DateOfBirth", DateTime.MinValue );
+				DateTime dtDOB = (DateTime)DataBlob.GetParentValue( ParentDataLevel.PatientLevel, "DateOfBirth", DateTime.MinValue );
 				// The same 1850 and MinValue sentinels as the saved date mean "no date" here, but
 				// this field is left blank rather than set to today.
 				if (dtDOB != new DateTime(1850,1,1) && dtDOB != DateTime.MinValue)
@@ -247,12 +247,12 @@ namespace MELTAZA.ELNOREN.Printing
 			//customer data
 			
 			//General data
-			reportPrinter.LabelTextReplace("ValueCompanyName", Convert.ToString( DataBlob.GetParentValue( ParentDataLevel.DataBlobCompany, "CompanyName", "" ) ));
-			reportPrinter.LabelTextReplace("ValueCustomerNumber", Convert.ToString( DataBlob.GetParentValue( ParentDataLevel.DataBlobCompany, "CustomerNumber", "" ) ));
+			reportPrinter.LabelTextReplace("ValueCompanyName", Convert.ToString( DataBlob.GetParentValue( ParentDataLevel.CompanyLevel, "CompanyName", "" ) ));
+			reportPrinter.LabelTextReplace("ValueCustomerNumber", Convert.ToString( DataBlob.GetParentValue( ParentDataLevel.CompanyLevel, "CustomerNumber", "" ) ));
 				
 			// ValueCompanyCountry is written again in both branches of the companyAddressDetails
 			// check below, so that later write decides what is printed.
-			string sCountryID = Convert.ToString( DataBlob.GetParentValue( ParentDataLevel.DataBlobCompany, "CountryID", "" ) );
+			string sCountryID = Convert.ToString( DataBlob.GetParentValue( ParentDataLevel.CompanyLevel, "CountryID", "" ) );
 			reportPrinter.LabelTextReplace("ValueCompanyCountry", this.GetCountryDescription(sCountryID));
 
 
@@ -356,12 +356,12 @@ namespace MELTAZA.ELNOREN.Printing
 			reportPrinter.LabelTextReplace( "lblApplicationName", Convert.ToString( DataBlob.GetJobValue( "ApplicationName", "Data Station" )));
 	
 
-			reportPrinter.LabelTextReplace("ValuePatientLastName", Convert.ToString(DataBlob.GetParentValue( ParentDataLevel.DataBlobPatient, "LastName", "" )));			
+			reportPrinter.LabelTextReplace("ValuePatientLastName", Convert.ToString(DataBlob.GetParentValue( ParentDataLevel.PatientLevel, "LastName", "" )));			
 			//~~~~Address block~~~~
 			//General data
-			reportPrinter.LabelTextReplace("ValueCompanyName", Convert.ToString( DataBlob.GetParentValue( ParentDataLevel.DataBlobCompany, "CompanyName", "" ) ));
+			reportPrinter.LabelTextReplace("ValueCompanyName", Convert.ToString( DataBlob.GetParentValue( ParentDataLevel.CompanyLevel, "CompanyName", "" ) ));
 			reportPrinter.LabelTextReplace("ValueContact", Convert.ToString( DataBlob.GetPrintValue( "TechnicianFullName", "" ) ) );
-			reportPrinter.LabelTextReplace("ValueCustomerNumber", Convert.ToString( DataBlob.GetParentValue( ParentDataLevel.DataBlobCompany, "CustomerNumber", "" ) ));
+			reportPrinter.LabelTextReplace("ValueCustomerNumber", Convert.ToString( DataBlob.GetParentValue( ParentDataLevel.CompanyLevel, "CustomerNumber", "" ) ));
 
 			// The most recent order is the only order whose details reach the header.
 			IDataBlobOrderSection order = (IDataBlobOrderSection)DataBlob.GetMostRecentOrder();
@@ -649,9 +649,9 @@ namespace MELTAZA.ELNOREN.Printing
 				reportPrinter.LabelTextReplace( "lblPrintoutType", "" );
 			}
 
-			reportPrinter.LabelTextReplace("ValueCustomersJobReference", Convert.ToString(DataBlob.GetParentValue( ParentDataLevel.DataBlobParent, "CustomersJobRef")));
+			reportPrinter.LabelTextReplace("ValueCustomersJobReference", Convert.ToString(DataBlob.GetParentValue( ParentDataLevel.JobLevel, "CustomersJobRef")));
 
-			DateTime dtSaved = (DateTime)DataBlob.GetParentValue( ParentDataLevel.DataBlobParent, "DateSaved", DateTime.MinValue );
+			DateTime dtSaved = (DateTime)DataBlob.GetParentValue( ParentDataLevel.JobLevel, "DateSaved", DateTime.MinValue );
 			// Uses the same sentinel rule as the first page: 1850 or MinValue prints today's date.
 			if (dtSaved != new DateTime(1850,1,1) && dtSaved != DateTime.MinValue)
 			{
@@ -662,7 +662,7 @@ namespace MELTAZA.ELNOREN.Printing
 				reportPrinter.LabelTextReplace( "ValueDateModified", DateTime.Now.ToShortDateString() );
 			}
 			
-			reportPrinter.LabelTextReplace("ValueLastName", Convert.ToString(DataBlob.GetParentValue( ParentDataLevel.DataBlobPatient, "LastName", "" )));
+			reportPrinter.LabelTextReplace("ValueLastName", Convert.ToString(DataBlob.GetParentValue( ParentDataLevel.PatientLevel, "LastName", "" )));
 
 			//do we need to use our own logo?
 			if (customLogo != null)

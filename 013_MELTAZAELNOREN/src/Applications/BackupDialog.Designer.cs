@@ -34,7 +34,7 @@ namespace MELTAZA.ELNOREN.Applications
             this.obDataBaseBackup1.AppSettings = null;
             this.obDataBaseBackup1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(255)))));
             this.obDataBaseBackup1.ConnectionParameters = null;
-            this.obDataBaseBackup1.DBMS = MELTAZA.ELNOREN.Forms.Controls.DbmsSys.SqlServer;
+            this.obDataBaseBackup1.DBMS = MELTAZA.ELNOREN.Applications.DbmsSys.SqlServer;
             this.obDataBaseBackup1.Font = new System.Drawing.Font("Arial", 9F);
             this.obDataBaseBackup1.Location = new System.Drawing.Point(8, 4);
             this.obDataBaseBackup1.Name = "obDataBaseBackup1";

@@ -247,7 +247,7 @@ namespace MELTAZA.ELNOREN.Forms
             if (obAddress.Address != null)
             {
                 var invalidElems = new InvalidElements();
-                if (obAddress.ControlValuesValid(invalidElems) == ValidStatus.Valid)
+                if (obAddress.ControlValuesValid(invalidElems) == ValidStatus.VALID)
                 {
                     trueValue = true;
                 }

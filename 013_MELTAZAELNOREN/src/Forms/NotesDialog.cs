@@ -166,7 +166,7 @@ namespace MELTAZA.ELNOREN.Forms
         {
             if (this.zensaRexNote.ImageListModified)
             {
-                // The key comes from the enum name, e.g. "JOB_Images" for ParentDataLevel.JOB.
+                // The key comes from the enum name, e.g. "JobLevel_Images" for ParentDataLevel.JobLevel.
                 string varName = this.PaDataLvl.ToString() + "_Images";
                 // A null or empty list removes the key rather than storing an empty list.
                 if (this.zensaRexNote.ImageList != null &&
@@ -293,7 +293,7 @@ namespace MELTAZA.ELNOREN.Forms
             this.zensaRexNote.Name = "zensaRexNote";
             this.zensaRexNote.NotesText = "";
             this.zensaRexNote.ObTranslation = null;
-            this.zensaRexNote.ParentDatLvl = MELTAZA.ELNOREN.Data.ParentDataLevel.JOB;
+            this.zensaRexNote.ParentDatLvl = MELTAZA.ELNOREN.Data.ParentDataLevel.JobLevel;
             this.zensaRexNote.Size = new System.Drawing.Size(391, 320);
             this.zensaRexNote.TabIndex = 2;
             // 

@@ -355,9 +355,9 @@ namespace MELTAZA.ELNOREN.Forms
             if (jobTypeGroup != null)
             {
                 jobTypeName = jobTypeGroup.JobTypeName;
-                // A group with DeliverablesType.None is looked up as DigitalAndPrint. An empty job
+                // A group with DeliverablesType.unknown is looked up as DigitalAndPrint. An empty job
                 // type name skips the lookup, and the fields keep the previous values.
-                DeliverablesType deliverables = jobTypeGroup.DeliverablesType == DeliverablesType.None ? 
+                DeliverablesType deliverables = jobTypeGroup.DeliverablesType == DeliverablesType.unknown ? 
                                                     DeliverablesType.DigitalAndPrint : 
                                                     jobTypeGroup.DeliverablesType;
                 if (jobTypeName.Length > 0)

@@ -23,7 +23,7 @@ namespace MELTAZA.ELNOREN.Forms
         /// </summary>
         public ZensaRexNoteBlob()
         {
-            this.parentDatLvl = ParentDataLevel.Job;
+            this.parentDatLvl = ParentDataLevel.JobLevel;
             this.imageList = new List<IImages>();
         }
 
@@ -77,7 +77,7 @@ namespace MELTAZA.ELNOREN.Forms
                         this.txtNote.Text = note;
                     }
 
-                    // The key follows the level, e.g. "Job_Images" or "Patient_Images", so each
+                    // The key follows the level, e.g. "JobLevel_Images" or "PatientLevel_Images", so each
                     // level keeps its own image list in the blob's state.
                     string imagesKey = this.parentDatLvl.ToString() + "_Images";
                     object o = this.dataBlob.GetStateValue(imagesKey);
@@ -163,7 +163,7 @@ namespace MELTAZA.ELNOREN.Forms
             int retVal = -1;
             if (dataBlob != null)
             {
-                if (this.parentDatLvl == ParentDataLevel.Patient)
+                if (this.parentDatLvl == ParentDataLevel.PatientLevel)
                 {
                     object o = this.dataBlob.GetParentValue(this.parentDatLvl, "PatientID");
                     if (o is int)
@@ -171,7 +171,7 @@ namespace MELTAZA.ELNOREN.Forms
                         retVal = (int)o;
                     }
                 }
-                else if (this.parentDatLvl == ParentDataLevel.Job)
+                else if (this.parentDatLvl == ParentDataLevel.JobLevel)
                 {
                     object o = this.dataBlob.GetParentValue(this.parentDatLvl, "JobID");
                     if (o is int)

@@ -749,7 +749,7 @@ namespace MELTAZA.ELNOREN.Tools
 		/// <returns>an enum value for PatientGender</returns>
 		static public PatientGender ConvertToGender(object val)
 		{
-			PatientGender retValue = PatientGender.pgUnknown;
+			PatientGender retValue = PatientGender.Unknown;
 
 			//Checkfor null and DBNull
 			if( val != DBNull.Value )
@@ -768,10 +768,10 @@ namespace MELTAZA.ELNOREN.Tools
 						case 0:
 							break;
 						case 1:
-							retValue = PatientGender.pgFemale;
+							retValue = PatientGender.Female;
 							break;
 						case 2:
-							retValue = PatientGender.pgMale;
+							retValue = PatientGender.Male;
 							break;
 					}
 				}
@@ -783,10 +783,10 @@ namespace MELTAZA.ELNOREN.Tools
 						case 0:
 							break;
 						case 1:
-							retValue = PatientGender.pgFemale;
+							retValue = PatientGender.Female;
 							break;
 						case 2:
-							retValue = PatientGender.pgMale;
+							retValue = PatientGender.Male;
 							break;
 					}
 				}
@@ -800,10 +800,10 @@ namespace MELTAZA.ELNOREN.Tools
 						case 0:
 							break;
 						case 1:
-							retValue = PatientGender.pgMale;
+							retValue = PatientGender.Male;
 							break;
 						case 2:
-							retValue = PatientGender.pgFemale;
+							retValue = PatientGender.Female;
 							break;
 					}
 				}
@@ -814,11 +814,11 @@ namespace MELTAZA.ELNOREN.Tools
                     // encoding, not the byte one.
                     if (string.Compare(gendertype, "male", true) == 0 || gendertype == "2")
                     {
-                        retValue = PatientGender.pgMale;
+                        retValue = PatientGender.Male;
                     }
                     else if (string.Compare(gendertype, "female", true) == 0 || gendertype == "1")
                     {
-                        retValue = PatientGender.pgFemale;
+                        retValue = PatientGender.Female;
                     }
                 }
 			}
@@ -903,14 +903,14 @@ namespace MELTAZA.ELNOREN.Tools
 		/// <returns>an enum DeliverablesType value</returns>
 		static public DeliverablesType ConvertToDeliverablesType(object val)
 		{
-			DeliverablesType retVal = DeliverablesType.Unknown;
+			DeliverablesType retVal = DeliverablesType.unknown;
 
             if (val != DBNull.Value)
             {
 				if		( val is System.Int32 )
 				{
                     // Any int or short value is cast, even one with no named DeliverablesType
-                    // member; other types give Unknown.
+                    // member; other types give unknown.
                     retVal = (DeliverablesType)val;
 				}
                 else if (val is System.Int16)

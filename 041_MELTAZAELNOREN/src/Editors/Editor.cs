@@ -187,17 +187,17 @@ namespace MELTAZA.ELNOREN.Editors
 
         public virtual ValidStatus ControlValuesValid(OBForms.IInvalidElementCollection controls)
         {
-            return ValidStatus.Valid;
+            return ValidStatus.VALID;
         }
 
         protected virtual ValidStatus LocalJobDataValid(OBForms.IInvalidElementCollection controls)
         {
-            return ValidStatus.Valid;
+            return ValidStatus.VALID;
         }
 
         public virtual ValidStatus JobDataValid(OBForms.IInvalidElementCollection controls)
         {
-            ValidStatus status = ValidStatus.Valid;
+            ValidStatus status = ValidStatus.VALID;
 
             // RefreshJobLogic runs first because it decides requiresUpdate. A pending update from
             // another editor makes the result Invalid without calling LocalJobDataValid at all.
@@ -211,7 +211,7 @@ namespace MELTAZA.ELNOREN.Editors
             {
                 ValidStatus localStatus = LocalJobDataValid(controls);
                 // Any non-Valid local result replaces Valid, including Unspecified.
-                if (localStatus != ValidStatus.Valid)
+                if (localStatus != ValidStatus.VALID)
                 {
                     status = localStatus;
                 }
@@ -1282,7 +1282,7 @@ namespace MELTAZA.ELNOREN.Editors
             }
             else
             {
-                return ValidStatus.Valid;
+                return ValidStatus.VALID;
             }
         }
 

@@ -6,6 +6,6 @@ namespace MELTAZA.ELNOREN.Editors
 	public enum EmailReplyRequestType : short {
 		import = 0,
 		manufacturingReady = 1,
-		orderClosed = 2
+		SendStatusClosed = 2
 	}
 }

@@ -41,10 +41,12 @@ namespace MELTAZA.ELNOREN.Editors
         sdChangJobRef	= 0x40,
         sdSavePrint		= 0x80,
         /// <summary>
-        /// 0x100 is the highest bit used here and still fits in the Int16 base type; the next would
-        /// be 0x200.
+        /// Each member has a bit of its own; the highest, 0x800, still fits in the Int16 base type.
         /// </summary>
-        sdSaveManufacture = 0x100
+        sdSaveManufacture = 0x100,
+        Final = 0x200,
+        TargetDataBase = 0x400,
+        ZenvaLiaCancelEditor = 0x800
     }
 
     /// <summary>

@@ -568,7 +568,7 @@ namespace MELTAZA.ELNOREN.Editors
         /// <summary>
         /// Undefined until an editor answers; StatusFound separates "not answered" from an answer.
         /// </summary>
-        private ValidStatus validStatus=ValidStatus.Undefined;
+        private ValidStatus validStatus=ValidStatus.Unspecified;
         private string editorName = "";
         private string validityMessage = string.Empty;
 

@@ -12,20 +12,30 @@ namespace MELTAZA.ELNOREN.Applications
     /// </summary>
     public enum DbConnectionMethod
     {
-        defaultConnectionMethod = 0,
-        windowsAuthConnectionMethod = 1,
-        customConnectionMethod = 2
+        DefaultConnection = 0,
+        WaConnection = 1,
+        SqlConnection = 2
     }
 
     /// <summary>
-    /// Kept as ints through DatabaseSystem; unknown is -1 so that zero stays jet.
+    /// Kept as ints through DatabaseSystem; NA is -1. DBConnectionParameter starts at 0 for a
+    /// Compact file and takes 1 for SQL Server, so SqlServerCe is 0 and SqlServer is 1.
     /// </summary>
     public enum DbmsSys
     {
-        unknown = -1,
-        jet = 0,
-        sql = 1,
-        sqlce = 2
+        NA = -1,
+        jet = 2,
+        SqlServer = 1,
+        SqlServerCe = 0,
+        /// <summary>
+        /// The members below are used by their names: OBDA takes pocketpc.ToString() as the
+        /// database type of a Compact file, and the update manager passes DbProvider, OleDb and
+        /// AdsSql the same way.
+        /// </summary>
+        pocketpc = 3,
+        DbProvider = 4,
+        OleDb = 5,
+        AdsSql = 6
     }
 
     public interface IDBConnectionParameter

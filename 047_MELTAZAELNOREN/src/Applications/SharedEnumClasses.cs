@@ -1,22 +1,42 @@
 namespace MELTAZA.ELNOREN.Applications
 {
     /// <summary>
-    /// The first member, current, is the default value of an uninitialised ImageStatus.
+    /// The first member, Unchanged, is the default value of an uninitialised ImageStatus.
     /// </summary>
     public enum ImageStatus
     {
-        current,
-        deleted,
-        added,
+        Unchanged,
+        Deleted,
+        Added,
         unknwon
     }
 
     public enum SoftwareEdition
     {
-        unknown,
-        standard,
-        professional,
-        production
+        Unknown,
+        StandardEdition,
+        Professional,
+        Production,
+        Free,
+        MkPlus,
+        iQ,
+        MacsOx,
+        MilSoftOx,
+        Office,
+        Blockdoctor,
+        Blockdoctor_SCMC,
+        Blockdoctor_SCMC_Pens,
+        Base,
+        Analysis,
+        Author,
+        Classic,
+        Client,
+        Personal,
+        Enterprise,
+        NonCompanyWithPriceCode,
+        XBuilder,
+        SynoRa,
+        OBedhe
     }
 
    

@@ -13,12 +13,12 @@ namespace MELTAZA.ELNOREN.Forms
     /// </summary>
     public enum HandleExpanded
     {
-        none,
-        OptionalData,//UC_OrderDetailsOptionalData
-        PatientNote,//UC_OrderDetailsNotes.uc_PatientNote
-        JobNote,//UC_OrderDetailsNotes.uc_JobNote
-        GroupMember,//UC_OrderDetailsInformation.uc_GroupMember
-        OrderDetails,//UC_OrderDetailsInformation.uc_OrderDetailInformation
-        CustomerNote//UC_OrderDetailsNotes.uc_CustomerNote
+        None,
+        Optional,//UC_OrderDetailsOptionalData
+        PatientNotes,//UC_OrderDetailsNotes.uc_PatientNote
+        JobNotes,//UC_OrderDetailsNotes.uc_JobNote
+        Group,//UC_OrderDetailsInformation.uc_GroupMember
+        Order,//UC_OrderDetailsInformation.uc_OrderDetailInformation
+        CustomerNotes//UC_OrderDetailsNotes.uc_CustomerNote
     }
 }

@@ -7,6 +7,9 @@ namespace MELTAZA.ELNOREN.Printing
     {
         NotAnOrder = 0,
         Order = 1,
-        CopyOfOrder = 2
+        CopyOfOrder = 2,
+        Final = 3,
+        TrainingFile = 4,
+        DeliveryConfirm = 5
     }
 }

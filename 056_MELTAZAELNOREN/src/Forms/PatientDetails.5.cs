@@ -695,7 +695,7 @@ namespace MELTAZA.ELNOREN.Forms
                     {
                         PatientGender currentGender;
 
-                        // If neither radio button is checked, the gender is set to None.
+                        // If neither radio button is checked, the gender is set to Unknown.
                         if (radioFemale.Checked)
                         {
                             currentGender = PatientGender.Female;
@@ -706,7 +706,7 @@ namespace MELTAZA.ELNOREN.Forms
                         }
                         else
                         {
-                            currentGender = PatientGender.None;
+                            currentGender = PatientGender.Unknown;
                         }
                         CurrentPatient.Gender = currentGender;
                     }

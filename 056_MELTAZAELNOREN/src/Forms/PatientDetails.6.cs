@@ -258,19 +258,19 @@ namespace MELTAZA.ELNOREN.Forms
                 {
                     // Only images with an ImageID of zero or more are deleted. An image marked for
                     // deletion that has a negative ID is skipped.
-                    if (image.Status == ImageStatus.ToDelete && image.ImageID >= 0)
+                    if (image.Status == ImageStatus.Deleted && image.ImageID >= 0)
                     {
                         image.Owner = owner;
                         image.OwnerID = ownerID;
                         dsdl.ImageDelete(image);
                     }
 
-                    if (image.Status == ImageStatus.ToAdd)
+                    if (image.Status == ImageStatus.Added)
                     {
                         image.Owner = owner;
                         image.OwnerID = ownerID;
                         // Images for an owner with a negative ID are not added. Their status stays
-                        // ToAdd.
+                        // Added.
                         if (image.OwnerID >= 0)
                         {
                             dsdl.ImageAdd(image, true);
@@ -346,7 +346,7 @@ namespace MELTAZA.ELNOREN.Forms
             {
                 InvalidElements invalidCollection = new InvalidElements();
                 ValidStatus status = ControlValuesValid(invalidCollection);
-                if (status == ValidStatus.Yes)
+                if (status == ValidStatus.VALID)
                 {
                     isValid = true;
                 }

@@ -25,7 +25,7 @@ namespace MELTAZA.ELNOREN.Forms
         {
             // The three flags are mutually exclusive. An edition that matches none of them shows
             // no required markers at all, so nothing is validated as mandatory.
-            bool requireLastFirstName = (SynoRa.ValidSoftwareEdition == SoftwareEdition.Standard);
+            bool requireLastFirstName = (SynoRa.ValidSoftwareEdition == SoftwareEdition.StandardEdition);
             bool requireLastFirstNameGender = (SynoRa.ValidSoftwareEdition == SoftwareEdition.Professional);
             bool requireAll = (SynoRa.ValidSoftwareEdition == SoftwareEdition.Production);
             labelRequiredLastName.Visible = requireLastFirstName || requireLastFirstNameGender || requireAll;
@@ -694,14 +694,14 @@ namespace MELTAZA.ELNOREN.Forms
                         else if (this.IsStandardEdition())
                         {
                             // Standard and Classic entries
-                            if (plugin.SwEdition == SoftwareEdition.Standard || plugin.SwEdition == SoftwareEdition.Classic)
+                            if (plugin.SwEdition == SoftwareEdition.StandardEdition || plugin.SwEdition == SoftwareEdition.Classic)
                             {
                                 this.AddSmartGoupItem(plugin, groupsTable);
                             }
                         }
                         else if (this.IsProfessionalEdition())
                         {
-                            if (plugin.SwEdition == SoftwareEdition.Standard ||
+                            if (plugin.SwEdition == SoftwareEdition.StandardEdition ||
                                 plugin.SwEdition == SoftwareEdition.Classic  || 
                                 plugin.SwEdition == SoftwareEdition.Professional || 
                                 this.SmartGroupRequired(plugin, "jobimportedasbd4"))
@@ -949,7 +949,7 @@ namespace MELTAZA.ELNOREN.Forms
 							this.textLastName.Text = pd.LastName;
 							this.textInsurance.Text = pd.InsuranceNumber;
 							this.obNotePatient.NotesText = pd.Notes;
-							if (pd.Gender != PatientGender.Unspecified)
+							if (pd.Gender != PatientGender.Unknown)
 							{
 								if (pd.Gender == PatientGender.Female)
 								{
@@ -1058,7 +1058,7 @@ namespace MELTAZA.ELNOREN.Forms
 		/// </summary>
 		private ValidStatus ValidateFirstName(IInvalidElementCollection controls)
 		{
-			ValidStatus validStatus = ValidStatus.Success;
+			ValidStatus validStatus = ValidStatus.VALID;
 			if (this.labelRequiredFirstName.Visible)
 			{
 				if (this.textFirstName.Text.Trim().Length == 0)
@@ -1071,7 +1071,7 @@ namespace MELTAZA.ELNOREN.Forms
 		}
 		private ValidStatus ValidateGender(IInvalidElementCollection controls)
 		{
-			ValidStatus validStatus = ValidStatus.Success;
+			ValidStatus validStatus = ValidStatus.VALID;
 			if (this.labelRequiredGender.Visible)
 			{
 				if (this.radioFemale.Checked == false && this.radioMale.Checked == false)
@@ -1084,7 +1084,7 @@ namespace MELTAZA.ELNOREN.Forms
 		}
 		private ValidStatus ValidateLastName(IInvalidElementCollection controls)
 		{
-			ValidStatus validStatus = ValidStatus.Success;
+			ValidStatus validStatus = ValidStatus.VALID;
 			if (this.labelRequiredLastName.Visible)
 			{
 				if (this.textLastName.Text.Trim().Length == 0)

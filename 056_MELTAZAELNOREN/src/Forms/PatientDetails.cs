@@ -485,7 +485,7 @@ namespace MELTAZA.ELNOREN.Forms
 		{
 			// Stays Valid when the patient data panel is disabled, since nothing on it can be
 			// edited then.
-			ValidStatus controlsValid = ValidStatus.Valid;
+			ValidStatus controlsValid = ValidStatus.VALID;
 			if (panelPatientDataIsEnabled) {
 				// The last name is always checked; first name and gender are only required outside
 				// the Production edition.
@@ -684,7 +684,7 @@ namespace MELTAZA.ELNOREN.Forms
 		// ************************************************************
 		private static bool IsStandardEdition()
 		{
-			bool editionOk = SynoRa.ValidSoftwareEdition == SoftwareEdition.Standard;
+			bool editionOk = SynoRa.ValidSoftwareEdition == SoftwareEdition.StandardEdition;
 			return editionOk;
 		}
 		

@@ -343,7 +343,7 @@ namespace MELTAZA.ELNOREN.Printing
                 {
                     
                     //Get the country code from the App data blob
-                    string curCountryID = Convert.ToString(DataBlob.GetParentValue(ParentDataLevel.SystemState, "CountryID", ""));
+                    string curCountryID = Convert.ToString(DataBlob.GetParentValue(ParentDataLevel.CompanyLevel, "CountryID", ""));
 
                     //Get the OS data from the order blob
                     string sOSProductName = DataBlob.GetOrderValue("OSProductName", prevOrderID, "", package).ToString();
@@ -896,7 +896,7 @@ namespace MELTAZA.ELNOREN.Printing
             double PatientWeightLocal = PatientWeight;
 
             //work out the localised amounts
-            object countryID = (Convert.ToString(DataBlob.GetParentValue(ParentDataLevel.SystemState, "CountryID")));
+            object countryID = (Convert.ToString(DataBlob.GetParentValue(ParentDataLevel.CompanyLevel, "CountryID")));
 
             //Localise visible units
             string patientWeightString = "";

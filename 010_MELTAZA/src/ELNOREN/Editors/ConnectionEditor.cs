@@ -686,7 +686,7 @@ namespace MELTAZA.ELNOREN.Editors
             {
                 // cant save because there is no xml data to save (no connection)
                 controls.AddInvalidElement(GetTranslation(3019L));
-                return ValidStatus.NotValid;
+                return ValidStatus.Invalid;
             }
             return base.ControlValuesValid(controls);
         }

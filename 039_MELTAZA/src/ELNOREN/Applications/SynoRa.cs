@@ -84,7 +84,7 @@ namespace MELTAZA.ELNOREN.Applications
 						// the user keeps the basic feature set.
 						if (wobr.DoCheckLicense() == LicenceExpiryType.NotExpired)
 						{
-							aValidSoftwareEdition = SoftwareEdition.ProfessionalEdition;
+							aValidSoftwareEdition = SoftwareEdition.Professional;
 						}
 						else
 						{
@@ -98,7 +98,7 @@ namespace MELTAZA.ELNOREN.Applications
 						if (wobr.DoCheckLicense() == LicenceExpiryType.NotExpired &&
 							   wobr.ExpiryData == true)
 						{
-							aValidSoftwareEdition = SoftwareEdition.ProductionEdition;
+							aValidSoftwareEdition = SoftwareEdition.Production;
 						}
 						else
 						{
