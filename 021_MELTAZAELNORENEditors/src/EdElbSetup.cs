@@ -232,7 +232,7 @@ namespace MELTAZA.ELNOREN.Editors
             this.btnWzrdContinue.Text = "[wizard-continue]";
             this.btnWzrdContinue.UseVisualStyleBackColor = true;
             this.connProgCtrl1.BkgrClrDraveLia = ConnProgCtrl.eConnProgCtrlBkgrClr.ClrDraveLiaNormal;
-            this.connProgCtrl1.ConnectionState = eConnectionState.NotConnected;
+            this.connProgCtrl1.ConnectionState = eConnectionState.eCsDisconnected;
             this.connProgCtrl1.Location = new Point(0x182, 0x2c);
             this.connProgCtrl1.Name = "connProgCtrl1";
             this.connProgCtrl1.Size = new Size(30, 11);

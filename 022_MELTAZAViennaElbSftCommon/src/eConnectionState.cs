@@ -12,7 +12,7 @@ namespace MELTAZA.Vienna.ElbSftCommon
 			/// <summary>
 			/// Verbindung für Verbindungsaufbau wird gerade hergestellt (aber noch nicht abgebaut)
 			/// </summary>
-			eCsConnecting = 1,
+			eCsWorking = 1,
 			/// <summary>
 			/// Verbunden
 			/// </summary>

@@ -290,7 +290,7 @@ namespace MELTAZA.ELNOREN.Editors
             // connProgCtrl1
             // 
             this.connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.grey;
-            this.connProgCtrl1.ConnectionState = MELTAZA.Vienna.ElbSftCommon.eConnectionState.None;
+            this.connProgCtrl1.ConnectionState = MELTAZA.Vienna.ElbSftCommon.eConnectionState.eCsDisconnected;
             this.connProgCtrl1.Location = new System.Drawing.Point(510, 51);
             this.connProgCtrl1.Name = "connProgCtrl1";
             this.connProgCtrl1.Size = new System.Drawing.Size(30, 11);

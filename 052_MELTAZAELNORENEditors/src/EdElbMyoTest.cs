@@ -193,7 +193,7 @@ namespace MELTAZA.ELNOREN.Editors
 			// connProgCtrl1
 			// 
 			this.connProgCtrl1.BkgrClrGregerPauschitz = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.AUTOMATIC;
-			this.connProgCtrl1.ConnectionState = MELTAZA.Vienna.ElbSftCommon.eConnectionState.Disconnected;
+			this.connProgCtrl1.ConnectionState = MELTAZA.Vienna.ElbSftCommon.eConnectionState.eCsDisconnected;
 			this.connProgCtrl1.Location = new System.Drawing.Point(422, 176);
 			this.connProgCtrl1.Name = "connProgCtrl1";
 			this.connProgCtrl1.Size = new System.Drawing.Size(30, 11);

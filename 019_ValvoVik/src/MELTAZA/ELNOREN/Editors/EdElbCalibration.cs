@@ -280,7 +280,7 @@ namespace MELTAZA.ELNOREN.Editors
       // connProgCtrl1
       // 
       this.connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.clrBkgrWhite;
-      this.connProgCtrl1.ConnectionState = MELTAZA.Vienna.ElbSftCommon.eConnectionState.CS_INACTIVE;
+      this.connProgCtrl1.ConnectionState = MELTAZA.Vienna.ElbSftCommon.eConnectionState.eCsDisconnected;
       this.connProgCtrl1.Location = new System.Drawing.Point(553, 91);
       this.connProgCtrl1.Name = "connProgCtrl1";
       this.connProgCtrl1.Size = new System.Drawing.Size(30, 11);

@@ -299,7 +299,7 @@ namespace MELTAZA.ELNOREN.Editors
             // connProgCtrl1
             // 
             this.connProgCtrl1.BkgrClrGregerPauschitz = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.eCPBC_NoBkgrPainting;
-            this.connProgCtrl1.ConnectionState = MELTAZA.Vienna.ElbSftCommon.eConnectionState.csNotMceEditor;
+            this.connProgCtrl1.ConnectionState = MELTAZA.Vienna.ElbSftCommon.eConnectionState.eCsDisconnected;
             this.connProgCtrl1.Location = new System.Drawing.Point(609, 65);
             this.connProgCtrl1.Name = "connProgCtrl1";
             this.connProgCtrl1.Size = new System.Drawing.Size(30, 11);

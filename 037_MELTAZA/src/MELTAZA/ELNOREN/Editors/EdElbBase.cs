@@ -477,7 +477,7 @@ namespace MELTAZA.ELNOREN.Editors{
             }else{
                 OfflineDataProgramNameDisplay();
             }
-            ConProgrCtrl_StateSet(MELTAZA.Vienna.ElbSftCommon.eConnectionState.Offline);
+            ConProgrCtrl_StateSet(MELTAZA.Vienna.ElbSftCommon.eConnectionState.eCsDisconnected);
 
         }
         
@@ -633,10 +633,10 @@ namespace MELTAZA.ELNOREN.Editors{
             }
             set {
                 // The connection indicator of every tab is updated only when the value changes.
-                // Setting false shows Offline, even when the connection has just succeeded.
+                // Setting false shows eCsDisconnected, even when the connection has just succeeded.
                 if(m_bConnecting != value){ //set only if state changes!
                     m_bConnecting = value;
-                    ConProgrCtrl_StateSet(m_bConnecting == true ? MELTAZA.Vienna.ElbSftCommon.eConnectionState.Connecting : MELTAZA.Vienna.ElbSftCommon.eConnectionState.Offline);
+                    ConProgrCtrl_StateSet(m_bConnecting == true ? MELTAZA.Vienna.ElbSftCommon.eConnectionState.eCsWorking : MELTAZA.Vienna.ElbSftCommon.eConnectionState.eCsDisconnected);
                 }
             }
         }
@@ -2238,7 +2238,7 @@ namespace MELTAZA.ELNOREN.Editors{
             WizardClose();
             ConnectionEstablished();
             OnIdle_Start();
-            ConProgrCtrl_StateSet(MELTAZA.Vienna.ElbSftCommon.eConnectionState.Connected);
+            ConProgrCtrl_StateSet(MELTAZA.Vienna.ElbSftCommon.eConnectionState.eCsConnected);
 
             BoostStateSetEx(MELTAZA.TORTALIN.EMG.BoostState.Current);
 
@@ -2252,7 +2252,7 @@ namespace MELTAZA.ELNOREN.Editors{
         private void _ConnectionSuspended() {
             OnIdle_Stop();
             ConnectionSuspended();
-            ConProgrCtrl_StateSet(MELTAZA.Vienna.ElbSftCommon.eConnectionState.Offline);
+            ConProgrCtrl_StateSet(MELTAZA.Vienna.ElbSftCommon.eConnectionState.eCsDisconnected);
             if (emgWindow1 != null) {
                 // An EMG window showing the arm's live boost goes back to the default boost when
                 // offline. Imported boosts stay as they are.
