@@ -21,7 +21,7 @@ namespace MELTAZA.Vienna.OBComLib
         /// This default differs from the 9600 that ComPortSettings starts with.
         /// </summary>
         public const int BAUD_RATE = 9200;
-        public const ConnectionMethod CONNECTION_METHOD = ConnectionMethod.Direct;
+        public const ConnectionMethod CONNECTION_METHOD = ConnectionMethod.Usb;
         public const ConnectionType CONNECTION_TYPE = ConnectionType.COM;
        
     }

@@ -1873,7 +1873,7 @@ namespace MELTAZA.Vienna.OBComLib
                 isConnected = true;
 
                 // Set new timings. Bluetooth needs longer alive search interval
-                if (portSettings.ConnectionType == ConnectionType.LWL)
+                if (portSettings.ConnectionType == ConnectionType.Lwl)
                 {
                     DeviceTimeout = deviceSettings.Timings.Lwl.ConnectionTimeout;
                 }

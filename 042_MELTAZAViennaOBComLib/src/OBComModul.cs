@@ -1928,6 +1928,9 @@ namespace MELTAZA.Vienna.OBComLib
             AutoResumeNotPossible,
             ResumeNotAllowed,
             AutoDisconnectSuspendedNotPossible,
+            ControllerNotFoundError,
+            Timeout,
+            PortClosedError,
         }
         #endregion
     }

@@ -282,14 +282,14 @@ namespace MELTAZA.ELNOREN.Editors
 			this.com.DeviceSettings.ConnectionMonitoring = true;
 			this.com.PortSettings.ConnectionMethod = conMethode;
 			this.com.PortSettings.ConnectionType = conType;
-            if (conMethode == ConnectionMethod.Direct)
+            if (conMethode == ConnectionMethod.Usb)
             {
                 this.com.PortSettings.PortName = portName;
             }
             try
             {
                 result = this.com.Connect();
-                if (result == ErrorCode.NoneError)
+                if (result == ErrorCode.NoError)
                 {
                     StandbyHandler.PreventAutoStandby();
                 }
@@ -456,41 +456,41 @@ namespace MELTAZA.ELNOREN.Editors
         {
 			switch (connectionState)
 			{
-				case ComConnectionState.BtBluetoothDown:
+				case ComConnectionState.BT_BluetoothDown:
 					return ZenvaLiaConnectionState.BT_BluetoothDown;
-				case ComConnectionState.BtBluetoothUp:
+				case ComConnectionState.BT_BluetoothUp:
 					return ZenvaLiaConnectionState.BT_BluetoothUp;
-				case ComConnectionState.BtCallingDevice:
+				case ComConnectionState.BT_CallingDevice:
 					return ZenvaLiaConnectionState.BT_CallingDevice;
-				case ComConnectionState.BtCancelCallDevice:
+				case ComConnectionState.BT_CancelCallDevice:
 					return ZenvaLiaConnectionState.BT_CancelCallDevice;
-				case ComConnectionState.BtCancelGetNames:
+				case ComConnectionState.BT_CancelGetNames:
 					return ZenvaLiaConnectionState.BT_CancelGetNames;
-				case ComConnectionState.BtCancelInquiry:
+				case ComConnectionState.BT_CancelInquiry:
 					return ZenvaLiaConnectionState.BT_CancelInquiry;
-				case ComConnectionState.BtClosingBluetooth:
+				case ComConnectionState.BT_ClosingBluetooth:
 					return ZenvaLiaConnectionState.BT_ClosingBluetooth;
-				case ComConnectionState.BtClosingOldConnection:
+				case ComConnectionState.BT_ClosingOldConnection:
 					return ZenvaLiaConnectionState.BT_ClosingOldConnection;
-				case ComConnectionState.BtConfigureDongle:
+				case ComConnectionState.BT_ConfigureDongle:
 					return ZenvaLiaConnectionState.BT_ConfigureDongle;
-				case ComConnectionState.BtConnectingDongle:
+				case ComConnectionState.BT_ConnectingDongle:
 					return ZenvaLiaConnectionState.BT_ConnectingDongle;
-				case ComConnectionState.BtForceCmdMode:
+				case ComConnectionState.BT_ForceCmdMode:
 					return ZenvaLiaConnectionState.BT_ForceCmdMode;
-				case ComConnectionState.BtGetNames:
+				case ComConnectionState.BT_GetNames:
 					return ZenvaLiaConnectionState.BT_GetNames;
-				case ComConnectionState.BtHoldingConnection:
+				case ComConnectionState.BT_HoldingConnection:
 					return ZenvaLiaConnectionState.BT_HoldingConnection;
-				case ComConnectionState.BtInquiry:
+				case ComConnectionState.BT_Inquiry:
 					return ZenvaLiaConnectionState.BT_Inquiry;
-				case ComConnectionState.BtResettingDongle:
+				case ComConnectionState.BT_ResettingDongle:
 					return ZenvaLiaConnectionState.BT_ResettingDongle;
-				case ComConnectionState.BtSelectDevice:
+				case ComConnectionState.BT_SelectDevice:
 					return ZenvaLiaConnectionState.BT_SelectDevice;
-				case ComConnectionState.BtSwitchingToCmdMode:
+				case ComConnectionState.BT_SwitchingToCmdMode:
 					return ZenvaLiaConnectionState.BT_SwitchingToCmdMode;
-				case ComConnectionState.BtSwitchingToDataMode:
+				case ComConnectionState.BT_SwitchingToDataMode:
 					return ZenvaLiaConnectionState.BT_SwitchingToDataMode;
 				case ComConnectionState.Connected:
 					return ZenvaLiaConnectionState.Connected;

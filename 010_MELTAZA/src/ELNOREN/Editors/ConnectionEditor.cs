@@ -8,6 +8,7 @@ using MELTAZA.Vienna.Forms.Controls;
 using MELTAZA.Vienna.Multilanguage;
 using MELTAZA.Vienna.OBComLib;
 using MELTAZA.Vienna.OBComLib.Common;
+using ErrorCode = MELTAZA.Vienna.OBComLib.OBComModul.ErrorCode;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -43,7 +44,7 @@ namespace MELTAZA.ELNOREN.Editors
         private Panel pInfo;
         private BatteryState batteryState;
         private PictureBox pbHelp;
-        private ConnectionState connectionState;
+        private MELTAZA.ELNOREN.Editors.ZenvaLiaControls.ConnectionState connectionState;
         private FrmSafetyCritical box_info = new FrmSafetyCritical(SafetyCriticalDialogType.OKOnly);
         private FrmSafetyCritical box_warning = new FrmSafetyCritical(SafetyCriticalDialogType.OKCancel);
 
@@ -499,30 +500,30 @@ namespace MELTAZA.ELNOREN.Editors
                         if (!ebManual.Expanded || cbManualCom.SelectedItem == null)
                         {
                             // search if only bluetooth is possible (no paramters delivered)
-                            conRes = BackgroundEditor.Me.OpenConnection(ConnectionMethod.Search, ConnectionType.Bluetooth);
+                            conRes = BackgroundEditor.Me.OpenConnection(ConnectionMethod.Bluetooth, ConnectionType.Bluetooth);
                         }
                         else
                         {
                             // search for the connection by comport name delivered, with second search by connection type if searching by Port didn't work
-                            conRes = BackgroundEditor.Me.OpenConnection(ConnectionMethod.Port, ConnectionType.Bluetooth, cbManualCom.SelectedItem.ToString(), true);
+                            conRes = BackgroundEditor.Me.OpenConnection(ConnectionMethod.Usb, ConnectionType.Bluetooth, cbManualCom.SelectedItem.ToString(), true);
                         }
                     }
                     else
                     {
                         if (!ebManual2.Expanded || cbManualCom2.SelectedItem == null)
                         {
-                            conRes = BackgroundEditor.Me.OpenConnection(ConnectionMethod.Search, ConnectionType.USB);
+                            conRes = BackgroundEditor.Me.OpenConnection(ConnectionMethod.Bluetooth, ConnectionType.Lwl);
                         }
                         else
                         {
                             // search for the connection by comport name delivered, with second search by connection type if searching by Port didn't work
-                            conRes = BackgroundEditor.Me.OpenConnection(ConnectionMethod.Port, ConnectionType.USB, cbManualCom2.SelectedItem.ToString(), true);
+                            conRes = BackgroundEditor.Me.OpenConnection(ConnectionMethod.Usb, ConnectionType.Lwl, cbManualCom2.SelectedItem.ToString(), true);
                         }
                     }
                     // The progress bar is shown before the result is checked and hidden again on
                     // failure, so it appears only while a started connect is pending.
                     pbConnectionProgress.Visible = pbConnectionProgress2.Visible = true;
-                    if (conRes == ErrorCode.Success)
+                    if (conRes == ErrorCode.NoError)
                     {
                         btnTmp.Text = GetTranslation(112L);
                         connectPressed = true;

@@ -3637,10 +3637,10 @@ namespace MELTAZA.ELNOREN.Editors{
                     case MELTAZA.Vienna.OBComLib.ConnectionState.Disconnecting:
                         DlgProgressInfoOBBAPortInvoke(m_oElb.OBBAport, (int)MELTAZA.Vienna.ElbSftCommon.eOBBAinfo.eOBBAinfoDisconnectedByUser, "");
                         break;
-                    case MELTAZA.Vienna.OBComLib.ConnectionState.SelectionOfBtDevice:
+                    case MELTAZA.Vienna.OBComLib.ConnectionState.BT_SelectDevice:
                         OBBAselectBtDevice();
                         break;
-                    case MELTAZA.Vienna.OBComLib.ConnectionState.SwitchingToDataMode:
+                    case MELTAZA.Vienna.OBComLib.ConnectionState.BT_SwitchingToDataMode:
                         this.m_oElb.OBBA_Switched2DataMode();
                         LastDevice_InvokeSave(); // only for "a" ValvoVik editor
                         break;

@@ -115,13 +115,13 @@ namespace MELTAZA.Vienna.GarsaNixLib
       else
         cmbSpeed.SelectedIndex = 0;
 
-      if (comModul.PortSettings.ConnectionMethod == MELTAZA.Vienna.GarsaNixLib.Common.ConnectionMethod.ComAuto)
+      if (comModul.PortSettings.ConnectionMethod == MELTAZA.Vienna.OBComLib.Common.ConnectionMethod.Bluetooth)
         radioAutoConnect.Checked = true;
       else
         radioManualConnect.Checked = true;
 
       // Index 0 is the "Bluetooth" page; any other connection type selects the cable page.
-      if (comModul.PortSettings.ConnectionType == MELTAZA.Vienna.GarsaNixLib.Common.ConnectionType.BlueTooth)
+      if (comModul.PortSettings.ConnectionType == MELTAZA.Vienna.OBComLib.Common.ConnectionType.Bluetooth)
         tabControl1.SelectedIndex = 0;
       else
         tabControl1.SelectedIndex = 1;
@@ -359,21 +359,21 @@ namespace MELTAZA.Vienna.GarsaNixLib
       {
         if (radioAutoConnect.Checked)
         {
-          comModul.PortSettings.ConnectionMethod = MELTAZA.Vienna.GarsaNixLib.Common.ConnectionMethod.ComAuto;
+          comModul.PortSettings.ConnectionMethod = MELTAZA.Vienna.OBComLib.Common.ConnectionMethod.Bluetooth;
         }
         else if (radioManualConnect.Checked)
         {
-          comModul.PortSettings.ConnectionMethod = MELTAZA.Vienna.GarsaNixLib.Common.ConnectionMethod.ComManual;
+          comModul.PortSettings.ConnectionMethod = MELTAZA.Vienna.OBComLib.Common.ConnectionMethod.Usb;
         }
 
         // Picks the connection type by the page caption, not by TAB_INDEX_BLUETOOTH.
         if (tabControl1.TabPages[tabControl1.SelectedIndex].Text == "Bluetooth")
         {
-          comModul.PortSettings.ConnectionType = MELTAZA.Vienna.GarsaNixLib.Common.ConnectionType.BlueTooth;
+          comModul.PortSettings.ConnectionType = MELTAZA.Vienna.OBComLib.Common.ConnectionType.Bluetooth;
         }
         else
         {
-          comModul.PortSettings.ConnectionType = MELTAZA.Vienna.GarsaNixLib.Common.ConnectionType.COM;
+          comModul.PortSettings.ConnectionType = MELTAZA.Vienna.OBComLib.Common.ConnectionType.COM;
         }
         comModul.PortSettings.PortName = cmbPort.Text;
         // Int32.Parse throws if the speed box holds text that is not a number.
@@ -400,7 +400,7 @@ namespace MELTAZA.Vienna.GarsaNixLib
         GarsaNixModul.ErrorCode returnCode = comModul.Connect();
         switch (returnCode)
         {
-          case GarsaNixModul.ErrorCode.OK:
+          case GarsaNixModul.ErrorCode.NoError:
             // Shows Cancel at once. Later state events set the caption again through
             // UpdateButtonText.
             tmpButton.Text = ButtonText[BTN_TEXT_IDX_CANCEL];
