@@ -248,10 +248,10 @@ namespace MELTAZA.Vienna.OBComLib
                             && connectingViaDongle == true)
                         {
                             Channel.ChannelStatusChange state = new Channel.ChannelStatusChange();
-                            state.SourceStatus = DataSourceStatus.CommPortOpen;
+                            state.SourceStatus = DataSourceStatus.Ready;
                             // The status object built above is never passed on. Only ConnectionOK
                             // is fired.
-                            base.fireConnectionState(Channel, DeviceConnectionState.ConnectionOK);
+                            base.fireConnectionState(Channel, DeviceConnectionState.Connected);
                         }
                         processed = true;
                     }

@@ -62,7 +62,7 @@ namespace MELTAZA.Vienna.OBComLib
 			{
 				// waiting to receive byte 10h (limiter)
 				case 0: 
-					if (match.Receive(data) == ProtocolControl.ItemCompleted)
+					if (match.Receive(data) == ProtocolControl.Finished)
 					{
 						iStep++;
 
@@ -70,13 +70,13 @@ namespace MELTAZA.Vienna.OBComLib
 						// carries exactly 16 data bytes.
 						buffer.BufferSize = 16;
 
-						return StreamControl.EnlargeMaxProtSize;
+						return StreamControl.FrameStart;
 					}
 					break;
 
 				// receive protocol data
 				case 1: 
-					if (buffer.Receive(data) == ProtocolControl.ItemCompleted) {iStep++;}
+					if (buffer.Receive(data) == ProtocolControl.Finished) {iStep++;}
                 
 					break;
 
@@ -91,7 +91,7 @@ namespace MELTAZA.Vienna.OBComLib
 					else
 					{
 						iStep = 0;
-						return StreamControl.ProtocolError; 
+						return StreamControl.Abort; 
 					}
 					break;
 			}// switch
@@ -129,7 +129,7 @@ namespace MELTAZA.Vienna.OBComLib
 					MELTAZA.Vienna.OBComLib.Common.StdLogFile.LogFile.Log("Dump");
 				}
 
-				return StreamControl.StandardStreamReceiving;
+				return StreamControl.FrameOk;
 
 			}//protocol completed
 

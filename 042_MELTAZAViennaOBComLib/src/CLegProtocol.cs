@@ -82,7 +82,7 @@ namespace MELTAZA.Vienna.OBComLib
 			{
 				// waiting to receive byte 10h (limiter)
 				case 0: 
-					if (match.Receive(data) == ProtocolControl.ItemCompleted) {iStep++;}
+					if (match.Receive(data) == ProtocolControl.Finished) {iStep++;}
 					// In step 0 every byte returns at once, so the repeat loop only comes into
 					// play for the fixed-length completion.
 					return StreamControl.NoAction;
@@ -98,7 +98,7 @@ namespace MELTAZA.Vienna.OBComLib
 
 						iStep++;
 
-						return StreamControl.EnlargeMaxProtSize;
+						return StreamControl.FrameStart;
 					}
 					else
 						iStep = 0;
@@ -178,7 +178,7 @@ namespace MELTAZA.Vienna.OBComLib
 					Parent.ProtocolReceived(ev);
 				}
 
-				return StreamControl.StandardStreamReceiving;
+				return StreamControl.FrameOk;
 
 			}//protocol completed
 

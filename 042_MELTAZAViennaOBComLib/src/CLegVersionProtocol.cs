@@ -79,7 +79,7 @@ namespace MELTAZA.Vienna.OBComLib
 			{
 				// waiting to receive byte 10h (limiter)
 				case 0: 
-					if (match.Receive(data) == ProtocolControl.ItemCompleted) {iStep++;}
+					if (match.Receive(data) == ProtocolControl.Finished) {iStep++;}
 					break;
 
 					// receive protocol command 
@@ -96,7 +96,7 @@ namespace MELTAZA.Vienna.OBComLib
 
 						iStep++;
 
-						return StreamControl.EnlargeMaxProtSize;
+						return StreamControl.FrameStart;
 					}
 					else
 						iStep = 0;
@@ -105,7 +105,7 @@ namespace MELTAZA.Vienna.OBComLib
 
 				// receive protocol data
 				case 2: 
-					if (buffer.Receive(data) == ProtocolControl.ItemCompleted) {iStep++;}
+					if (buffer.Receive(data) == ProtocolControl.Finished) {iStep++;}
 					break;
 
 				// validate received protocol
@@ -145,7 +145,7 @@ namespace MELTAZA.Vienna.OBComLib
 					Parent.ProtocolReceived(ev);
 				}
 
-				return StreamControl.StandardStreamReceiving;
+				return StreamControl.FrameOk;
 
 			}//protocol completed
 

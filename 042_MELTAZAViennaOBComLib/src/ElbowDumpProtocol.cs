@@ -56,7 +56,7 @@ namespace MELTAZA.Vienna.OBComLib
         public override StreamControl OnByteReceived(IVirtualDataSource sender, byte data)
         {
             bool acceptValidatorInProtocol = true;
-            StreamControl sc = StreamControl.BAD_STREAM_ORDER;
+            StreamControl sc = StreamControl.NoAction;
 
             switch (iStep)
             {
@@ -67,15 +67,15 @@ namespace MELTAZA.Vienna.OBComLib
                     if (data == 0xff)    // waiting for ENQ
                     {
                         iStep++;
-                        sc = StreamControl.ACCEPTED;
+                        sc = StreamControl.FrameStart;
                     }
                     else
-                        return StreamControl.BAD_STREAM_ORDER;
+                        return StreamControl.NoAction;
                     break;
 
                 case 1:
                     // A length byte outside 3..19 keeps the parser at step 1 and returns
-                    // BAD_STREAM_ORDER, so the next byte is read as a length again.
+                    // NoAction, so the next byte is read as a length again.
                     if (data > 2 && data <= MAX_PROT_SIZE)
                     {
                         if (data != MAX_PROT_SIZE) {
@@ -97,14 +97,14 @@ namespace MELTAZA.Vienna.OBComLib
                     break;
 
                 case 2:
-                    if (buffer.Receive(data) == ProtocolControl.RECEIVED_OK)
+                    if (buffer.Receive(data) == ProtocolControl.Finished)
                         iStep++;
                     break;
 
                 case 3:
                     // The checksum byte itself is kept out of the running sum.
                     acceptValidatorInProtocol = false;
-                    if (validator.Receive(data) == ProtocolControl.RECEIVED_OK)
+                    if (validator.Receive(data) == ProtocolControl.Finished)
                         iStep++;
                     break;
             }
@@ -123,7 +123,7 @@ namespace MELTAZA.Vienna.OBComLib
                     ProtocolEvent e = new ElbowDumpProtocolEvent (Parent, this, buffer);
                     Parent.ProtocolReceived(e);
                     protocolCount++;
-                    sc = StreamControl.PROT_COMPLETED;
+                    sc = StreamControl.FrameOk;
                 }
                 else
                 {
@@ -131,7 +131,7 @@ namespace MELTAZA.Vienna.OBComLib
                     // on the next 0xff.
                     CsErrorProtocolEvent e = new CsErrorProtocolEvent(Parent, this, null);
                     Parent.ProtocolReceived(e);
-                    sc = StreamControl.PROT_COMPLETED;
+                    sc = StreamControl.FrameOk;
                 }
             }
 

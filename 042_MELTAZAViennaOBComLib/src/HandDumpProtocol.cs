@@ -76,7 +76,7 @@ namespace MELTAZA.Vienna.OBComLib
 		public override StreamControl OnByteReceived(IVirtualDataSource sender, byte data)
 		{
 			bool bValidate = true;
-			StreamControl rVal = StreamControl.Discard;
+			StreamControl rVal = StreamControl.NoAction;
 			switch(iStep)
 			{
             case 0:
@@ -88,7 +88,7 @@ namespace MELTAZA.Vienna.OBComLib
                     rVal = StreamControl.FrameStart;
                 }
                 else
-                    return StreamControl.Discard;
+                    return StreamControl.NoAction;
                 break;
 			case 1:
                 // Only lengths 3 to 20 are accepted. Example: length 5 sizes the buffer to 5,

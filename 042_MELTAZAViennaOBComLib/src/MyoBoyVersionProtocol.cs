@@ -104,7 +104,7 @@ namespace MELTAZA.Vienna.OBComLib
 
         public override StreamControl OnByteReceived(IVirtualDataSource sender, byte data)
         {
-            StreamControl rVal = StreamControl.Discard;
+            StreamControl rVal = StreamControl.NoAction;
 
 
             switch (iStep)
@@ -134,7 +134,7 @@ namespace MELTAZA.Vienna.OBComLib
 
                     }
                     else
-                        return StreamControl.Discard;
+                        return StreamControl.NoAction;
                     break;
                 case 1:
                     if (buffer.Receive(data) == ProtocolControl.Finished)

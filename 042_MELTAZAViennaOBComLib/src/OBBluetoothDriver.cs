@@ -1772,7 +1772,7 @@ namespace MELTAZA.Vienna.OBComLib
             {
                 // A port that fails to open clears openingPortForAnyCom before Disconnect, so the
                 // close path is not blocked by the flag.
-                if (status.SourceStatus == DataSourceStatus.Failed)
+                if (status.SourceStatus == DataSourceStatus.OpenFailed)
                 {
                     this.openingPortForAnyCom = false;
 
@@ -1868,7 +1868,7 @@ namespace MELTAZA.Vienna.OBComLib
                 return;
             }
 
-            if (state == DeviceConnectionState.LinkActive)
+            if (state == DeviceConnectionState.Connected)
             {
                 isConnected = true;
 
@@ -1900,7 +1900,7 @@ namespace MELTAZA.Vienna.OBComLib
 
                 SetConnectionState(ConnectionState.Connected);
             }
-            else if (state == DeviceConnectionState.LinkDead)
+            else if (state == DeviceConnectionState.Timeout)
             {
                 // A dead link during suspend is expected and is not reported as DeviceLost.
                 if ((connectionState != ConnectionState.Suspended) &&

@@ -49,16 +49,16 @@ namespace MELTAZA.Vienna.OBComLib
         public override StreamControl OnByteReceived(IVirtualDataSource sender, byte data)
         {
             if (!Enabled)
-                return StreamControl.BAD_STREAM_ORDER;
+                return StreamControl.NoAction;
 
-            StreamControl sc = StreamControl.BAD_STREAM_ORDER;
+            StreamControl sc = StreamControl.NoAction;
             
             switch(state)
             {
                 case 0: 
                     buffer.Receive(data);
                     state = 1;
-                    sc = StreamControl.ACCEPTED;
+                    sc = StreamControl.FrameStart;
                     // A CR as the first byte goes straight to waiting for LF.
                     if (data == 0x0d)   //<CR> 
                     {
@@ -79,7 +79,7 @@ namespace MELTAZA.Vienna.OBComLib
                     if (data == 0x0a)   //<LF>
                     {
                       state = 3;
-                      sc = StreamControl.PROT_COMPLETED;
+                      sc = StreamControl.FrameOk;
                     }
                     else
                     if (data == 0x0d)   //-- additionally accept another <CR>--keybyte 0x0D = 13!

@@ -417,8 +417,8 @@ namespace MELTAZA.Vienna.OBComLib
                             && connectingViaDongle == true)
                         {
                             Channel.ChannelStatusChange state = new Channel.ChannelStatusChange();
-                            state.SourceStatus = DataSourceStatus.CommPortOpen;
-                            base.fireConnectionState(Channel, DeviceConnectionState.ConnectionOK);
+                            state.SourceStatus = DataSourceStatus.Ready;
+                            base.fireConnectionState(Channel, DeviceConnectionState.Connected);
                         }
                     }
                     else

@@ -171,9 +171,9 @@ namespace MELTAZA.Vienna.OBComLib
 
 		public override StreamControl OnByteReceived(IVirtualDataSource sender, byte data)
 		{
-			if(!base.Enabled) return StreamControl.Discard;
+			if(!base.Enabled) return StreamControl.NoAction;
 			bool bValidate = true;
-			StreamControl rVal = StreamControl.Discard;
+			StreamControl rVal = StreamControl.NoAction;
 
 			switch(iStep)
 			{
@@ -194,7 +194,7 @@ namespace MELTAZA.Vienna.OBComLib
                         }
                     }
                     else
-                        return StreamControl.Discard;
+                        return StreamControl.NoAction;
                     break;
                 case 1:
                     if (buffer.Receive(data) == ProtocolControl.Finished)
@@ -227,7 +227,7 @@ namespace MELTAZA.Vienna.OBComLib
                         Parent, this, null);
                     Parent.ProtocolReceived(e);
 
-                    rVal = StreamControl.FrameError;
+                    rVal = StreamControl.Abort;
                 }
                 else
                 {

@@ -14,11 +14,12 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 		/// Numeric values are explicit and may be stored or compared, so keep them when adding
 		/// members.
 		/// </summary>
-		Connected = 0,
+		Ready = 0,
 		Lost = 1,
 		Closed = 2,
 		Opening = 3,
-		OpenFailed = 4
+		OpenFailed = 4,
+		Paused = 5
 	}
 
 	/// <summary>
@@ -27,7 +28,9 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 	public enum CheckAliveMethod
 	{
 		WhenNeeded = 0,
-		Continous = 1
+		Continous = 1,
+		/// <summary>Received frames count as life signs, as with WhenNeeded.</summary>
+		AckFrame = 2
 	}
 
 	public interface IVirtualDataSource

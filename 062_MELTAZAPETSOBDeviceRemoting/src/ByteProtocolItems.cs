@@ -34,7 +34,7 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 	}
 
 	/// <summary>
-	/// Collects exactly BufferSize bytes, then reports Next. A size of 0 finishes immediately
+	/// Collects exactly BufferSize bytes, then reports Finished. A size of 0 finishes immediately
 	/// without storing anything.
 	/// </summary>
 	public class BufferProtocolItem : ProtocolItem
@@ -125,7 +125,7 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 		{
 			if (this.BufferSize == 0)
 			{
-				return ProtocolControl.Next;
+				return ProtocolControl.Finished;
 			}
 			stream.WriteByte(data);
 			// The length can exceed BufferSize only when BufferSize was lowered below the
@@ -143,7 +143,7 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 					stream.Position = 0;	// Sets up the memory stream for use
 					OnBufferComplete();
 				}
-				return ProtocolControl.Next;
+				return ProtocolControl.Finished;
 			}
 			return ProtocolControl.None;
 		}
@@ -171,7 +171,7 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 		}
 	}
 	/// <summary>
-	/// Matches a fixed byte sequence fed one byte at a time and reports Next when the last byte of
+	/// Matches a fixed byte sequence fed one byte at a time and reports Finished when the last byte of
 	/// the sequence arrives.
 	/// </summary>
 	public class ByteMatchProtocolItem : ProtocolItem
@@ -220,7 +220,7 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 				if (iTruthCount == matchBytes.Length)
 				{
 					iTruthCount = 0;
-					return ProtocolControl.Next;
+					return ProtocolControl.Finished;
 				}
 			}
 			else 

@@ -13,7 +13,7 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 	public enum ProtocolControl 
 	{
 		/// <summary>No action to be taken.</summary>
-		None, Next, Abort
+		None, Finished, Abort
 	}
 
 	/// <summary>
@@ -23,15 +23,15 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 	public enum StreamControl 
 	{ 
 		/// <summary>No action mode.</summary>
-		None, 
+		NoAction, 
 		/// <summary>Acquire exclusive control of the channel.</summary>
-		Acquire, 
+		FrameStart, 
 		/// <summary>Release exclusive control of the channel.</summary>
 		Release, 
 		/// <summary>Stop parsing and throw away any data in the current buffer.</summary>
 		Abort, 
 		/// <summary>End of protocol.</summary>
-		Complete 
+		FrameOk 
 	}
 
 	/// <summary>
@@ -57,7 +57,11 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 		/// <summary>Look for a collection of matches.</summary>
 		Match, 
 		/// <summary>Look for a single match.</summary>
-		Exclusive 
+		Exclusive, 
+		/// <summary>Filter for a single port (not inverted, as Exclusive is).</summary>
+		Single = 2,
+		/// <summary>Filter for all matching ports.</summary>
+		Max = 3
 	} 
 
 	/// <summary>
@@ -66,7 +70,9 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 	public enum MatchMethod
 	{
 		Or = 0,
-		And = 1
+		And = 1,
+		/// <summary>Matches port names (OBComModul's filters); tokens combine as with Or.</summary>
+		Names = 2
 	}
 
 	/// <summary>
@@ -83,14 +89,14 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 		DeviceClassID = 2,
 		SerialNumber = 4,
 		VendorID = 8,
-		HardwareVersionSmaller = 16,
-		HardwareVersionExact = 32,
+		HardwareVersionLess = 16,
+		HardwareVersionEqual = 32,
 		HardwareVersionGreater = 64,
-		SoftwareVersionSmaller = 128,
-		SoftwareVersionExact = 256,
+		SoftwareVersionLess = 128,
+		SoftwareVersionEqual = 256,
 		SoftwareVersionGreater = 512,
 		PersistDevice = 16777216,
-		DetectWrongDevice = 33554432
+		VerifyCheck = 33554432
 	}
 
 	/// <summary>delegate for exceptions raised by a device remoting channel</summary>

@@ -361,10 +361,10 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 								foreach (Protocol protocol in protocols)
 								{
 									StreamControl control = protocol.OnByteReceived(sender, bytes[j]);
-									if ( control == StreamControl.Acquire )
+									if ( control == StreamControl.FrameStart )
 									{
 										// The first protocol in collection order that answers
-										// Acquire takes the byte. The source is told a protocol is
+										// FrameStart takes the byte. The source is told a protocol is
 										// in progress so it can report a timeout.
 										currentProtocol = protocol;	// Potential protocol locked on
 										acquirePosition = j;
@@ -384,7 +384,7 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 								StreamControl control = currentProtocol.OnByteReceived(sender, bytes[j]);
 								switch (control)
 								{
-									case StreamControl.Complete:
+									case StreamControl.FrameOk:
 										if (BufferSize > 0)
 										{
 											// The completed message and everything before it are

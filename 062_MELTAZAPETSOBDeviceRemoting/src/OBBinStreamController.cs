@@ -337,7 +337,7 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 					// sent to a freshly opened device.
 					transmitQueue.Clear();
 					bOpenSuccess = true;
-					if (OnStatusChange_ != null) OnStatusChange_(this, DataSourceStatus.Connected);
+					if (OnStatusChange_ != null) OnStatusChange_(this, DataSourceStatus.Ready);
 
 					lock (this)
 					{

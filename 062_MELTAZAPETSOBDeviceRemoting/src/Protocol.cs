@@ -156,21 +156,21 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 
 		public virtual StreamControl OnByteReceived(IVirtualDataSource sender, byte data)
 		{
-			if (!enabled) return StreamControl.None;
+			if (!enabled) return StreamControl.NoAction;
 
-			// Each byte goes to the current item only. On Next the parser moves to the following
+			// Each byte goes to the current item only. On Finished the parser moves to the following
 			// item and wraps to the first after the last. With 3 items the order is 0, 1, 2, 0.
 			ProtocolControl pc = itemsIn[iCurrentItem].Receive(data);
 			switch (pc)
 			{
-				case ProtocolControl.Next:
+				case ProtocolControl.Finished:
 				{
 					iCurrentItem++;
 					if (iCurrentItem == itemsIn.Count)
 						iCurrentItem = 0;
-					// Complete is returned for every finished item, not only the last one in the
+					// FrameOk is returned for every finished item, not only the last one in the
 					// sequence.
-					return StreamControl.Complete;
+					return StreamControl.FrameOk;
 				}
 
 				case ProtocolControl.Abort:
@@ -183,8 +183,8 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 			// Any position past the first item means a protocol is in progress, so exclusive
 			// control of the channel is requested.
 			if (iCurrentItem > 0) 
-				return StreamControl.Acquire;
-			return StreamControl.None;
+				return StreamControl.FrameStart;
+			return StreamControl.NoAction;
 		}
 
 		public virtual void OnStatusInfoReceived(object statusInfo)
