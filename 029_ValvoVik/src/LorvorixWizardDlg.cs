@@ -114,18 +114,18 @@ namespace ValvoVik
 			m_oCancelBtn.Text = "";
 			this.Controls.Add(m_oCancelBtn);
 			m_oCancelBtn.Click += new System.EventHandler( this.m_oCancelBtn_Click );
-			m_oArrBtnLeft = new CustomerButtons.WizardNavBtn(CustomerButtons.eWzrdNavBtnStyle.LeftArrow);
+			m_oArrBtnLeft = new CustomerButtons.WizardNavBtn(CustomerButtons.WizardNavButtonStyle.eWnbsArrLeft);
 			m_oArrBtnLeft.m_nBtnWidth = 17;
 			m_oArrBtnLeft.m_nBtnHeigth = 19;
-			m_oArrBtnLeft.BtnStlye = CustomerButtons.eWzrdNavBtnStyle.LeftArrow;
+			m_oArrBtnLeft.BtnStlye = CustomerButtons.WizardNavButtonStyle.eWnbsArrLeft;
 			m_oArrBtnLeft.TabIndex = 3;
 			m_oArrBtnLeft.Text = "";
 			this.Controls.Add(m_oArrBtnLeft);
 			m_oArrBtnLeft.Click += new System.EventHandler( this.m_oArrBtnLeft_Click );
-			m_oArrBtnRight = new CustomerButtons.WizardNavBtn(CustomerButtons.eWzrdNavBtnStyle.RightArrow);
+			m_oArrBtnRight = new CustomerButtons.WizardNavBtn(CustomerButtons.WizardNavButtonStyle.eWnbsArrRight);
 			m_oArrBtnRight.m_nBtnWidth = 17;
 			m_oArrBtnRight.m_nBtnHeigth = 19;
-			m_oArrBtnRight.BtnStlye = CustomerButtons.eWzrdNavBtnStyle.RightArrow;
+			m_oArrBtnRight.BtnStlye = CustomerButtons.WizardNavButtonStyle.eWnbsArrRight;
 			// Tab order visits the right arrow before the left one.
 			m_oArrBtnRight.TabIndex = 2;
 			m_oArrBtnRight.Text = "";

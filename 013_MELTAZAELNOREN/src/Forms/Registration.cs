@@ -701,7 +701,7 @@ namespace MELTAZA.ELNOREN.Forms
 						case "buttonOK":
 							MELTAZA.Vienna.Registration.eRegValidationResult result =
 								this.obRegistration.DoValidateRegistration(this.textBoxLicenceKey.Text.Trim());
-							if (result == MELTAZA.Vienna.Registration.eRegValidationResult.Success)
+							if (result == MELTAZA.Vienna.Registration.eRegValidationResult.eRvrRegistrationOK)
 							{
 								// On successful validation the wrapper reference is dropped and
 								// the form disposed, which closes the dialog; any other result

@@ -13,6 +13,9 @@ public enum eRegValidationResult : int
 {
    eRvrRegistrationOK = 0,
    eRvrRegistrationExpired = 1,
-   eRvrRegistrationFailed = 2
+   eRvrRegistrationFailed = 2,
+   eRvrRegistrationDSAndAppExpired = 3,
+   eRvrRegistrationAppExpired = 4,
+   eRvrRegistrationDSExpired = 5
 };
 }
