@@ -115,13 +115,13 @@ namespace MELTAZA.Vienna.OBComLib
       else
         cmbSpeed.SelectedIndex = 0;
 
-      if (comModul.PortSettings.ConnectionMethod == MELTAZA.Vienna.OBComLib.Common.ConnectionMethod.ComAuto)
+      if (comModul.PortSettings.ConnectionMethod == MELTAZA.Vienna.OBComLib.Common.ConnectionMethod.Bluetooth)
         radioAutoConnect.Checked = true;
       else
         radioManualConnect.Checked = true;
 
       // Index 0 is the "Bluetooth" page; any other connection type selects the cable page.
-      if (comModul.PortSettings.ConnectionType == MELTAZA.Vienna.OBComLib.Common.ConnectionType.BlueTooth)
+      if (comModul.PortSettings.ConnectionType == MELTAZA.Vienna.OBComLib.Common.ConnectionType.Bluetooth)
         tabControl1.SelectedIndex = 0;
       else
         tabControl1.SelectedIndex = 1;
@@ -359,17 +359,17 @@ namespace MELTAZA.Vienna.OBComLib
       {
         if (radioAutoConnect.Checked)
         {
-          comModul.PortSettings.ConnectionMethod = MELTAZA.Vienna.OBComLib.Common.ConnectionMethod.ComAuto;
+          comModul.PortSettings.ConnectionMethod = MELTAZA.Vienna.OBComLib.Common.ConnectionMethod.Bluetooth;
         }
         else if (radioManualConnect.Checked)
         {
-          comModul.PortSettings.ConnectionMethod = MELTAZA.Vienna.OBComLib.Common.ConnectionMethod.ComManual;
+          comModul.PortSettings.ConnectionMethod = MELTAZA.Vienna.OBComLib.Common.ConnectionMethod.Usb;
         }
 
         // Picks the connection type by the page caption, not by TAB_INDEX_BLUETOOTH.
         if (tabControl1.TabPages[tabControl1.SelectedIndex].Text == "Bluetooth")
         {
-          comModul.PortSettings.ConnectionType = MELTAZA.Vienna.OBComLib.Common.ConnectionType.BlueTooth;
+          comModul.PortSettings.ConnectionType = MELTAZA.Vienna.OBComLib.Common.ConnectionType.Bluetooth;
         }
         else
         {
@@ -400,7 +400,7 @@ namespace MELTAZA.Vienna.OBComLib
         OBComModul.ErrorCode returnCode = comModul.Connect();
         switch (returnCode)
         {
-          case OBComModul.ErrorCode.OK:
+          case OBComModul.ErrorCode.NoError:
             // Shows Cancel at once. Later state events set the caption again through
             // UpdateButtonText.
             tmpButton.Text = ButtonText[BTN_TEXT_IDX_CANCEL];
