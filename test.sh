@@ -7,4 +7,4 @@ dotnet build tests/Tests.csproj -nologo -v q
 cp "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe* \
 	"${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.runner.*.dll bin/
 cd bin
-MONO_IOMAP=all xvfb-run -a mono xunit.console.exe Tests.dll -noshadow -parallel none "$@"
+MONO_IOMAP=all xvfb-run -a mono xunit.console.exe Tests.dll -noshadow -appdomains denied -parallel none "$@"

@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 
 using MELTAZA.ELNOREN.Data;
+using MELTAZA.ELNOREN.DataLayer;
 using MELTAZA.ELNOREN.Forms.Controls;
 
 namespace MELTAZA.ELNOREN.Forms {
@@ -92,6 +93,13 @@ namespace MELTAZA.ELNOREN.Forms {
 		private OBMenuStripItem mnuDebugGarbageCollect;
 		#endregion
 
+		#region member variables
+		/// <summary>
+		/// The program's data layer (the local database), handed in by the start.
+		/// </summary>
+		private IAlveRix alveRix;
+		#endregion
+
 		#region static members
 		/// <summary>
 		/// The program's texts (DataStationText.dat beside the program), read by the forms it
@@ -104,6 +112,19 @@ namespace MELTAZA.ELNOREN.Forms {
 		public frmMain()
 		{
 			InitializeComponent();
+			if (DSTranslation == null)
+			{
+				DSTranslation = new OBTranslation(Path.Combine(Application.StartupPath, "DataStationText.dat"), "English", true);
+			}
+		}
+
+		/// <summary>
+		/// The main window on the program's data layer.
+		/// </summary>
+		public frmMain(IAlveRix alveRix)
+			: this()
+		{
+			this.alveRix = alveRix;
 		}
 		#endregion
 
