@@ -28,7 +28,7 @@ namespace MELTAZA.ELNOREN.Editors
             this.m_oBattCtrl = new BatteryStateCtrl();
             this.Controls.Add(this.m_oBattCtrl);
             this.m_oBattCtrl.Enabled = false;
-            this.connProgCtrl1.BkgrClrDraveLia = ConnProgCtrl.eConnProgCtrlBkgrClr.ClrDraveLiaDarker;
+            this.connProgCtrl1.BkgrClrDraveLia = ConnProgCtrl.eConnProgCtrlBkgrClr.eCpcBkgrClr_LightBlue;
             // Hands the connection progress control to the base class, which drives its state.
             this.ConnProgCtrl = this.connProgCtrl1;
             this.Name = "EdElbSetup";
@@ -231,7 +231,7 @@ namespace MELTAZA.ELNOREN.Editors
             this.btnWzrdContinue.TabIndex = 2;
             this.btnWzrdContinue.Text = "[wizard-continue]";
             this.btnWzrdContinue.UseVisualStyleBackColor = true;
-            this.connProgCtrl1.BkgrClrDraveLia = ConnProgCtrl.eConnProgCtrlBkgrClr.ClrDraveLiaNormal;
+            this.connProgCtrl1.BkgrClrDraveLia = ConnProgCtrl.eConnProgCtrlBkgrClr.eCpcBkgrClr_DarkBlue;
             this.connProgCtrl1.ConnectionState = eConnectionState.eCsDisconnected;
             this.connProgCtrl1.Location = new Point(0x182, 0x2c);
             this.connProgCtrl1.Name = "connProgCtrl1";

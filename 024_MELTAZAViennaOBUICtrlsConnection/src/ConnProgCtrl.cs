@@ -256,21 +256,28 @@ public class ConnProgCtrl : System.Windows.Forms.UserControl
 			// shows the background shade.
 			graphics.FillRectangle(new SolidBrush(solidBrush), this.ClientRectangle);
 
-			IntPtr hClientDC = WGDI.GetDC(Handle);
-			IntPtr hDCMem = WGDI.CreateCompatibleDC(hClientDC);
-			// GetHbitmap creates a new GDI bitmap on every paint; it must be selected out and
-			// deleted below, or each repaint leaks a GDI object.
-			IntPtr oTmpBmpConn1Spoon = _oBmpConnSpoon.GetHbitmap(Color.FromArgb(140, 170, 210)); // 8CAAD2
-			IntPtr hOldBitmap = WGDI.SelectObject(hDCMem, oTmpBmpConn1Spoon);
+			// The bitmap is drawn with the framework's Graphics: the user32/gdi32 device
+			// contexts of PaintDetails(IntPtr, IntPtr) do not exist under Mono.
+			PaintDetails(graphics);
+		}
+	}
 
-			PaintDetails(hClientDC, hDCMem);
+	/// <summary>
+	/// Draws the same pieces of the bitmap as PaintDetails(IntPtr, IntPtr): the whole 30x11
+	/// bitmap when merged, else its halves with a 2 px gap.
+	/// </summary>
+	public void PaintDetails(Graphics graphics)
+	{
+		int nWidth = 15;
 
-			// The old bitmap has to be restored into the memory DC before DeleteObject, because a
-			// bitmap still selected into a DC cannot be deleted.
-			WGDI.SelectObject(hDCMem, hOldBitmap);
-			WGDI.DeleteObject(oTmpBmpConn1Spoon);
-			WGDI.DeleteDC(hDCMem);
-			WGDI.ReleaseDC(Handle, hClientDC);
+		if (_eDisplState == eConnProgCtrlDisplState.eCpcsMerged)
+		{
+			graphics.DrawImage(_oBmpConnSpoon, new Rectangle(0, 0, BMP_WIDTH, BMP_HEIGHT), new Rectangle(0, 0, BMP_WIDTH, BMP_HEIGHT), GraphicsUnit.Pixel);
+		}
+		else
+		{
+			graphics.DrawImage(_oBmpConnSpoon, new Rectangle(0, 0, nWidth - 1, BMP_HEIGHT), new Rectangle(1, 0, nWidth - 1, BMP_HEIGHT), GraphicsUnit.Pixel);
+			graphics.DrawImage(_oBmpConnSpoon, new Rectangle(nWidth + 1, 0, nWidth - 1, BMP_HEIGHT), new Rectangle(nWidth, 0, nWidth - 1, BMP_HEIGHT), GraphicsUnit.Pixel);
 		}
 	}
 

@@ -8,6 +8,7 @@ using MELTAZA.Vienna.ElbSftCommon;
 using MELTAZA.TORTALIN.ValvoVik;
 using MELTAZA.TORTALIN.ValvoVik.Editors;
 using MELTAZA.TORTALIN.EMG;
+using MELTAZA.Vienna.ELNOREN;
 
 namespace MELTAZA.ELNOREN.Editors
 {
@@ -40,7 +41,7 @@ namespace MELTAZA.ELNOREN.Editors
             //
             // Connection Progress Control
             //
-            connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.white;
+            connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.eCpcBkgrClr_LightBlue;
             // Hands the progress control to the base class, which drives the connection state
             // display.
             base.ConnProgCtrl = connProgCtrl1;
@@ -289,7 +290,7 @@ namespace MELTAZA.ELNOREN.Editors
             // 
             // connProgCtrl1
             // 
-            this.connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.grey;
+            this.connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.eCpcBkgrClr_DarkBlue;
             this.connProgCtrl1.ConnectionState = MELTAZA.Vienna.ElbSftCommon.eConnectionState.eCsDisconnected;
             this.connProgCtrl1.Location = new System.Drawing.Point(510, 51);
             this.connProgCtrl1.Name = "connProgCtrl1";
@@ -340,11 +341,11 @@ namespace MELTAZA.ELNOREN.Editors
 
 		protected override void OnSetEMGStruct()
 		{
-			// The EMG layout is applied only when m_bEMG is set; a null byaEMG is passed with
+			// The EMG layout is applied only when m_bEMG is set; a null m_byaEMG is passed with
 			// length 0.
 			if (m_bEMG)
 			{
-				emgWindow1.SetEMGStruct(byaEMG, (byaEMG == null) ? 0 : byaEMG.Length, (byte)ValvoVik.CommandType.comMotDmp, 20.0);
+				emgWindow1.SetEMGStruct(m_byaEMG, (m_byaEMG == null) ? 0 : m_byaEMG.Length, (byte)ValvoVik.CommandType.comMotDmp, 20.0);
 				emgWindow1.SetEMGDumpType(emgWindow1.Index, (byte)ValvoVik.CommandType.comSuppressMonitorData);
 			}
 		}

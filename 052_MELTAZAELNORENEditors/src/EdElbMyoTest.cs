@@ -38,7 +38,7 @@ namespace MELTAZA.ELNOREN.Editors
 
 			// Overrides the designer's AUTOMATIC background set in InitializeComponent, so it has
 			// to come after that call.
-			this.connProgCtrl1.BkgrClrGregerPauschitz = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.GREGER;
+			this.connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.eCpcBkgrClr_LightBlue;
 			this.ConnProgCtrl = connProgCtrl1;
 
 			this.Name = "EdElbMyoTest";
@@ -192,7 +192,7 @@ namespace MELTAZA.ELNOREN.Editors
 			// 
 			// connProgCtrl1
 			// 
-			this.connProgCtrl1.BkgrClrGregerPauschitz = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.AUTOMATIC;
+			this.connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.eCpcBkgrClr_DarkBlue;
 			this.connProgCtrl1.ConnectionState = MELTAZA.Vienna.ElbSftCommon.eConnectionState.eCsDisconnected;
 			this.connProgCtrl1.Location = new System.Drawing.Point(422, 176);
 			this.connProgCtrl1.Name = "connProgCtrl1";

@@ -97,10 +97,11 @@ namespace IxmeVik
 			this.btnScrollRight.AutoScroll += new OBScrollButton.CallbAutoScroll(btnScrollRight_AutoScroll);
 
 			lblNoneAvailable.BackColor = panelContents.BackColor;
-			NoneAvailableText = "";       
 
 			items = new ArrayList();
 			allItems = new Hashtable();
+			// Set after the lists exist: Mono's label lays out this row (ShowItems) on a text change.
+			NoneAvailableText = "";       
 
 			autosizeItems = false;
 			listChanged = false;

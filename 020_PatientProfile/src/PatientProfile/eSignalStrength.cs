@@ -6,7 +6,7 @@ namespace PatientProfile {
 		/// <summary>
 		/// Default value; essNone (1) is a separate level from undefined.
 		/// </summary>
-		essUndefined = 0,
+		essUndef = 0,
 		essNone,	
 		essOn,	
 		essLow,		

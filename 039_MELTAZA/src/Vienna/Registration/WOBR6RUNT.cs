@@ -863,6 +863,24 @@ namespace MELTAZA.Vienna.Registration
 			}
 		}
 
+		/// <summary>
+		/// The licence check for callers that also want the DLL's code: nErr receives it (negative
+		/// on failure, for ErrorString), and the result is told apart as in DoCheckLicense. Without
+		/// the DLL nErr is -1 and the check fails.
+		/// </summary>
+		public eLicenseCheckResult CheckLicense( ref int nErr )
+		{
+			nErr = -1;
+			if(!DLLloaded)
+				return eLicenseCheckResult.eLcrFailed4AnyReason;
+			nErr = CheckLicense();
+			if((uint) nErr == 0)
+				return eLicenseCheckResult.eLcrOK;
+			if((uint) nErr == 0x80062400)
+				return eLicenseCheckResult.eLcrExpired;
+			return eLicenseCheckResult.eLcrFailed4AnyReason;
+		}
+
 
 		public int GetProductIDfromPC(string strProductCode)
 		{

@@ -38,7 +38,7 @@ namespace MELTAZA.ELNOREN.Editors
       Controls.Add( m_oBattCtrl );
       m_oBattCtrl.Enabled = false;
 
-      connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.clrBkgrC;
+      connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.eCpcBkgrClr_LightBlue;
       ConnProgCtrl = connProgCtrl1;
 
       Name = "EdElbCalibration";
@@ -279,7 +279,7 @@ namespace MELTAZA.ELNOREN.Editors
       // 
       // connProgCtrl1
       // 
-      this.connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.clrBkgrWhite;
+      this.connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.eCpcBkgrClr_DarkBlue;
       this.connProgCtrl1.ConnectionState = MELTAZA.Vienna.ElbSftCommon.eConnectionState.eCsDisconnected;
       this.connProgCtrl1.Location = new System.Drawing.Point(553, 91);
       this.connProgCtrl1.Name = "connProgCtrl1";

@@ -65,7 +65,7 @@ namespace MELTAZA.ELNOREN.Editors
             m_oBattCtrl = new AlteRix.BatteryStateCtrl();
             Controls.Add(m_oBattCtrl);    // CtrlAdd
             m_oBattCtrl.Enabled = false;
-			connProgCtrl1.BkgrClrGregerPauschitz = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.eCPBC_Win2000;
+			connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.eCpcBkgrClr_LightBlue;
 			// The base class is given this progress control. The background colour is set before
 			// that, overriding the no-painting value set in InitializeComponent.
 			base.ConnProgCtrl = connProgCtrl1;
@@ -298,7 +298,7 @@ namespace MELTAZA.ELNOREN.Editors
             // 
             // connProgCtrl1
             // 
-            this.connProgCtrl1.BkgrClrGregerPauschitz = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.eCPBC_NoBkgrPainting;
+            this.connProgCtrl1.BkgrClrDraveLia = MELTAZA.Vienna.OBUICtrls.ConnectionProgress.ConnProgCtrl.eConnProgCtrlBkgrClr.eCpcBkgrClr_DarkBlue;
             this.connProgCtrl1.ConnectionState = MELTAZA.Vienna.ElbSftCommon.eConnectionState.eCsDisconnected;
             this.connProgCtrl1.Location = new System.Drawing.Point(609, 65);
             this.connProgCtrl1.Name = "connProgCtrl1";
@@ -491,7 +491,7 @@ namespace MELTAZA.ELNOREN.Editors
 			{
 				switch (eCtxClicked)
 				{
-					case IxmeVik.eRSICtxMnu.eRSCM_Delete:
+					case IxmeVik.eRSICtxMnu.eCtxMnuDelete:
 						EIF_Program oProgram = GetProgramByKey(oItem.Key.ToString());
 
 						if(null == oProgram)
@@ -743,7 +743,9 @@ namespace MELTAZA.ELNOREN.Editors
 			if (cmbSignalCH2.Enabled != cbEnabledStatus) cmbSignalCH2.Enabled = cbEnabledStatus;
 			if (obRowSelInputs.Enabled != cbEnabledStatus) obRowSelInputs.Enabled = cbEnabledStatus;
 			if (obRowSelPrograms.Enabled != cbEnabledStatus) obRowSelPrograms.Enabled = cbEnabledStatus;
+			m_bPainting = true;
 			SelectionControlStateMachine();
+			m_bPainting = false;
 
 			// Statusberechnung Control Enabled-Status
 			bool bCheckBoxShowAlEnabledStatus = (cbEnabledStatus == true) && WizardOpened;
@@ -960,6 +962,11 @@ namespace MELTAZA.ELNOREN.Editors
 		/// program in the list. When the elbow is offline and offline mode is on, all items are
 		/// always shown, whatever the checkbox says.
 		/// </summary>
+		/// <summary>
+		/// Set while the paint handler runs SelectionControlStateMachine.
+		/// </summary>
+		private bool m_bPainting = false;
+
 		private void SelectionControlStateMachine()
 		{
 			this.Cursor = Cursors.WaitCursor;
@@ -990,8 +997,10 @@ namespace MELTAZA.ELNOREN.Editors
 
 			ProgramOfElbowSelectAtUI(m_oIniFiles.CurrIniProgram);
 
-			// Repaint needed
-			Invalidate();
+			// Repaint needed, unless this runs in the paint handler: a repaint asked for there
+			// would paint again for ever.
+			if (!m_bPainting)
+				Invalidate();
 			this.Cursor = Cursors.Arrow;
 			m_bShowAll = (chkShowAll.Checked == true);
 		}

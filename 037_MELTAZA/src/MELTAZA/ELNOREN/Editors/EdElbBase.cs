@@ -456,8 +456,9 @@ namespace MELTAZA.ELNOREN.Editors{
         }
 
         
-        public void TransferOfflineData2UIvalues(MELTAZA.ELNOREN.Editors.DynamicArmSettings oSettings) {
+        public bool TransferOfflineData2UIvalues(MELTAZA.ELNOREN.Editors.DynamicArmSettings oSettings) {
             OfflineDataSet(m_oOffDat.Settings._sOffDat, true);
+            return true;
         }
 
 
@@ -875,7 +876,7 @@ namespace MELTAZA.ELNOREN.Editors{
                 // When the check succeeded, strErrMsg stays empty, so the logged text ends with an
                 // empty internal error.
                 m_oElb.Log(strLogMsg + " Internal error: '" + strErrMsg + "'");
-                if (eRc != MELTAZA.Vienna.Registration.eLicenseCheckResult.eLcrValid) {
+                if (eRc != MELTAZA.Vienna.Registration.eLicenseCheckResult.eLcrOK) {
                     throw new MELTAZA.ELNOREN.MivaTiaLoadException(strLogMsg, "");
                 }
             }
@@ -2314,14 +2315,14 @@ namespace MELTAZA.ELNOREN.Editors{
                     }
                     break;
                 case (int)eWizState.eWzrdElbContactIdeal1:
-                    if (this.m_eSelWzrdState == eSelWzrdState.eSwsSignalAndCoCo) {
+                    if (m_eSelWzrdState == eSelWzrdState.eSwsSignalAndCoCo) {
                         WizardArrBtnsDisable();
                         this.OnTabSwitchRequest(new TabSwitchRequestedEventArgs("ValvoVik Calibration Tab"));
                         if (m_oWizardDlg != null) {
                             m_oWizardDlg.Invalidate();
                         }
-                    } else if (this.m_eSelWzrdState == eSelWzrdState.eSwsComponentSelector) {
-                        this.m_eSelWzrdState = eSelWzrdState.eSwsSignalAndCoCo;
+                    } else if (m_eSelWzrdState == eSelWzrdState.eSwsComponentSelector) {
+                        m_eSelWzrdState = eSelWzrdState.eSwsSignalAndCoCo;
                         WizardRepaint(4, 11);
                     }
                     break;
@@ -2583,7 +2584,7 @@ namespace MELTAZA.ELNOREN.Editors{
             oDlg.m_alStdProgs.Clear();
             // Standard programs are never listed for overwrite or delete. They are passed on
             // separately so that the dialog can reject their names.
-            foreach (MELTAZA.Vienna.ElbSftCommon.EIF_Program oProg in m_oIniFiles.m_oAllPrograms) {
+            foreach (MELTAZA.ELNOREN.Editors.EIF_Program oProg in m_oIniFiles.m_oAllPrograms) {
                 if (oProg != null) {
                     if (oProg.m_bIsStdProg == false) {//no standard programs!!!
                         oDlg.ListViewCtrl_PopulateWithItem(oProg.m_csName, "");
@@ -3436,7 +3437,7 @@ namespace MELTAZA.ELNOREN.Editors{
                 }
                 byaBuffer[n++] = 13;
                 byaBuffer[n++] = 10;
-                int nRV = m_oElb.OBBA_DataSend(byaBuffer, dwBufferLen + 2, dwBufferLen + 2);
+                bool nRV = m_oElb.OBBA_DataSend(byaBuffer, dwBufferLen + 2, dwBufferLen + 2);
 
                 int nCode = (int)MELTAZA.Vienna.ElbSftCommon.eOBBAinfo.eOBBAinfoCommandsSent;
                 DlgProgressInfoOBBAPortInvoke(m_oElb.OBBAport, nCode, "");

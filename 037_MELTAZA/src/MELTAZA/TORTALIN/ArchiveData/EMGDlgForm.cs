@@ -12,7 +12,7 @@ namespace MELTAZA.TORTALIN.ArchiveData
 	/// Translate 是多国语言翻译函数。它的主要功能是根据nCode编码的数值，找出对应国语的翻译内容。
 	/// 它的先美没有对Key值进行检查。因此在实际应用中调用它，必须确保Key正确。
 	/// </summary>
-	public delegate string Translate				(int nChildTransLink,string Key);
+	public delegate string Translate				(int nChildTransLink,object Key);
 	public delegate bool   Rename				    (string oldname,string newname);
 	public delegate void   DlgtBoostCaptionDetermine(MELTAZA.TORTALIN.EMG.BoostState bstState, ref string txtGroupCaption);
 	public delegate void   DlgtBoostLevelsDetermine (double fBoostLevelCh1, double fBoostLevelCh2, 

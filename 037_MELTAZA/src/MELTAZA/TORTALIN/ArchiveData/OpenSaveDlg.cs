@@ -14,7 +14,7 @@ namespace MELTAZA.TORTALIN.ArchiveData
     /// </summary>
     public delegate void QueryPackages(OpenSaveDlg dlg,string strIgnoreDelete);
     public delegate bool PrompForDelete();
-    public delegate string GetJobData(OpenSaveDlg dlg,string fileName);
+    public delegate byte[] GetJobData(OpenSaveDlg dlg,string fileName);
 
     public class OpenSaveDlg:EMGDlgForm{
         private System.ComponentModel.IContainer components;

@@ -18,6 +18,14 @@ namespace MELTAZA.TORTALIN.ValvoVik.Editors
 	[LoadableEditor(true)]
 	public class ElbowEditor : MELTAZA.ELNOREN.Editors.Editor
 	{
+        /// <summary>
+        /// Tab codes of the elbow editors (EdElbBASE.OB_ELB_ED_*).
+        /// </summary>
+        public enum TabID
+        {
+            tabElbCustomizing = 5
+        }
+
         #region SPI
 
         private System.ComponentModel.IContainer components;
