@@ -5074,13 +5074,13 @@ namespace MELTAZA.ELNOREN.DataLayer
                     gnd = tmp;
                 }
 
-                if (gnd > 0) //assuming 1-Male, 2-Female, otherwise undefined
+                if (gnd > 0) //stored as PatientGender: 1-Female, 2-Male, otherwise undefined
                 {
                     switch (gnd)
                     {
-                        case 1: rtn = PatientGender.Male;
+                        case 1: rtn = PatientGender.Female;
                             break;
-                        case 2: rtn = PatientGender.Female;
+                        case 2: rtn = PatientGender.Male;
                             break;
                         default: rtn = PatientGender.Unknown;
                             break;

@@ -1094,7 +1094,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 								string packageName			= DBUtilities.ConvertToString(packageTable.Rows[0]["PackageName"]);
 								string versionLabel			= DBUtilities.ConvertToString(packageTable.Rows[0]["VersionLabel"]);
 								DateTime time				= DBUtilities.ConvertToDateTime(packageTable.Rows[0]["Time"]);
-								IPackage package			= blob.GetPackage(packageGroupName, packageName, versionLabel, time);
+								MELTAZA.ELNOREN.Data.IPackage package			= blob.GetPackage(packageGroupName, packageName, versionLabel, time);
 								// GetPropertyName returns an empty string for a PropertyID missing
 								// from propertyNamesView. That view must be sorted by PropertyID.
 								string propertyName		= GetPropertyName(row["PropertyID"], propertyNamesView);

@@ -121,9 +121,9 @@ namespace MELTAZA.ELNOREN.DataLayer
 			}
 			set
 			{
-				// Every date setter passes its value through DateTimeUtilities.CheckDateTime
-				// before storing it.
-				this.dateRequiered = DateTimeUtilities.CheckDateTime(value);
+				// Every date setter passes its value through DBUtilities.CheckDateTimeForNullValue
+				// (dates up to MinDate become MinDate) before storing it.
+				this.dateRequiered = DBUtilities.CheckDateTimeForNullValue(value);
 			}
 		} 
 
@@ -138,7 +138,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 			}
 			set
 			{
-				this.dateSent = DateTimeUtilities.CheckDateTime(value);
+				this.dateSent = DBUtilities.CheckDateTimeForNullValue(value);
 			}
 		} 
 
@@ -153,7 +153,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 			}
 			set
 			{
-				this.toolPathDate = DateTimeUtilities.CheckDateTime(value);
+				this.toolPathDate = DBUtilities.CheckDateTimeForNullValue(value);
 			}
 		} 
 
@@ -168,7 +168,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 			}
 			set
 			{
-				this.dateForwarded = DateTimeUtilities.CheckDateTime(value);
+				this.dateForwarded = DBUtilities.CheckDateTimeForNullValue(value);
 			}
 		} 
 
@@ -183,7 +183,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 			}
 			set
 			{
-				this.dateToBeDispached = DateTimeUtilities.CheckDateTime(value);
+				this.dateToBeDispached = DBUtilities.CheckDateTimeForNullValue(value);
 			}
 		} 
 
@@ -298,7 +298,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 			}
 			set
 			{
-				this.orderCreatedDate = DateTimeUtilities.CheckDateTime(value);
+				this.orderCreatedDate = DBUtilities.CheckDateTimeForNullValue(value);
 			}
 		} 
 		
@@ -313,7 +313,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 			}
 			set
 			{
-				this.dateClosed = DateTimeUtilities.CheckDateTime(value);
+				this.dateClosed = DBUtilities.CheckDateTimeForNullValue(value);
 			}
 		} 
 

@@ -524,8 +524,8 @@ namespace MELTAZA.ELNOREN.DataLayer
                 } //end if
 
                 // At or above MinDate, unlike the strictly-greater tests elsewhere, so a birth
-                // date equal to MinDate is written back. CheckDateTime in the setter decides
-                // whether lower values can reach this point.
+                // date equal to MinDate is written back. CheckDateTimeForNullValue in the setter
+                // raises lower values to MinDate.
                 if (dateOfBirth >= DBUtilities.MinDate)
                 {
                     varNames.Add("DateOfBirth=@DateOfBirth");
@@ -749,7 +749,7 @@ namespace MELTAZA.ELNOREN.DataLayer
             set
             {
                 // The change test compares the raw value, but the stored value is whatever
-                // CheckDateTime returns. A value that CheckDateTime adjusts can therefore flag a
+                // CheckDateTimeForNullValue returns. A value that it adjusts can therefore flag a
                 // change even when the stored date ends up the same.
                 if (dateOfBirth.CompareTo(value) != 0)
                 {
@@ -757,7 +757,7 @@ namespace MELTAZA.ELNOREN.DataLayer
                     changedReason += "DateOfBirth ";
                 }
 
-                dateOfBirth = DateTimeUtilities.CheckDateTime(value);
+                dateOfBirth = DBUtilities.CheckDateTimeForNullValue(value);
             }
         }
 

@@ -11,6 +11,7 @@ using MELTAZA.ELNOREN.Tools;
 
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
+using Rule = System.Data.Rule;
 
 namespace MELTAZA.ELNOREN.Data
 {

@@ -221,7 +221,7 @@ namespace MELTAZA.ELNOREN.Data
         public static bool AddServerLogin(SqlConnection serverConnection, string loginName, string loginPwd, string defaultDatabase)
         {
             bool added = false;
-            ServerConnection sc = new ServerConnection(serverConnection);
+            ServerConnection sc = new ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(serverConnection.ConnectionString));
             Server srv = new Server(sc);
             LoginCollection lcoll = srv.Logins;
             // An existing login returns false without changing the existing login.
@@ -440,7 +440,7 @@ namespace MELTAZA.ELNOREN.Data
         /// <returns>list of login strings</returns>
         public static System.Collections.Generic.List<string> GetServerLogins(SqlConnection serverConnection)
         {
-            ServerConnection sc = new ServerConnection(serverConnection);
+            ServerConnection sc = new ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(serverConnection.ConnectionString));
             Server srv = new Server(sc);
             LoginCollection lcoll = srv.Logins;
             // No logins gives null, not an empty list.
@@ -1012,7 +1012,7 @@ namespace MELTAZA.ELNOREN.Data
             this.lastErrorMessage = string.Empty;
             // Needs a connection set by InitConnection or ServerConnection. A missing database
             // gives a null db, and that failure is caught below as LastError.
-            ServerConnection sc = new ServerConnection(this.conn);
+            ServerConnection sc = new ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(this.conn.ConnectionString));
             Server srv = new Server(sc);
             Database db = srv.Databases[database];
             try

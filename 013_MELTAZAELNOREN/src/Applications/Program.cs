@@ -1,14 +1,19 @@
 using System;
+using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
+using MELTAZA.ELNOREN.Data;
+using MELTAZA.ELNOREN.DataLayer;
 using MELTAZA.ELNOREN.Forms;
+using MELTAZA.ELNOREN.Tools;
 
 namespace MELTAZA.ELNOREN.Applications
 {
 	/// <summary>
 	/// The program's start: unhandled exceptions go to CustomExceptionHandler, the splash screen
-	/// shows while the main window is built, then the main window runs.
+	/// shows while the database is opened and the main window is built, then the main window runs.
 	/// </summary>
 	public static class Program
 	{
@@ -27,12 +32,42 @@ namespace MELTAZA.ELNOREN.Applications
 			splash.Show();
 			splash.ChangeProgress("Loading");
 
-			frmMain mainForm = new frmMain();
+			splash.ChangeProgress("Database");
+			frmMain mainForm = new frmMain(OpenDatabase());
 			exceptionHandler.OBTranslation = frmMain.DSTranslation;
 			splash.ChangeProgress("Starting");
 			splash.Close();
 
 			Application.Run(mainForm);
+		}
+
+		/// <summary>
+		/// The data layer on the database that the machine settings name: SQL Server, or by default
+		/// the SQL Server Compact file DataStation.sdf in EvvoDor\DataBase of the common application
+		/// data folder (where the database options look for it), created or brought up to the schema
+		/// first.
+		/// </summary>
+		private static IAlveRix OpenDatabase()
+		{
+			ApplicationSettings settings = new ApplicationSettings(Assembly.GetExecutingAssembly().GetName());
+			DBConnectionParameter connection = new DBConnectionParameter();
+			connection.DatabaseSystem = settings.getMachineSettingInt("DatabaseSystem", (int)DbmsSys.SqlServerCe);
+			connection.DatabaseFilename = settings.GetMachineSetting("SqlCeFilename", Path.Combine(Path.Combine(Path.Combine(
+				Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "EvvoDor"), "DataBase"), "DataStation.sdf"));
+			connection.ServerName = settings.GetMachineSetting("SQLServer");
+			connection.DatabaseName = settings.GetMachineSetting("SQLDatabase");
+			connection.DatabaseUser = settings.GetMachineSetting("SQLLogin");
+			connection.DatabasePasswordEncrypted = settings.GetMachineSetting("SQLPassword");
+			string dbType = "sql";
+			if (connection.DatabaseSystem != (int)DbmsSys.SqlServer)
+			{
+				Directory.CreateDirectory(connection.ServerName);
+				new DBConfigureCE(connection, AlveRixSchema.Load()).EnsureDBStatus();
+				dbType = DbmsSys.pocketpc.ToString();
+			}
+			AlveRix alveRix = new AlveRix();
+			alveRix.InitDatabase(dbType, connection.ServerName, connection.DatabaseName, connection.DatabaseUser, connection.DatabasePasswordPlain);
+			return alveRix;
 		}
 	}
 }

@@ -414,7 +414,7 @@ namespace MELTAZA.ELNOREN.Data
                 sb.AppendLine("(");
                 foreach (DataColumn c in specification.Tables[name].PrimaryKey)
                 {
-                    sb.AppendLine("[" + c.ColumnName + "]");
+                    sb.AppendLine((c == specification.Tables[name].PrimaryKey[0] ? "[" : ",[") + c.ColumnName + "]");
                 }
                 sb.AppendLine(")");
             }
@@ -836,7 +836,7 @@ namespace MELTAZA.ELNOREN.Data
                     sb.AppendLine("(");
                     foreach (DataColumn c in specification.Tables[name].PrimaryKey)
                     {
-                        sb.AppendLine("[" + c.ColumnName + "]");
+                        sb.AppendLine((c == specification.Tables[name].PrimaryKey[0] ? "[" : ",[") + c.ColumnName + "]");
                     }
                     sb.AppendLine(");");
                 }
