@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using MELTAZA.ELNOREN;
@@ -77,6 +78,136 @@ namespace DataStation.Tests
 			Assert.Equal(PatientGender.Female, read.Gender);
 			Assert.Equal(new DateTime(1960, 5, 17), read.DateOfBirth);
 			Assert.Equal(companyID, read.CompanyID);
+		}
+	
+		static int AddPatient(AlveRix alveRix, string lastName)
+		{
+			ICompanyDetails company = alveRix.CompanyNew();
+			company.CompanyName = "Orthopaedie Nord";
+			IPatientDetails patient = alveRix.PatientNew();
+			patient.LastName = lastName;
+			patient.CompanyID = alveRix.CompanyAdd(company, alveRix.AddressNew(), false);
+			return alveRix.PatientAdd(patient, alveRix.AddressNew(), false);
+		}
+
+		[Fact]
+		public void JobWithBlobValuesAndAnImageIsStoredAndReadBack()
+		{
+			AlveRix alveRix = Open(NewDatabaseFile());
+			IJobIndex job = alveRix.JobNew();
+			job.PatientID = AddPatient(alveRix, "Berger");
+			job.CustomersJobRef = "J-17";
+			job.JobType = "Knee";
+			DataBlob blob = new DataBlob();
+			blob.SetJobValue("Weight", 72.5, Category.JobPublic, "test");
+			blob.SetJobValue("Side", "left", Category.JobPublic, "test");
+			blob.SetJobValue("Steps", 12, Category.JobPublic, "test");
+			Images image = new Images();
+			image.Name = "knee.png";
+			image.ImageByte = new byte[] { 1, 2, 3 };
+			image.Status = ImageStatus.Added;
+			blob.SetStateValue("JobLevel_Images", new List<IImages> { image }, Category.JobPrivate, "test");
+			int jobID = alveRix.JobAdd(job, blob, false, false);
+			Assert.True(jobID >= 0);
+
+			DataBlob read = new DataBlob();
+			IJobIndex[] jobs = alveRix.JobGet(jobID, read, JobSort.NoSort);
+			Assert.Equal("J-17", jobs[0].CustomersJobRef);
+			Assert.Equal(72.5, read.GetJobValue("Weight"));
+			Assert.Equal("left", read.GetJobValue("Side"));
+			Assert.Equal(12, read.GetJobValue("Steps"));
+			Assert.Equal(new byte[] { 1, 2, 3 }, (byte[])alveRix.ImageGet(jobs[0])[0].ImageByte);
+		}
+
+		[Fact]
+		public void AnUpdateOfDataChangedSinceItWasReadIsRefused()
+		{
+			AlveRix alveRix = Open(NewDatabaseFile());
+			IGroupDetails group = alveRix.GroupNew();
+			group.GroupName = "Knees";
+			IGroupDetails first = alveRix.GroupGet(alveRix.GroupAdd(group, false))[0];
+			IGroupDetails second = alveRix.GroupGet(first.GroupID)[0];
+
+			first.GroupName = "Knees and hips";
+			alveRix.GroupAdd(first, false);
+			second.GroupName = "Hips";
+			Assert.Throws<DBConcurrencyException>(() => alveRix.GroupAdd(second, false));
+			Assert.Equal("Knees and hips", alveRix.GroupGet(first.GroupID)[0].GroupName);
+		}
+
+		[Fact]
+		public void ProductionSearchFindsAPatientByName()
+		{
+			AlveRix alveRix = Open(NewDatabaseFile());
+			AddPatient(alveRix, "Berger");
+			int patientID = AddPatient(alveRix, "Huber");
+
+			DataSet search = alveRix.ProductionSearchGet();
+			DataRow[] found = search.Tables["PatientDetails"].Select("LastName LIKE '*hub*'");
+			Assert.Equal(patientID, (int)found[0]["PatientID"]);
+			Assert.Single(found[0].GetParentRow("CompanyPatients").GetChildRows("CompanyPatients"));
+		}
+
+		[Fact]
+		public void LibraryValueSetIsSavedAndLoaded()
+		{
+			AlveRix alveRix = Open(NewDatabaseFile());
+			LibraryValueSet set = new LibraryValueSet();
+			set.LibraryValueSetType = "Alignment";
+			set.LibraryValueSetName = "Standard";
+			set.SetValue("Angle", 7.5);
+			set.SetValue("Note", "keep");
+			LibraryValueSetQueryEventArgs save = new LibraryValueSetQueryEventArgs();
+			save.LibraryValueSetsToProcess.Add(set);
+			Assert.True(alveRix.LibraryValueSetSaveRequired(save));
+
+			LibraryValueSetQueryEventArgs load = new LibraryValueSetQueryEventArgs();
+			load.LibraryValueSetsToProcess.Add(set);
+			Assert.True(alveRix.LibraryValueSetLoadRequired(load));
+			ILibraryValueSet loaded = load.LibraryValueSetsReturned[0];
+			Assert.Equal(7.5, loaded.GetValue("Angle"));
+			Assert.Equal("keep", loaded.GetValue("Note"));
+		}
+	
+		// The stand-in's dialect rules that the jobs rest on.
+
+		[Fact]
+		public void TechnicianCommandsNamingTheDboSchemaRun()
+		{
+			AlveRix alveRix = Open(NewDatabaseFile());
+			ITechnicianDetails technician = alveRix.TechnicianNew();
+			technician.LastName = "Maier";
+			technician.TechnicianID = alveRix.TechnicianAdd(technician, alveRix.AddressNew(), false);
+			technician.LastName = "Meier";
+			alveRix.TechnicianAdd(technician, alveRix.AddressNew(), false);
+			Assert.Equal("Meier", alveRix.TechnicianGet(null)[0].LastName);
+			alveRix.TechnicianDelete(technician);
+			Assert.Null(alveRix.TechnicianGet(null));
+		}
+
+		[Fact]
+		public void PatientImagesAreFoundThroughAUnicodeLiteralAndTheGuid()
+		{
+			AlveRix alveRix = Open(NewDatabaseFile());
+			IPatientDetails patient = alveRix.PatientGet(AddPatient(alveRix, "Berger"), DateTime.MinValue)[0];
+			IImages image = alveRix.ImageNew();
+			image.Owner = "Patient";
+			image.OwnerID = patient.PatientID;
+			image.ImageByte = new byte[] { 4, 5 };
+			Assert.Equal(1, alveRix.ImageAdd(image, false));
+			Assert.Equal(new byte[] { 4, 5 }, (byte[])alveRix.ImageGet(patient)[0].ImageByte);
+		}
+
+		[Fact]
+		public void TextComparesWithoutCaseAsInCompact()
+		{
+			AlveRix alveRix = Open(NewDatabaseFile());
+			IJobIndex job = alveRix.JobNew();
+			job.PatientID = AddPatient(alveRix, "Berger");
+			job.CustomersJobRef = "J-17";
+			alveRix.JobAdd(job, alveRix.PatientGet(job.PatientID, DateTime.MinValue)[0], false, false);
+			job.CustomersJobRef = "j-17";
+			Assert.True(alveRix.JobRefExists(job));
 		}
 	}
 }
