@@ -25,7 +25,7 @@ namespace MELTAZA.ELNOREN.Data {
         private string dbDefaultUserPassword = "";
         private bool dbUseSQLServerSecurity = false;
         // translation
-        private OBTranslation.OBTranslation translator = null;
+        private OBTranslation translator = null;
         // Common application settings
         private IApplicationSettings commonAppSettings = null;
 
@@ -56,7 +56,7 @@ namespace MELTAZA.ELNOREN.Data {
 
             //initialize translator
             try {
-                Translator = new OBTranslation.OBTranslation(sysFolder, "English", true);
+                Translator = new OBTranslation(sysFolder, "English", true);
             }
             catch (System.IO.FileNotFoundException) {
                 //if the file is not found, don't initialize the translator
@@ -414,7 +414,7 @@ namespace MELTAZA.ELNOREN.Data {
             get { return dbDefaultUserPassword; }
             set { dbDefaultUserPassword = value; }
         }
-        protected OBTranslation.OBTranslation Translator {
+        protected OBTranslation Translator {
             get { return translator; }
             set { translator = value; }
         }

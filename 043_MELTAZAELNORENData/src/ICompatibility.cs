@@ -13,7 +13,7 @@ namespace MELTAZA.ELNOREN.Data {
         /// <summary>
         /// Used by compatibilities that ELNOREN that needs the data blob for compares (Repeat workflow, Embryo search etc)
         /// </summary>
-        OBDataBlob.IDataAccessible JobBlob { get; set; }
+        IDataAccessible JobBlob { get; set; }
         /// <summary>
         /// The password is given encrypted. Implementations decrypt it.
         /// </summary>
