@@ -129,11 +129,12 @@ static void init(void)
 		return;
 	elb.initialised = 1;
 	elb.current = -1;
-	for (i = 0; i < STDPROGRAMS; i++) {
+	/* Index 0 is no program (the editors take it for "none"): standard program n has index n. */
+	for (i = 1; i <= STDPROGRAMS; i++) {
 		elb.programs[i].used = 1;
 		elb.programs[i].std = 1;
-		elb.programs[i].stdNo = i + 1;
-		snprintf(elb.programs[i].name, NAMELEN, "Standard program %d", i + 1);
+		elb.programs[i].stdNo = i;
+		snprintf(elb.programs[i].name, NAMELEN, "Standard program %d", i);
 	}
 	elb.settings.nHandProgramNo = -1;
 	elb.settings.nControlProgramElbow = -1;
@@ -144,7 +145,7 @@ static void init(void)
 static Program *program(int zb)
 {
 	init();
-	if (zb < 0 || zb >= MAXPROGRAMS || !elb.programs[zb].used)
+	if (zb <= 0 || zb >= MAXPROGRAMS || !elb.programs[zb].used)
 		return NULL;
 	return &elb.programs[zb];
 }
@@ -219,7 +220,7 @@ static int save(int *zb, char *name, BOOL *created, const sSettings *settings)
 
 	init();
 	*created = 0;
-	for (i = 0; i < MAXPROGRAMS; i++) {
+	for (i = 1; i < MAXPROGRAMS; i++) {
 		if (!elb.programs[i].used) {
 			if (free < 0)
 				free = i;
