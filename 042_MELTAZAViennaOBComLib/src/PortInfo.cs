@@ -2,7 +2,7 @@ using System;
 using MELTAZA.PETS.OBDeviceRemoting;
 using MELTAZA.Vienna.OBComLib.Common;
 using time = System.Threading.Thread;
-using comPort = MELTAZA.PETS.OBDeviceRemoting.OBCommPort;
+using OBCommPort = MELTAZA.PETS.OBDeviceRemoting.OBCommPort;
 
 namespace MELTAZA.Vienna.OBComLib
 {

@@ -2,7 +2,6 @@ using System;
 
 namespace MELTAZA.PETS.OBDeviceRemoting
 {
-	public delegate void Del_CC_ItemInsertion(Channel Channel);
 
 	/// <summary>
 	/// Typed list of channels that raises ItemInserted after each insertion, through Add, Insert or

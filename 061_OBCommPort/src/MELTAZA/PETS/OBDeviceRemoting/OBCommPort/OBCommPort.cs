@@ -347,17 +347,24 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
         /// <summary>
         /// Receives data from port
         /// </summary>
-        /// Caution : Not the method of the comm port, NOT USED! 
+        /// Caution : on Windows not the method of the comm port, NOT USED! 
         /// <param name="bytes">Pointer to where incoming bytes are stored</param>
         /// <param name="uiSize">Number of bytes received</param>
         /// <returns>True if all ok, false if no data available</returns>
         protected override bool OnReceiveBytes(out byte[] bytes, out uint uiSize)
         {
-            // Always reports no data; received bytes reach observers through ProcessData in
-            // port_DataReceived instead.
+            // On Windows this always reports no data; received bytes reach observers through
+            // ProcessData in port_DataReceived instead. Mono's SerialPort never raises
+            // DataReceived, so there the bytes are read by this poll of the controller's thread.
             bool ret = false;
             bytes = null;
             uiSize = 0;
+            if (Type.GetType("Mono.Runtime") != null && port.IsOpen && port.BytesToRead > 0)
+            {
+                bytes = new byte[port.BytesToRead];
+                uiSize = (uint)port.Read(bytes, 0, bytes.Length);
+                ret = true;
+            }
 
             return ret;
         }

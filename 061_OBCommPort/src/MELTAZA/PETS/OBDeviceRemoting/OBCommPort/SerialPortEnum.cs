@@ -75,8 +75,9 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
             id = OSInfo.Platform;
             version = OSInfo.Version;
         
-            // Only NT-family Windows with a major version of 5 or higher counts as supported.
-            if( (id == System.PlatformID.Win32NT) && (version.Major >= 5) )
+            // NT-family Windows with a major version of 5 or higher, and Unix (Linux), count as
+            // supported.
+            if( (id == System.PlatformID.Win32NT) && (version.Major >= 5) || id == System.PlatformID.Unix )
             {
                 sysOK = true;
             }
@@ -133,7 +134,8 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
 
             // Returns null both on lookup failure and when no names were found, so either case
             // switches to the .NET fallback.
-            strSerDevAr = DeviceInfo2.EnumerateDevicesFriendlyName( "Ports" );
+            // Unix has no setup API: there the .NET fallback lists the ports (/dev/ttyS0, ...).
+            strSerDevAr = Environment.OSVersion.Platform == PlatformID.Unix ? null : DeviceInfo2.EnumerateDevicesFriendlyName( "Ports" );
 
             if ( strSerDevAr != null)
             {
