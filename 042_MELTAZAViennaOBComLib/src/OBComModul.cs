@@ -831,8 +831,9 @@ namespace MELTAZA.Vienna.OBComLib
         {
             // bei Auto-Resume kann der Connect auch im ConnectionState.Suspended aufgerufen werden, wenn nach
             // dem Connect im ConnectionState.Suspended ein Connect erfolgt
+            // None is the driver's state before its first connection.
             if ((standardDriver1.IsConnected || standardDriver1.ConnectionState != ConnectionState.Disconnected &&
-                standardDriver1.ConnectionState != ConnectionState.Suspended) &&
+                standardDriver1.ConnectionState != ConnectionState.Suspended && standardDriver1.ConnectionState != ConnectionState.None) &&
                 !(standardDriver1.Resume || standardDriver1.CloseSusp))
             {
                 return OBComModul.ErrorCode.AlreadyConnected;

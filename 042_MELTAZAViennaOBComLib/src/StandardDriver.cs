@@ -201,7 +201,9 @@ namespace MELTAZA.Vienna.OBComLib
             // Slot 1 is limited to 32 bytes in every state except Connected, where 254 bytes are
             // allowed.
             base.SetConnectionState (newState);
-            if (Channel != null)
+            // A container that has stopped has cleared its channels' protocols before it reports
+            // the lost device.
+            if (Channel != null && Channel.Protocols.Count > 1)
             {
                 if (connectionState != ConnectionState.Connected)
                 {

@@ -185,6 +185,16 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
 
             foreach (SerInfo serInfo in serialPortEnum.DeviceInfos)
             {
+                // A stand-in (see DeviceLinkStandIn) takes the place of the comm port in its
+                // channel.
+                if (serInfo.StandIn != null)
+                {
+                    Channel standInChannel = new Channel();
+                    standInChannel.Source = serInfo.StandIn;
+                    container.Channels.Add(standInChannel);
+                    continue;
+                }
+
                 OBCommPort commPort = new OBCommPort();
 
                 commPort.Settings.PortShortName = serInfo.strPortName;

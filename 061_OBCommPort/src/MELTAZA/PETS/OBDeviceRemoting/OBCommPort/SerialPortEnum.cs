@@ -41,6 +41,10 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
         /// True if USB port, false if COM port
         /// </summary>
         public bool   bUsbDevice;
+        /// <summary>
+        /// The stand-in that sits at the far end of this "port" (see DeviceLinkStandIn), else null
+        /// </summary>
+        public IVirtualDataSource StandIn;
     }
 
     /// <summary>
@@ -60,6 +64,17 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
             if (CheckPlatform() == true)
             {
                 EnumAvailablePorts();
+            }
+
+            // The stand-in that the program's setting names is listed as one more port.
+            IVirtualDataSource standIn = DeviceLinkStandIn.Create();
+            if (standIn != null)
+            {
+                SerInfo sInfo = new SerInfo();
+                sInfo.strPortName = "STANDIN";
+                sInfo.strFriendlyName = sInfo.strPortDesc = standIn.Name = "Device stand-in (STANDIN)";
+                sInfo.StandIn = standIn;
+                serInfoAr.Add(sInfo);
             }
         }
         

@@ -1,0 +1,226 @@
+// Stands in for the knee device (the C-Leg that 010's editors fit through 042's CLegDriver) at
+// the far end of the line: an IVirtualDataSource (062's OBBinStreamController) that the program's
+// setting DeviceLinkStandIn names (DataStation.exe.config; see 061's DeviceLinkStandIn). It is
+// listed as the port STANDIN. It answers the text commands that BackgroundEditor sends from a
+// state the commands change: the version (alive) request with an accepted device id, pointer
+// reads of its memory (the ruleset name, setting KneeDeviceStandInRuleSet, default rul408), the
+// header with its serial number, the user lines (as last written into block 04), the slider lines
+// (as last set, kept within each slider's limits), knee angle and load, zero setting, stand mode,
+// the flags, and dump frames (battery and a steady gait) while dumping.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Text;
+using MELTAZA.PETS.OBDeviceRemoting;
+using MELTAZA.PETS.OBDeviceRemoting.OBCommPort;
+
+namespace DataStation.Stubs
+{
+	public class KneeDeviceStandIn : OBBinStreamController
+	{
+		/// <summary>Ruleset name (device type) of the stand-ins created from now on.</summary>
+		public static string RuleSet = DeviceLinkStandIn.Setting("KneeDeviceStandInRuleSet") ?? "rul408";
+
+		private static readonly string[] sliderNames = { "SF", "SE", "SwE", "BF", "ID", "BF3rd", "ID3rd", "P8", "P9", "ISF", "KAT", "DF", "P13", "SFT", "MTHL" };
+		private readonly byte[] memory = new byte[0x10000];
+		private readonly int[] value = new int[15], min = new int[15], max = new int[15];
+		private readonly Queue<byte[]> replies = new Queue<byte[]>();
+		private readonly Stopwatch clock = Stopwatch.StartNew();
+		private int blockPointer, sample, standMode, flags = 1, mode = 1;
+		private bool dumping;
+		private long nextDump;
+
+		public KneeDeviceStandIn()
+		{
+			// The ruleset name ends at its pointer (0x0204/0x0205) + 0x1ff, behind a 0 byte.
+			memory[0x0204] = 0x01;
+			byte[] name = Encoding.ASCII.GetBytes(RuleSet);
+			Array.Copy(name, 0, memory, 0x0100 + 0x1ff - name.Length + 1, name.Length);
+			for (int i = 0; i < 15; i++)
+			{
+				min[i] = 0;
+				max[i] = 100;
+				value[i] = 50;
+			}
+			min[14] = 130;
+			max[14] = 250;
+			value[14] = 200;
+			SetUser("ServiceUser");
+		}
+
+		/// <summary>Mode the device runs in (1, 2 or 3), as the last mode switch set it.</summary>
+		public int Mode
+		{
+			get { return mode; }
+		}
+
+		protected override void OnStart() { }
+		protected override void OnStop() { }
+		protected override void OnSuspend() { }
+		protected override void OnInternalClose() { dumping = false; }
+
+		protected override bool OnReceiveStatusInfo(out object statusInfo)
+		{
+			statusInfo = null;
+			return false;
+		}
+
+		protected override bool OnReceiveBytes(out byte[] bytes, out uint uiSize)
+		{
+			lock (replies)
+			{
+				if (replies.Count == 0 && dumping && clock.ElapsedMilliseconds >= nextDump)
+				{
+					nextDump = clock.ElapsedMilliseconds + 20;
+					replies.Enqueue(Encoding.ASCII.GetBytes("\n" + DumpFrame() + "\r"));
+				}
+				bytes = replies.Count > 0 ? replies.Dequeue() : null;
+			}
+			uiSize = bytes == null ? 0 : (uint)bytes.Length;
+			return bytes != null;
+		}
+
+		/// <summary>One command: its length digit, the command and the 8-bit sum of both.</summary>
+		public override void OnSendBytes(byte[] bytes, uint uiSize, object info)
+		{
+			byte sum = 0;
+			for (int i = 0; i < uiSize - 1; i++)
+			{
+				sum += bytes[i];
+			}
+			if (uiSize < 3 || bytes[uiSize - 1] != sum || bytes[0] - '0' != uiSize - 1)
+			{
+				return;
+			}
+			string cmd = Encoding.GetEncoding("iso-8859-1").GetString(bytes, 1, (int)uiSize - 2);
+			string reply = Answer(cmd);
+			if (reply != null)
+			{
+				lock (replies)
+				{
+					replies.Enqueue(Encoding.GetEncoding("iso-8859-1").GetBytes(reply));
+				}
+			}
+		}
+
+		private string Answer(string cmd)
+		{
+			switch (cmd.Substring(0, 1))
+			{
+				case "v": return "\nV:CP62" + Serial.ToString("0000") + "\r";
+				case "q": dumping = false; return null;
+				case "\x1b": dumping = true; return null;
+				case "y": dumping = false; return null;
+				case "h": if (cmd.Length > 1) standMode = cmd[1] - '0'; return Frame(standMode.ToString());
+				case "l": if (cmd.Length > 1) flags = Hex(cmd.Substring(1, 2)); return Frame("0000" + flags.ToString("X2"));
+			}
+			switch (cmd.Substring(0, 2))
+			{
+				case "ro": return Frame(string.Format("{0:X2} {1:X2}", 0x10, 0x80));
+				case "rh": return Frame("00 43\r\n01 50\r\n1E " + (Serial / 256).ToString("X2") + "\r\n1F " + (Serial % 256).ToString("X2"));
+				case "rp": return Frame(UserLines());
+				case "rl": return Frame(SliderLines());
+				case "ea": return Frame(cmd.Substring(2, 4).ToUpper() + " " + memory[Hex(cmd.Substring(2, 4))].ToString("X2"));
+				case "eo": return Frame("0101");
+				case "eh": return Frame(cmd.Substring(2));
+				case "el":
+					int nr = Hex(cmd.Substring(2, 2)) - 1;
+					value[nr] = Math.Max(min[nr], Math.Min(max[nr], Hex(cmd.Substring(4, 2))));
+					return Frame(string.Format("{0:X2} {1:X2}", nr + 1, value[nr]));
+				case "er": mode = cmd[5] == '8' ? 2 : cmd[5] == 'f' ? 3 : 1; return null;
+				case "eb": blockPointer = Hex(cmd.Substring(4, 2)) * 0x100; return cmd.EndsWith("ff") ? "\nFF" : "\n0" + cmd.Substring(2).ToUpper() + " 0";
+				case "ew": memory[blockPointer] = (byte)Hex(cmd.Substring(4, 2)); return "\n0" + blockPointer.ToString("X4") + " 0";
+				case "b+": blockPointer++; return "\n0" + blockPointer.ToString("X4") + " 0";
+			}
+			return Frame("Err");
+		}
+
+		private int Serial
+		{
+			get { return 300; }
+		}
+
+		private static string Frame(string text)
+		{
+			return "\n" + text + "\r\n\r";
+		}
+
+		private static int Hex(string text)
+		{
+			return int.Parse(text, System.Globalization.NumberStyles.HexNumber);
+		}
+
+		/// <summary>Writes the user record of block 04 as BackgroundEditor does.</summary>
+		private void SetUser(string user)
+		{
+			memory[0x0400 + 10] = 1;
+			memory[0x0400 + 11] = (byte)user.Length;
+			Encoding.ASCII.GetBytes(user).CopyTo(memory, 0x0400 + 12);
+		}
+
+		/// <summary>Ten lines of the password area, then the first user line of block 04.</summary>
+		private string UserLines()
+		{
+			StringBuilder text = new StringBuilder();
+			for (int i = 0; i < 10; i++)
+			{
+				text.Append(i.ToString("X2") + " 00\r\n");
+			}
+			text.Append("0A 01 ");
+			for (int i = 0; i < memory[0x0400 + 11]; i++)
+			{
+				text.Append((char)memory[0x0400 + 12 + i]).Append(',');
+			}
+			return text.ToString();
+		}
+
+		/// <summary>
+		/// The count (high byte at 0, low byte at 5), count + 1 more header rows of ten characters,
+		/// then one line a slider: number, value, minimum, maximum, step, name, mode tags.
+		/// </summary>
+		private string SliderLines()
+		{
+			StringBuilder text = new StringBuilder("00   0F \r\n");
+			for (int i = 0; i <= 15; i++)
+			{
+				text.Append("-- -- --\r\n");
+			}
+			for (int i = 0; i < 15; i++)
+			{
+				string name = sliderNames[i];
+				string tag = i < 7 ? "*2" : "";
+				text.AppendFormat("{0:X2} {1:X2} {2:X2} {3:X2} 01 {4:X2} ", i + 1, value[i], min[i], max[i], name.Length);
+				text.Append(Spread(name)).AppendFormat("{0:X2} ", tag.Length).Append(Spread(tag));
+				if (i < 14)
+				{
+					text.Append("\r\n");
+				}
+			}
+			return text.ToString();
+		}
+
+		private static string Spread(string text)
+		{
+			StringBuilder spread = new StringBuilder();
+			foreach (char c in text)
+			{
+				spread.Append(c).Append(',');
+			}
+			return spread.ToString();
+		}
+
+		/// <summary>
+		/// One 20 ms sample: 00, rule, knee angle, load, knee velocity, 00, battery, time. The
+		/// samples walk a steady step: stance under load (rule 2), flexion (3, 4), extension (5),
+		/// standing (1).
+		/// </summary>
+		private string DumpFrame()
+		{
+			int[] rules = { 2, 2, 2, 2, 2, 2, 3, 3, 3, 4, 4, 4, 4, 5, 5, 5, 1, 1, 1 };
+			int[] knee = { 16, 16, 16, 16, 16, 16, 30, 30, 30, 45, 60, 50, 40, 30, 30, 30, 16, 16, 16 };
+			int i = sample++ % rules.Length;
+			int load = rules[i] == 2 ? value[14] : rules[i] == 1 ? 128 : 100;
+			return string.Format("00{0:X2}{1:X2}{2:X2}6400{3:X2}{4:X2}", rules[i], knee[i], load, 80, i);
+		}
+	}
+}
