@@ -9,6 +9,7 @@ using ConnectionMethod = MELTAZA.Vienna.OBComLib.Common.ConnectionMethod;
 using ConnectionType = MELTAZA.Vienna.OBComLib.Common.ConnectionType;
 using ErrorCode = MELTAZA.Vienna.OBComLib.OBComModul.ErrorCode;
 using ComConnectionState = MELTAZA.Vienna.OBComLib.ConnectionState;
+using MELTAZA.ELNOREN.Communication;
 
 namespace MELTAZA.ELNOREN.Editors
 {

@@ -5,6 +5,8 @@ using MELTAZA.ELNOREN.Editors;
 using MELTAZA.ELNOREN.Data;
 using MELTAZA.ELNOREN.Forms;
 using MELTAZA.ELNOREN.Editors.ZenvaLiaControls;
+using MELTAZA.ELNOREN.Communication;
+using MELTAZA.ELNOREN.License;
 
 namespace MELTAZA.ELNOREN.Editors
 {

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using MELTAZA.ELNOREN.Editors.ZenvaLiaControls;
+using MELTAZA.ELNOREN.Communication;
 
 namespace MELTAZA.ELNOREN.Editors
 {
@@ -68,7 +69,7 @@ namespace MELTAZA.ELNOREN.Editors
 			get
 			{
 				// Shown for every license job except invalid.
-				if (BackgroundEditor.Me.LJob != _Files.LicenseJob.invalid)
+				if (BackgroundEditor.Me.LJob != License.LicenseJob.invalid)
 				{
 					return true;
 				}
@@ -347,7 +348,7 @@ namespace MELTAZA.ELNOREN.Editors
             }
 		}
 
-		private void Me_SliderChanged(ELNOREN.Slider changedSlider)
+		private void Me_SliderChanged(Slider changedSlider)
 		{
 			// setzt beim Laden der Slider-Werte (!only if delayed = 0) auch die ZeroColor
 			SetColoredSliderValues(this, changedSlider); // gesetzten Slider nicht zurücksetzen

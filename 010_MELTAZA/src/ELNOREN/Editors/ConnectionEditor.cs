@@ -7,6 +7,8 @@ using ErrorCode = MELTAZA.Vienna.OBComLib.OBComModul.ErrorCode;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using MELTAZA.ELNOREN.Communication;
+using MELTAZA.ELNOREN.License;
 namespace MELTAZA.ELNOREN.Editors
 {
     [LoadableEditor(true)]

@@ -10,6 +10,7 @@ using MELTAZA.ELNOREN.Data;
 using System.Windows.Forms.VisualStyles;
 
 using MELTAZA.ELNOREN.Editors.ZenvaLiaControls;
+using MELTAZA.ELNOREN.Communication;
 
 namespace MELTAZA.ELNOREN.Editors
 {
@@ -119,7 +120,7 @@ namespace MELTAZA.ELNOREN.Editors
             get
             {
                 // The editor tab stays hidden as long as the license job is invalid.
-                if (BackgroundEditor.Me.LJob == MELTAZA.ELNOREN.Core.LicenseJob.invalid)
+                if (BackgroundEditor.Me.LJob == MELTAZA.ELNOREN.License.LicenseJob.invalid)
                 {
                     return false;
                 }

@@ -1,4 +1,5 @@
 using MELTAZA.ELNOREN.Editors.ZenvaLiaControls;
+using MELTAZA.ELNOREN.Communication;
 
 namespace MELTAZA.ELNOREN.Editors
 {

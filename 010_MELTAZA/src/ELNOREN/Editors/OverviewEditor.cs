@@ -7,6 +7,7 @@ using System.Windows.Forms;
 
 using MELTAZA.ELNOREN.Editors.ZenvaLiaControls;
 using MELTAZA.ELNOREN.Forms;
+using MELTAZA.ELNOREN.Communication;
 
 namespace MELTAZA.ELNOREN.Editors
 {

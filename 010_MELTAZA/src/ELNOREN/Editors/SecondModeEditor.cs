@@ -7,6 +7,8 @@ namespace MELTAZA.ELNOREN.Editors {
     using System.Drawing;
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
+    using MELTAZA.ELNOREN.Communication;
+    using MELTAZA.ELNOREN.License;
 
     [LoadableEditorAttribute(true)]
     public class SecondModeEditor : BaseEditor {

@@ -5,6 +5,8 @@ using System.Windows.Forms;
 
 using MELTAZA.ELNOREN.Editors.ZenvaLiaControls;
 using MELTAZA.ELNOREN.Forms;
+using MELTAZA.ELNOREN.Communication;
+using MELTAZA.ELNOREN.License;
 
 namespace MELTAZA.ELNOREN.Editors
 {
