@@ -211,15 +211,15 @@ namespace DataStation.Stubs
 
 		/// <summary>
 		/// One 20 ms sample: 00, rule, knee angle, load, knee velocity, 00, battery, time. The
-		/// samples walk a steady step: stance under load (rule 2), flexion (3, 4), extension (5),
-		/// standing (1).
+		/// samples walk a steady step: stance under the load of the MaxToeHeelLoad slider (rule 2),
+		/// flexion to 70 and back (rules 3, 4, 5), standing (1).
 		/// </summary>
 		private string DumpFrame()
 		{
-			int[] rules = { 2, 2, 2, 2, 2, 2, 3, 3, 3, 4, 4, 4, 4, 5, 5, 5, 1, 1, 1 };
-			int[] knee = { 16, 16, 16, 16, 16, 16, 30, 30, 30, 45, 60, 50, 40, 30, 30, 30, 16, 16, 16 };
+			int[] rules = { 2, 2, 2, 2, 2, 2, 3, 4, 5, 5, 5, 1, 1, 1, 1, 1 };
+			int[] knee = { 16, 16, 16, 16, 16, 16, 30, 30, 60, 70, 65, 50, 30, 30, 16, 16 };
 			int i = sample++ % rules.Length;
-			int load = rules[i] == 2 ? value[14] : rules[i] == 1 ? 128 : 100;
+			int load = i < 6 ? value[14] : i < 12 ? 100 : 128;
 			return string.Format("00{0:X2}{1:X2}{2:X2}6400{3:X2}{4:X2}", rules[i], knee[i], load, 80, i);
 		}
 	}

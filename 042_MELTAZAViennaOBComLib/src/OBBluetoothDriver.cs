@@ -441,9 +441,9 @@ namespace MELTAZA.Vienna.OBComLib
             // this instance, so the state checks and transitions happen under the same lock.
             lock (this)
             {
-                // Nothing was ever started, so only the Disconnected state is reported and no port
-                // is stopped.
-                if (connectionState == ConnectionState.None)
+                // Nothing was ever started, or nothing is started (a connect that failed before
+                // the search), so only the Disconnected state is reported and no port is stopped.
+                if (connectionState == ConnectionState.None || connectionState == ConnectionState.Disconnected)
                 {
                     SetConnectionState(ConnectionState.Disconnected);
                     return;
