@@ -24,6 +24,11 @@ namespace MELTAZA.ELNOREN.Applications
         /// Settable, so the same group can be scoped to a different home company.
         /// </summary>
         int HomeCompanyId { get; set; }
+
+        /// <summary>
+        /// The edition the group is shown in.
+        /// </summary>
+        SoftwareEdition SwEdition { get; }
     }
 
 }

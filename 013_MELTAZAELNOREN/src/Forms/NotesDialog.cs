@@ -266,7 +266,7 @@ namespace MELTAZA.ELNOREN.Forms
 		private void InitializeComponent()
 		{
             this.btnClose = new System.Windows.Forms.Button();
-            this.zensaRexNote = new MELTAZA.ELNOREN.Forms.Controls.ZensaRexNoteBlob();
+            this.zensaRexNote = new MELTAZA.ELNOREN.Forms.ZensaRexNoteBlob();
             this.SuspendLayout();
             // 
             // btnClose

@@ -177,11 +177,11 @@ namespace MELTAZA.ELNOREN.Forms
 						{
 							img = jobType.Icon16x16;
 						}
-						base.UpdateImages(imgKey, img);
+						UpdateImages(imgKey, img);
 						for (int idx = 0; idx < status.Length; idx++)
 						{
 							imgKey = ImgListKey(jobType.JobType, status[idx]);
-							base.UpdateImages(imgKey, img);
+							UpdateImages(imgKey, img);
 						}
 					}
 				}
@@ -624,10 +624,10 @@ namespace MELTAZA.ELNOREN.Forms
 		private void CompanyNewAdd()
 		{
 			MELTAZA.ELNOREN.DataLayer.ICompanyDetails newCompany = dsdl.CompanyNew();
-			if (CompanyNew != null)
+			if (ShowCompanyDetails != null)
 			{
 				MELTAZA.ELNOREN.DataLayer.CompanyDetailsEventArgs args = new MELTAZA.ELNOREN.DataLayer.CompanyDetailsEventArgs(newCompany);
-				CompanyNew(this, args);
+				ShowCompanyDetails(this, args);
 			}
 			UpdateGroupList();
 		}

@@ -500,7 +500,7 @@ namespace MELTAZA.ELNOREN.Forms {
             if (myJobListImagesPlugins == null) {
                 // Plugin images are collected only once. Later calls rebuild the built-in icons
                 // but skip the plugin icons after the clear.
-                myJobListImagesPlugins = Plugins.CollectImagesPlugins(OBRootPath);
+                myJobListImagesPlugins = MELTAZA.ELNOREN.Forms.Controls.Plugins.CollectImagesPlugins(OBRootPath);
                 AddIconsToImageListJobType(myJobListImagesPlugins, imgKey);
             }
         }

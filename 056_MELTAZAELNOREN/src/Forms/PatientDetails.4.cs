@@ -822,10 +822,10 @@ namespace MELTAZA.ELNOREN.Forms
                 // these interfaces takes the first matching branch.
                 if (typeof(ICompanyDetails).IsAssignableFrom(dataObject.GetType()))
                 {
-                    if (onEditCompanyDetails != null)
+                    if (ShowCompanyDetails != null)
                     {
                         CompanyDetailsEventArgs eventArgs = new CompanyDetailsEventArgs((ICompanyDetails)dataObject);
-                        onEditCompanyDetails(this, eventArgs);
+                        ShowCompanyDetails(this, eventArgs);
                     }
                 }
                 else if (typeof(IGroupDetails).IsAssignableFrom(dataObject.GetType()))
@@ -978,7 +978,7 @@ namespace MELTAZA.ELNOREN.Forms
 
                                 if( form.OpenJob )
                                 {
-                                    IJobIndex[] foundJobs = dsdl.JobGet( jobID );
+                                    IJobIndex[] foundJobs = dsdl.JobGet( jobID, null, JobSort.NoSort );
                                     if( ( foundJobs != null ) && ( foundJobs.Length > 0 ) )
                                     {
                                         LoadJob( foundJobs[0], false );

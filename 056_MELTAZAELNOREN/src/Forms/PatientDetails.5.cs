@@ -150,7 +150,7 @@ namespace MELTAZA.ELNOREN.Forms
             // handles only cause the status to be saved.
             if ((shSender != null) && (shSender.Parent.Equals(panelPatientDataBodyNotes)))
             {
-                this.ArrangeSelectionHandles(shSender, true);
+                ArrangeSelectionHandles(shSender, true);
                 // Takes the collapsed handle out of the queue so it does not count toward the
                 // expansion limit.
                 this.RemoveFromQueue(shSender);
@@ -186,7 +186,7 @@ namespace MELTAZA.ELNOREN.Forms
                     dequeueSH.IsExpanded = false;
                 }
                 selHdlExpandedList.Enqueue(shSender);
-                this.ArrangeSelectionHandles(shSender, false);
+                ArrangeSelectionHandles(shSender, false);
             }
             this.SaveSelectionHandleStatus();
         }
@@ -228,7 +228,7 @@ namespace MELTAZA.ELNOREN.Forms
             // check if at least one group is available
             if (companyId < 0)
             {
-                if (this.CurrentSoftwareEdition() == SoftwareEdition.Client)
+                if (CurrentSoftwareEdition() == SoftwareEdition.Client)
                 {
                     MessageBox.Show(this, GetTranslation(16008), GetTranslation(16009), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -239,7 +239,7 @@ namespace MELTAZA.ELNOREN.Forms
                 return;
             }
 
-            if ((newPatientSelected != null) && (CurrentPatient != null))
+            if ((NewPatientSelected != null) && (CurrentPatient != null))
             {
                 PatientSelectedEventArgs eventArgs = new PatientSelectedEventArgs();
                 eventArgs.CurrentPatientID = CurrentPatient.PatientID;
@@ -247,7 +247,7 @@ namespace MELTAZA.ELNOREN.Forms
                 // patient to go ahead.
                 eventArgs.DlgResult = DialogResult.Cancel;
 
-                newPatientSelected(this, eventArgs);
+                NewPatientSelected(this, eventArgs);
 
                 if (eventArgs.DlgResult == DialogResult.Cancel)
                 {
@@ -384,10 +384,10 @@ namespace MELTAZA.ELNOREN.Forms
             bool jobLoaded = false;
 
             // With no subscriber, the job counts as not loaded.
-            if (checkJobLoadedInfo != null)
+            if (CheckJobLoadedInfo != null)
             {
                 CheckJobLoadedInfoEventArgs eventArgs = new CheckJobLoadedInfoEventArgs(job, false);
-                checkJobLoadedInfo(this, eventArgs);
+                CheckJobLoadedInfo(this, eventArgs);
                 jobLoaded = eventArgs.JobLoaded;
             }
             return jobLoaded;
@@ -395,17 +395,17 @@ namespace MELTAZA.ELNOREN.Forms
 
         private void OnCountryChanged(CountryChangedEventArgs e)
         {
-            if (countryChanged != null)
+            if (CountryChanged != null)
             {
-                countryChanged(this, e);
+                CountryChanged(this, e);
             }
         }
 
         private void OnImportedFileNameDropped(FileNameEventArgs e)
         {
-            if (importedFileNameDropped != null)
+            if (ImportedFileNameDropped != null)
             {
-                importedFileNameDropped(this, e);
+                ImportedFileNameDropped(this, e);
             }
         }
 
@@ -420,9 +420,9 @@ namespace MELTAZA.ELNOREN.Forms
             // Set the selected job
             this.CurrentJob = e.Job;
 
-            if (jobSelected != null)
+            if (JobSelected != null)
             {
-                this.jobSelected(this, e);
+                this.JobSelected(this, e);
 
                 // A listener can refuse the job change by leaving Cancel, and then the change is
                 // rolled back.
@@ -479,13 +479,13 @@ namespace MELTAZA.ELNOREN.Forms
         {
             bool openDialog = true;
 
-            if ((patientSelectedEvent != null) && (CurrentPatient != null))
+            if ((NewGroupSelected != null) && (CurrentPatient != null))
             {
                 PatientSelectedEventArgs eventArgs = new PatientSelectedEventArgs();
                 eventArgs.CurrentPatientID = CurrentPatient.PatientID;
                 eventArgs.DlgResult = DialogResult.Cancel;
 
-                patientSelectedEvent(this, eventArgs);
+                NewGroupSelected(this, eventArgs);
 
                 if (eventArgs.DlgResult == DialogResult.Cancel)
                 {
@@ -830,10 +830,10 @@ namespace MELTAZA.ELNOREN.Forms
             IJobIndex job = this.CurrentlySelectedJob;
 
             // Does nothing when no job is selected or no one listens for exports.
-            if ((job != null) && (exportJob != null))
+            if ((job != null) && (ExportJob != null))
             {
                 JobSelectedEventArgs eventargs = new JobSelectedEventArgs(job, fileType);
-                exportJob(this, eventargs);
+                ExportJob(this, eventargs);
             }
         }
 
@@ -973,7 +973,7 @@ namespace MELTAZA.ELNOREN.Forms
         {
             // The format is the handle names, each followed by "|", in the order they were
             // expanded, for example "a|b|".
-            if (this.IsProductionEdition() && (appSettings != null) && (this.selHdlExpandedList != null))
+            if (IsProductionEdition() && (appSettings != null) && (this.selHdlExpandedList != null))
             {
                 string s = String.Empty;
                 foreach (SelectionHandle sh in this.selHdlExpandedList)
@@ -1068,9 +1068,9 @@ namespace MELTAZA.ELNOREN.Forms
 
         private void OnPatientSelectedEvent(PatientSelectedEventArgs e)
         {
-            if (patientSelected != null)
+            if (PatientSelected != null)
             {
-                patientSelected(this, e);
+                PatientSelected(this, e);
             }
         }
 

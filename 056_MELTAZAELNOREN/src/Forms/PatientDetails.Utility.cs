@@ -280,7 +280,7 @@ namespace MELTAZA.ELNOREN.Forms
         {
             if (this.mySmartPlugins == null)
             {
-                this.mySmartPlugins = Plugins.CollectSmartGroupPlugins(this.OBRootPath, this.HomeCompany);
+                this.mySmartPlugins = MELTAZA.ELNOREN.Forms.Controls.Plugins.CollectSmartGroupPlugins(this.OBRootPath, this.HomeCompany);
             }
             return this.mySmartPlugins;
         }
@@ -683,7 +683,7 @@ namespace MELTAZA.ELNOREN.Forms
 					if(group.IsSmartGroupSelected(plugin))
 					{
 						// Check that the SG can be displayed according to the edition
-                        if (this.IsProductionEdition())
+                        if (IsProductionEdition())
                         {
                             // Production entries
                             if (plugin.SwEdition == SoftwareEdition.Production)
@@ -691,7 +691,7 @@ namespace MELTAZA.ELNOREN.Forms
                                 this.AddSmartGoupItem(plugin, groupsTable);
                             }
                         }
-                        else if (this.IsStandardEdition())
+                        else if (IsStandardEdition())
                         {
                             // Standard and Classic entries
                             if (plugin.SwEdition == SoftwareEdition.StandardEdition || plugin.SwEdition == SoftwareEdition.Classic)
@@ -699,7 +699,7 @@ namespace MELTAZA.ELNOREN.Forms
                                 this.AddSmartGoupItem(plugin, groupsTable);
                             }
                         }
-                        else if (this.IsProfessionalEdition())
+                        else if (IsProfessionalEdition())
                         {
                             if (plugin.SwEdition == SoftwareEdition.StandardEdition ||
                                 plugin.SwEdition == SoftwareEdition.Classic  || 

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using MELTAZA.ELNOREN.Forms;
+using MELTAZA.ELNOREN.Forms.Tools;
 
 namespace MELTAZA.ELNOREN.Forms
 {
