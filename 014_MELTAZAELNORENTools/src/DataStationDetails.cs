@@ -18,7 +18,7 @@ namespace MELTAZA.ELNOREN.Tools
 		void DataStationInfo(DetailsControl uctrl)
 		{
 			int Id = LicenceInfo.GetProductID();
-			string strName = "Name: " + LicenceInfo.GetLicenceInfo(SynoRa.LicenceInfoType.LicenceUser);
+			string strName = "Name: " + LicenceInfo.GetLicenceInfo(SynoRa.LicenceInfoType.UserName);
 			strName = GetDataStationVersion(ObTranslation);
 			string licence = string.Empty;
 			try

@@ -40,6 +40,28 @@ namespace MELTAZA.ELNOREN.Tools
         public AboutPluginBase() : base() {}
 
         /// <summary>
+        /// Takes what the host (AboutPluginLoader) hands over: either a data blob holding the
+        /// translation ("OBTransLation") and the root path ("OBRootPath"), or the translation
+        /// object itself.
+        /// </summary>
+        /// <param name="context"></param>
+        public void PerformAction(MELTAZA.ELNOREN.Tools.IAboutPluginContext context)
+        {
+            MELTAZA.ELNOREN.Data.IOBTranslation translation = context.AnyObject as MELTAZA.ELNOREN.Data.IOBTranslation;
+            if ( translation != null )
+            {
+                this.obTranslation = translation;
+                return;
+            }
+            this.dataBlob = context.AnyObject as MELTAZA.ELNOREN.Data.IDataAccessible;
+            if ( this.dataBlob != null )
+            {
+                this.obTranslation = this.dataBlob.GetStateValue("OBTransLation") as MELTAZA.ELNOREN.Data.IOBTranslation;
+                this.obRootPath = this.dataBlob.GetStateValue("OBRootPath") as string;
+            }
+        }
+
+        /// <summary>
         /// Property values
         /// </summary>
         #region Properties

@@ -295,9 +295,21 @@ namespace MELTAZA.ELNOREN.Forms {
 			// Filled by issue 8.
 		}
 
+		/// <summary>
+		/// Opens the program's help file, DataStation.chm beside the program.
+		/// </summary>
 		private void mnuHelpDSHelp_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 8.
+			string helpFile = Path.Combine(Application.StartupPath, "DataStation.chm");
+			if (File.Exists(helpFile))
+			{
+				Help.ShowHelp(this, helpFile);
+			}
+			else
+			{
+				MessageBox.Show(this, "The help file " + helpFile + " was not found.", Application.ProductName,
+					MessageBoxButtons.OK, MessageBoxIcon.Information);
+			}
 		}
 
 		private void mnuHelpLicence_Click(object sender, EventArgs e)
@@ -315,9 +327,27 @@ namespace MELTAZA.ELNOREN.Forms {
 			// Filled by issue 6.
 		}
 
+		/// <summary>
+		/// Shows each piece of licence information, or the licence library's refusal.
+		/// </summary>
 		private void mnuReadLicenceInfo_Click_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 8.
+			System.Text.StringBuilder info = new System.Text.StringBuilder();
+			foreach (MELTAZA.ELNOREN.Applications.SynoRa.LicenceInfoType infoType in
+				Enum.GetValues(typeof(MELTAZA.ELNOREN.Applications.SynoRa.LicenceInfoType)))
+			{
+				string answer;
+				try
+				{
+					answer = MELTAZA.ELNOREN.Applications.SynoRa.GetLicenceInfo(infoType);
+				}
+				catch (MELTAZA.Vienna.Registration.OBRegistrationException ex)
+				{
+					answer = ex.Message;
+				}
+				info.AppendLine(infoType + ": " + answer);
+			}
+			MessageBox.Show(this, info.ToString(), mnuReadLicenceInfo.Text);
 		}
 
 		private void obHeaderStrip_LogoutClick(object sender, EventArgs e)
