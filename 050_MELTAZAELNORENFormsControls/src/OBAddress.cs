@@ -663,7 +663,9 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 		/// <returns></returns>
 		public RegionInfo[] AvailableCountries()
 		{
-			CultureInfo[] cultures = CultureInfo.GetCultures(CultureTypes.FrameworkCultures);
+			// The specific cultures: the framework cultures less the neutral ones, which are skipped
+			// below anyway (Mono lists no framework cultures).
+			CultureInfo[] cultures = CultureInfo.GetCultures(CultureTypes.SpecificCultures);
 			SortedList regions = new SortedList();
 
 			RegionInfo ri;

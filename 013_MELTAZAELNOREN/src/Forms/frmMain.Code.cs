@@ -125,6 +125,7 @@ namespace MELTAZA.ELNOREN.Forms {
 			: this()
 		{
 			this.alveRix = alveRix;
+			InitPatientDetails();
 		}
 		#endregion
 
@@ -217,17 +218,17 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuExtraLogoutUser_Click_1(object sender, EventArgs e)
 		{
-			// Filled by issue 5.
+			LogOutUser();
 		}
 
 		private void mnuExtrasChangePassword_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 5.
+			ChangePassword();
 		}
 
 		private void mnuExtrasDeleteLoggedinUser_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 5.
+			DeleteLoggedOnUser();
 		}
 
 		private void mnuExtrasJobLanguageOptions_Click(object sender, EventArgs e)
@@ -247,7 +248,7 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuFileCloseJob_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			CloseJob();
 		}
 
 		private void mnuFileExit_Click(object sender, EventArgs e)
@@ -352,17 +353,17 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void obHeaderStrip_LogoutClick(object sender, EventArgs e)
 		{
-			// Filled by issue 5.
+			LogOutUser();
 		}
 
 		private void obHeaderStrip_TabChanged(object sender, string tabName)
 		{
-			// Filled by issue 5.
+			ShowScreen(tabName);
 		}
 
 		private void obHeaderStrip_TabChanging(object sender, string currentTabName, string newTabName, ref bool cancel)
 		{
-			// Filled by issue 5.
+			cancel = !ScreenMayBeLeft(currentTabName);
 		}
 
 		private void SoftwareEditionChange(object sender, EventArgs e)
