@@ -244,6 +244,7 @@ namespace MELTAZA.ELNOREN.Forms {
 		private void mnuFile_DropDownOpening(object sender, EventArgs e)
 		{
 			// Filled by issue 6.
+			EnableJobAndUserMenus();
 		}
 
 		private void mnuFileCloseJob_Click(object sender, EventArgs e)

@@ -36,6 +36,8 @@ namespace MELTAZA.ELNOREN.Forms {
 		private void InitPatientDetails()
 		{
 			appSettings = new ApplicationSettings(Assembly.GetExecutingAssembly().GetName());
+			// The user's settings folder, where the screens' dialogs keep their files.
+			Directory.CreateDirectory(appSettings.PathCurrentUser);
 			RegisterMainMenus(mnuStripMain.Items);
 			patientDetails = new PatientDetails(alveRix, DSTranslation, Path.GetDirectoryName(Application.StartupPath));
 			patientDetails.HomeCompany = FindHomeCompany();
@@ -49,6 +51,7 @@ namespace MELTAZA.ELNOREN.Forms {
 			patientDetails.RefreshLists();
 			obHeaderStrip.SelectTab(PatientTabName);
 			Shown += new EventHandler(frmMain_Shown);
+			mnuExtras.DropDownOpening += new EventHandler(mnuExtras_DropDownOpening);
 		}
 
 		/// <summary>
@@ -211,6 +214,23 @@ namespace MELTAZA.ELNOREN.Forms {
 		#endregion
 
 		#region users
+		/// <summary>
+		/// Close Job is offered while a job is open, the user entries while a user is logged on.
+		/// </summary>
+		private void EnableJobAndUserMenus()
+		{
+			bool loggedOn = obHeaderStrip.LoggedOnUser.Length > 0;
+			mnuFileCloseJob.Enabled = patientDetails != null && patientDetails.JobIsOpen;
+			mnuExtraLogoutUser.Enabled = loggedOn;
+			mnuExtrasChangePassword.Enabled = loggedOn;
+			mnuExtrasDeleteLoggedinUser.Enabled = loggedOn;
+		}
+
+		private void mnuExtras_DropDownOpening(object sender, EventArgs e)
+		{
+			EnableJobAndUserMenus();
+		}
+
 		/// <summary>
 		/// The user logged on to the protected editors (shown in the header strip); null when
 		/// nobody is logged on or the user is not in the database.

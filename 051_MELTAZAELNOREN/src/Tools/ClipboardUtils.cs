@@ -16,7 +16,9 @@ namespace MELTAZA.ELNOREN.Tools
             {
                 try
                 {
-                    Clipboard.SetDataObject(myData, remainOnClipboard);
+                    // Wrapped in a DataObject under its type's name, as Windows Forms does (Mono
+                    // offers a bare object under no format).
+                    Clipboard.SetDataObject(new DataObject(myData), remainOnClipboard);
                     returnValue = true;
                 }
                 catch
