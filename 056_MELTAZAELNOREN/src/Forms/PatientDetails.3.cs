@@ -183,7 +183,7 @@ namespace MELTAZA.ELNOREN.Forms {
         private int GetCurrentCompanyID() {
             int retVal = -1;
 
-            if (CurrentSoftwareEdition() == SoftwareEdition.Classic || CurrentSoftwareEdition() == SoftwareEdition.Professional) {
+            if (CurrentSoftwareEdition() == SoftwareEdition.StandardEdition || CurrentSoftwareEdition() == SoftwareEdition.Professional) {
                 // 'classic'/'professional' has one company only
                 retVal = HomeCompany.CompanyID;
             }
@@ -225,7 +225,7 @@ namespace MELTAZA.ELNOREN.Forms {
 
             string icn = "Standard";
             IJobIndex fItem = item.Job;
-            bool cssEdition = SynoRa.ValidSoftwareEdition == SoftwareEdition.Classic;
+            bool cssEdition = SynoRa.ValidSoftwareEdition == SoftwareEdition.StandardEdition;
             bool sssEdition = SynoRa.ValidSoftwareEdition == SoftwareEdition.Production;
 
             // The checks run in rising priority, so a later match overrides an earlier one. For
