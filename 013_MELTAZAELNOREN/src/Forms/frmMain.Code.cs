@@ -125,6 +125,7 @@ namespace MELTAZA.ELNOREN.Forms {
 			: this()
 		{
 			this.alveRix = alveRix;
+			InitPatientDetails();
 		}
 		#endregion
 
@@ -217,17 +218,17 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuExtraLogoutUser_Click_1(object sender, EventArgs e)
 		{
-			// Filled by issue 5.
+			LogOutUser();
 		}
 
 		private void mnuExtrasChangePassword_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 5.
+			ChangePassword();
 		}
 
 		private void mnuExtrasDeleteLoggedinUser_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 5.
+			DeleteLoggedOnUser();
 		}
 
 		private void mnuExtrasJobLanguageOptions_Click(object sender, EventArgs e)
@@ -243,11 +244,12 @@ namespace MELTAZA.ELNOREN.Forms {
 		private void mnuFile_DropDownOpening(object sender, EventArgs e)
 		{
 			// Filled by issue 6.
+			EnableJobAndUserMenus();
 		}
 
 		private void mnuFileCloseJob_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			CloseJob();
 		}
 
 		private void mnuFileExit_Click(object sender, EventArgs e)
@@ -295,9 +297,21 @@ namespace MELTAZA.ELNOREN.Forms {
 			// Filled by issue 8.
 		}
 
+		/// <summary>
+		/// Opens the program's help file, DataStation.chm beside the program.
+		/// </summary>
 		private void mnuHelpDSHelp_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 8.
+			string helpFile = Path.Combine(Application.StartupPath, "DataStation.chm");
+			if (File.Exists(helpFile))
+			{
+				Help.ShowHelp(this, helpFile);
+			}
+			else
+			{
+				MessageBox.Show(this, "The help file " + helpFile + " was not found.", Application.ProductName,
+					MessageBoxButtons.OK, MessageBoxIcon.Information);
+			}
 		}
 
 		private void mnuHelpLicence_Click(object sender, EventArgs e)
@@ -315,24 +329,42 @@ namespace MELTAZA.ELNOREN.Forms {
 			// Filled by issue 6.
 		}
 
+		/// <summary>
+		/// Shows each piece of licence information, or the licence library's refusal.
+		/// </summary>
 		private void mnuReadLicenceInfo_Click_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 8.
+			System.Text.StringBuilder info = new System.Text.StringBuilder();
+			foreach (MELTAZA.ELNOREN.Applications.SynoRa.LicenceInfoType infoType in
+				Enum.GetValues(typeof(MELTAZA.ELNOREN.Applications.SynoRa.LicenceInfoType)))
+			{
+				string answer;
+				try
+				{
+					answer = MELTAZA.ELNOREN.Applications.SynoRa.GetLicenceInfo(infoType);
+				}
+				catch (MELTAZA.Vienna.Registration.OBRegistrationException ex)
+				{
+					answer = ex.Message;
+				}
+				info.AppendLine(infoType + ": " + answer);
+			}
+			MessageBox.Show(this, info.ToString(), mnuReadLicenceInfo.Text);
 		}
 
 		private void obHeaderStrip_LogoutClick(object sender, EventArgs e)
 		{
-			// Filled by issue 5.
+			LogOutUser();
 		}
 
 		private void obHeaderStrip_TabChanged(object sender, string tabName)
 		{
-			// Filled by issue 5.
+			ShowScreen(tabName);
 		}
 
 		private void obHeaderStrip_TabChanging(object sender, string currentTabName, string newTabName, ref bool cancel)
 		{
-			// Filled by issue 5.
+			cancel = !ScreenMayBeLeft(currentTabName);
 		}
 
 		private void SoftwareEditionChange(object sender, EventArgs e)
