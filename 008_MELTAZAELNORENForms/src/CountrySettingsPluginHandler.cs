@@ -25,7 +25,7 @@ namespace MELTAZA.ELNOREN.Forms
         /// Relative to the root passed to CollecCountrySettingsPlugins; Path.Combine joins it onto
         /// that root.
         /// </summary>
-        static string pluginPathCountrySettings = @"DataStation\Plugins\DataStation";
+        static string pluginPathCountrySettings = Path.Combine(Path.Combine("DataStation", "Plugins"), "DataStation");
         
         #region
         

@@ -856,6 +856,14 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 		/// </summary>
 		public virtual void UpdateLayout()
 		{
+			// While the control is hidden every line reads as hidden (Visible follows the parents),
+			// which would shrink it to nothing: the layout waits for it to be shown (Load). Mono
+			// refreshes every control of a window that a modal dialog disables, hidden tab pages too.
+			if (!this.Visible)
+			{
+				return;
+			}
+
 			this.SuspendLayout();
 
 			int yPosition = 0;

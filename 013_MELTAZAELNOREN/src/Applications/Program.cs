@@ -49,15 +49,7 @@ namespace MELTAZA.ELNOREN.Applications
 		/// </summary>
 		private static IAlveRix OpenDatabase()
 		{
-			ApplicationSettings settings = new ApplicationSettings(Assembly.GetExecutingAssembly().GetName());
-			DBConnectionParameter connection = new DBConnectionParameter();
-			connection.DatabaseSystem = settings.getMachineSettingInt("DatabaseSystem", (int)DbmsSys.SqlServerCe);
-			connection.DatabaseFilename = settings.GetMachineSetting("SqlCeFilename", Path.Combine(Path.Combine(Path.Combine(
-				Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "EvvoDor"), "DataBase"), "DataStation.sdf"));
-			connection.ServerName = settings.GetMachineSetting("SQLServer");
-			connection.DatabaseName = settings.GetMachineSetting("SQLDatabase");
-			connection.DatabaseUser = settings.GetMachineSetting("SQLLogin");
-			connection.DatabasePasswordEncrypted = settings.GetMachineSetting("SQLPassword");
+			DBConnectionParameter connection = DatabaseConnection(new ApplicationSettings(Assembly.GetExecutingAssembly().GetName()));
 			string dbType = "sql";
 			if (connection.DatabaseSystem != (int)DbmsSys.SqlServer)
 			{
@@ -68,6 +60,24 @@ namespace MELTAZA.ELNOREN.Applications
 			AlveRix alveRix = new AlveRix();
 			alveRix.InitDatabase(dbType, connection.ServerName, connection.DatabaseName, connection.DatabaseUser, connection.DatabasePasswordPlain);
 			return alveRix;
+		}
+
+		/// <summary>
+		/// The database that the machine settings name (the options' database page changes them).
+		/// </summary>
+		public static DBConnectionParameter DatabaseConnection(IApplicationSettings settings)
+		{
+			DBConnectionParameter connection = new DBConnectionParameter();
+			connection.DatabaseSystem = settings.getMachineSettingInt("DatabaseSystem", (int)DbmsSys.SqlServerCe);
+			connection.DatabaseFilename = settings.GetMachineSetting("SqlCeFilename", Path.Combine(Path.Combine(Path.Combine(
+				Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "EvvoDor"), "DataBase"), "DataStation.sdf"));
+			connection.ServerName = settings.GetMachineSetting("SQLServer");
+			connection.DatabaseName = settings.GetMachineSetting("SQLDatabase");
+			connection.DatabaseUser = settings.GetMachineSetting("SQLLogin");
+			connection.DatabasePasswordEncrypted = settings.GetMachineSetting("SQLPassword");
+			connection.DataBaseConnectionMethod = settings.getMachineSettingInt("DatabaseConnectionMethod", (int)DbConnectionMethod.DefaultConnection);
+			connection.Modified = false;
+			return connection;
 		}
 	}
 }

@@ -238,7 +238,16 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuExtrasOptions_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 7.
+			using (OptionsDialog dialog = new OptionsDialog(alveRix, appSettings, DSTranslation, FindHomeCompany(),
+				Application.StartupPath, patientDetails.JobTypeSummaryTexts))
+			{
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+				{
+					// The home company (its name or country) may have changed.
+					patientDetails.HomeCompany = FindHomeCompany();
+					patientDetails.RefreshLists();
+				}
+			}
 		}
 
 		private void mnuFile_DropDownOpening(object sender, EventArgs e)
