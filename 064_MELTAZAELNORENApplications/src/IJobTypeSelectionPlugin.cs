@@ -92,6 +92,12 @@ namespace MELTAZA.ELNOREN.Applications
         /// the plugin on the parent application's user interface.
         /// </summary>
         Control GetJobTypeSelectionControlInstance();
+
+        /// <summary>
+        /// The editors the user has chosen in the plugin's control, read when SelectionConfirmed
+        /// fires; the host looks up the job type configuration they make up.
+        /// </summary>
+        ICollection<IEditorDefinitionMinimal> CurrentlySelectedConfiguration { get; }
     }
 
 

@@ -12,7 +12,7 @@ namespace MELTAZA.ELNOREN.Data
     /// It allows to set server and authentication information via Datasource properties and will in the current 
     /// version just be able to perform this update with SQL files as an input.
     /// </summary>
-    public class ApplicationUpdatePluginBase : ObPlugin
+    public abstract class ApplicationUpdatePluginBase : ObPlugin, IApplicationUpdatePlugin
     {
         /// <summary>
         /// Datasource property: Name of the server to connect to
@@ -55,6 +55,24 @@ namespace MELTAZA.ELNOREN.Data
             server = defaultServer;
             username = defaultUsername;
             password = defaultPassword;
+        }
+
+        /// <summary>
+        /// Updates the plugin's databases (each through PerformUpdate(dbName)).
+        /// </summary>
+        public abstract bool PerformUpdate();
+
+        /// <summary>
+        /// Whether the plugin's databases need an update (each through IsUpdateRequired(dbName)).
+        /// </summary>
+        public abstract ApplicationUpdateStatus IsUpdateRequired();
+
+        /// <summary>
+        /// The plugin's name (ObPlugin's Name).
+        /// </summary>
+        public string PluginName
+        {
+            get { return Name; }
         }
 
         /// <summary>
@@ -165,9 +183,9 @@ namespace MELTAZA.ELNOREN.Data
                 if (QuerySQLServerVersion() > 8)
                 {
                     // use SMO to execute over multiple batches
-                    ServerConnection server = new ServerConnection(dbCon);
-                    // This local hides the server field; it wraps the existing dbCon rather than
-                    // opening a new connection.
+                    ServerConnection server = new ServerConnection(OpenScriptConnection(dbName));
+                    // This local hides the server field. SMO runs on a connection of its own
+                    // (Microsoft.Data.SqlClient), opened on the same server and database as dbCon.
                     server.ExecuteNonQuery(sqlscript);
                 }
                 else
@@ -323,6 +341,18 @@ namespace MELTAZA.ELNOREN.Data
             }
             // The connection is left open on purpose; callers reuse it.
             return dbCon.State == System.Data.ConnectionState.Open;
+        }
+
+        /// <summary>
+        /// A connection for SMO, on the server of the data source properties and the given
+        /// database.
+        /// </summary>
+        private Microsoft.Data.SqlClient.SqlConnection OpenScriptConnection(string dbName)
+        {
+            Microsoft.Data.SqlClient.SqlConnection scriptCon = new Microsoft.Data.SqlClient.SqlConnection(GenerateConnectionString());
+            scriptCon.Open();
+            scriptCon.ChangeDatabase(dbName);
+            return scriptCon;
         }
 
         /// <summary>

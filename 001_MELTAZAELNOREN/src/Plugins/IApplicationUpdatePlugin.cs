@@ -11,6 +11,10 @@ namespace MELTAZA.ELNOREN.Plugins
         NotRequired = 0,
         UpdateNeeded = 1,
         /// <summary>
+        /// The update has been carried out.
+        /// </summary>
+        UPDATED = 2,
+        /// <summary>
         /// This value covers both an unsupported server and a database too old for the provided
         /// scripts.
         /// </summary>

@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using MELTAZA.ELNOREN.Applications;
+using MELTAZA.ELNOREN.Editors;
+using Xunit;
+
+namespace DataStation.Tests
+{
+	/// <summary>
+	/// New jobs: the job type definitions beside the program, the job type selection and its
+	/// rules (027 JobTypeSelectionManager).
+	/// </summary>
+	public class JobsTests
+	{
+		static string ApplicationsFolder
+		{
+			get { return Path.Combine(Application.StartupPath, "Applications"); }
+		}
+
+		/// <summary>
+		/// The job type selection screen on the definitions beside the program (and any extra
+		/// definition files), as the program initialises it.
+		/// </summary>
+		static JobTypeSelectionEditor NewSelection(params string[] definitionFiles)
+		{
+			JobTypeSelectionEditor selection = new JobTypeSelectionEditor();
+			selection.ApplicationDefinitionsRootPath = ApplicationsFolder;
+			selection.OBRootPath = Path.GetDirectoryName(Application.StartupPath);
+			foreach (string file in definitionFiles)
+			{
+				selection.AddDefinitionFile(file);
+			}
+			Assert.True(selection.Initialise());
+			return selection;
+		}
+
+		static string[] EditorIDs(IJobTypeConfiguration configuration)
+		{
+			return configuration.Editors.Select(e => e.EditorID).ToArray();
+		}
+
+		[Fact]
+		public void TheShippedDefinitionsOfferTheKneeAndTheElbowJobTypes()
+		{
+			using (JobTypeSelectionEditor selection = NewSelection())
+			{
+				ApplicationContentsManager contents = (ApplicationContentsManager)selection.ApplicationContents;
+				Assert.Equal(new[] { "C-Soft", "ValvoVik" }, contents.JobTypeDefinitions.Keys.OrderBy(k => k).ToArray());
+
+				IJobTypeDefinition knee = contents.GetJobTypeDefinition("ZenvaLia", true);
+				Assert.Equal("C-Soft", knee.ID);
+				Assert.Equal(new[] { "ConnectionEditor", "ConfigurationEditor", "StandModeEditor", "SecondModeEditor", "OverviewEditor" },
+					EditorIDs(knee.FindDefaultConfiguration()));
+				Assert.Equal(2, knee.ValidJobTypeConfigurations.Count);
+
+				IJobTypeConfiguration elbow = contents.GetJobTypeDefinition("ValvoVik").FindDefaultConfiguration();
+				Assert.Equal("ValvoVik", elbow.ApplicationDefinition.ID);
+				EditorDefinition myoTest = (EditorDefinition)elbow.Editors[0];
+				Assert.Equal("MELTAZA.ELNOREN.Editors.EdElbMyoTestProtectedLauncher", myoTest.EditorClassName);
+				Assert.Equal("DataStation.exe", myoTest.EditorDLL.Filename);
+
+				// Only the handles of defined job types come alive, and tabs without any go.
+				Assert.True(selection.Controls.Find("handleZenvaLia", true).Single().Enabled);
+				Assert.True(selection.Controls.Find("handleValvoVik", true).Single().Enabled);
+				Assert.False(selection.Controls.Find("handleMSoft", true).Single().Enabled);
+				TabControl tabs = (TabControl)selection.Controls.Find("tcMain", true).Single();
+				Assert.Equal(new[] { "tpLLProsthetic", "tpUpperLimbProsthetic" }, tabs.TabPages.Cast<TabPage>().Select(t => t.Name).ToArray());
+			}
+		}
+
+		/// <summary>
+		/// Writes a definition file into a folder of its own and returns its path.
+		/// </summary>
+		static string WriteDefinitions(string xml)
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "ds-defs-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			string file = Path.Combine(folder, "Sample.pkd");
+			File.WriteAllText(file, "<OBDefinition>" + xml + "</OBDefinition>");
+			return file;
+		}
+
+		static string Editor(string id, string extra)
+		{
+			return "<EditorDefinition><id>" + id + "</id><version>1.0</version>" + extra + "</EditorDefinition>";
+		}
+
+		static string Configuration(string id, int preference, params string[] editors)
+		{
+			string xml = "<JobTypeConfiguration><id>" + id + "</id><applicationID>Sample</applicationID><jobTypeID>Sample</jobTypeID>" +
+				"<preferenceForDefault>" + preference + "</preferenceForDefault>";
+			for (int i = 0; i < editors.Length; i++)
+			{
+				xml += "<JobTypeConfigurationItem><id>" + id + "</id><editorID>" + editors[i] + "</editorID><editorVersion>1.0</editorVersion>" +
+					"<displayOrder>" + i + "</displayOrder></JobTypeConfigurationItem>";
+			}
+			return xml + "</JobTypeConfiguration>";
+		}
+
+		/// <summary>
+		/// A job type with a base editor, a liner with two liners to choose one from, and an editor
+		/// for production only.
+		/// </summary>
+		static IJobTypeDefinition SampleJobType()
+		{
+			ApplicationContentsManager contents = new ApplicationContentsManager(Application.StartupPath);
+			contents.PopulateFromXML(WriteDefinitions(
+				"<Application><id>Sample</id></Application><JobTypeDefinition><id>Sample</id></JobTypeDefinition>" +
+				Editor("Base", "<displayOrder>1</displayOrder>") +
+				Editor("Liner", "<displayOrder>2</displayOrder><subEditorsAreExclusive>true</subEditorsAreExclusive>") +
+				Editor("LinerA", "<displayOrder>3</displayOrder><parentEditorID>Liner</parentEditorID><parentEditorVersion>1.0</parentEditorVersion>") +
+				Editor("LinerB", "<displayOrder>4</displayOrder><parentEditorID>Liner</parentEditorID><parentEditorVersion>1.0</parentEditorVersion>") +
+				Editor("Carving", "<displayOrder>5</displayOrder><productionOnly>true</productionOnly>") +
+				Configuration("Plain", 0, "Base") +
+				Configuration("LinerA", 1, "Base", "Liner", "LinerA") +
+				Configuration("LinerB", 2, "Base", "Liner", "LinerB") +
+				Configuration("Carved", 3, "Base", "Carving")));
+			return contents.GetJobTypeDefinition("Sample");
+		}
+
+		[Fact]
+		public void SelectionFollowsTheEditorHierarchyToAConfiguration()
+		{
+			JobTypeSelectionManager manager = new JobTypeSelectionManager();
+			manager.TargetJobType = SampleJobType();
+			Assert.Equal("Plain", manager.SelectDefaultConfiguration().ID);
+
+			// A parent whose sub-editors exclude each other brings the first of them along.
+			manager.SelectEditor("Liner");
+			Assert.Equal("LinerA", manager.GetMatchingConfiguration().ID);
+			manager.SelectEditor("LinerB");
+			Assert.Equal("LinerB", manager.GetMatchingConfiguration().ID);
+			// Dropping the parent drops its sub-editors.
+			manager.DeselectEditor("Liner");
+			Assert.Equal("Plain", manager.GetMatchingConfiguration().ID);
+
+			// A selection that no configuration holds is not valid: there is nothing to confirm.
+			manager.DeselectEditor("Base");
+			Assert.False(manager.CurrentEditorSelectionValid);
+			Assert.Null(manager.GetMatchingConfiguration());
+		}
+
+		[Fact]
+		public void ProductionEditorsAreOfferedInProductionModeOnlyAndWhereTheyFit()
+		{
+			IJobTypeDefinition jobType = SampleJobType();
+			JobTypeSelectionManager manager = new JobTypeSelectionManager();
+			manager.TargetJobType = jobType;
+			Assert.DoesNotContain(manager.AvailableEditorsStatus, s => s.EditorDefinition.EditorID == "Carving");
+
+			manager.ProductionMode = true;
+			manager.TargetJobType = jobType;
+			manager.SelectDefaultConfiguration();
+			EditorSelectionStatus carving = manager.AvailableEditorsStatus.Single(s => s.EditorDefinition.EditorID == "Carving");
+			Assert.Equal(AvailabilityStatus.Available, carving.Availability);
+			manager.SelectEditor("Liner");
+			Assert.Equal(AvailabilityStatus.NotOkayToAdd, carving.Availability);
+			Assert.False(manager.AvailableEditorsStatus.Single(s => s.EditorDefinition.EditorID == "LinerA").IsVisible);
+		}
+	}
+}
