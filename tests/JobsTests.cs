@@ -2,8 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using MELTAZA.ELNOREN;
 using MELTAZA.ELNOREN.Applications;
+using MELTAZA.ELNOREN.Data;
+using MELTAZA.ELNOREN.DataLayer;
+using MELTAZA.ELNOREN.Forms;
 using MELTAZA.ELNOREN.Editors;
 using Xunit;
 
@@ -159,6 +164,102 @@ namespace DataStation.Tests
 			manager.SelectEditor("Liner");
 			Assert.Equal(AvailabilityStatus.NotOkayToAdd, carving.Availability);
 			Assert.False(manager.AvailableEditorsStatus.Single(s => s.EditorDefinition.EditorID == "LinerA").IsVisible);
+		}
+
+		static T Find<T>(Control root) where T : Control
+		{
+			foreach (Control control in root.Controls)
+			{
+				T found = control as T ?? Find<T>(control);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+
+		static void Click(object owner, string menuItem)
+		{
+			((MenuItem)owner.GetType().GetField(menuItem, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner)).PerformClick();
+		}
+
+		[Fact]
+		public void ANewJobIsCreatedEditedSavedAndReopenedFromThePatientsScreen()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "ds-test-" + Guid.NewGuid().ToString("N") + ".sdf");
+			DBConnectionParameter connection = new DBConnectionParameter();
+			connection.DatabaseFilename = file;
+			new DBConfigureCE(connection, AlveRixSchema.Load()).EnsureDBStatus();
+			AlveRix alveRix = new AlveRix();
+			alveRix.InitDatabase(DbmsSys.pocketpc.ToString(), Path.GetDirectoryName(file), Path.GetFileName(file), "", "");
+			ICompanyDetails company = alveRix.CompanyNew();
+			company.CompanyName = "Orthopaedie Nord";
+			IPatientDetails patient = alveRix.PatientNew();
+			patient.FirstName = "Anna";
+			patient.LastName = "Berger";
+			patient.Gender = PatientGender.Female;
+			patient.CompanyID = alveRix.CompanyAdd(company, alveRix.AddressNew(), false);
+			patient = alveRix.PatientGet(alveRix.PatientAdd(patient, alveRix.AddressNew(), false), DateTime.MinValue)[0];
+			string definitions = WriteDefinitions("<Application><id>Sample</id></Application><JobTypeDefinition><id>SampleJobType</id></JobTypeDefinition>" +
+				Editor("Notes", "<editorDLL>Tests.dll</editorDLL><editorClassName>DataStation.Tests.NoteEditor</editorClassName>") +
+				Configuration("Notes", 0, "Notes").Replace("<jobTypeID>Sample<", "<jobTypeID>SampleJobType<"));
+
+			using (frmMain form = new frmMain(alveRix))
+			{
+				form.JobTypeSelection.AddDefinitionFile(definitions);
+				PatientDetails patients = Find<PatientDetails>(form);
+				patients.CurrentPatient = patient;
+				Click(patients, "mnucontextJobNew");
+				Control handle = form.JobTypeSelection.Controls.Find("handleSampleApp", true).Single();
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handle, new object[] { EventArgs.Empty });
+
+				NoteEditor editor = Find<NoteEditor>(form);
+				Assert.Equal("Sample Notes", Find<MELTAZA.ELNOREN.Forms.Controls.OBHeaderStrip>(form).SelectedTab);
+				editor.Note.Text = "left knee";
+				MenuStrip menu = form.Controls.OfType<MenuStrip>().Single();
+				ToolStripMenuItem fileMenu = (ToolStripMenuItem)menu.Items["mnuFile"];
+				fileMenu.DropDownItems["mnuFileSave"].PerformClick();
+				fileMenu.DropDownItems["mnuFileCloseJob"].PerformClick();
+				Assert.Null(Find<NoteEditor>(form));
+
+				IJobIndex saved = alveRix.JobGet(patient, null, JobSort.NoSort).Single();
+				Assert.Equal("SampleJobType", saved.JobType);
+				patients.CurrentJob = saved;
+				Click(patients, "mnucontextJobOpen");
+				Assert.Equal("left knee", Find<NoteEditor>(form).Note.Text);
+			}
+		}
+	}
+
+	/// <summary>
+	/// A job editor of the tests: one text box for the job value Note.
+	/// </summary>
+	[LoadableEditor(true)]
+	public class NoteEditor : MELTAZA.ELNOREN.Editors.Editor
+	{
+		public readonly TextBox Note = new TextBox();
+
+		public NoteEditor()
+		{
+			Controls.Add(Note);
+		}
+
+		public override string MyName
+		{
+			get { return "Sample Notes"; }
+		}
+
+		public override bool JobDataToControlValues()
+		{
+			Note.Text = (string)GetJobValue("Note", "");
+			return base.JobDataToControlValues();
+		}
+
+		public override bool ControlValuesToJobData()
+		{
+			SetJobValue("Note", Note.Text);
+			return base.ControlValuesToJobData();
 		}
 	}
 }

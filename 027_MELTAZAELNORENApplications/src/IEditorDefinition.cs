@@ -24,6 +24,13 @@ namespace MELTAZA.ELNOREN.Applications
             get;
         }
         /// <summary>
+        /// The class of the editor in EditorDLL.
+        /// </summary>
+        string EditorClassName
+        {
+            get;
+        }
+        /// <summary>
         /// The editor this one is a sub-editor of, or null.
         /// </summary>
         IEditorDefinition ParentEditor

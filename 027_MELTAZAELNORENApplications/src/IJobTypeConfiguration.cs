@@ -24,6 +24,13 @@ namespace MELTAZA.ELNOREN.Applications
         {
             get;
         }
+        /// <summary>
+        /// The editors that a job of this configuration loads, in display order.
+        /// </summary>
+        List<IEditorDefinition> LoadableEditors
+        {
+            get;
+        }
         bool ContainsEditorWithID(string editorID);
         /// <summary>
         /// True when the given editors make up this configuration.

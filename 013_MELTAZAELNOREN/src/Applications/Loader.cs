@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using System.Collections.Generic;
 using System.Globalization;
@@ -25,6 +26,46 @@ namespace MELTAZA.ELNOREN.Applications
 			// that domain is unloaded.
 			Assembly ass = Assembly.LoadFrom( fileName );
 			return( ass.FullName );
+		}
+
+		/// <summary>
+		/// Creates the editor that a job type's definition names: the class className (its full
+		/// name, or its name alone, case ignored) of the editor's assembly, marked
+		/// [LoadableEditor(true)], an Editor or an IEditorLauncher that opens one. The assembly is
+		/// the definition's file; where that file does not exist, the file of that name in
+		/// programFolder, where the build puts every assembly. Returns null when the assembly holds
+		/// no such class.
+		/// </summary>
+		public static object CreateEditor(IOBFileReference editorDLL, string className, string programFolder)
+		{
+			string fileName = editorDLL.FullPath;
+			if (!File.Exists(fileName))
+			{
+				fileName = Path.Combine(programFolder, editorDLL.Filename);
+			}
+			Assembly asm = Assembly.LoadFrom(fileName);
+			Type editorType = asm.GetType(className, false, true);
+			if (editorType == null)
+			{
+				foreach (Type type in asm.GetTypes())
+				{
+					if (String.Compare(type.Name, className, true, CultureInfo.InvariantCulture) == 0)
+					{
+						editorType = type;
+						break;
+					}
+				}
+			}
+			object editor = null;
+			if (editorType != null && (typeof(Editor).IsAssignableFrom(editorType) || typeof(IEditorLauncher).IsAssignableFrom(editorType)))
+			{
+				LoadableEditorAttribute loadable = (LoadableEditorAttribute)Attribute.GetCustomAttribute(editorType, typeof(LoadableEditorAttribute), true);
+				if (loadable != null && loadable.IsLoadable)
+				{
+					editor = Activator.CreateInstance(editorType);
+				}
+			}
+			return editor;
 		}
 
 	    /// <summary>

@@ -126,6 +126,7 @@ namespace MELTAZA.ELNOREN.Forms {
 		{
 			this.alveRix = alveRix;
 			InitPatientDetails();
+			InitJobHost();
 		}
 		#endregion
 
@@ -233,7 +234,7 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuExtrasJobLanguageOptions_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			ChooseJobLanguage();
 		}
 
 		private void mnuExtrasOptions_Click(object sender, EventArgs e)
@@ -243,7 +244,7 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuFile_DropDownOpening(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			UpdateJobMenus();
 		}
 
 		private void mnuFileCloseJob_Click(object sender, EventArgs e)
@@ -288,7 +289,7 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuFileSave_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			SaveJob();
 		}
 
 		private void mnuHelpAbout_Click(object sender, EventArgs e)
@@ -320,12 +321,12 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuHelpUpdate_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			UpdateApplications();
 		}
 
 		private void mnuIconSave_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			SaveJob();
 		}
 
 		/// <summary>

@@ -152,6 +152,10 @@ namespace MELTAZA.ELNOREN.Forms {
 		/// </summary>
 		private void CloseJob()
 		{
+			if (!CloseOpenJob())
+			{
+				return;
+			}
 			patientDetails.JobIsOpen = false;
 			patientDetails.CloseJob();
 			obHeaderStrip.SelectTab(PatientTabName);

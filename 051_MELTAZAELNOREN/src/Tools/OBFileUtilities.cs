@@ -54,11 +54,15 @@ namespace MELTAZA.ELNOREN.Tools
             } 
             catch (UnauthorizedAccessException e) 
             { 
-                // Only UnauthorizedAccessException is caught. A missing path or other IO errors
+                // Only this and the platform's lack of ACLs are caught. A missing path or other IO errors
                 // propagate to the caller.
                 Console.WriteLine("You do not have the authorisation to modify the following file: " 
                                   + path + System.Environment.NewLine + e);          
                       
+            }
+            catch (PlatformNotSupportedException)
+            {
+                // Mono has no file ACLs: the file keeps the rights it was written with.
             }
                    
 		}
