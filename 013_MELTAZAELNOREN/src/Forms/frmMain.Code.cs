@@ -244,6 +244,7 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuFile_DropDownOpening(object sender, EventArgs e)
 		{
+			EnableJobAndUserMenus();
 			UpdateJobMenus();
 		}
 
