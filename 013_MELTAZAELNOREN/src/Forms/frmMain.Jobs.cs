@@ -113,7 +113,6 @@ namespace MELTAZA.ELNOREN.Forms {
 		/// </summary>
 		public bool OpenJob(IJobIndex job, DataBlob blob, IJobTypeConfiguration configuration)
 		{
-			RemoveScreen(JobTypeTabName);
 			openJob = job;
 			openJobBlob = blob;
 			openJobConfiguration = configuration;
@@ -136,6 +135,7 @@ namespace MELTAZA.ELNOREN.Forms {
 				ClearOpenJob();
 				return false;
 			}
+			RemoveScreen(JobTypeTabName);
 			if (patientDetails != null)
 			{
 				patientDetails.JobIsOpen = true;
@@ -318,13 +318,13 @@ namespace MELTAZA.ELNOREN.Forms {
 			{
 				obHeaderStrip.SelectTab(PatientTabName);
 			}
+			RemoveScreen(JobTypeTabName);
 			ClearOpenJob();
 			return true;
 		}
 
 		private void ClearOpenJob()
 		{
-			RemoveScreen(JobTypeTabName);
 			foreach (Editor editor in jobEditors)
 			{
 				RemoveScreen(editor.MyName);
@@ -459,6 +459,11 @@ namespace MELTAZA.ELNOREN.Forms {
 			if (!CloseOpenJob() || !OpenStoredJob(e.Job, (DataBlob)e.JobBlob, e.OfferJobContentModification))
 			{
 				e.DlgResult = DialogResult.Cancel;
+				if (openJob == null)
+				{
+					// The patients screen offers new jobs again.
+					patientDetails.CloseJob();
+				}
 			}
 		}
 

@@ -35,13 +35,19 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 			Rectangle bounds = Rectangle.FromLTRB(Math.Min(point1.X, point2.X) - Thickness, Math.Min(point1.Y, point2.Y) - Thickness,
 				Math.Max(point1.X, point2.X) + Thickness, Math.Max(point1.Y, point2.Y) + Thickness);
 			Bounds = bounds;
+			// The line's outline: both ends moved half the thickness to either side.
+			float dx = point2.X - point1.X;
+			float dy = point2.Y - point1.Y;
+			float length = Math.Max(1f, (float)Math.Sqrt(dx * dx + dy * dy));
+			float nx = -dy / length * Thickness / 2f;
+			float ny = dx / length * Thickness / 2f;
+			float x1 = point1.X - bounds.X;
+			float y1 = point1.Y - bounds.Y;
+			float x2 = point2.X - bounds.X;
+			float y2 = point2.Y - bounds.Y;
 			using (GraphicsPath path = new GraphicsPath())
 			{
-				path.AddLine(point1.X - bounds.X, point1.Y - bounds.Y, point2.X - bounds.X, point2.Y - bounds.Y);
-				using (Pen pen = new Pen(Color.Black, Thickness))
-				{
-					path.Widen(pen);
-				}
+				path.AddPolygon(new PointF[] { new PointF(x1 + nx, y1 + ny), new PointF(x2 + nx, y2 + ny), new PointF(x2 - nx, y2 - ny), new PointF(x1 - nx, y1 - ny) });
 				Region = new Region(path);
 			}
 			Invalidate();

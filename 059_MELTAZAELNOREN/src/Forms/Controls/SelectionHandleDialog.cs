@@ -163,6 +163,21 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 		}
 
 		/// <summary>
+		/// A handle anchored to neither top nor bottom keeps its height position when its parent
+		/// lays it out, if the parent has a header (top padding): Mono's layout moves such a
+		/// control up by half the padding each time its size changes.
+		/// </summary>
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			if (specified == BoundsSpecified.None && Parent != null && Parent.Padding.Top > 0 &&
+				(Anchor & (AnchorStyles.Top | AnchorStyles.Bottom)) == 0)
+			{
+				y = Top;
+			}
+			base.SetBoundsCore(x, y, width, height, specified);
+		}
+
+		/// <summary>
 		/// The message and the buttons show only while the handle is open, so that they do not
 		/// cover the header of the folded handle.
 		/// </summary>
