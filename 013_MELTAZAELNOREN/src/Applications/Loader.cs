@@ -59,7 +59,7 @@ namespace MELTAZA.ELNOREN.Applications
 			object editor = null;
 			if (editorType != null && (typeof(Editor).IsAssignableFrom(editorType) || typeof(IEditorLauncher).IsAssignableFrom(editorType)))
 			{
-				LoadableEditorAttribute loadable = (LoadableEditorAttribute)Attribute.GetCustomAttribute(editorType, typeof(LoadableEditorAttribute), true);
+				Editors.LoadableEditorAttribute loadable = (Editors.LoadableEditorAttribute)Attribute.GetCustomAttribute(editorType, typeof(Editors.LoadableEditorAttribute), true);
 				if (loadable != null && loadable.IsLoadable)
 				{
 					editor = Activator.CreateInstance(editorType);
