@@ -187,7 +187,8 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		/// <summary>
 		/// Creates an editor of the job (an editor behind a log-on asks for it) and readies it on
-		/// the job's blob; null, after telling the user, when it cannot be loaded.
+		/// the job's blob; null, after telling the user, when it cannot be loaded (not found,
+		/// refused by its log-on or licence check, or failing).
 		/// </summary>
 		private Editor LoadEditor(IEditorDefinition editorDefinition, DataBlob blob)
 		{
@@ -205,28 +206,33 @@ namespace MELTAZA.ELNOREN.Forms {
 						editor = login.Login() as Editor;
 					}
 				}
-			}
-			catch (MivaTiaLoadException ex)
-			{
-				MessageBox.Show(this, ex.Message, editorDefinition.EditorID, MessageBoxButtons.OK, MessageBoxIcon.Information);
-				return null;
+				if (editor == null)
+				{
+					MessageBox.Show(this, "The editor " + editorDefinition.EditorID + " (" + editorDefinition.EditorClassName + ") was not found.",
+						Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					return null;
+				}
+				editor.OBRootPath = RootPath;
+				editor.Language = DSTranslation.CurrentLanguage;
+				editor.CmdManager = jobCommands;
+				editor.SetDataBlob(blob);
+				editor.Initialise();
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(this, ex.Message, editorDefinition.EditorID, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				if (ex is TargetInvocationException && ex.InnerException != null)
+				{
+					ex = ex.InnerException;
+				}
+				MivaTiaLoadException refused = ex as MivaTiaLoadException;
+				MessageBox.Show(this, refused != null ? refused.UserMessage : ex.Message, editorDefinition.EditorID, MessageBoxButtons.OK,
+					refused != null ? MessageBoxIcon.Information : MessageBoxIcon.Error);
+				if (editor != null)
+				{
+					editor.Dispose();
+				}
 				return null;
 			}
-			if (editor == null)
-			{
-				MessageBox.Show(this, "The editor " + editorDefinition.EditorID + " (" + editorDefinition.EditorClassName + ") was not found.",
-					Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				return null;
-			}
-			editor.OBRootPath = RootPath;
-			editor.Language = DSTranslation.CurrentLanguage;
-			editor.CmdManager = jobCommands;
-			editor.SetDataBlob(blob);
-			editor.Initialise();
 			editor.SaveMyData += new MELTAZA.ELNOREN.Editors.SaveMyDataEventHandler(editor_SaveMyData);
 			editor.TabSwitchRequested += new TabSwitchRequestedEventHandler(editor_TabSwitchRequested);
 			editor.RequestCloseJob += new System.ComponentModel.CancelEventHandler(editor_RequestCloseJob);
