@@ -183,7 +183,7 @@ namespace MELTAZA.ELNOREN.Forms {
         private int GetCurrentCompanyID() {
             int retVal = -1;
 
-            if (CurrentSoftwareEdition() == SoftwareEdition.Classic || CurrentSoftwareEdition() == SoftwareEdition.Professional) {
+            if (CurrentSoftwareEdition() == SoftwareEdition.StandardEdition || CurrentSoftwareEdition() == SoftwareEdition.Professional) {
                 // 'classic'/'professional' has one company only
                 retVal = HomeCompany.CompanyID;
             }
@@ -225,7 +225,7 @@ namespace MELTAZA.ELNOREN.Forms {
 
             string icn = "Standard";
             IJobIndex fItem = item.Job;
-            bool cssEdition = SynoRa.ValidSoftwareEdition == SoftwareEdition.Classic;
+            bool cssEdition = SynoRa.ValidSoftwareEdition == SoftwareEdition.StandardEdition;
             bool sssEdition = SynoRa.ValidSoftwareEdition == SoftwareEdition.Production;
 
             // The checks run in rising priority, so a later match overrides an earlier one. For
@@ -500,7 +500,7 @@ namespace MELTAZA.ELNOREN.Forms {
             if (myJobListImagesPlugins == null) {
                 // Plugin images are collected only once. Later calls rebuild the built-in icons
                 // but skip the plugin icons after the clear.
-                myJobListImagesPlugins = Plugins.CollectImagesPlugins(OBRootPath);
+                myJobListImagesPlugins = MELTAZA.ELNOREN.Forms.Controls.Plugins.CollectImagesPlugins(OBRootPath);
                 AddIconsToImageListJobType(myJobListImagesPlugins, imgKey);
             }
         }
