@@ -41,6 +41,10 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
         /// True if USB port, false if COM port
         /// </summary>
         public bool   bUsbDevice;
+        /// <summary>
+        /// The stand-in that sits at the far end of this "port" (see DeviceLinkStandIn), else null
+        /// </summary>
+        public IVirtualDataSource StandIn;
     }
 
     /// <summary>
@@ -61,6 +65,17 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
             {
                 EnumAvailablePorts();
             }
+
+            // The stand-in that the program's setting names is listed as one more port.
+            IVirtualDataSource standIn = DeviceLinkStandIn.Create();
+            if (standIn != null)
+            {
+                SerInfo sInfo = new SerInfo();
+                sInfo.strPortName = "STANDIN";
+                sInfo.strFriendlyName = sInfo.strPortDesc = standIn.Name = "Device stand-in (STANDIN)";
+                sInfo.StandIn = standIn;
+                serInfoAr.Add(sInfo);
+            }
         }
         
         private bool CheckPlatform()
@@ -75,8 +90,9 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
             id = OSInfo.Platform;
             version = OSInfo.Version;
         
-            // Only NT-family Windows with a major version of 5 or higher counts as supported.
-            if( (id == System.PlatformID.Win32NT) && (version.Major >= 5) )
+            // NT-family Windows with a major version of 5 or higher, and Unix (Linux), count as
+            // supported.
+            if( (id == System.PlatformID.Win32NT) && (version.Major >= 5) || id == System.PlatformID.Unix )
             {
                 sysOK = true;
             }
@@ -133,7 +149,8 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
 
             // Returns null both on lookup failure and when no names were found, so either case
             // switches to the .NET fallback.
-            strSerDevAr = DeviceInfo2.EnumerateDevicesFriendlyName( "Ports" );
+            // Unix has no setup API: there the .NET fallback lists the ports (/dev/ttyS0, ...).
+            strSerDevAr = Environment.OSVersion.Platform == PlatformID.Unix ? null : DeviceInfo2.EnumerateDevicesFriendlyName( "Ports" );
 
             if ( strSerDevAr != null)
             {
