@@ -41,7 +41,7 @@ int GetErrorString(int code, char *buffer)
 		text = "The product is not registered.";
 		break;
 	default:
-		text = "Not available: this installation has no licence library.";
+		text = "Not available: the licence library is a stand-in.";
 		break;
 	}
 	if (buffer)
