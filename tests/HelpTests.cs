@@ -1,8 +1,10 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using MELTAZA.ELNOREN.Applications;
 using MELTAZA.ELNOREN.Data;
+using MELTAZA.ELNOREN.Forms;
 using MELTAZA.ELNOREN.Tools;
 using MELTAZA.Vienna.Registration;
 using Xunit;
@@ -34,6 +36,28 @@ namespace DataStation.Tests
 			string elbow = plugins[1].ProvidedUserControl.Controls.OfType<RichTextBox>().Single().Text;
 			Assert.Contains("ValvoVik 2010 1.6", elbow);
 			Assert.Contains("not registered", elbow);
+		}
+
+		[Fact]
+		public void SystemInformationListsTheProgramsAssemblies()
+		{
+			// SystemInfoForm is internal to the program: made by its type, driven through its lists.
+			Type formType = typeof(AboutForm).Assembly.GetType("MELTAZA.ELNOREN.Forms.SystemInfoForm");
+			using (Form systemInfo = (Form)Activator.CreateInstance(formType, true))
+			{
+				formType.GetProperty("ObTranslation").SetValue(systemInfo, Texts());
+				systemInfo.Show();
+				ListView select = (ListView)systemInfo.Controls.Find("listSelect", true).Single();
+				ListView info = (ListView)systemInfo.Controls.Find("listInfo", true).Single();
+
+				select.SelectedItems.Clear();
+				select.Items.Cast<ListViewItem>().Single(i => i.Text.EndsWith("Datastation and editors")).Selected = true;
+
+				string[] assemblies = info.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+				Assert.Contains("DataStation.exe", assemblies);
+				Assert.Contains("AssemblyInfo.dll", assemblies);
+				Assert.Contains("DataStationDetails.dll", assemblies);
+			}
 		}
 
 		[Fact]

@@ -107,7 +107,7 @@ namespace MELTAZA.ELNOREN.Forms
 			// 
 			this.buttonSystemInfo.Location = new System.Drawing.Point(8, 292);
 			this.buttonSystemInfo.Name = "buttonSystemInfo";
-			this.buttonSystemInfo.Size = new System.Drawing.Size(152, 24);
+			this.buttonSystemInfo.Size = new System.Drawing.Size(200, 24);
 			this.buttonSystemInfo.TabIndex = 2;
 			this.buttonSystemInfo.Click += new System.EventHandler(this.buttonSystemInfo_Click);
 			// 

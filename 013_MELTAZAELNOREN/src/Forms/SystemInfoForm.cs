@@ -741,7 +741,8 @@ namespace MELTAZA.ELNOREN.Forms {
       this.Controls.Add(this.panel1);
       this.Controls.Add(this.buttonClose);
       this.Controls.Add(this.buttonCopyToClipboard);
-      this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.SizableToolWindow;
+      // Mono draws no main menu (File › Save) on a tool window: an ordinary sizable window.
+      this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Sizable;
       this.Menu = this.mainMenu1;
       this.Name = "SystemInfoForm";
       this.ShowInTaskbar = false;

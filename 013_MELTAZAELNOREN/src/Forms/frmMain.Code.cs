@@ -292,7 +292,10 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuHelpAbout_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 8.
+			using (AboutForm about = new AboutForm(alveRix, DSTranslation))
+			{
+				about.ShowDialog(this);
+			}
 		}
 
 		/// <summary>
