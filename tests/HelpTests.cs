@@ -4,7 +4,9 @@ using System.Linq;
 using System.Windows.Forms;
 using MELTAZA.ELNOREN.Applications;
 using MELTAZA.ELNOREN.Data;
+using MELTAZA.ELNOREN.DataLayer;
 using MELTAZA.ELNOREN.Forms;
+using MELTAZA.ELNOREN.Forms.Controls;
 using MELTAZA.ELNOREN.Tools;
 using MELTAZA.Vienna.Registration;
 using Xunit;
@@ -69,6 +71,26 @@ namespace DataStation.Tests
 			Assert.Equal(eRegValidationResult.eRvrRegistrationFailed, licence.DoValidateRegistration(""));
 			Assert.NotEqual(LicenceExpiryType.NotExpired, licence.DoCheckLicense());
 			Assert.Equal(SoftwareEdition.StandardEdition, SynoRa.ValidSoftwareEdition);
+		}
+
+		[Fact]
+		public void TheLicenceDialogsCompanyDetailsShowTheStoredCompany()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "ds-help-" + Guid.NewGuid().ToString("N") + ".sdf");
+			DBConnectionParameter connection = new DBConnectionParameter();
+			connection.DatabaseFilename = file;
+			Assert.True(new DBConfigureCE(connection, AlveRixSchema.Load()).EnsureDBStatus());
+			AlveRix alveRix = new AlveRix();
+			Assert.True(alveRix.InitDatabase(DbmsSys.pocketpc.ToString(), Path.GetDirectoryName(file), Path.GetFileName(file), "", ""));
+			ICompanyDetails company = alveRix.CompanyNew();
+			company.CompanyName = "Orthopaedie Nord";
+			alveRix.CompanyAdd(company, alveRix.AddressNew(), false);
+
+			// Registration shows the company through this constructor, which reads its address.
+			using (CompanyDetailsControl details = new CompanyDetailsControl(alveRix.CompanyGet(null)[0], alveRix, Texts()))
+			{
+				Assert.Equal("Orthopaedie Nord", details.Controls.Find("textBoxCompanyName", true).Single().Text);
+			}
 		}
 
 		[Fact]

@@ -13,10 +13,23 @@ namespace MELTAZA.ELNOREN.Applications
     /// <summary>
     /// Sucht & lädt die AboutFormPlugins
     /// </summary>
-    public partial class AboutPluginLoader
+    public class AboutPluginLoader
     {
         const string pluginFolder = @"PlugIns\AboutFormPlugin";
 
+        /// <summary>
+        /// Der Editor für die Auswahl des Auftragstyps.
+        /// </summary>
+        private JobTypeSelectionEditor jobTypeSelectionEditor;
+        /// <summary>
+        /// Der Editor für die Auswahl des Auftragstyps.
+        /// </summary>
+        public JobTypeSelectionEditor JobTypeSelection
+        {
+            get { return jobTypeSelectionEditor; }
+            set { jobTypeSelectionEditor = value; }
+        }
+        
         private string obRootDir;
         /// <summary>
         /// Setting the Root directory

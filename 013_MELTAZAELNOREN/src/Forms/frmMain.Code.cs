@@ -318,9 +318,16 @@ namespace MELTAZA.ELNOREN.Forms {
 			}
 		}
 
+		/// <summary>
+		/// The licence dialog for the home company: licence key entry, and the registration sent by
+		/// clipboard, e-mail or printer.
+		/// </summary>
 		private void mnuHelpLicence_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 8.
+			using (Registration registration = new Registration(FindHomeCompany(), DSTranslation, alveRix))
+			{
+				registration.ShowDialog(this);
+			}
 		}
 
 		private void mnuHelpUpdate_Click(object sender, EventArgs e)

@@ -168,7 +168,7 @@ namespace MELTAZA.ELNOREN.Forms.Controls
                 // This is the only place oldCountryID is set. Assigning CompanyDetails later does
                 // not change it.
                 oldCountryID = companyDetails.CountryID;
-                alveRix = alveRix;
+                this.alveRix = alveRix;
 
                 // This runs before the fill and turns every required flag off on the current
                 // address control. The fill then turns back on address, city, country,
