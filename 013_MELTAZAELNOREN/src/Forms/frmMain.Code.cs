@@ -125,6 +125,8 @@ namespace MELTAZA.ELNOREN.Forms {
 			: this()
 		{
 			this.alveRix = alveRix;
+			InitPatientDetails();
+			InitJobHost();
 		}
 		#endregion
 
@@ -217,22 +219,22 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuExtraLogoutUser_Click_1(object sender, EventArgs e)
 		{
-			// Filled by issue 5.
+			LogOutUser();
 		}
 
 		private void mnuExtrasChangePassword_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 5.
+			ChangePassword();
 		}
 
 		private void mnuExtrasDeleteLoggedinUser_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 5.
+			DeleteLoggedOnUser();
 		}
 
 		private void mnuExtrasJobLanguageOptions_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			ChooseJobLanguage();
 		}
 
 		private void mnuExtrasOptions_Click(object sender, EventArgs e)
@@ -242,12 +244,13 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuFile_DropDownOpening(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			EnableJobAndUserMenus();
+			UpdateJobMenus();
 		}
 
 		private void mnuFileCloseJob_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			CloseJob();
 		}
 
 		private void mnuFileExit_Click(object sender, EventArgs e)
@@ -287,7 +290,7 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuFileSave_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			SaveJob();
 		}
 
 		private void mnuHelpAbout_Click(object sender, EventArgs e)
@@ -295,9 +298,21 @@ namespace MELTAZA.ELNOREN.Forms {
 			// Filled by issue 8.
 		}
 
+		/// <summary>
+		/// Opens the program's help file, DataStation.chm beside the program.
+		/// </summary>
 		private void mnuHelpDSHelp_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 8.
+			string helpFile = Path.Combine(Application.StartupPath, "DataStation.chm");
+			if (File.Exists(helpFile))
+			{
+				Help.ShowHelp(this, helpFile);
+			}
+			else
+			{
+				MessageBox.Show(this, "The help file " + helpFile + " was not found.", Application.ProductName,
+					MessageBoxButtons.OK, MessageBoxIcon.Information);
+			}
 		}
 
 		private void mnuHelpLicence_Click(object sender, EventArgs e)
@@ -307,32 +322,50 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuHelpUpdate_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			UpdateApplications();
 		}
 
 		private void mnuIconSave_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			SaveJob();
 		}
 
+		/// <summary>
+		/// Shows each piece of licence information, or the licence library's refusal.
+		/// </summary>
 		private void mnuReadLicenceInfo_Click_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 8.
+			System.Text.StringBuilder info = new System.Text.StringBuilder();
+			foreach (MELTAZA.ELNOREN.Applications.SynoRa.LicenceInfoType infoType in
+				Enum.GetValues(typeof(MELTAZA.ELNOREN.Applications.SynoRa.LicenceInfoType)))
+			{
+				string answer;
+				try
+				{
+					answer = MELTAZA.ELNOREN.Applications.SynoRa.GetLicenceInfo(infoType);
+				}
+				catch (MELTAZA.Vienna.Registration.OBRegistrationException ex)
+				{
+					answer = ex.Message;
+				}
+				info.AppendLine(infoType + ": " + answer);
+			}
+			MessageBox.Show(this, info.ToString(), mnuReadLicenceInfo.Text);
 		}
 
 		private void obHeaderStrip_LogoutClick(object sender, EventArgs e)
 		{
-			// Filled by issue 5.
+			LogOutUser();
 		}
 
 		private void obHeaderStrip_TabChanged(object sender, string tabName)
 		{
-			// Filled by issue 5.
+			ShowScreen(tabName);
 		}
 
 		private void obHeaderStrip_TabChanging(object sender, string currentTabName, string newTabName, ref bool cancel)
 		{
-			// Filled by issue 5.
+			cancel = !ScreenMayBeLeft(currentTabName);
 		}
 
 		private void SoftwareEditionChange(object sender, EventArgs e)
