@@ -6,7 +6,7 @@ using MELTAZA.ELNOREN.Communication;
 
 namespace MELTAZA.ELNOREN.Editors
 {
-	[ELNOREN.LoadableEditorAttribute(true)]
+	[ELNOREN.Editors.LoadableEditorAttribute(true)]
 	public class ConfigurationEditor : MELTAZA.ELNOREN.Editors.BaseEditor
 	{
 
