@@ -9,7 +9,6 @@ namespace MELTAZA.ELNOREN.Printing
     using System.Collections;
     using DataDynamics.ActiveReports;
     using DataDynamics.ActiveReports.Document;
-    using DataDynamics.ActiveReports.ReportDocument;
     using System.IO;
     using System.Collections.Generic;
     #endregion

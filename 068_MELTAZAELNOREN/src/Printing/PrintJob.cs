@@ -6,6 +6,7 @@ using MELTAZA.ELNOREN.Common;
 using System.IO;
 using System.Reflection;
 using System.Collections.Generic;
+using System.Data;
 
 namespace MELTAZA.ELNOREN.Printing
 {
@@ -852,7 +853,7 @@ namespace MELTAZA.ELNOREN.Printing
         /// <returns></returns>
         protected Side GetAmputationSideFromDataBlob()
         {
-            Side side = Side.None;
+            Side side = Side.unknown;
                 
             //Get amputation side
             try
@@ -865,17 +866,17 @@ namespace MELTAZA.ELNOREN.Printing
             {
                 string s = Convert.ToString(DataBlob.GetJobValue("AmputationSide"));
                 // Only lowercase "l" and "r" are recognised. Anything else, including null, gives
-                // Side.None.
+                // Side.unknown.
                 switch (s)
                 {
                     case "l":
-                        side = Side.Left;
+                        side = Side.left;
                         break; 
                     case "r":
-                        side = Side.Right;
+                        side = Side.right;
                         break; 
                     default:
-                        side = Side.None;
+                        side = Side.unknown;
                         break; 
                 }
             }

@@ -1,0 +1,93 @@
+// Stand-in for ActiveReports (DataDynamics.ActiveReports.Document): the pages of a run report.
+// Print hands them on to System.Drawing.Printing (a PrintDocument on the Printer's settings, one
+// printed page a page).
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Windows.Forms;
+
+namespace DataDynamics.ActiveReports.Document
+{
+	public class Document
+	{
+		private readonly PagesCollection pages = new PagesCollection();
+		private readonly Printer printer = new Printer();
+
+		public Document(string name)
+		{
+			Name = name;
+		}
+
+		public string Name { get; set; }
+
+		public PagesCollection Pages
+		{
+			get { return pages; }
+		}
+
+		public Printer Printer
+		{
+			get { return printer; }
+		}
+
+		/// <summary>
+		/// Prints the pages; with showPrintDialog the user chooses the printer first. True when the
+		/// pages went to the printer; false when the user cancelled or printing failed (no
+		/// printer, for one).
+		/// </summary>
+		public bool Print(bool showPrintDialog, bool showStatusDialog)
+		{
+			return Print(showPrintDialog, showStatusDialog, false);
+		}
+
+		public bool Print(bool showPrintDialog, bool showStatusDialog, bool usePrintingThread)
+		{
+			using (PrintDocument printDocument = new PrintDocument())
+			{
+				printDocument.DocumentName = Name;
+				printDocument.PrinterSettings = printer.PrinterSettings;
+				if (showPrintDialog)
+				{
+					using (PrintDialog dialog = new PrintDialog())
+					{
+						dialog.Document = printDocument;
+						dialog.UseEXDialog = true;
+						if (dialog.ShowDialog() != DialogResult.OK)
+						{
+							return false;
+						}
+					}
+				}
+				if (!showStatusDialog)
+				{
+					printDocument.PrintController = new StandardPrintController();
+				}
+				int next = 0;
+				printDocument.PrintPage += delegate(object sender, PrintPageEventArgs e)
+				{
+					// Pages are drawn from the paper's corner, in device pixels.
+					e.Graphics.PageUnit = GraphicsUnit.Pixel;
+					pages[next].Draw(e.Graphics, new PointF(-e.PageSettings.HardMarginX * e.Graphics.DpiX / 100f, -e.PageSettings.HardMarginY * e.Graphics.DpiY / 100f), e.Graphics.DpiX);
+					next++;
+					e.HasMorePages = next < pages.Count;
+				};
+				try
+				{
+					if (pages.Count > 0)
+					{
+						printDocument.Print();
+					}
+					return pages.Count > 0;
+				}
+				catch (InvalidPrinterException)
+				{
+					return false;
+				}
+				catch (System.ComponentModel.Win32Exception)
+				{
+					return false;
+				}
+			}
+		}
+	}
+}
