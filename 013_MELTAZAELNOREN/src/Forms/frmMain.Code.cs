@@ -127,6 +127,7 @@ namespace MELTAZA.ELNOREN.Forms {
 			this.alveRix = alveRix;
 			InitPatientDetails();
 			InitJobHost();
+			InitPrintHost();
 		}
 		#endregion
 
@@ -285,7 +286,7 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuFilePageSetup_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 10.
+			ShowPageSetup();
 		}
 
 		private void mnuFileSave_Click(object sender, EventArgs e)
