@@ -24,7 +24,7 @@ namespace MELTAZA.TORTALIN.PRINTING.EMG
         [DllImport("RalneRex.dll", EntryPoint = "IniProgramGetCurrent")]
         public static extern int MyDllIniProgramGetCurrent(ref int nZbInd, 
             [MarshalAs(UnmanagedType.LPStr)] StringBuilder szBuffer, 
-            ref bool bIsStdProg, ref bool bDiffer, byte byLoggingCode);
+            ref bool bIsStdProg, ref int nStdProgramNo, ref bool bDiffer, byte byLoggingCode);
 
         [DllImport("RalneRex.dll", EntryPoint = "CarriedAtRightSide")]
         public static extern int MyDllCarriedAtRightSide(ref bool bIsStdProg);
@@ -126,6 +126,7 @@ namespace MELTAZA.TORTALIN.PRINTING.EMG
         {
             int nZbInd = 0 ;
             bool bIsStdProg = false ;
+            int nStdProgramNo = 0 ;
             bool bDiffer = false ;
             byte byLoggingCode = 0;
             // The native call writes the program name into this buffer, which has a capacity of
@@ -133,7 +134,7 @@ namespace MELTAZA.TORTALIN.PRINTING.EMG
             StringBuilder szString = new StringBuilder(1024);
             szString.Insert(0, "");
 
-            int ret = MyDllIniProgramGetCurrent(ref nZbInd, szString, ref bIsStdProg, ref bDiffer, byLoggingCode);
+            int ret = MyDllIniProgramGetCurrent(ref nZbInd, szString, ref bIsStdProg, ref nStdProgramNo, ref bDiffer, byLoggingCode);
             // The name is copied out even when the call fails, so the caller may get a partial or
             // empty string together with false.
             strElbProgramName = szString.ToString();

@@ -9,6 +9,7 @@
  * into it, position, zoom, boosts, thresholds, dump type, amputation side and electrode
  * settings, and the print buffer and parameters.
  */
+#include <stdlib.h>
 #include <string.h>
 
 #define SLOTS 16
@@ -239,11 +240,15 @@ unsigned char PreviewEMG(int viewTime, unsigned char idx, void *hwnd, unsigned c
 
 /* ---- printing ---- */
 
+/* Keeps a copy of the samples: the caller's array is only fixed in memory during the call. */
 void SetEMGPrintBuffer(int viewTime, unsigned char *buffer, int n, unsigned char block, double time)
 {
 	(void)viewTime; (void)block; (void)time;
-	printBuffer = buffer;
-	printLength = n;
+	free(printBuffer);
+	printBuffer = n > 0 ? malloc(n) : NULL;
+	printLength = printBuffer ? n : 0;
+	if (printBuffer)
+		memcpy(printBuffer, buffer, n);
 }
 
 /* Exchanges the print parameters: stores the given range, colour and side and hands back the
