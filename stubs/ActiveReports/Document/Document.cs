@@ -75,6 +75,7 @@ namespace DataDynamics.ActiveReports.Document
 				{
 					if (pages.Count > 0)
 					{
+						printDocument.DefaultPageSettings.PaperSize = Paper(printDocument.PrinterSettings, pages[0]);
 						printDocument.Print();
 					}
 					return pages.Count > 0;
@@ -88,6 +89,22 @@ namespace DataDynamics.ActiveReports.Document
 					return false;
 				}
 			}
+		}
+
+		/// <summary>
+		/// The printer's paper of the page's size, else a paper of that size.
+		/// </summary>
+		private static PaperSize Paper(PrinterSettings settings, Page page)
+		{
+			int width = (int)Math.Round(page.Width * 100), height = (int)Math.Round(page.Height * 100);
+			foreach (PaperSize paper in settings.PaperSizes)
+			{
+				if (Math.Abs(paper.Width - width) <= 2 && Math.Abs(paper.Height - height) <= 2)
+				{
+					return paper;
+				}
+			}
+			return new PaperSize("Report", width, height);
 		}
 	}
 }
