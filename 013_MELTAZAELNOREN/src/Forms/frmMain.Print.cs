@@ -171,7 +171,7 @@ namespace MELTAZA.ELNOREN.Forms {
 		/// header and above its footer; a report that does not fit below the others goes onto the
 		/// next page, under the following pages' header. Each page ends with its footer.
 		/// </summary>
-		public static void CollatePrintout(ARPrinting printer, PrintDS bands, ArrayList reports, double pageLength) {
+		private static void CollatePrintout(ARPrinting printer, PrintDS bands, ArrayList reports, double pageLength) {
 			printer.ReportCreate(PrintoutReportName);
 			printer.ReportSetCurrent(PrintoutReportName);
 			int page = 0;
