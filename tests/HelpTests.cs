@@ -1,8 +1,12 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using MELTAZA.ELNOREN.Applications;
 using MELTAZA.ELNOREN.Data;
+using MELTAZA.ELNOREN.DataLayer;
+using MELTAZA.ELNOREN.Forms;
+using MELTAZA.ELNOREN.Forms.Controls;
 using MELTAZA.ELNOREN.Tools;
 using MELTAZA.Vienna.Registration;
 using Xunit;
@@ -37,6 +41,28 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void SystemInformationListsTheProgramsAssemblies()
+		{
+			// SystemInfoForm is internal to the program: made by its type, driven through its lists.
+			Type formType = typeof(AboutForm).Assembly.GetType("MELTAZA.ELNOREN.Forms.SystemInfoForm");
+			using (Form systemInfo = (Form)Activator.CreateInstance(formType, true))
+			{
+				formType.GetProperty("ObTranslation").SetValue(systemInfo, Texts());
+				systemInfo.Show();
+				ListView select = (ListView)systemInfo.Controls.Find("listSelect", true).Single();
+				ListView info = (ListView)systemInfo.Controls.Find("listInfo", true).Single();
+
+				select.SelectedItems.Clear();
+				select.Items.Cast<ListViewItem>().Single(i => i.Text.EndsWith("Datastation and editors")).Selected = true;
+
+				string[] assemblies = info.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+				Assert.Contains("DataStation.exe", assemblies);
+				Assert.Contains("AssemblyInfo.dll", assemblies);
+				Assert.Contains("DataStationDetails.dll", assemblies);
+			}
+		}
+
+		[Fact]
 		public void AnEnteredLicenceKeyIsRefusedAndTheProgramRunsAsStandardEdition()
 		{
 			WOBR6RUNT licence = SynoRa.InitWrapper();
@@ -45,6 +71,26 @@ namespace DataStation.Tests
 			Assert.Equal(eRegValidationResult.eRvrRegistrationFailed, licence.DoValidateRegistration(""));
 			Assert.NotEqual(LicenceExpiryType.NotExpired, licence.DoCheckLicense());
 			Assert.Equal(SoftwareEdition.StandardEdition, SynoRa.ValidSoftwareEdition);
+		}
+
+		[Fact]
+		public void TheLicenceDialogsCompanyDetailsShowTheStoredCompany()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "ds-help-" + Guid.NewGuid().ToString("N") + ".sdf");
+			DBConnectionParameter connection = new DBConnectionParameter();
+			connection.DatabaseFilename = file;
+			Assert.True(new DBConfigureCE(connection, AlveRixSchema.Load()).EnsureDBStatus());
+			AlveRix alveRix = new AlveRix();
+			Assert.True(alveRix.InitDatabase(DbmsSys.pocketpc.ToString(), Path.GetDirectoryName(file), Path.GetFileName(file), "", ""));
+			ICompanyDetails company = alveRix.CompanyNew();
+			company.CompanyName = "Orthopaedie Nord";
+			alveRix.CompanyAdd(company, alveRix.AddressNew(), false);
+
+			// Registration shows the company through this constructor, which reads its address.
+			using (CompanyDetailsControl details = new CompanyDetailsControl(alveRix.CompanyGet(null)[0], alveRix, Texts()))
+			{
+				Assert.Equal("Orthopaedie Nord", details.Controls.Find("textBoxCompanyName", true).Single().Text);
+			}
 		}
 
 		[Fact]

@@ -126,6 +126,8 @@ namespace MELTAZA.ELNOREN.Forms {
 		{
 			this.alveRix = alveRix;
 			InitPatientDetails();
+			InitJobHost();
+			InitPrintHost();
 		}
 		#endregion
 
@@ -233,7 +235,7 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuExtrasJobLanguageOptions_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			ChooseJobLanguage();
 		}
 
 		private void mnuExtrasOptions_Click(object sender, EventArgs e)
@@ -252,8 +254,8 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuFile_DropDownOpening(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
 			EnableJobAndUserMenus();
+			UpdateJobMenus();
 		}
 
 		private void mnuFileCloseJob_Click(object sender, EventArgs e)
@@ -293,17 +295,20 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuFilePageSetup_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 10.
+			ShowPageSetup();
 		}
 
 		private void mnuFileSave_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			SaveJob();
 		}
 
 		private void mnuHelpAbout_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 8.
+			using (AboutForm about = new AboutForm(alveRix, DSTranslation))
+			{
+				about.ShowDialog(this);
+			}
 		}
 
 		/// <summary>
@@ -323,19 +328,26 @@ namespace MELTAZA.ELNOREN.Forms {
 			}
 		}
 
+		/// <summary>
+		/// The licence dialog for the home company: licence key entry, and the registration sent by
+		/// clipboard, e-mail or printer.
+		/// </summary>
 		private void mnuHelpLicence_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 8.
+			using (Registration registration = new Registration(FindHomeCompany(), DSTranslation, alveRix))
+			{
+				registration.ShowDialog(this);
+			}
 		}
 
 		private void mnuHelpUpdate_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			UpdateApplications();
 		}
 
 		private void mnuIconSave_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 6.
+			SaveJob();
 		}
 
 		/// <summary>

@@ -155,6 +155,10 @@ namespace MELTAZA.ELNOREN.Forms {
 		/// </summary>
 		private void CloseJob()
 		{
+			if (!CloseOpenJob())
+			{
+				return;
+			}
 			patientDetails.JobIsOpen = false;
 			patientDetails.CloseJob();
 			obHeaderStrip.SelectTab(PatientTabName);
