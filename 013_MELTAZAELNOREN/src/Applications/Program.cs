@@ -13,7 +13,8 @@ namespace MELTAZA.ELNOREN.Applications
 {
 	/// <summary>
 	/// The program's start: unhandled exceptions go to CustomExceptionHandler, the splash screen
-	/// shows while the database is opened and the main window is built, then the main window runs.
+	/// shows while the database is opened and the main window is built, then the main window runs
+	/// (with its Debug menu when the command line holds the switch /debug).
 	/// </summary>
 	public static class Program
 	{
@@ -34,11 +35,25 @@ namespace MELTAZA.ELNOREN.Applications
 
 			splash.ChangeProgress("Database");
 			frmMain mainForm = new frmMain(OpenDatabase());
+			mainForm.DebugMenuVisible = Array.Exists(args, delegate(string arg) { return string.Equals(arg, "/debug", StringComparison.OrdinalIgnoreCase); });
 			exceptionHandler.OBTranslation = frmMain.DSTranslation;
 			splash.ChangeProgress("Starting");
 			splash.Close();
 
 			Application.Run(mainForm);
+		}
+
+		/// <summary>
+		/// The SQL Server Compact file that the program uses where the machine settings name none:
+		/// DataStation.sdf in EvvoDor\DataBase of the common application data folder.
+		/// </summary>
+		internal static string DefaultDatabaseFile
+		{
+			get
+			{
+				return Path.Combine(Path.Combine(Path.Combine(
+					Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "EvvoDor"), "DataBase"), "DataStation.sdf");
+			}
 		}
 
 		/// <summary>
@@ -52,8 +67,7 @@ namespace MELTAZA.ELNOREN.Applications
 			ApplicationSettings settings = new ApplicationSettings(Assembly.GetExecutingAssembly().GetName());
 			DBConnectionParameter connection = new DBConnectionParameter();
 			connection.DatabaseSystem = settings.getMachineSettingInt("DatabaseSystem", (int)DbmsSys.SqlServerCe);
-			connection.DatabaseFilename = settings.GetMachineSetting("SqlCeFilename", Path.Combine(Path.Combine(Path.Combine(
-				Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "EvvoDor"), "DataBase"), "DataStation.sdf"));
+			connection.DatabaseFilename = settings.GetMachineSetting("SqlCeFilename", DefaultDatabaseFile);
 			connection.ServerName = settings.GetMachineSetting("SQLServer");
 			connection.DatabaseName = settings.GetMachineSetting("SQLDatabase");
 			connection.DatabaseUser = settings.GetMachineSetting("SQLLogin");

@@ -147,32 +147,32 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void dataStationRestartToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 13.
+			RestartProgram();
 		}
 
 		private void menuItemCreateConfigfiles_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 13.
+			CreateConfigFiles();
 		}
 
 		private void mnuDebugCollectLibraryValueSets_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 13.
+			CollectLibraryValueSets();
 		}
 
 		private void mnuDebugConfirmEmailClose_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 13.
+			ConfirmEmail(mnuDebugConfirmEmailClose);
 		}
 
 		private void mnuDebugConfirmEmailImport_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 13.
+			ConfirmEmail(mnuDebugConfirmEmailImport);
 		}
 
 		private void mnuDebugConfirmEmailManufacturing_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 13.
+			ConfirmEmail(mnuDebugConfirmEmailManufacturing);
 		}
 
 		private void mnuDebugDBCreateNew_Click(object sender, EventArgs e)
@@ -193,7 +193,7 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuDebugOrder_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 13.
+			SendOrder();
 		}
 
 		private void mnuDebugResolution1024x600_Click(object sender, EventArgs e)
@@ -210,12 +210,12 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuDebugShowMergeOrders_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 13.
+			ShowMergeOrder();
 		}
 
 		private void mnuDebugViewLibraryValueSets_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 13.
+			ViewLibraryValueSets();
 		}
 
 		private void mnuExtraLogoutUser_Click_1(object sender, EventArgs e)
@@ -381,7 +381,7 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void SoftwareEditionChange(object sender, EventArgs e)
 		{
-			// Filled by issue 13.
+			ChooseSoftwareEdition(sender);
 		}
 		#endregion
 	}
