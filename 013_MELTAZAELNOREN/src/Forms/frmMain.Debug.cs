@@ -53,6 +53,8 @@ namespace MELTAZA.ELNOREN.Forms {
 		private void CreateConfigFiles()
 		{
 			ApplicationSettings settings = DebugSettings;
+			// Settings changed but not yet written go into the files first: the files are read
+			// back into the settings at the end.
 			settings.WriteSettings();
 			Dictionary<string, string> machine = new Dictionary<string, string>();
 			machine.Add("DatabaseSystem", ((int)DbmsSys.SqlServerCe).ToString());
