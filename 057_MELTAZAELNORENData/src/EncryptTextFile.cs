@@ -21,7 +21,15 @@ namespace MELTAZA.ELNOREN.Data
 		private bool writeSchema;
 		// the key used 
 		private string key;
-		private const string LOCALE_STRING = "BD4XFile";
+		/// <summary>
+		/// The file code in front of the encrypted XML: the version mark of the files this class
+		/// writes, by which an importer is chosen.
+		/// </summary>
+		internal const string LOCALE_STRING = "BD4XFile";
+		/// <summary>
+		/// The key of the files the program writes itself (EncryptDataSet) and reads back.
+		/// </summary>
+		internal const string encryptKey              = "KEY_HERE";
 		private	string xmlTxt ="";
 /// <summary>
 /// Initializes a new instance of the <see cref="EncryptTextFile"/> class.
@@ -230,7 +238,7 @@ namespace MELTAZA.ELNOREN.Data
 		/// </summary>
 		/// <param name="toDecrypt">Bytes to be decrypted</param>
 		/// <returns>this returns the decrypted string</returns>
-		public string DecryptString( byte[] toDecrypt)
+		public string DecryptWithKey( byte[] toDecrypt)
 		{
 			string returnString = string.Empty;
 
@@ -251,7 +259,7 @@ namespace MELTAZA.ELNOREN.Data
 		}
 
 
-		public byte[] EncryptString( string toEncrypt)
+		public byte[] EncryptWithKey( string toEncrypt)
 		{
 			byte[] returnValue = null;
 
@@ -300,7 +308,7 @@ namespace MELTAZA.ELNOREN.Data
 				
 			if (this.useEncryption)
 			{
-				byte[] encryptVal = EncryptString(xml);
+				byte[] encryptVal = EncryptWithKey(xml);
 
 				byte[] localeString = UTF8Encoding.UTF8.GetBytes(LOCALE_STRING);
 
@@ -345,7 +353,7 @@ namespace MELTAZA.ELNOREN.Data
 				stream.Position = 0;
 				StreamReader strReader = new StreamReader(stream, System.Text.Encoding.UTF8 );
 
-				byte[]encryptVal = EncryptString(strReader.ReadToEnd());
+				byte[]encryptVal = EncryptWithKey(strReader.ReadToEnd());
 
 				byte[] localeString = UTF8Encoding.UTF8.GetBytes(LOCALE_STRING);
 
@@ -404,7 +412,7 @@ namespace MELTAZA.ELNOREN.Data
 					Array.Copy(tmpLocaleStringD,localeString.Length,encryptVal ,0, encryptVal.Length);
 
 					// decrypt the file
-					xmlTxt = DecryptString(encryptVal);
+					xmlTxt = DecryptWithKey(encryptVal);
 
 					WriteXMLFiletoDisk(@"C:\Temp\ImportedBD4_org.xml");
 					xmlTxt = CleanXmlBlobImport(xmlTxt);
@@ -455,6 +463,112 @@ namespace MELTAZA.ELNOREN.Data
         } // End CleanXmlBlobImport
 
 
+		#endregion
+
+		#region Program's own key
+
+        /// <summary>
+        /// Encrypts a DataSet
+        /// </summary>
+        /// <param name="fileName">Filename to save the encrypted file to</param>
+        /// <param name="ds">The DataSet to encrypt</param>
+        public static void EncryptDataSet(string fileName, DataSet ds)
+        {
+            EncryptDataSet(fileName, ds, "BD4XFile");
+        }
+
+        /// <summary>
+        /// Encrypts a DataSet
+        /// </summary>
+        /// <param name="fileName">Filename to save the encrypted file to</param>
+        /// <param name="ds">The DataSet to encrypt</param>
+        /// <param name="fileCode">A string with extra information about the file, e.g the type of file</param>
+        public static void EncryptDataSet(string fileName, DataSet ds, string fileCode)
+        {
+            MemoryStream xmlStr = new MemoryStream();
+            StreamWriter sw = new StreamWriter(xmlStr, ASCIIEncoding.UTF8);
+            ds.WriteXml(sw, XmlWriteMode.WriteSchema);
+
+            xmlStr.Position = 0;
+            StreamReader sr = new StreamReader(xmlStr, ASCIIEncoding.UTF8);
+            byte[] toEncrypt = EncryptTextFile.EncryptString(sr.ReadToEnd());
+            byte[] fileCodeBytes = ASCIIEncoding.UTF8.GetBytes(fileCode);
+            byte[] encrypted2 = new byte[toEncrypt.Length + fileCodeBytes.Length];
+            System.Array.Copy(fileCodeBytes, 0, encrypted2, 0, fileCodeBytes.Length);
+            System.Array.Copy(toEncrypt, 0, encrypted2, fileCodeBytes.Length, toEncrypt.Length);
+            
+            EncryptTextFile.SaveFile(fileName, encrypted2);
+        }
+
+        /// <summary>
+        /// Encrypts a string
+        /// </summary>
+        /// <param name="str">The string to be encrypted</param>
+        /// <returns>The encrypted string as a byte array</returns>
+        public static byte[] EncryptString(string str)
+        {
+            byte[] encrypted = null;
+            ICryptoTransform encryptor = CreateEncryptor();
+            MemoryStream ms = new MemoryStream();
+
+            CryptoStream encryptStream = new CryptoStream(ms, encryptor, CryptoStreamMode.Write);
+
+            byte[] toEncrypt = ASCIIEncoding.UTF8.GetBytes(str);
+            encryptStream.Write(toEncrypt, 0, toEncrypt.Length);
+            encryptStream.FlushFinalBlock();
+
+            encrypted = ms.ToArray();
+            encryptStream.Close();
+            return encrypted;
+        }
+
+        /// <summary>
+        /// Decrypts a string
+        /// </summary>
+        /// <param name="toDecrypt">The string to be decrypted as a byte array</param>
+        /// <returns></returns>
+        public static string DecryptString(byte[] toDecrypt)
+        {
+            string decrypted = string.Empty;
+            ICryptoTransform decryptor = CreateDecryptor();
+            MemoryStream msDecrypt = new MemoryStream(toDecrypt);
+            CryptoStream decryptStream = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read);
+            StreamReader sr = new StreamReader(decryptStream);
+            
+            decrypted = sr.ReadToEnd();
+
+            return decrypted;
+        }
+
+        private static void SaveFile(string fileName, byte[] buffer)
+        {
+            using (FileStream fs = new FileStream(fileName, FileMode.Create, FileAccess.Write))
+            {
+                using (BinaryWriter bw = new BinaryWriter(fs, UTF8Encoding.UTF8))
+                {
+                    bw.Write(buffer);
+                    bw.Flush();
+                }
+            }
+        }
+
+        private static ICryptoTransform CreateDecryptor()
+        {
+            DESCryptoServiceProvider provider = new DESCryptoServiceProvider();
+            provider.Key = ASCIIEncoding.ASCII.GetBytes(GenerateKey(encryptKey));
+            provider.IV= ASCIIEncoding.ASCII.GetBytes(GenerateKey(encryptKey));
+            ICryptoTransform decryptor = provider.CreateDecryptor();
+            return decryptor;
+        }
+
+        private static ICryptoTransform CreateEncryptor()
+        {
+            DESCryptoServiceProvider provider = new DESCryptoServiceProvider();
+            provider.Key = ASCIIEncoding.ASCII.GetBytes(GenerateKey(encryptKey));
+            provider.IV = ASCIIEncoding.ASCII.GetBytes(GenerateKey(encryptKey));
+            ICryptoTransform encryptor = provider.CreateEncryptor();
+            return encryptor;
+        }
 		#endregion
 
 		#region Asymmetric Key

@@ -590,7 +590,7 @@ namespace MELTAZA.ELNOREN.Data
 						if (shippingAddress == null)
 						{
 							shippingAddress = dataLayer.AddressNew();
-							shippingAddress.AddressType = (short)AddressType.Shipping;
+							shippingAddress.AddressType = (short)AddressTypeEnum.Contact;
 						}
 
 						FillAddressDetails(drv, shippingAddress);
@@ -718,7 +718,7 @@ namespace MELTAZA.ELNOREN.Data
 					FillAddressDetails(drv, companyAddressDetails);
 				}
 
-				companyAddressDetails.AddressType = (short)AddressType.Company;
+				companyAddressDetails.AddressType = (short)AddressTypeEnum.Company;
 			}
 
 			dv.RowFilter = string.Empty;

@@ -13,6 +13,7 @@ namespace ADODB
 
 	public enum ConnectModeEnum
 	{
+		adModeUnknown = 0,
 		adModeReadWrite = 3
 	}
 
