@@ -128,6 +128,7 @@ namespace MELTAZA.ELNOREN.Forms {
 			InitPatientDetails();
 			InitJobHost();
 			InitPrintHost();
+			InitImportExport();
 		}
 		#endregion
 
@@ -177,12 +178,12 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuDebugDBCreateNew_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 9.
+			AttachDatabase();
 		}
 
 		private void mnuDebugDBImport_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 9.
+			ImportOldDatabase();
 		}
 
 		private void mnuDebugGarbageCollect_Click(object sender, EventArgs e)
@@ -261,27 +262,27 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		private void mnuFileImpExp_DropDownOpening(object sender, EventArgs e)
 		{
-			// Filled by issue 9.
+			EnableImportExportMenus();
 		}
 
 		private void mnuFileImpExpExportBD4_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 9.
+			ExportJobChosen(JobToExport(), "bd4");
 		}
 
 		private void mnuFileImpExpExportOBD_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 9.
+			ExportJobChosen(JobToExport(), "obd");
 		}
 
 		private void mnuFileImpExpImportBD4_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 9.
+			ImportJobFileChosen("bd4");
 		}
 
 		private void mnuFileImpExpImportOBD_Click(object sender, EventArgs e)
 		{
-			// Filled by issue 9.
+			ImportJobFileChosen("obd");
 		}
 
 		private void mnuFilePageSetup_Click(object sender, EventArgs e)
