@@ -40,8 +40,8 @@ namespace DataStation.Tests
 		}
 
 		/// <summary>
-		/// Runs an action of the main window on the database, closing each message box it shows
-		/// and returning their texts.
+		/// Runs an action of the main window (shown) on the database, closing each dialog it shows
+		/// (on a new database first the home company's) and returning the message boxes' texts.
 		/// </summary>
 		static string[] WithMainWindow(AlveRix alveRix, Action<frmMain> action)
 		{
@@ -50,13 +50,17 @@ namespace DataStation.Tests
 			dialogs.Interval = 100;
 			dialogs.Tick += delegate {
 				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) {
-					messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+					if (f.GetType().Name == "MessageBoxForm") {
+						messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+					}
 					f.Close();
 				}
 			};
 			dialogs.Start();
 			using (frmMain form = new frmMain(alveRix))
 			{
+				form.Show();
+				Application.DoEvents();
 				action(form);
 			}
 			dialogs.Dispose();
@@ -133,6 +137,9 @@ namespace DataStation.Tests
 			Assert.Equal("000300", blob.GetJobValue("Serialnumber", null));
 			Assert.Equal("31", Convert.ToString(blob.GetJobValue("StanceFlexion", null)));
 			Assert.Contains(blob.GetOwnersList().Cast<DataBlobOwner>(), o => o.Name == "ConnectionEditor");
+			// The BD4 file carries the job's order.
+			Guid order = source.OrderGet(job, null).Single().OrderGUID;
+			Assert.Contains(target.OrderGet(imported, null), o => o.OrderGUID == order);
 		}
 
 		/// <summary>
@@ -159,7 +166,7 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
-		public void AnOriginalBd4FileBecomesAJobOfItsClinicAndPatient()
+		public void AnOriginalBd4FileDroppedOnThePatientsScreenBecomesAJobOfItsClinicAndPatient()
 		{
 			string file = Bd4File(
 				"TFSocketJob|Liner||early row before ExtraTable",
@@ -177,9 +184,15 @@ namespace DataStation.Tests
 				"TFSocketJob|ExtraTable||TFSocketExtra",
 				"TFSocketExtra|Length||287");
 			AlveRix alveRix = NewDatabase();
-			int jobID = -1;
-			WithMainWindow(alveRix, form => jobID = form.ImportJobFile(file));
-			Assert.True(jobID >= 0);
+			IJobIndex selected = null;
+			// Dropped on the patients screen, which selects the job imported.
+			Assert.Empty(WithMainWindow(alveRix, form => {
+				PatientDetails patients = form.Controls.Find("PatientDetails", true).OfType<PatientDetails>().Single();
+				DataObject drop = new DataObject(DataFormats.FileDrop, new[] { file });
+				typeof(PatientDetails).GetMethod("BD4DragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(patients, new object[] { new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+				selected = patients.CurrentlySelectedJob;
+			}));
 
 			IPatientDetails patient = alveRix.PatientGet(null, DateTime.MinValue).Single();
 			Assert.Equal(PatientGender.Male, patient.Gender);
@@ -192,6 +205,7 @@ namespace DataStation.Tests
 			Assert.Equal("Huber", alveRix.PatientGet(group, DateTime.MinValue).Single().LastName);
 
 			IJobIndex job = alveRix.JobGet(patient, null, JobSort.NoSort).Single();
+			Assert.Equal(job.JobID, selected.JobID);
 			Assert.Equal("TF", job.JobType);
 			Assert.Equal("S-9", job.CustomersJobRef);
 			DataBlob blob = Stored(alveRix, job);
