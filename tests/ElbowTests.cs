@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using MELTAZA.ELNOREN;
+using MELTAZA.ELNOREN.Applications;
 using MELTAZA.ELNOREN.Data;
 using MELTAZA.ELNOREN.Editors;
+using MELTAZA.ELNOREN.Forms;
+using MELTAZA.ELNOREN.Forms.Controls;
 using MELTAZA.ELNOREN.Tools;
 using PatientProfile;
 using Xunit;
@@ -365,6 +369,70 @@ namespace DataStation.Tests
 			Assert.Equal(new[] { "A", "B" }, Recordings().OrderBy(n => n));
 			// Both names are refused with a message.
 			Assert.Equal(shown + 3, dialogs.Count);
+		}
+	}
+
+	/// <summary>
+	/// The elbow job as the program opens it: the shipped job type's configuration, its editors
+	/// loaded by the editor host, the MyoTest tab behind its log-on.
+	/// </summary>
+	public class ElbowJobTests
+	{
+		[Fact]
+		public void TheHostOpensTheElbowTabsWithTheMyoTestTabRefusedByThePasswordCheck()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "ds-elbow-" + Guid.NewGuid().ToString("N") + ".sdf");
+			DBConnectionParameter connection = new DBConnectionParameter();
+			connection.DatabaseFilename = file;
+			new DBConfigureCE(connection, MELTAZA.ELNOREN.DataLayer.AlveRixSchema.Load()).EnsureDBStatus();
+			MELTAZA.ELNOREN.DataLayer.AlveRix alveRix = new MELTAZA.ELNOREN.DataLayer.AlveRix();
+			alveRix.InitDatabase(DbmsSys.pocketpc.ToString(), Path.GetDirectoryName(file), Path.GetFileName(file), "", "");
+			var company = alveRix.CompanyNew();
+			company.CompanyName = "Orthopaedie Nord";
+			alveRix.CompanyAdd(company, alveRix.AddressNew(), false);
+			DataBlob blob = new DataBlob();
+			List<Form> answered = new List<Form>();
+			List<string> captions = new List<string>();
+			using (Timer answer = new Timer())
+			using (frmMain main = new frmMain(alveRix))
+			{
+				answer.Interval = 100;
+				answer.Tick += delegate {
+					foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !answered.Contains(f)).ToList()) {
+						// The log-on is tried once with a user that obdlib's check refuses, then cancelled.
+						if (f is LogOnDialog && captions.Count == 0) {
+							if (f.Tag == null)
+								f.BeginInvoke((Action)delegate {
+									f.Tag = "tried";
+									f.Controls.Find("cboUserName", true)[0].Text = "anna";
+									f.Controls.Find("textPassword", true)[0].Text = "secret12";
+									f.AcceptButton.PerformClick();
+								});
+							continue;
+						}
+						answered.Add(f);
+						captions.Add(f.Text);
+						f.Close();
+					}
+				};
+				answer.Start();
+				main.Show();
+				main.JobTypeSelection.Initialise();
+				IJobTypeConfiguration elbow = ((ApplicationContentsManager)main.JobTypeSelection.ApplicationContents)
+					.GetJobTypeDefinition("ValvoVik").FindDefaultConfiguration();
+
+				Assert.True(main.OpenJob(alveRix.JobNew(), blob, elbow));
+				Assert.Equal(-1, blob.GetStateValue("uLevel", 0));
+				// The host reports the refusal under the editor's name.
+				Assert.Contains("ValvoVik MyoTest Editor", captions);
+				OBHeaderStrip strip = (OBHeaderStrip)main.Controls.Find("obHeaderStrip", true).Single();
+				Control screens = main.Controls.Find("pnlMain", true).Single();
+				Assert.False(strip.SelectTab("ValvoVik MyoTest Tab"));
+				foreach (string tab in new[] { "ValvoVik Calibration Tab", "ValvoVik Selection Tab", "ValvoVik Setup Tab", "ValvoVik Customizing Tab" }) {
+					Assert.True(strip.SelectTab(tab));
+					Assert.Equal(tab, screens.Controls.OfType<EdElbBASE>().Single(e => e.Visible).MyName);
+				}
+			}
 		}
 	}
 

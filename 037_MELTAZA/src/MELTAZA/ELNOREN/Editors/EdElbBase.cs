@@ -237,10 +237,10 @@ namespace MELTAZA.ELNOREN.Editors{
             m_nTabCode = nTabCode;
             m_strName = strName;
 
-            // Only the MyoTest tab creates the shared editor list and the shared offline data.
-            // Every other tab relies on those statics, so the MyoTest tab must be built before any
-            // of them.
-            if (nTabCode == OB_ELB_ED_MYOTEST) {
+            // The MyoTest tab, or the first tab built without it (refused by its password or
+            // licence check), creates the shared editor list and the shared offline data that
+            // every other tab relies on.
+            if (nTabCode == OB_ELB_ED_MYOTEST || m_oEditors == null) {
                 m_oEditors = new ElbSftEditors();
                 LastDevice_Read();
                 if (m_oOffDat != null) {
