@@ -6,7 +6,11 @@
 // reads of its memory (the ruleset name, setting KneeDeviceStandInRuleSet, default rul408), the
 // header with its serial number, the user lines (as last written into block 04), the slider lines
 // (as last set, kept within each slider's limits), knee angle and load, zero setting, stand mode,
-// the flags, and dump frames (battery and a steady gait) while dumping.
+// the flags, and dump frames (battery and a steady gait) while dumping. Spoken to as the
+// Bluetooth dongle (text lines, the DTR pulse), it is the dongle with the knee behind it: it
+// echoes each command and answers LIST, SET BT AUTH, INQUIRY (the knee as the one device found),
+// NAME, CALL (the link, then bionic_link and data mode), SELECT, CLOSE, RESET and IC; the knee is
+// reached through it only over its link in data mode.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -27,7 +31,7 @@ namespace DataStation.Stubs
 		private readonly Queue<byte[]> replies = new Queue<byte[]>();
 		private readonly Stopwatch clock = Stopwatch.StartNew();
 		private int blockPointer, sample, standMode, flags = 1, mode = 1;
-		private bool dumping;
+		private bool dumping, dongle, link, dataMode;
 		private long nextDump;
 
 		public KneeDeviceStandIn()
@@ -65,11 +69,17 @@ namespace DataStation.Stubs
 			return false;
 		}
 
+		/// <summary>The knee hears the line: by cable, or through the dongle's link in data mode.</summary>
+		private bool KneeReached
+		{
+			get { return !dongle || link && dataMode; }
+		}
+
 		protected override bool OnReceiveBytes(out byte[] bytes, out uint uiSize)
 		{
 			lock (replies)
 			{
-				if (replies.Count == 0 && dumping && clock.ElapsedMilliseconds >= nextDump)
+				if (replies.Count == 0 && dumping && KneeReached && clock.ElapsedMilliseconds >= nextDump)
 				{
 					nextDump = clock.ElapsedMilliseconds + 20;
 					replies.Enqueue(Encoding.ASCII.GetBytes("\n" + DumpFrame() + "\r"));
@@ -80,9 +90,36 @@ namespace DataStation.Stubs
 			return bytes != null;
 		}
 
-		/// <summary>One command: its length digit, the command and the 8-bit sum of both.</summary>
+		/// <summary>
+		/// A dongle command (a text line, or the DTR line), or a knee command: its length digit,
+		/// the command and the 8-bit sum of both.
+		/// </summary>
 		public override void OnSendBytes(byte[] bytes, uint uiSize, object info)
 		{
+			string text = Encoding.GetEncoding("iso-8859-1").GetString(bytes, 0, (int)uiSize);
+			if (info is DTRCtrlCmdTag || info is RTSCtrlCmdTag)
+			{
+				// The dongle's DTR pulse (low, then high) switches it to command mode; its prompt
+				// starts on a line of its own.
+				if (info is DTRCtrlCmdTag && bytes[0] == 0x01)
+				{
+					dongle = true;
+					dataMode = false;
+					Reply("\r\nREADY.\r\n");
+				}
+				return;
+			}
+			if (!dataMode && text.EndsWith("\r\n"))
+			{
+				dongle = true;
+				Reply(text);
+				Reply(DongleAnswer(text.Trim()));
+				return;
+			}
+			if (!KneeReached)
+			{
+				return;
+			}
 			byte sum = 0;
 			for (int i = 0; i < uiSize - 1; i++)
 			{
@@ -92,8 +129,11 @@ namespace DataStation.Stubs
 			{
 				return;
 			}
-			string cmd = Encoding.GetEncoding("iso-8859-1").GetString(bytes, 1, (int)uiSize - 2);
-			string reply = Answer(cmd);
+			Reply(Answer(text.Substring(1, (int)uiSize - 2)));
+		}
+
+		private void Reply(string reply)
+		{
 			if (reply != null)
 			{
 				lock (replies)
@@ -103,14 +143,57 @@ namespace DataStation.Stubs
 			}
 		}
 
+		/// <summary>The dongle's address of the knee: its serial number at the end.</summary>
+		private string Address
+		{
+			get { return "00:07:80:00:" + (Serial / 256).ToString("x2") + ":" + (Serial % 256).ToString("x2"); }
+		}
+
+		/// <summary>The dongle's answer to a command (after its echo), lines ending CR LF.</summary>
+		private string DongleAnswer(string cmd)
+		{
+			string[] word = cmd.Split(' ');
+			switch (word[0])
+			{
+				case "LIST":
+					return link ? "LIST 1\r\nLIST 0 CONNECTED RFCOMM 668 0 0 3 8d 8d " + Address + " 1 OUTGOING\r\n" : "LIST 0\r\n";
+				case "SET":
+				case "IC":
+					return null;
+				case "INQUIRY":
+					return "INQUIRY_PARTIAL " + Address + " 001f00\r\nINQUIRY 1\r\nINQUIRY " + Address + " 001f00\r\n";
+				case "NAME":
+					return word[1] == Address ? "NAME " + Address + " \"BionicLink " + Serial.ToString("000000") + "\"\r\n" : "NAME ERROR 0x104 " + word[1] + " HCI_ERROR_PAGE_TIMEOUT\r\n";
+				case "CALL":
+					link = dataMode = word[1] == Address;
+					return "CALL 0\r\n" + (link ? "CONNECT 0 RFCOMM 1 " + Address + "\r\nbionic_link" : "NO CARRIER 0 ERROR 406 RFC_CONNECTION_FAILED\r\n");
+				case "SELECT":
+					dataMode = link;
+					return null;
+				case "CLOSE":
+					bool wasLinked = link;
+					link = false;
+					return wasLinked ? "NO CARRIER 0 ERROR 0\r\n" : null;
+				case "RESET":
+					link = false;
+					return "READY.\r\n";
+			}
+			return "SYNTAX ERROR\r\n";
+		}
+
+		/// <summary>
+		/// Dumping goes on while start-dump commands come (they replace the alive requests); any
+		/// other command ends it.
+		/// </summary>
 		private string Answer(string cmd)
 		{
+			dumping = cmd == "\x1b";
 			switch (cmd.Substring(0, 1))
 			{
 				case "v": return "\nV:CP62" + Serial.ToString("0000") + "\r";
-				case "q": dumping = false; return null;
-				case "\x1b": dumping = true; return null;
-				case "y": dumping = false; return null;
+				case "q":
+				case "\x1b":
+				case "y": return null;
 				case "h": if (cmd.Length > 1) standMode = cmd[1] - '0'; return Frame(standMode.ToString());
 				case "l": if (cmd.Length > 1) flags = Hex(cmd.Substring(1, 2)); return Frame("0000" + flags.ToString("X2"));
 			}
@@ -176,7 +259,9 @@ namespace DataStation.Stubs
 
 		/// <summary>
 		/// The count (high byte at 0, low byte at 5), count + 1 more header rows of ten characters,
-		/// then one line a slider: number, value, minimum, maximum, step, name, mode tags.
+		/// then one line a slider: number, value, minimum, maximum, step, name, mode tags. The
+		/// second mode's sliders are BasicFlexion (4) and IncreasedDamping (5), tagged "*2"; the
+		/// third mode's (6, 7) end their names with "3rd".
 		/// </summary>
 		private string SliderLines()
 		{
@@ -188,7 +273,7 @@ namespace DataStation.Stubs
 			for (int i = 0; i < 15; i++)
 			{
 				string name = sliderNames[i];
-				string tag = i < 7 ? "*2" : "";
+				string tag = i == 3 || i == 4 ? "*2" : "";
 				text.AppendFormat("{0:X2} {1:X2} {2:X2} {3:X2} 01 {4:X2} ", i + 1, value[i], min[i], max[i], name.Length);
 				text.Append(Spread(name)).AppendFormat("{0:X2} ", tag.Length).Append(Spread(tag));
 				if (i < 14)
