@@ -47,6 +47,10 @@ namespace MELTAZA.ELNOREN.Editors.ZenvaLiaControls
                     return;
                 }
                 expanded = value;
+                foreach (Control content in Controls)
+                {
+                    content.Visible = expanded;
+                }
                 if (!expanded)
                 {
                     expandedHeight = Height;

@@ -7,7 +7,8 @@ namespace MELTAZA.ELNOREN.Editors.ZenvaLiaControls
     /// A list of parameter lines, one under the other: each shows the parameter's name, its value
     /// in the job and its value in the device (a LabelCBG). A slider line adds an icon and a
     /// ColoredSlider with the device's limits; moving it raises SliderValueChanged. ValueChanged
-    /// shows a new device value on the line of that parameter.
+    /// shows a new device value on the line of that parameter. The container is as high as its
+    /// lines, as the editors stack their containers by height.
     /// </summary>
     public class LabelCGBContainer : Panel
     {
@@ -17,12 +18,7 @@ namespace MELTAZA.ELNOREN.Editors.ZenvaLiaControls
 
         private const int LineHeight = 26;
 
-        public LabelCGBContainer()
-        {
-            this.AutoScroll = true;
-        }
-
-        /// <summary>Removes all lines.</summary>
+        /// <summary>Removes all lines; the empty container has no height.</summary>
         public void Clear()
         {
             while (Controls.Count > 0)
@@ -31,6 +27,7 @@ namespace MELTAZA.ELNOREN.Editors.ZenvaLiaControls
                 Controls.RemoveAt(0);
                 line.Dispose();
             }
+            Height = 0;
         }
 
         public void AddCGBLine(string internalName, string name, string jobValue, string deviceValue)
@@ -38,6 +35,7 @@ namespace MELTAZA.ELNOREN.Editors.ZenvaLiaControls
             LabelCBG label = NewLabel(internalName, name, jobValue, deviceValue);
             label.SetBounds(0, Controls.Count * LineHeight, ClientSize.Width, LineHeight - 2);
             Controls.Add(label);
+            Height = label.Bottom;
         }
 
         public void AddCGBSliderLine(string internalName, string name, string jobValue, int min, int max, int value, int step, Image icon)
@@ -58,6 +56,7 @@ namespace MELTAZA.ELNOREN.Editors.ZenvaLiaControls
             slider.ValueChanged += new System.EventHandler<ValueChangedEventArgs>(slider_ValueChanged);
             line.Controls.AddRange(new Control[] { label, picture, slider });
             Controls.Add(line);
+            Height = line.Bottom;
         }
 
         /// <summary>Shows the device's new value of the parameter as a text (labels only).</summary>
