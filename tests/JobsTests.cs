@@ -57,7 +57,7 @@ namespace DataStation.Tests
 
 				IJobTypeDefinition knee = contents.GetJobTypeDefinition("ZenvaLia", true);
 				Assert.Equal("C-Soft", knee.ID);
-				Assert.Equal(new[] { "ConnectionEditor", "ConfigurationEditor", "StandModeEditor", "SecondModeEditor", "OverviewEditor" },
+				Assert.Equal(new[] { "ConnectionEditor", "CalibrationEditor", "ConfigurationEditor", "StandModeEditor", "SecondModeEditor", "OverviewEditor" },
 					EditorIDs(knee.FindDefaultConfiguration()));
 				Assert.Equal(2, knee.ValidJobTypeConfigurations.Count);
 
