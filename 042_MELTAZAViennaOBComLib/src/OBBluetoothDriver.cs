@@ -552,12 +552,12 @@ namespace MELTAZA.Vienna.OBComLib
         }
 
         /// <summary>
-        /// Takes the text from "COM" up to the next ")", e.g. "USB Serial (COM7)" gives "COM7". It
-        /// throws if either marker is missing.
+        /// Takes the text in the last "(" ... ")", e.g. "USB Serial (COM7)" gives "COM7" and
+        /// "(/dev/ttyS0)" gives "/dev/ttyS0". It throws if either marker is missing.
         /// </summary>
         public static string ExtractPortShortName(string longName)
         {
-            int start = longName.IndexOf("COM");
+            int start = longName.LastIndexOf("(") + 1;
             int stop = longName.IndexOf(")", start);
             string shortName = longName.Substring(start, stop - start);
 

@@ -332,11 +332,14 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
         /// </summary>
         protected override void OnInternalClose()
         {
-            // Pending input is discarded and the call then blocks for one second. A port that is
-            // not open is neither closed nor logged.
+            // Pending input (if any, see OnStart) is discarded and the call then blocks for one
+            // second. A port that is not open is neither closed nor logged.
             if (port.IsOpen)
             {
-                port.ReadExisting();
+                if (port.BytesToRead > 0)
+                {
+                    port.ReadExisting();
+                }
                 port.Close();
                 System.Threading.Thread.Sleep(1000);
                 // line count
@@ -478,9 +481,13 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
             // log line count
             MELTAZA.Vienna.OBComLib.Common.StdLogFile.LogFile.Log("Open s: " + port.PortName);
             // Throws if the port is missing or already in use. On success, the bytes already
-            // buffered at open are discarded.
+            // buffered at open are discarded (only when there are some: Mono's ReadExisting waits
+            // for data when there is none).
             port.Open();
-            port.ReadExisting(); 
+            if (port.BytesToRead > 0)
+            {
+                port.ReadExisting();
+            }
             // log line count
             MELTAZA.Vienna.OBComLib.Common.StdLogFile.LogFile.Log("Open e: " + port.PortName);
         }
