@@ -257,13 +257,17 @@ namespace MELTAZA.ELNOREN.Editors
 		}
 
         /// <summary>
-        /// Raised when the step measurement delivers its result.
+        /// Raised when the step measurement delivers its result, and again on every sample after
+        /// it: only the first ends the running dump (samples already received would start it anew).
         /// </summary>
         private void CalcMaxLoadPrecise_CalcFinished(int maxValue)
         {
             lbValueMLP.CenterLblText = maxValue.ToString();
             //Dump beenden
-			btRestartMLP_Click_1(this, new EventArgs());
+            if (BackgroundEditor.Me.com.CLegDumpProtocolEnabled)
+            {
+                btRestartMLP_Click_1(this, new EventArgs());
+            }
         }
 
         private void CalcMaxLoadPrecise_ValidStepsChanged(int validSteps)
@@ -317,6 +321,8 @@ namespace MELTAZA.ELNOREN.Editors
                 BackgroundEditor.Me.ToeHeelLoadChanged -= new BackgroundEditor.ToeHeelLoadChangedDelegate(Me_ToeHeelLoadChanged);
                 // unregister to receive events on max load precise steps
                 CalcMaxLoadPrecise.ValidStepsChanged -= new CalcMaxLoadPrecise.ValidStepsChangedDelegate(CalcMaxLoadPrecise_ValidStepsChanged);
+                // unregister to receive event on max load precise value
+                CalcMaxLoadPrecise.CalcFinished -= new CalcMaxLoadPrecise.CalcFinishedDelegate(CalcMaxLoadPrecise_CalcFinished);
             }
             
             base.BecomeInactive();
