@@ -1,10 +1,12 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using DataStation.Stubs;
 using MELTAZA.ELNOREN.Communication;
+using MELTAZA.ELNOREN.Data;
 using MELTAZA.ELNOREN.Editors;
 using MELTAZA.ELNOREN.Editors.ZenvaLiaControls;
 using MELTAZA.PETS.OBDeviceRemoting;
@@ -12,17 +14,18 @@ using MELTAZA.Vienna.OBComLib;
 using Xunit;
 using ConnectionMethod = MELTAZA.Vienna.OBComLib.Common.ConnectionMethod;
 using ConnectionType = MELTAZA.Vienna.OBComLib.Common.ConnectionType;
+using Timer = System.Windows.Forms.Timer;
 
 namespace DataStation.Tests
 {
 	/// <summary>
-	/// The knee-device jobs through BackgroundEditor (the editors' device driver) and OBComModul,
-	/// with the stand-in at the far end of the line (port STANDIN, App.config), and the rules they
-	/// rest on.
+	/// The knee-device jobs through the editors, BackgroundEditor (their device driver) and
+	/// OBComModul, with the stand-in at the far end of the line (port STANDIN, App.config), and
+	/// the rules they rest on. Every safety question of the editors is answered OK.
 	/// </summary>
 	public class DeviceTests
 	{
-		private static bool Pump(Func<bool> done, int seconds)
+		internal static bool Pump(Func<bool> done, int seconds)
 		{
 			DateTime end = DateTime.Now.AddSeconds(seconds);
 			while (!done() && DateTime.Now < end)
@@ -33,29 +36,60 @@ namespace DataStation.Tests
 			return done();
 		}
 
-		private static BackgroundEditor Connect(string ruleSet)
+		/// <summary>
+		/// Connects to port STANDIN: by cable (Lwl) or, as the Bluetooth tab does, through the
+		/// dongle (a port without details, as on Linux, is taken for the dongle).
+		/// </summary>
+		internal static BackgroundEditor Connect(string ruleSet, ConnectionType type)
 		{
 			KneeDeviceStandIn.RuleSet = ruleSet;
 			BackgroundEditor device = BackgroundEditor.Me;
-			Assert.Equal(OBComModul.ErrorCode.NoError, device.OpenConnection(ConnectionMethod.Usb, ConnectionType.Lwl, "STANDIN", true));
+			Assert.Equal(OBComModul.ErrorCode.NoError, device.OpenConnection(ConnectionMethod.Usb, type, "STANDIN", true));
 			Assert.True(Pump(() => device.ConnectionState == ZenvaLiaConnectionState.Connected, 40));
 			return device;
 		}
 
-		private static void Close(BackgroundEditor device)
+		internal static KneeDeviceStandIn StandIn(BackgroundEditor device)
 		{
-			device.CloseConnection();
-			device.Dispose();
+			return device.com.ChannelContainer.Channels.Cast<Channel>().Select(c => c.Source).OfType<KneeDeviceStandIn>().Single();
+		}
+
+		internal static void Click(Control control)
+		{
+			typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+		}
+
+		internal static T Find<T>(Control editor, string name) where T : Control
+		{
+			return (T)editor.Controls.Find(name, true).Single();
+		}
+
+		/// <summary>Answers every modal dialog with OK and counts them.</summary>
+		internal static Timer AnswerDialogs(Action<Form> seen)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.DialogResult == DialogResult.None).ToList())
+				{
+					seen(f);
+					f.DialogResult = DialogResult.OK;
+				}
+			};
+			timer.Start();
+			return timer;
 		}
 
 		[Fact]
-		public void ConnectionEditorShowsSerialNumberAndBatteryAndDisconnectCloses()
+		public void ConnectionEditorShowsSerialNumberAndBatteryOverTheDongleAndDisconnectCloses()
 		{
 			ConnectionEditor editor = new ConnectionEditor();
-			editor.SetDataBlob(new MELTAZA.ELNOREN.Data.DataBlob());
+			editor.SetDataBlob(new DataBlob());
 			editor.Initialise();
 			editor.BecomeActive();
-			BackgroundEditor device = Connect("rul408");
+			BackgroundEditor device = Connect("rul408", ConnectionType.Bluetooth);
+			Assert.True(device.com.ConnectigViaDongle);
 			Assert.Equal("000300", editor.Controls.Find("lblSerialnumber", true)[0].Text);
 			Assert.Equal(79, editor.Controls.Find("batteryState", true).OfType<BatteryState>().Single().Value);
 			Assert.Equal(cLegTypes.CLeg2ndMode, device.CLegType);
@@ -66,126 +100,70 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
-		public void SliderValueIsWrittenAndReadBackWithinTheDeviceLimits()
-		{
-			BackgroundEditor device = Connect("rul408");
-			try
-			{
-				device.SetSliderValue("StanceFlexion", 70);
-				Assert.True(Pump(() => device.GetSliderValues("StanceFlexion")._value == 70, 10));
-				Slider s = device.GetSliderValues("StanceFlexion");
-				ColoredSlider slider = new ColoredSlider();
-				slider.setValues(s._maxValue, s._minValue, s._value, s._stepsize);
-				slider.Value = s._maxValue + 50;
-				Assert.Equal(100, slider.Value);
-			}
-			finally
-			{
-				Close(device);
-			}
-		}
-
-		/// <summary>CalcMaxLoadPrecise (internal): its result is g_MAX_AVERAGE, 0 until it is found.</summary>
-		private static readonly Type Calc = typeof(BackgroundEditor).Assembly.GetType("CalcMaxLoadPrecise");
-
-		private static object Call(string method, params object[] args)
-		{
-			return Calc.GetMethod(method).Invoke(null, args);
-		}
-
-		private static int MaxLoadResult
-		{
-			get { return (int)Calc.GetField("g_MAX_AVERAGE").GetValue(null); }
-		}
-
-		private static void StartMaxLoad(int maxLoad)
-		{
-			Calc.GetField("g_MAX_RuleInterpreter").SetValue(null, true);
-			Call("g_max_StartAutomatik", maxLoad);
-		}
-
-		[Fact]
-		public void MaxLoadWizardEndsWithTheStanceLoadOfSteadySteps()
-		{
-			BackgroundEditor device = Connect("rul408");
-			try
-			{
-				StartMaxLoad(device.GetSliderValues("MaxToeHeelLoad")._value);
-				device.StartDump();
-				Assert.True(Pump(() => MaxLoadResult != 0, 30));
-				device.StopDump();
-				Assert.Equal(200, MaxLoadResult);
-			}
-			finally
-			{
-				Close(device);
-			}
-		}
-
-		[Fact]
 		public void StandModeIsSwitchedOnTheDevice()
 		{
-			BackgroundEditor device = Connect("basic3");
+			Form host = new Form();
+			Timer dialogs = AnswerDialogs(f => { });
+			StandModeEditor editor = new StandModeEditor();
+			editor.SetDataBlob(new DataBlob());
+			host.Controls.Add(editor);
+			host.Show();
+			editor.Initialise();
+			BackgroundEditor device = Connect("basic3", ConnectionType.Lwl);
 			try
 			{
 				Assert.Equal(cLegTypes.CompactNeu, device.CLegType);
-				device.SetStandMode(true);
+				device.DoZeroSetting();
+				Assert.True(Pump(() => device.ZeroSetting == ZeroSetting.OKNoError, 10));
+				editor.BecomeActive();
+				Click(Find<RadioButton>(editor, "rb_standModeActive"));
 				Assert.True(Pump(() => device.GetSliderValues("StandMode")._value == 1, 10));
 			}
 			finally
 			{
-				Close(device);
+				dialogs.Dispose();
+				device.CloseConnection();
+				device.Dispose();
+				host.Dispose();
 			}
 		}
 
+		/// <summary>
+		/// The link's own errors (a port that is not there, no Bluetooth adapter), and a device of
+		/// another type than the job's, whose link ConnectionEditor closes (message 3017).
+		/// </summary>
 		[Fact]
-		public void SecondModeIsSwitchedOnTheDevice()
-		{
-			BackgroundEditor device = Connect("rul408");
-			try
-			{
-				KneeDeviceStandIn standIn = device.com.ChannelContainer.Channels.Cast<Channel>().Select(c => c.Source).OfType<KneeDeviceStandIn>().Single();
-				device.SwitchMode(2);
-				Assert.True(Pump(() => standIn.Mode == 2, 10));
-				Assert.True(device.SecondMode);
-			}
-			finally
-			{
-				Close(device);
-			}
-		}
-
-		[Fact]
-		public void JobValuesAreWrittenToTheDeviceAndReadBack()
-		{
-			BackgroundEditor device = Connect("rul408");
-			try
-			{
-				device.JobDataList.Clear();
-				device.JobDataList.Add("StanceFlexion", new Slider(1, "StanceFlexion") { _value = 33 });
-				device.JobDataList.Add("SwingExtension", new Slider(3, "SwingExtension") { _value = 44 });
-				device.WriteJobDataToCleg();
-				Assert.True(Pump(() => device.GetSliderValues("StanceFlexion")._value == 33 && device.GetSliderValues("SwingExtension")._value == 44, 10));
-			}
-			finally
-			{
-				Close(device);
-			}
-		}
-
-		[Fact]
-		public void ConnectWithoutDeviceGivesTheLinksErrors()
+		public void ConnectIsRefusedWithoutDeviceOrWithAnotherTypeThanTheJobs()
 		{
 			BackgroundEditor device = BackgroundEditor.Me;
+			Form host = new Form();
+			int messages = 0;
+			Timer dialogs = AnswerDialogs(f => messages++);
 			try
 			{
 				Assert.Equal(OBComModul.ErrorCode.SelectedComPortNotAvailable, device.OpenConnection(ConnectionMethod.Usb, ConnectionType.Lwl, "COM99", true));
 				device.CloseConnection();
 				Assert.Equal(OBComModul.ErrorCode.BluetoothAdapterNotAvailable, device.OpenConnection(ConnectionMethod.Bluetooth, ConnectionType.Bluetooth));
+				device.CloseConnection();
+
+				DataBlob job = new DataBlob();
+				job.SetJobValue("CLegType", cLegTypes.CompactNeu.ToString(), Category.InternalParameters, "ConnectionEditor");
+				ConnectionEditor editor = new ConnectionEditor();
+				editor.SetDataBlob(job);
+				host.Controls.Add(editor);
+				host.Show();
+				editor.Initialise();
+				KneeDeviceStandIn.RuleSet = "rul408";
+				Assert.Equal(OBComModul.ErrorCode.NoError, device.OpenConnection(ConnectionMethod.Usb, ConnectionType.Lwl, "STANDIN", true));
+				Assert.True(Pump(() => device.CLegType == cLegTypes.CLeg2ndMode && messages == 1, 20));
+				Assert.Equal(ZenvaLiaConnectionState.Disconnected, device.ConnectionState);
 			}
 			finally
 			{
-				Close(device);
+				dialogs.Dispose();
+				device.CloseConnection();
+				device.Dispose();
+				host.Dispose();
 			}
 		}
 
@@ -210,6 +188,19 @@ namespace DataStation.Tests
 			Assert.False(check.IsValid());
 		}
 
+		/// <summary>CalcMaxLoadPrecise (internal): its result is g_MAX_AVERAGE, 0 until it is found.</summary>
+		private static readonly Type Calc = typeof(BackgroundEditor).Assembly.GetType("CalcMaxLoadPrecise");
+
+		private static object Call(string method, params object[] args)
+		{
+			return Calc.GetMethod(method).Invoke(null, args);
+		}
+
+		private static int MaxLoadResult
+		{
+			get { return (int)Calc.GetField("g_MAX_AVERAGE").GetValue(null); }
+		}
+
 		/// <summary>Feeds steps of dump samples as BackgroundEditor does; true once a result is found.</summary>
 		private static bool Feed(int steps, int swingLoad)
 		{
@@ -229,13 +220,145 @@ namespace DataStation.Tests
 		[Fact]
 		public void CalcMaxLoadPreciseNeedsTenSteadyStepsThatUnloadInSwing()
 		{
-			StartMaxLoad(200);
+			Calc.GetField("g_MAX_RuleInterpreter").SetValue(null, true);
+			Call("g_max_StartAutomatik", 200);
 			Assert.False(Feed(10, 100));
 			Assert.True(Feed(2, 100));
 			Assert.Equal(200, MaxLoadResult);
 
-			StartMaxLoad(200);
+			Call("g_max_StartAutomatik", 200);
 			Assert.False(Feed(20, 130));
+		}
+	}
+
+	/// <summary>
+	/// A knee device (rul408) connected by cable, its zero setting done in the CalibrationEditor,
+	/// and a shown form that holds the editors of the tests; every safety question is answered OK.
+	/// </summary>
+	public class ConnectedDevice : IDisposable
+	{
+		public readonly BackgroundEditor Device;
+		public readonly Form Host = new Form();
+		private readonly Timer dialogs = DeviceTests.AnswerDialogs(f => { });
+
+		public ConnectedDevice()
+		{
+			Host.Size = new System.Drawing.Size(1000, 750);
+			Host.Show();
+			Device = DeviceTests.Connect("rul408", ConnectionType.Lwl);
+			CalibrationEditor calibration = Open(new CalibrationEditor(), new DataBlob());
+			Assert.Equal(ZeroSetting.NotDone, Device.ZeroSetting);
+			DeviceTests.Click(calibration.Controls.OfType<Button>().Single());
+			Assert.True(DeviceTests.Pump(() => Device.ZeroSetting == ZeroSetting.OKNoError, 10));
+		}
+
+		/// <summary>Shows an editor of a job as the job host does.</summary>
+		public T Open<T>(T editor, DataBlob job) where T : Editor
+		{
+			editor.SetDataBlob(job);
+			editor.Dock = DockStyle.Fill;
+			Host.Controls.Add(editor);
+			editor.BringToFront();
+			editor.Initialise();
+			editor.JobDataToControlValues();
+			editor.BecomeActive();
+			return editor;
+		}
+
+		public void Dispose()
+		{
+			dialogs.Dispose();
+			Device.CloseConnection();
+			Device.Dispose();
+			Host.Dispose();
+		}
+	}
+
+	public class ConnectedDeviceTests : IClassFixture<ConnectedDevice>
+	{
+		private readonly ConnectedDevice connected;
+		private readonly BackgroundEditor device;
+
+		public ConnectedDeviceTests(ConnectedDevice connected)
+		{
+			this.connected = connected;
+			device = connected.Device;
+		}
+
+		[Fact]
+		public void SliderIsMovedInTheConfigurationAndReadBackWithinTheDeviceLimits()
+		{
+			ConfigurationEditor editor = connected.Open(new ConfigurationEditor(), new DataBlob());
+			ColoredSlider slider = DeviceTests.Find<ColoredSlider>(editor, "sldSPR");
+			Assert.Equal(device.GetSliderValues("StanceFlexion")._value, slider.Value);
+			int moved = slider.Value + 1;
+			typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(slider, new object[] { new KeyEventArgs(Keys.Right) });
+			Assert.False(slider.Enabled);
+			Assert.True(DeviceTests.Pump(() => slider.Enabled, 10));
+			Assert.Equal(moved, device.GetSliderValues("StanceFlexion")._value);
+
+			Slider s = device.GetSliderValues("StanceFlexion");
+			slider.Value = s._maxValue + 50;
+			Assert.Equal(100, slider.Value);
+			editor.BecomeInactive();
+		}
+
+		[Fact]
+		public void MaxLoadWizardEndsWithTheStanceLoadOfSteadySteps()
+		{
+			ConfigurationEditor editor = connected.Open(new ConfigurationEditor(), new DataBlob());
+			// The tab is left and shown again before the wizard starts.
+			editor.BecomeInactive();
+			editor.BecomeActive();
+			LabelCBG result = DeviceTests.Find<LabelCBG>(editor, "lbValueMLP");
+			DeviceTests.Click(DeviceTests.Find<Button>(editor, "btnRestartMLP"));
+			Assert.True(device.com.CLegDumpProtocolEnabled);
+			Assert.True(DeviceTests.Pump(() => result.CenterLblText == "200", 30));
+			// The samples that follow the result leave the wizard ended.
+			DeviceTests.Pump(() => false, 1);
+			Assert.False(device.com.CLegDumpProtocolEnabled);
+			Assert.True(DeviceTests.Find<Button>(editor, "btnConfirmMLP").Enabled);
+			editor.BecomeInactive();
+		}
+
+		[Fact]
+		public void SecondModePresetIsSetInTheSecondModeOfTheDevice()
+		{
+			KneeDeviceStandIn standIn = DeviceTests.StandIn(device);
+			SecondModeEditor editor = connected.Open(new SecondModeEditor(), new DataBlob());
+			Assert.True(DeviceTests.Pump(() => standIn.Mode == 2, 10));
+			DeviceTests.Click(DeviceTests.Find<Button>(editor, "btnSkate"));
+			Assert.True(DeviceTests.Pump(() => device.GetSliderValues("BasicFlexion")._value == 75 && device.GetSliderValues("IncreasedDamping")._value == 30, 10));
+			Assert.Equal(new[] { "BasicFlexion", "IncreasedDamping" }, device.GetSliderList().Where(x => x._2ndMode).Select(x => x._internalName).OrderBy(x => x));
+			editor.BecomeInactive();
+			Assert.True(DeviceTests.Pump(() => standIn.Mode == 1, 10));
+		}
+
+		/// <summary>
+		/// The device's values saved into the job (with its second mode's under "*2") offer the
+		/// Expert report; written back to the device they show as its values in the Overview.
+		/// </summary>
+		[Fact]
+		public void JobIsWrittenToTheDeviceAndReadBackInTheOverview()
+		{
+			DataBlob job = new DataBlob();
+			ExpertEditor expert = connected.Open(new ExpertEditor(), job);
+			Assert.True(expert.ControlValuesToJobData());
+			Assert.NotNull(expert.GetPrintableReportDetails());
+			int saved = (int)job.GetJobValue("StanceFlexion");
+			Assert.True(job.JobValueExists("BasicFlexion*2"));
+
+			device.SetSliderValue("StanceFlexion", saved + 10);
+			Assert.True(DeviceTests.Pump(() => device.GetSliderValues("StanceFlexion")._value == saved + 10, 10));
+			device.LoadDataList = true;
+			OverviewEditor overview = connected.Open(new OverviewEditor(), job);
+			LabelCGBContainer main = DeviceTests.Find<LabelCGBContainer>(overview, "labelCGBContainerMain");
+			LabelCBG line = main.Controls.OfType<LabelCBG>().Single(l => l.InternalSliderName == "StanceFlexion");
+			Assert.Equal(saved.ToString(), line.CenterLblText);
+			Assert.Equal(main.Controls.Cast<Control>().Max(c => c.Bottom), main.Height);
+			DeviceTests.Click(DeviceTests.Find<Button>(overview, "cmdSaveToLeg"));
+			Assert.True(DeviceTests.Pump(() => line.RightLblText == saved.ToString(), 10));
+			Assert.Equal(saved, device.GetSliderValues("StanceFlexion")._value);
 		}
 	}
 }
