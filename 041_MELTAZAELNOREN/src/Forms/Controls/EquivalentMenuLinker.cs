@@ -466,7 +466,7 @@ namespace MELTAZA.ELNOREN.Forms.Controls
                     ((OBMenuStripItem)this.mainEntry).PerformClick();
                 }
 
-                foreach (object o in this.equivalentMenuItems)
+                foreach (object o in this.equivalentMenuItems.ToArray())
                 {
                     if (!Object.ReferenceEquals(o, sender))
                     {
