@@ -2,9 +2,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using MELTAZA.ELNOREN;
 using MELTAZA.ELNOREN.Applications;
@@ -97,7 +101,6 @@ namespace DataStation.Tests
 				"</JobTypeConfiguration></OBDefinition>");
 
 			List<string> preview = new List<string>();
-			int pages = 0;
 			Timer dialogs = new Timer();
 			dialogs.Interval = 100;
 			dialogs.Tick += delegate {
@@ -107,7 +110,6 @@ namespace DataStation.Tests
 						f.DialogResult = DialogResult.OK;
 					} else if (printer != null) {
 						preview.AddRange(Labels(printer, "Printout"));
-						pages = ((DataDynamics.ActiveReports.Viewer.Viewer)printer.Controls["Viewer"]).Document.Pages.Count;
 						printer.Close();
 					}
 				}
@@ -129,7 +131,6 @@ namespace DataStation.Tests
 				print.PerformClick();
 			}
 			dialogs.Dispose();
-			Assert.Equal(1, pages);
 			// The header's patient, the knee's values (from the device, as the editor left them),
 			// the footer's line of the production reference (empty outside SynoRa).
 			Assert.Contains("Berger", preview);
@@ -176,7 +177,11 @@ namespace DataStation.Tests
 			}
 		}
 
-		static string[] ZenvaLia(string type, Action<DataBlob> change)
+		/// <summary>
+		/// The knee report of a job of the device kind given, changed as given, filled into the
+		/// printer (the current report).
+		/// </summary>
+		static string KneeReport(ARPrinting printer, string type, Action<DataBlob> change)
 		{
 			DataBlob blob = new DataBlob();
 			foreach (KeyValuePair<string, object> value in KneeValues)
@@ -186,14 +191,98 @@ namespace DataStation.Tests
 			blob.SetJobValue("CLegType", type, Category.InternalParameters, "Knee");
 			blob.SetPrintValue("IncludeJobReport-ZenvaLia", true);
 			change(blob);
+			PrintZenvaLia generator = new PrintZenvaLia();
+			generator.DataBlob = blob;
+			generator.ARPrinting = printer;
+			ReportDetails report = (ReportDetails)generator.PrepareReports().Cast<object>().Single();
+			printer.ReportSetCurrent(report.ReportName);
+			return report.ReportName;
+		}
+
+		static string[] ZenvaLia(string type, Action<DataBlob> change)
+		{
 			using (ARPrinting printer = new ARPrinting())
 			{
-				PrintZenvaLia generator = new PrintZenvaLia();
-				generator.DataBlob = blob;
-				generator.ARPrinting = printer;
-				ReportDetails report = (ReportDetails)generator.PrepareReports().Cast<object>().Single();
-				return Labels(printer, report.ReportName);
+				return Labels(printer, KneeReport(printer, type, change));
 			}
+		}
+
+		[Fact]
+		public void AReportPrintsOnTheDefaultPrinterPageByPageWithItsTexts()
+		{
+			Assert.True(new PrinterSettings().IsValid, "no default printer (.ci/run adds the PDF queue)");
+			// The PDF queue (cups-pdf) writes each job into ~/PDF.
+			string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+			string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
+			using (ARPrinting printer = new ARPrinting())
+			{
+				KneeReport(printer, "CLeg2ndMode", b => { });
+				Assert.Equal(ARPrinting.ALL_OK, printer.Print(false));
+				Assert.True(printer.DocumentPrintedOK);
+			}
+			string pdf = "";
+			for (int i = 0; i < 300 && !pdf.TrimEnd().EndsWith("%%EOF"); i++)
+			{
+				System.Threading.Thread.Sleep(100);
+				string file = Directory.Exists(folder) ? Directory.GetFiles(folder).Except(before).FirstOrDefault() : null;
+				pdf = file == null ? "" : Encoding.ASCII.GetString(File.ReadAllBytes(file));
+			}
+			Assert.Single(Regex.Matches(pdf, @"/Type\s*/Page\b"));
+			Assert.Contains("/BaseFont", pdf);	// text is drawn, not only the lines
+		}
+
+		/// <summary>
+		/// The knee report previewed on the page given; the first page, and where its ink begins
+		/// (hundredths of an inch from the paper's corner).
+		/// </summary>
+		static Point PreviewInk(PrintDocument page, out DataDynamics.ActiveReports.Document.Page first)
+		{
+			using (ARPrinting printer = new ARPrinting())
+			using (Timer close = new Timer())
+			{
+				printer.PrintDocument = page;
+				KneeReport(printer, "CLeg2ndMode", b => { });
+				close.Interval = 100;
+				close.Tick += delegate { printer.Close(); };
+				close.Start();
+				printer.Preview();
+				first = ((DataDynamics.ActiveReports.Viewer.Viewer)printer.Controls["Viewer"]).Document.Pages[0];
+			}
+			using (Bitmap paper = new Bitmap((int)(first.Width * 100), (int)(first.Height * 100)))
+			{
+				using (Graphics g = Graphics.FromImage(paper))
+				{
+					g.Clear(Color.White);
+					first.Draw(g, PointF.Empty, 100);
+				}
+				Point ink = new Point(paper.Width, paper.Height);
+				for (int y = 0; y < paper.Height; y++)
+				{
+					for (int x = 0; x < Math.Min(ink.X, paper.Width); x++)
+					{
+						if (paper.GetPixel(x, y).R < 128)
+						{
+							ink = new Point(Math.Min(ink.X, x), Math.Min(ink.Y, y));
+						}
+					}
+				}
+				return ink;
+			}
+		}
+
+		[Fact]
+		public void PageSetupsPaperAndMarginsShapeTheNextPreview()
+		{
+			// As the Page Setup dialog leaves the page: a paper of the printer's list (under Mono
+			// each is a custom paper) and the margins in hundredths of an inch.
+			PrintDocument page = new PrintDocument();
+			page.DefaultPageSettings.PaperSize = page.PrinterSettings.PaperSizes.Cast<PaperSize>().First(p => p.PaperName == "A4");
+			DataDynamics.ActiveReports.Document.Page first;
+			Point wide = PreviewInk(page, out first);
+			Assert.Equal(11.69, first.Height, 2);
+			page.DefaultPageSettings.Margins = new Margins(40, 100, 20, 100);
+			Point narrow = PreviewInk(page, out first);
+			Assert.Equal(new Point(wide.X - 60, wide.Y - 80), narrow);
 		}
 
 		[Fact]

@@ -319,6 +319,12 @@ namespace MELTAZA.ELNOREN.Printing
                     // initialisation used when no driver is installed.
                     templateAR.PageSettings.PaperSource = PrintPageSettings.PaperSource.Kind;
                     templateAR.PageSettings.PaperKind = PrintPageSettings.PaperSize.Kind;
+                    // A custom paper (as Mono names each paper of a CUPS printer) gives its size.
+                    if (PrintPageSettings.PaperSize.Kind == PaperKind.Custom)
+                    {
+                        templateAR.PageSettings.PaperWidth = PrintPageSettings.PaperSize.Width / 100f;
+                        templateAR.PageSettings.PaperHeight = PrintPageSettings.PaperSize.Height / 100f;
+                    }
                 }
                 catch (InvalidPrinterException)
                 {

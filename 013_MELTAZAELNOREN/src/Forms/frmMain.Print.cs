@@ -84,7 +84,6 @@ namespace MELTAZA.ELNOREN.Forms {
 		public void PrintJobReports() {
 			CommitShownEditor();
 			List<PrintableReportDetails> reports = PrintableReports();
-			foreach (string k in new string[] { "Serialnumber", "Ruleset", "Electronic", "BasicFlexion*2", "IncreasedDamping*2", "MaxToeHeelLoad", "StanceFlexion", "StanceExtension", "SwingExtension", "InitialSwingFlex", "KneeAngleThres", "DynamicFactor", "FootSize", "PatientWeight" })
 			if (reports.Count == 0) {
 				return;
 			}

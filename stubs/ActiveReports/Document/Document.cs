@@ -65,9 +65,10 @@ namespace DataDynamics.ActiveReports.Document
 				int next = 0;
 				printDocument.PrintPage += delegate(object sender, PrintPageEventArgs e)
 				{
-					// Pages are drawn from the paper's corner, in device pixels.
-					e.Graphics.PageUnit = GraphicsUnit.Pixel;
-					pages[next].Draw(e.Graphics, new PointF(-e.PageSettings.HardMarginX * e.Graphics.DpiX / 100f, -e.PageSettings.HardMarginY * e.Graphics.DpiY / 100f), e.Graphics.DpiX);
+					// Pages are drawn from the paper's corner, in points (Mono's printer graphics place
+					// text wrongly in any other unit).
+					e.Graphics.PageUnit = GraphicsUnit.Point;
+					pages[next].Draw(e.Graphics, new PointF(-e.PageSettings.HardMarginX * 0.72f, -e.PageSettings.HardMarginY * 0.72f), 72f);
 					next++;
 					e.HasMorePages = next < pages.Count;
 				};
