@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Linq;
 using System.Data;
@@ -5,6 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 using MELTAZA.ELNOREN.Applications;
 using MELTAZA.ELNOREN.Data;
+using MELTAZA.ELNOREN.Editors;
 using MELTAZA.ELNOREN.Tools;
 using MELTAZA.ELNOREN.Tools.Undo;
 using Xunit;
@@ -85,6 +87,30 @@ namespace DataStation.Tests
 			public string Language { get; set; }
 			public string RootPath { get; set; }
 			public bool Loadable { get { return true; } }
+		}
+
+		[Fact]
+		public void LegacyControlEventRunsTheHandlerWithTheEventsArguments()
+		{
+			LegacyControl control = new LegacyControl();
+			object sender = null;
+			ControlEvent consumer = LegacyUtilities.AddEventHandler(control, "SaveMyDataV3", delegate(object s, EventArgs e) { sender = s; });
+			LegacySaveArgs args = new LegacySaveArgs();
+
+			control.Save(args);
+
+			Assert.Same(consumer, sender);
+			Assert.Equal("SaveMyDataV3", consumer.EventName);
+			Assert.Same(args, consumer.EventArgs);
+		}
+
+		public class LegacySaveArgs { }
+		public delegate void LegacySaveHandler(object sender, LegacySaveArgs e);
+		/// <summary>A control whose event passes arguments of its own type, as an ActiveX control's events do.</summary>
+		public class LegacyControl
+		{
+			public event LegacySaveHandler SaveMyDataV3;
+			public void Save(LegacySaveArgs e) { SaveMyDataV3(this, e); }
 		}
 	}
 }
