@@ -208,6 +208,7 @@ namespace DataStation.Tests
 			using (frmMain form = new frmMain(alveRix))
 			{
 				form.JobTypeSelection.AddDefinitionFile(definitions);
+				form.JobTypeSelection.Initialise();
 				PatientDetails patients = Find<PatientDetails>(form);
 				patients.CurrentPatient = patient;
 				Click(patients, "mnucontextJobNew");

@@ -425,6 +425,31 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void ASmartGroupOfAJobTypeListsItsPatients()
+		{
+			int patientID = AddPatient(AddCompany("Orthopaedie Nord"), "Berger", "Anna");
+			AddJob(patientID, "Knee socket", "C-Soft");
+			PatientDetails screen = Start();
+			SelectGroup(screen, 1);
+			Assert.Equal(new[] { "Berger, Anna" }, Names(Patients(screen)));
+		}
+
+		[Fact]
+		public void TheMainWindowHandsTheInstalledJobTypesToTheOptionsEmailTab()
+		{
+			AddCompany("Orthopaedie Nord");
+			Start();
+			string[] listed = null;
+			Answer<OptionsDialog>(dialog =>
+			{
+				listed = Find<ComboBox>(dialog, "comboBoxEditor").Items.Cast<IJobTypeGroup>().Select(g => g.JobTypeName).ToArray();
+				dialog.Close();
+			});
+			MainMenu(main, "extras/Options").PerformClick();
+			Assert.Equal(new[] { "C-Soft", "ValvoVik" }, listed.OrderBy(n => n));
+		}
+
+		[Fact]
 		public void ANewPatientWithoutLastNameShowsTheValidation()
 		{
 			AddCompany("Orthopaedie Nord");

@@ -121,6 +121,7 @@ namespace DataStation.Tests
 				Assert.False(print.Enabled);
 
 				form.JobTypeSelection.AddDefinitionFile(definitions);
+				form.JobTypeSelection.Initialise();
 				PatientDetails patients = Find<PatientDetails>(form);
 				patients.CurrentPatient = patient;
 				((MenuItem)typeof(PatientDetails).GetField("mnucontextJobNew", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(patients)).PerformClick();

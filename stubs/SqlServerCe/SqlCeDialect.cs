@@ -31,6 +31,8 @@ namespace System.Data.SqlServerCe
 			// Unicode string literals: every SQLite string is Unicode.
 			sql = Regex.Replace(sql, @"(?<![\w'])N'", "'");
 			sql = Regex.Replace(sql, @"@@IDENTITY\b", "last_insert_rowid()", Ci);
+			// A value equal to any row of a subquery: SQLite knows this only as IN.
+			sql = Regex.Replace(sql, @"=\s*ANY\s*\(", "IN (", Ci);
 			// The catalog view of the tables; table names compare without case, as in Compact.
 			sql = Regex.Replace(sql, @"\bINFORMATION_SCHEMA\s*\.\s*TABLES\b",
 				"(SELECT name COLLATE NOCASE AS TABLE_NAME, 'TABLE' AS TABLE_TYPE FROM sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite%')", Ci);

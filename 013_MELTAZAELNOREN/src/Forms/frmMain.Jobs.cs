@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -64,7 +65,7 @@ namespace MELTAZA.ELNOREN.Forms {
 
 		/// <summary>
 		/// The job type selection screen; it reads the definitions in the Applications folder
-		/// beside the program when it is first shown.
+		/// beside the program when the main window first asks for the installed job types.
 		/// </summary>
 		public JobTypeSelectionEditor JobTypeSelection
 		{
@@ -91,6 +92,28 @@ namespace MELTAZA.ELNOREN.Forms {
 				}
 				return (ApplicationContentsManager)JobTypeSelection.ApplicationContents;
 			}
+		}
+
+		/// <summary>
+		/// The installed job types, one for each job type of the definitions that the job type
+		/// selection reads; a job type is orderable when one of its applications allows ordering.
+		/// </summary>
+		private ArrayList InstalledJobTypes()
+		{
+			ArrayList jobTypes = new ArrayList();
+			foreach (JobTypeDefinition definition in ApplicationContents.JobTypeDefinitions.Values)
+			{
+				JobTypeGroup jobType = new JobTypeGroup();
+				jobType.JobTypeName = definition.ID;
+				jobType.JobTypeSummaryText = definition.DisplayTextShort;
+				jobType.JobTypeFullText = definition.DisplayText;
+				foreach (IApplicationDefinition application in definition.RelatedApplications)
+				{
+					jobType.Orderable |= application.AllowsOrdering;
+				}
+				jobTypes.Add(jobType);
+			}
+			return jobTypes;
 		}
 
 		/// <summary>

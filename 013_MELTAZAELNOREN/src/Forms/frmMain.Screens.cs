@@ -42,6 +42,7 @@ namespace MELTAZA.ELNOREN.Forms {
 			patientDetails = new PatientDetails(alveRix, DSTranslation, Path.GetDirectoryName(Application.StartupPath));
 			patientDetails.HomeCompany = FindHomeCompany();
 			patientDetails.AppSettings = appSettings;
+			patientDetails.JobTypeSummaryTexts = InstalledJobTypes();
 			patientDetails.ShowCompanyDetails += new EventHandler<CompanyDetailsEventArgs>(patientDetails_ShowCompanyDetails);
 			patientDetails.PatientSelected += new EventHandler<PatientSelectedEventArgs>(patientDetails_PatientSwitch);
 			patientDetails.NewPatientSelected += new EventHandler<PatientSelectedEventArgs>(patientDetails_PatientSwitch);

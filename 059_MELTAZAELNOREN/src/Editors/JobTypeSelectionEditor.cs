@@ -308,6 +308,10 @@ namespace MELTAZA.ELNOREN.Editors
 
 		private void InitialiseTabDisplayers()
 		{
+			// Each Initialise starts again from all tabs: a tab removed by an earlier one comes back
+			// when the definitions read since then give it job types.
+			this.tcMain.TabPages.Clear();
+			this.tcMain.TabPages.AddRange(new TabPage[] { tpLLProsthetic, tpUpperLimbProsthetic, tpOrthotic, tpInternal });
 			InitialiseTabDisplayers(tpLLProsthetic, true);
 			InitialiseTabDisplayers(tpUpperLimbProsthetic	, true);
 			InitialiseTabDisplayers(tpOrthotic, true);
