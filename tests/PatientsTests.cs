@@ -379,6 +379,33 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void OneDeleteAfterReturningToTheScreenRemovesOnePatientFromAGroup()
+		{
+			int companyID = AddCompany("Orthopaedie Nord");
+			IGroupDetails group = alveRix.GroupNew();
+			group.GroupName = "Knees";
+			group.CompanyID = companyID;
+			alveRix.GroupAdd(group, false);
+			group = alveRix.GroupGet(null)[0];
+			foreach (string name in new[] { "Berger", "Huber" })
+			{
+				alveRix.GroupAddPatient(group, alveRix.PatientGet(AddPatient(companyID, name, "Anna"), DateTime.MinValue)[0]);
+			}
+			PatientDetails screen = Start();
+			SelectGroup(screen, 1);
+			SelectPatient(screen, 0);
+			OBHeaderStrip strip = main.Controls.OfType<OBHeaderStrip>().Single();
+			Find<Button>(screen, "buttonNewJob").PerformClick();
+			Assert.Equal("JobType", strip.SelectedTab);
+			Assert.True(strip.SelectTab("Patient"));
+			SelectGroup(screen, 1);
+			SelectPatient(screen, 0);
+
+			MainMenu(main, "Edit/DeletePatient").PerformClick();
+			Assert.Equal(new[] { "Huber, Anna" }, Names(Patients(screen)));
+		}
+
+		[Fact]
 		public void ACopiedPatientIsPastedIntoAGroup()
 		{
 			int companyID = AddCompany("Orthopaedie Nord");

@@ -228,8 +228,10 @@ namespace MELTAZA.ELNOREN.Forms.Controls
                 }
                 
                 // The link keeps the main entry (the clone or the item itself), and the original
-                // item is also added as its first equivalent.
+                // item is also added as its first equivalent, under its owner's name, so that
+                // RemoveEquivalentsWithOwnerName takes it out again.
                 EquivalentMenuLink addedMenuLink = new EquivalentMenuLink(newItem.GlobalMenuName, newMenu);
+                newItem.OwnerName = ownerName;
                 addedMenuLink.AddEquivalentMenu(newItem);
                 equivalentMenuLinks.Add(addedMenuLink);
 
