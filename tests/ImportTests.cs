@@ -41,7 +41,8 @@ namespace DataStation.Tests
 
 		/// <summary>
 		/// Runs an action of the main window (shown) on the database, closing each dialog it shows
-		/// (on a new database first the home company's) and returning the message boxes' texts.
+		/// (on a new database first the home company's; file dialogs are left to ChooseFile) and
+		/// returning the message boxes' texts.
 		/// </summary>
 		static string[] WithMainWindow(AlveRix alveRix, Action<frmMain> action)
 		{
@@ -49,7 +50,7 @@ namespace DataStation.Tests
 			Timer dialogs = new Timer();
 			dialogs.Interval = 100;
 			dialogs.Tick += delegate {
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) {
+				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Name != "DialogForm").ToList()) {
 					if (f.GetType().Name == "MessageBoxForm") {
 						messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
 					}
@@ -214,6 +215,44 @@ namespace DataStation.Tests
 			// through); rows of the job entry come along wherever they stand.
 			Assert.Equal("287", blob.GetJobValue("Length", null));
 			Assert.Equal("early row before ExtraTable", blob.GetJobValue("Liner", null));
+		}
+
+		[Fact]
+		public void TheJobListsImportBd4ItemImportsTheBd4FileChosen()
+		{
+			string file = Bd4File("JobIndex|JobType||TFSocket", "JobIndex|CustomersJobRef||S-9", "PatientDetails|LastName||Huber", "ClinicDetails|ClinicName||Sued");
+			AlveRix alveRix = NewDatabase();
+			string filter = null;
+			IJobIndex selected = null;
+			Assert.Empty(WithMainWindow(alveRix, form => {
+				PatientDetails patients = form.Controls.Find("PatientDetails", true).OfType<PatientDetails>().Single();
+				MenuItem import = (MenuItem)typeof(PatientDetails).GetField("mnuContextJobImportBd4", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(patients);
+				ChooseFile(file, f => filter = f);
+				import.PerformClick();
+				selected = patients.CurrentlySelectedJob;
+			}));
+			Assert.StartsWith("BD4 files", filter);
+			Assert.Equal("S-9", selected.CustomersJobRef);
+		}
+
+		/// <summary>
+		/// Answers the next file dialog with a file, handing on the kind of file it offers.
+		/// </summary>
+		static void ChooseFile(string file, Action<string> kind)
+		{
+			Timer chooser = new Timer();
+			chooser.Interval = 20;
+			chooser.Tick += delegate {
+				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm");
+				if (dialog != null) {
+					chooser.Dispose();
+					ComboBox[] boxes = dialog.Controls.OfType<ComboBox>().ToArray();
+					kind(boxes.First(b => b.DropDownStyle == ComboBoxStyle.DropDownList).Text);
+					boxes.Single(b => b.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+					dialog.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+				}
+			};
+			chooser.Start();
 		}
 
 		static string FileWith(string extension, byte[] content)

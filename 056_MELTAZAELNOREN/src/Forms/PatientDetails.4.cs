@@ -872,10 +872,34 @@ namespace MELTAZA.ELNOREN.Forms
 
         private void mnuContextJobImportBd4_Click(object sender, EventArgs e)
         {
+            ImportChosenJobFile("BD4 files (*.bd4)|*.bd4");
         }
 
         private void mnuContextJobImportObd_Click(object sender, EventArgs e)
         {
+            ImportChosenJobFile("OBD files (*.obd)|*.obd");
+        }
+
+        /// <summary>
+        /// Lets the user choose a job file of the filter's kind and hands it to the job import as
+        /// a dropped file is handed; the imported job is then selected.
+        /// </summary>
+        private void ImportChosenJobFile(string filter)
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+            {
+                dialog.Filter = filter;
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    FileNameEventArgs fileArgs = new FileNameEventArgs(dialog.FileName);
+                    OnImportedFileNameDropped(fileArgs);
+                    if (fileArgs.JobID >= 0)
+                    {
+                        RefreshLists();
+                        SelectJob(fileArgs.JobID);
+                    }
+                }
+            }
         }
         private void mnuContextJobMarkAsClosed_Click(object sender, EventArgs e)
         {
