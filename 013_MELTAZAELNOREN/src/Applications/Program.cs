@@ -8,13 +8,15 @@ using MELTAZA.ELNOREN.Data;
 using MELTAZA.ELNOREN.DataLayer;
 using MELTAZA.ELNOREN.Forms;
 using MELTAZA.ELNOREN.Tools;
+using MELTAZA.Vienna.Registration;
 
 namespace MELTAZA.ELNOREN.Applications
 {
 	/// <summary>
 	/// The program's start: unhandled exceptions go to CustomExceptionHandler, the splash screen
-	/// shows while the database is opened and the main window is built, then the main window runs
-	/// (with its Debug menu when the command line holds the switch /debug).
+	/// (the program's version and licence) shows while the database is opened and the main window
+	/// is built, then the main window runs (with its Debug menu when the command line holds the
+	/// switch /debug).
 	/// </summary>
 	public static class Program
 	{
@@ -30,6 +32,8 @@ namespace MELTAZA.ELNOREN.Applications
 			AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(exceptionHandler.OnUnhandledException);
 
 			SplashScreen splash = new SplashScreen("DataStation", 2);
+			splash.ApplicationVersion = "Version " + Application.ProductVersion;
+			ShowLicence(splash);
 			splash.Show();
 			splash.ChangeProgress("Loading");
 
@@ -41,6 +45,30 @@ namespace MELTAZA.ELNOREN.Applications
 			splash.Close();
 
 			Application.Run(mainForm);
+		}
+
+		/// <summary>
+		/// The splash screen's licence lines: to whom the licence library says the program is
+		/// licensed, or that it is not licensed and why, where the library refuses.
+		/// </summary>
+		private static void ShowLicence(SplashScreen splash)
+		{
+			try
+			{
+				splash.LicencedToName = SynoRa.GetLicenceInfo(SynoRa.LicenceInfoType.UserName);
+				splash.LicencedToCompanyName = SynoRa.GetLicenceInfo(SynoRa.LicenceInfoType.CompanyName);
+				splash.LicencedToCustomerNumber = SynoRa.GetLicenceInfo(SynoRa.LicenceInfoType.CustomerNumber);
+				splash.LicencedTo = "Licensed to";
+				splash.LicenceWarning = "";
+			}
+			catch (OBRegistrationException ex)
+			{
+				splash.LicencedTo = "Not licensed";
+				splash.LicencedToName = "";
+				splash.LicencedToCompanyName = "";
+				splash.LicencedToCustomerNumber = "";
+				splash.LicenceWarning = ex.Message;
+			}
 		}
 
 		/// <summary>
