@@ -223,10 +223,22 @@ namespace DataStation.Tests
 		[Fact]
 		public void OnAnEmptyDatabaseTheHomeCompanyIsEnteredInTheCompanyDialog()
 		{
+			ICompanyDetails[] refused = null;
 			Answer<EditCompanyDetails>(dialog =>
 			{
-				Find<TextBox>(dialog, "textBoxCompanyName").Text = "Orthopaedie Sued";
-				Find<TextBox>(dialog, "textBoxCustomerNumber").Text = "54321";
+				// Empty required fields are refused with a message, and nothing is stored.
+				AnswerMessage("OK");
+				ClickOK(dialog);
+				refused = alveRix.CompanyGet(null);
+				ComboBox countries = Find<ComboBox>(dialog, "comboBoxCountry");
+				countries.SelectedItem = countries.Items.Cast<System.Globalization.RegionInfo>().First(r => r.Name == "AT");
+				Raise(countries, "OnLeave", EventArgs.Empty);
+				string[] fields = { "CompanyName", "Orthopaedie Sued", "CustomerNumber", "54321", "Address", "Hauptstrasse 1", "City", "Wien",
+					"Phone", "01234", "Mobile", "06641", "Fax", "01235", "Email", "info@example.org" };
+				for (int i = 0; i < fields.Length; i += 2)
+				{
+					Find<TextBox>(dialog, "textBox" + fields[i]).Text = fields[i + 1];
+				}
 				ClickOK(dialog);
 			});
 			PatientDetails screen = Start();
@@ -234,6 +246,7 @@ namespace DataStation.Tests
 			Assert.Equal("Orthopaedie Sued", alveRix.CompanyGet(null).Single().CompanyName);
 			Assert.Equal("Orthopaedie Sued", screen.HomeCompany.CompanyName);
 			Assert.Equal(new[] { "Orthopaedie Sued, 54321" }, Names(Groups(screen)));
+			Assert.Null(refused);
 		}
 
 		[Fact]

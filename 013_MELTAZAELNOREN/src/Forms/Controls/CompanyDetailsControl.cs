@@ -31,7 +31,7 @@ namespace MELTAZA.ELNOREN.Forms.Controls
         /// <summary>
         /// Conditional validation status
         /// </summary>
-        private bool companyTabValidationRequired;
+        private bool companyTabValidationRequired = true;
 
         /// <summary>
         /// Checks if saving Company tab should validate the data
