@@ -186,9 +186,10 @@ namespace MELTAZA.ELNOREN.Forms {
 		}
 
 		/// <summary>
-		/// Creates an editor of the job (an editor behind a log-on asks for it) and readies it on
-		/// the job's blob; null, after telling the user, when it cannot be loaded (not found,
-		/// refused by its log-on or licence check, or failing).
+		/// Creates an editor of the job (an editor behind a log-on asks for it, and the header strip
+		/// shows the user who passed it) and readies it on the job's blob; null, after telling the
+		/// user, when it cannot be loaded (not found, refused by its log-on or licence check, or
+		/// failing).
 		/// </summary>
 		private Editor LoadEditor(IEditorDefinition editorDefinition, DataBlob blob)
 		{
@@ -204,6 +205,7 @@ namespace MELTAZA.ELNOREN.Forms {
 						new ApplicationSettings(Assembly.GetExecutingAssembly().GetName())))
 					{
 						editor = login.Login() as Editor;
+						obHeaderStrip.LoggedOnUser = LoginCheck.GetUserName(blob);
 					}
 				}
 				if (editor == null)
