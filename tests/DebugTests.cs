@@ -117,6 +117,7 @@ namespace DataStation.Tests
 				Assert.Equal("0", written.GetNodeInnerText("MachineSettings/DatabaseSystem"));
 				Assert.EndsWith("DataStation.sdf", written.GetNodeInnerText("MachineSettings/SqlCeFilename"));
 				Assert.NotNull(written.GetNode("MachineSettings/SQLServer"));
+				Assert.Equal("0", written.GetNodeInnerText("MachineSettings/DatabaseConnectionMethod"));
 				written.LoadXml(user);
 				Assert.Equal("anna", written.GetNodeInnerText("UserSettings/LoginUserName"));
 				// The program's settings read them.

@@ -63,6 +63,7 @@ namespace MELTAZA.ELNOREN.Forms {
 			machine.Add("SQLDatabase", "");
 			machine.Add("SQLLogin", "");
 			machine.Add("SQLPassword", "");
+			machine.Add("DatabaseConnectionMethod", ((int)DbConnectionMethod.DefaultConnection).ToString());
 			Dictionary<string, string> user = new Dictionary<string, string>();
 			user.Add("LoginUserName", "");
 			string configFile = Assembly.GetExecutingAssembly().GetName().Name + ".config";
