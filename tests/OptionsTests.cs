@@ -308,5 +308,20 @@ namespace DataStation.Tests
 			Assert.Equal("false", forGermany.SendOrderAsFax);
 			user.ConfigData.RejectChanges();
 		}
+
+		[Fact]
+		public void ABackupIntoAFolderThatCannotBeMadeFailsOnTheResultLine()
+		{
+			using (DataBaseBackup dialog = new DataBaseBackup(Program.DatabaseConnection(settings), settings))
+			{
+				dialog.ConnectionParameter.DatabaseFilename = databaseFile;
+				dialog.TranslateUI();
+				dialog.Show();
+				// The folder would lie under the database file.
+				Find<TextBox>(dialog, "textBoxBackupFile").Text = Path.Combine(Path.Combine(databaseFile, "Backup"), name + ".bak");
+				Find<Button>(dialog, "buttonBackup").PerformClick();
+				Assert.StartsWith("Failed: backup", Find<Label>(dialog, "labelResult").Text);
+			}
+		}
 	}
 }

@@ -121,7 +121,15 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 			if (file.Length > 0)
 			{
 				string folder = Path.GetDirectoryName(Path.GetFullPath(file));
-				Directory.CreateDirectory(folder);
+				try
+				{
+					Directory.CreateDirectory(folder);
+				}
+				catch (IOException)
+				{
+					// A folder that cannot be made fails the backup below, which the result line
+					// shows.
+				}
 				if (RunTask("backup", file))
 				{
 					// The backup just written is the one to restore.
