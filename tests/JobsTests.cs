@@ -9,6 +9,7 @@ using MELTAZA.ELNOREN.Applications;
 using MELTAZA.ELNOREN.Data;
 using MELTAZA.ELNOREN.DataLayer;
 using MELTAZA.ELNOREN.Forms;
+using MELTAZA.ELNOREN.Forms.Controls;
 using MELTAZA.ELNOREN.Editors;
 using Xunit;
 
@@ -184,8 +185,12 @@ namespace DataStation.Tests
 			((MenuItem)owner.GetType().GetField(menuItem, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner)).PerformClick();
 		}
 
+		/// <summary>
+		/// A new job's first save asks for its reference; the second new job of the patient is
+		/// first given the first one's reference, which is refused, and keeps a row of its own.
+		/// </summary>
 		[Fact]
-		public void ANewJobIsCreatedEditedSavedAndReopenedFromThePatientsScreen()
+		public void NewJobsAreCreatedEditedSavedUnderReferencesOfTheirOwnAndReopenedFromThePatientsScreen()
 		{
 			string file = Path.Combine(Path.GetTempPath(), "ds-test-" + Guid.NewGuid().ToString("N") + ".sdf");
 			DBConnectionParameter connection = new DBConnectionParameter();
@@ -205,6 +210,8 @@ namespace DataStation.Tests
 				Editor("Notes", "<editorDLL>Tests.dll</editorDLL><editorClassName>DataStation.Tests.NoteEditor</editorClassName>") +
 				Configuration("Notes", 0, "Notes").Replace("<jobTypeID>Sample<", "<jobTypeID>SampleJobType<"));
 
+			Queue<string> references = new Queue<string>(new[] { "K-1", "K-1", "K-2" });
+			using (Timer dialogs = DeviceTests.AnswerDialogs(f => { if (f is DialogFormOneTextbox) ((DialogFormOneTextbox)f).TextBoxText = references.Dequeue(); }))
 			using (frmMain form = new frmMain(alveRix))
 			{
 				form.JobTypeSelection.AddDefinitionFile(definitions);
@@ -228,6 +235,11 @@ namespace DataStation.Tests
 				patients.CurrentJob = saved;
 				Click(patients, "mnucontextJobOpen");
 				Assert.Equal("left knee", Find<NoteEditor>(form).Note.Text);
+
+				Click(patients, "mnucontextJobNew");
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handle, new object[] { EventArgs.Empty });
+				fileMenu.DropDownItems["mnuFileSave"].PerformClick();
+				Assert.Equal(new[] { "K-1", "K-2" }, alveRix.JobGet(patient, null, JobSort.NoSort).Select(j => j.CustomersJobRef).OrderBy(r => r).ToArray());
 			}
 		}
 	}

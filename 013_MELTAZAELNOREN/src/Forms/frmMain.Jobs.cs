@@ -248,9 +248,10 @@ namespace MELTAZA.ELNOREN.Forms {
 		}
 
 		/// <summary>
-		/// Saves the open job: each editor checks its values and readies its data; the blob, with
-		/// the configuration's editors as its owners, is stored through the data layer and the
-		/// job appears in the patients screen.
+		/// Saves the open job: each editor checks its values, a new job is given its reference
+		/// (AskJobReference; the data layer keys a patient's jobs by it), and each editor readies
+		/// its data; the blob, with the configuration's editors as its owners, is stored through
+		/// the data layer and the job appears in the patients screen.
 		/// </summary>
 		public bool SaveJob()
 		{
@@ -267,6 +268,10 @@ namespace MELTAZA.ELNOREN.Forms {
 					MessageBox.Show(this, editor.MyDisplayName + ": " + invalidElements.ValidationMessage, Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return false;
 				}
+			}
+			if (openJobBlob.NewJob && !AskJobReference())
+			{
+				return false;
 			}
 			foreach (Editor editor in jobEditors)
 			{
@@ -293,6 +298,57 @@ namespace MELTAZA.ELNOREN.Forms {
 				patientDetails.UpdateJobList(patientDetails.CurrentPatient);
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// Asks for the open job's reference until the user gives one that ValidateJobReference
+		/// accepts; false when the user cancels. Each ask is a new dialog (Mono keeps a shown
+		/// dialog's result when it is shown again).
+		/// </summary>
+		private bool AskJobReference()
+		{
+			ValidateJobReferenceEventArgs e = new ValidateJobReferenceEventArgs(openJob.CustomersJobRef, openJob);
+			do
+			{
+				using (DialogFormOneTextbox dialog = new DialogFormOneTextbox())
+				{
+					dialog.Text = Text;
+					dialog.LabelText = DSTranslation.GetTranslation(21111, "Job reference");
+					dialog.TextMaxLength = 40;
+					dialog.TextBoxText = e.JobReference;
+					if (dialog.ShowDialog(this) != DialogResult.OK)
+					{
+						return false;
+					}
+					e = new ValidateJobReferenceEventArgs(dialog.TextBoxText, openJob);
+				}
+				ValidateJobReference(this, e);
+			} while (!e.ValidatedOK);
+			openJob.CustomersJobRef = e.JobReference;
+			return true;
+		}
+
+		/// <summary>
+		/// Refuses an empty job reference, and one that the job's patient already uses, as the
+		/// job list's rename does (with its warning).
+		/// </summary>
+		private void ValidateJobReference(object sender, ValidateJobReferenceEventArgs e)
+		{
+			IJobIndex job = alveRix.JobNew();
+			job.PatientID = e.JobData.PatientID;
+			job.CustomersJobRef = e.JobReference;
+			if (e.JobReference.Length == 0)
+			{
+				e.ValidatedOK = false;
+			}
+			else if (alveRix.JobRefExists(job))
+			{
+				string message = "Die Bezeichnung %CustomerJobRef% wird bereits für eine andere Aufgabe verwendet.";
+				message += Environment.NewLine + "Bitte verwenden Sie eine neue Bezeichnung.";
+				message = DSTranslation.GetTranslation(21205, message).Replace("%CustomerJobRef%", e.JobReference);
+				MessageBox.Show(this, message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				e.ValidatedOK = false;
+			}
 		}
 
 		/// <summary>
