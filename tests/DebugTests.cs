@@ -212,5 +212,39 @@ namespace DataStation.Tests
 			}
 			Assert.Equal(SoftwareEdition.StandardEdition, SynoRa.ValidSoftwareEdition);
 		}
+
+		[Fact]
+		public void AnInvalidReplyAddressIsRefusedAndTheDialogStaysToCorrectIt()
+		{
+			List<string> mails = new List<string>();
+			bool refused = false;
+			int clicks = 0;
+			Action<Form> send = delegate(Form dialog) {
+				if (dialog.GetType().Name == "MessageBoxForm")
+				{
+					refused = true;
+					dialog.Close();
+				}
+				else if (dialog is EmailReply && dialog.DialogResult == DialogResult.None && clicks == (refused ? 1 : 0))
+				{
+					// A click outside the timer's tick, so that the timer answers the message box.
+					((EmailReply)dialog).EmailAddress = clicks++ == 0 ? "werkstatt" : "werkstatt@example.org";
+					dialog.BeginInvoke((Action)Find<Button>(dialog, "buttonOK").PerformClick);
+				}
+				else if (dialog is EmailNote && dialog.Visible)
+				{
+					string mail = Find<TextBox>(dialog, "textBoxFilePath").Text;
+					mails.Add(File.ReadAllText(mail));
+					File.Delete(mail);
+					dialog.Close();
+				}
+			};
+			using (frmMain form = WithOpenJob())
+			{
+				Click(form, send, "mnuDebugConfirmEmail", "mnuDebugConfirmEmailImport");
+			}
+			Assert.True(refused);
+			Assert.StartsWith("To: \"Orthopaedie Nord\" <werkstatt@example.org>\r\n", Assert.Single(mails));
+		}
 	}
 }

@@ -95,25 +95,13 @@ namespace MELTAZA.ELNOREN.Forms
 				string caption = GetTranslation(10000, "Contoso Data Station");
 				string errorMsg = GetTranslation(30208, "Please enter valid email address!");
 				MessageBox.Show( this, errorMsg, caption, MessageBoxButtons.OK, MessageBoxIcon.Error );
-				// Without this, buttonOK's own DialogResult would close the form. None keeps it
-				// open so the address can be corrected.
-				DialogResult = DialogResult.None;
-			}
-		}
-
-		/// <summary>
-		/// The button's result tells the caller whether to send: Ignore when skipping, OK
-		/// otherwise.
-		/// </summary>
-		private void checkBoxSendNoEmail_CheckedChanged(object sender, System.EventArgs e)
-		{
-			if ( checkBoxSendNoEmail.Checked )
-			{
-				buttonOK.DialogResult = DialogResult.Ignore;
 			}
 			else
 			{
-				buttonOK.DialogResult = DialogResult.OK;
+				// The result is set here, after the check, and buttonOK carries none: Mono closes
+				// the form on a button's DialogResult before its Click handlers run. The result
+				// tells the caller whether to send: Ignore when skipping, OK otherwise.
+				DialogResult = checkBoxSendNoEmail.Checked ? DialogResult.Ignore : DialogResult.OK;
 			}
 		}
 
@@ -194,11 +182,9 @@ namespace MELTAZA.ELNOREN.Forms
 			this.checkBoxSendNoEmail.Size = new System.Drawing.Size(200, 24);
 			this.checkBoxSendNoEmail.TabIndex = 5;
 			this.checkBoxSendNoEmail.Text = "SendNoEmail";
-			this.checkBoxSendNoEmail.CheckedChanged += new System.EventHandler(this.checkBoxSendNoEmail_CheckedChanged);
 			// 
 			// buttonOK
 			// 
-			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.buttonOK.FlatStyle = System.Windows.Forms.FlatStyle.System;
 			this.buttonOK.Location = new System.Drawing.Point(106, 176);
 			this.buttonOK.Name = "buttonOK";
