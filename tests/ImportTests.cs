@@ -306,5 +306,20 @@ namespace DataStation.Tests
 					BindingFlags.NonPublic | BindingFlags.Instance).Invoke(manager, null)).Cast<string>().Select(Path.GetFileName).OrderBy(n => n).ToArray());
 			}
 		}
+
+		[Fact]
+		public void ABd4FileImportedAgainKeepsItsJobWithTheOneOrder()
+		{
+			AlveRix source = NewDatabase();
+			IJobIndex job = SavedJob(source);
+			string bd4 = TempFile(".bd4");
+			Assert.Empty(WithMainWindow(source, form => Assert.True(form.ExportJobFile(job, "bd4", bd4))));
+
+			AlveRix target = NewDatabase();
+			Assert.Empty(WithMainWindow(target, form => Assert.Equal(form.ImportJobFile(bd4), form.ImportJobFile(bd4))));
+			// The patient's job list (a row per order) shows the job once.
+			IJobIndex imported = target.JobGet(target.PatientGet(null, DateTime.MinValue).Single(), null, JobSort.NoSort).Single();
+			Assert.Equal(source.OrderGet(job, null).Single().OrderGUID, target.OrderGet(imported, null).Single().OrderGUID);
+		}
 	}
 }

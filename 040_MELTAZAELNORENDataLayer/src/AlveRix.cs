@@ -3732,6 +3732,10 @@ namespace MELTAZA.ELNOREN.DataLayer
                 orderRow = orderTable.Rows[0];
                 SetOrderGUID(orderRow, order);
                 UpdateOrdersObject(order, orderRow);
+                // An order of a GUID already stored (a job imported again) is updated, not added twice.
+                SqlCommand cmd = new SqlCommand("SELECT OrderID FROM Orders WHERE OrderGUID=@OrderGUID");
+                cmd.Parameters.AddWithValue("@OrderGUID", order.OrderGUID.ToString("N"));
+                order.OrderID = obda.ExecuteScalar(cmd);
             }
 
             orderID = OrderAdd((object)order);
