@@ -22,7 +22,7 @@ namespace DataStation.Stubs
 {
 	public class KneeDeviceStandIn : OBBinStreamController
 	{
-		/// <summary>Ruleset name (device type) of the stand-ins created from now on.</summary>
+		/// <summary>Ruleset name (device type) that the stand-in answers from its next connect on.</summary>
 		public static string RuleSet = DeviceLinkStandIn.Setting("KneeDeviceStandInRuleSet") ?? "rul408";
 
 		private static readonly string[] sliderNames = { "SF", "SE", "SwE", "BF", "ID", "BF3rd", "ID3rd", "P8", "P9", "ISF", "KAT", "DF", "P13", "SFT", "MTHL" };
@@ -36,10 +36,7 @@ namespace DataStation.Stubs
 
 		public KneeDeviceStandIn()
 		{
-			// The ruleset name ends at its pointer (0x0204/0x0205) + 0x1ff, behind a 0 byte.
 			memory[0x0204] = 0x01;
-			byte[] name = Encoding.ASCII.GetBytes(RuleSet);
-			Array.Copy(name, 0, memory, 0x0100 + 0x1ff - name.Length + 1, name.Length);
 			for (int i = 0; i < 15; i++)
 			{
 				min[i] = 0;
@@ -58,10 +55,18 @@ namespace DataStation.Stubs
 			get { return mode; }
 		}
 
-		protected override void OnStart() { }
+		protected override void OnStart()
+		{
+			// The ruleset name ends at its pointer (0x0204/0x0205) + 0x1ff, behind a 0 byte.
+			byte[] name = Encoding.ASCII.GetBytes(RuleSet);
+			memory[0x0100 + 0x1ff - name.Length] = 0;
+			Array.Copy(name, 0, memory, 0x0100 + 0x1ff - name.Length + 1, name.Length);
+		}
+
 		protected override void OnStop() { }
 		protected override void OnSuspend() { }
-		protected override void OnInternalClose() { dumping = false; }
+		/// <summary>The line closes: the next connect finds the knee by cable or the dongle anew.</summary>
+		protected override void OnInternalClose() { dumping = dongle = link = dataMode = false; }
 
 		protected override bool OnReceiveStatusInfo(out object statusInfo)
 		{

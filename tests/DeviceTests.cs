@@ -229,6 +229,27 @@ namespace DataStation.Tests
 			Call("g_max_StartAutomatik", 200);
 			Assert.False(Feed(20, 130));
 		}
+
+		[Fact]
+		public void TheDeviceKeepsWhatWasWrittenToItAcrossAReconnect()
+		{
+			BackgroundEditor device = Connect("rul408", ConnectionType.Lwl);
+			try
+			{
+				int value = device.GetSliderValues("StanceFlexion")._value;
+				int written = value > 50 ? value - 7 : value + 7;
+				device.SetSliderValue("StanceFlexion", written);
+				Assert.True(Pump(() => device.GetSliderValues("StanceFlexion")._value == written, 10));
+				device.CloseConnection();
+				device = Connect("rul408", ConnectionType.Lwl);
+				Assert.Equal(written, device.GetSliderValues("StanceFlexion")._value);
+			}
+			finally
+			{
+				device.CloseConnection();
+				device.Dispose();
+			}
+		}
 	}
 
 	/// <summary>

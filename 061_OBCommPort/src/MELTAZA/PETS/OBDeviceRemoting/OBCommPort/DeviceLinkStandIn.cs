@@ -21,13 +21,21 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
             return setting == null || setting.Value.Length == 0 ? null : setting.Value;
         }
 
+        private static IVirtualDataSource device;
+
         /// <summary>
-        /// A new stand-in of the type the setting names, or null when the setting is empty.
+        /// The stand-in of the type the setting names, or null when the setting is empty. It is
+        /// created once: like a device, the one stand-in serves the program's run and keeps what
+        /// was written to it from one connect to the next.
         /// </summary>
-        public static IVirtualDataSource Create()
+        public static IVirtualDataSource Device()
         {
             string typeName = Setting("DeviceLinkStandIn");
-            return typeName == null ? null : (IVirtualDataSource)Activator.CreateInstance(Type.GetType(typeName, true));
+            if (device == null && typeName != null)
+            {
+                device = (IVirtualDataSource)Activator.CreateInstance(Type.GetType(typeName, true));
+            }
+            return device;
         }
     }
 }

@@ -67,7 +67,7 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
             }
 
             // The stand-in that the program's setting names is listed as one more port.
-            IVirtualDataSource standIn = DeviceLinkStandIn.Create();
+            IVirtualDataSource standIn = DeviceLinkStandIn.Device();
             if (standIn != null)
             {
                 SerInfo sInfo = new SerInfo();
