@@ -80,7 +80,7 @@ namespace DataStation.Tests
 		/// <summary>
 		/// Writes a definition file into a folder of its own and returns its path.
 		/// </summary>
-		static string WriteDefinitions(string xml)
+		internal static string WriteDefinitions(string xml)
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "ds-defs-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
@@ -89,12 +89,12 @@ namespace DataStation.Tests
 			return file;
 		}
 
-		static string Editor(string id, string extra)
+		internal static string Editor(string id, string extra)
 		{
 			return "<EditorDefinition><id>" + id + "</id><version>1.0</version>" + extra + "</EditorDefinition>";
 		}
 
-		static string Configuration(string id, int preference, params string[] editors)
+		internal static string Configuration(string id, int preference, params string[] editors)
 		{
 			string xml = "<JobTypeConfiguration><id>" + id + "</id><applicationID>Sample</applicationID><jobTypeID>Sample</jobTypeID>" +
 				"<preferenceForDefault>" + preference + "</preferenceForDefault>";
@@ -242,6 +242,23 @@ namespace DataStation.Tests
 				fileMenu.DropDownItems["mnuFileSave"].PerformClick();
 				Assert.Equal(new[] { "K-1", "K-2" }, alveRix.JobGet(patient, null, JobSort.NoSort).Select(j => j.CustomersJobRef).OrderBy(r => r).ToArray());
 			}
+		}
+	}
+
+	/// <summary>
+	/// The launcher of the tests' NoteEditor behind a log-on: it asks for one until the job's
+	/// blob holds the user's name, as a log-on that passed leaves it.
+	/// </summary>
+	[LoadableEditor(true)]
+	public class NoteEditorLauncher : IEditorLauncher
+	{
+		public IEditor LaunchEditor(IDataAccessible datablob)
+		{
+			if (LoginCheck.GetUserName(datablob).Length == 0)
+			{
+				throw new OBMedicalDevicePasswordRequiredException("Locked");
+			}
+			return new NoteEditor();
 		}
 	}
 

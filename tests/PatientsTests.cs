@@ -543,16 +543,30 @@ namespace DataStation.Tests
 		[Fact]
 		public void TheLoggedOnUserChangesThePasswordIsDeletedAndLoggedOut()
 		{
-			AddCompany("Orthopaedie Nord");
+			int patientID = AddPatient(AddCompany("Orthopaedie Nord"), "Berger", "Anna");
 			IUserDetails user = alveRix.UserDetailsNew();
 			user.UserName = "tech";
-			user.EditorID = "AELB";
+			user.EditorID = "Locked";
 			user.OBTP = "unlock1";
 			user.PUP = "secret1";
 			alveRix.UserDetailsAdd(user);
-			Start();
+			PatientDetails screen = Start();
 			OBHeaderStrip strip = main.Controls.OfType<OBHeaderStrip>().Single();
-			strip.LoggedOnUser = "tech";
+			// The user logs on to a new job's editor, which is behind a log-on.
+			main.JobTypeSelection.AddDefinitionFile(JobsTests.WriteDefinitions("<Application><id>Sample</id></Application><JobTypeDefinition><id>SampleJobType</id></JobTypeDefinition>" +
+				JobsTests.Editor("Locked", "<editorDLL>Tests.dll</editorDLL><editorClassName>DataStation.Tests.NoteEditorLauncher</editorClassName>") +
+				JobsTests.Configuration("Locked", 0, "Locked").Replace("<jobTypeID>Sample<", "<jobTypeID>SampleJobType<")));
+			main.JobTypeSelection.Initialise();
+			screen.SelectPatient(patientID);
+			Answer<LogOnDialog>(dialog =>
+			{
+				Find<ComboBox>(dialog, "cboUserName").Text = "tech";
+				Find<TextBox>(dialog, "textPassword").Text = "secret1";
+				ClickOK(dialog);
+			});
+			MainMenu(main, "File/FileJobNew").PerformClick();
+			Raise(main.JobTypeSelection.Controls.Find("handleSampleApp", true).Single(), "OnClick", EventArgs.Empty);
+			Assert.Equal("tech", strip.LoggedOnUser);
 
 			Answer<NewPasswordDialog>(dialog =>
 			{
