@@ -166,6 +166,18 @@ namespace DataStation.Tests
 			Assert.Equal("72 kg", values["PatientWeight"]);
 		}
 
+		/// <summary>
+		/// Takes the mail file that the e-mail note shows (as the mail client wrote it) and closes
+		/// the note.
+		/// </summary>
+		static void TakeMail(Form note, List<string> mails)
+		{
+			string mail = Find<TextBox>(note, "textBoxFilePath").Text;
+			mails.Add(File.ReadAllText(mail));
+			File.Delete(mail);
+			note.Close();
+		}
+
 		[Fact]
 		public void TheEmailRepliesTellTheJobsCompanyThatItsJobIsReceivedReadyOrClosed()
 		{
@@ -179,10 +191,7 @@ namespace DataStation.Tests
 				}
 				else if (dialog is EmailNote && dialog.Visible)
 				{
-					string mail = Find<TextBox>(dialog, "textBoxFilePath").Text;
-					mails.Add(File.ReadAllText(mail));
-					File.Delete(mail);
-					dialog.Close();
+					TakeMail(dialog, mails);
 				}
 			};
 			using (frmMain form = WithOpenJob())
@@ -234,10 +243,7 @@ namespace DataStation.Tests
 				}
 				else if (dialog is EmailNote && dialog.Visible)
 				{
-					string mail = Find<TextBox>(dialog, "textBoxFilePath").Text;
-					mails.Add(File.ReadAllText(mail));
-					File.Delete(mail);
-					dialog.Close();
+					TakeMail(dialog, mails);
 				}
 			};
 			using (frmMain form = WithOpenJob())

@@ -80,7 +80,7 @@ namespace DataStation.Tests
 		/// <summary>
 		/// Writes a definition file into a folder of its own and returns its path.
 		/// </summary>
-		internal static string WriteDefinitions(string xml)
+		static string WriteDefinitions(string xml)
 		{
 			string folder = Path.Combine(Path.GetTempPath(), "ds-defs-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
@@ -89,12 +89,23 @@ namespace DataStation.Tests
 			return file;
 		}
 
-		internal static string Editor(string id, string extra)
+		/// <summary>
+		/// A definition file of the job type SampleJobType (handle handleSampleApp) with one editor,
+		/// the tests' class editorClass.
+		/// </summary>
+		internal static string OneEditorJobType(string editorID, string editorClass)
+		{
+			return WriteDefinitions("<Application><id>Sample</id></Application><JobTypeDefinition><id>SampleJobType</id></JobTypeDefinition>" +
+				Editor(editorID, "<editorDLL>Tests.dll</editorDLL><editorClassName>DataStation.Tests." + editorClass + "</editorClassName>") +
+				Configuration(editorID, 0, editorID).Replace("<jobTypeID>Sample<", "<jobTypeID>SampleJobType<"));
+		}
+
+		static string Editor(string id, string extra)
 		{
 			return "<EditorDefinition><id>" + id + "</id><version>1.0</version>" + extra + "</EditorDefinition>";
 		}
 
-		internal static string Configuration(string id, int preference, params string[] editors)
+		static string Configuration(string id, int preference, params string[] editors)
 		{
 			string xml = "<JobTypeConfiguration><id>" + id + "</id><applicationID>Sample</applicationID><jobTypeID>Sample</jobTypeID>" +
 				"<preferenceForDefault>" + preference + "</preferenceForDefault>";
@@ -206,9 +217,7 @@ namespace DataStation.Tests
 			patient.Gender = PatientGender.Female;
 			patient.CompanyID = alveRix.CompanyAdd(company, alveRix.AddressNew(), false);
 			patient = alveRix.PatientGet(alveRix.PatientAdd(patient, alveRix.AddressNew(), false), DateTime.MinValue)[0];
-			string definitions = WriteDefinitions("<Application><id>Sample</id></Application><JobTypeDefinition><id>SampleJobType</id></JobTypeDefinition>" +
-				Editor("Notes", "<editorDLL>Tests.dll</editorDLL><editorClassName>DataStation.Tests.NoteEditor</editorClassName>") +
-				Configuration("Notes", 0, "Notes").Replace("<jobTypeID>Sample<", "<jobTypeID>SampleJobType<"));
+			string definitions = OneEditorJobType("Notes", "NoteEditor");
 
 			Queue<string> references = new Queue<string>(new[] { "K-1", "K-1", "K-2" });
 			using (Timer dialogs = DeviceTests.AnswerDialogs(f => { if (f is DialogFormOneTextbox) ((DialogFormOneTextbox)f).TextBoxText = references.Dequeue(); }))

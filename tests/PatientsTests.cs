@@ -553,9 +553,7 @@ namespace DataStation.Tests
 			PatientDetails screen = Start();
 			OBHeaderStrip strip = main.Controls.OfType<OBHeaderStrip>().Single();
 			// The user logs on to a new job's editor, which is behind a log-on.
-			main.JobTypeSelection.AddDefinitionFile(JobsTests.WriteDefinitions("<Application><id>Sample</id></Application><JobTypeDefinition><id>SampleJobType</id></JobTypeDefinition>" +
-				JobsTests.Editor("Locked", "<editorDLL>Tests.dll</editorDLL><editorClassName>DataStation.Tests.NoteEditorLauncher</editorClassName>") +
-				JobsTests.Configuration("Locked", 0, "Locked").Replace("<jobTypeID>Sample<", "<jobTypeID>SampleJobType<")));
+			main.JobTypeSelection.AddDefinitionFile(JobsTests.OneEditorJobType("Locked", "NoteEditorLauncher"));
 			main.JobTypeSelection.Initialise();
 			screen.SelectPatient(patientID);
 			Answer<LogOnDialog>(dialog =>
