@@ -7,4 +7,8 @@ dotnet build tests/Tests.csproj -nologo -v q
 cp "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe* \
 	"${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.runner.*.dll bin/
 cd bin
+# Mono's file dialog opens in the folder it remembers in ~/.mono/mwf_config; where that folder is
+# gone (say, the bin of a removed checkout) it ignores Open, and the test of the job list's import
+# item waits on it for ever. The tests start from no remembered folder.
+rm -f "$HOME/.mono/mwf_config"
 MONO_IOMAP=all xvfb-run -a mono xunit.console.exe Tests.dll -noshadow -appdomains denied -parallel none "$@"
