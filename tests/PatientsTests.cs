@@ -343,6 +343,16 @@ namespace DataStation.Tests
 			Assert.Equal(new[] { "Berger, Anna" }, Names(Patients(screen)));
 			search.Text = "O'N";
 			Assert.Equal(new[] { "O'Neil, Sean" }, Names(Patients(screen)));
+			// A bad pattern shows a message and leaves the list as it was.
+			AnswerMessage("OK");
+			search.Text = "[";
+			Assert.Equal(new[] { "O'Neil, Sean" }, Names(Patients(screen)));
+			AnswerMessage("OK");
+			search.Text = "M*r";
+			Assert.Equal(new[] { "O'Neil, Sean" }, Names(Patients(screen)));
+			AnswerMessage("OK");
+			Find<TextBox>(screen, "textSearchGroupList").Text = "[";
+			Assert.Equal(new[] { "Orthopaedie Nord" }, Names(Groups(screen)));
 			search.Text = "";
 			Assert.Equal(2, Patients(screen).Items.Count);
 		}

@@ -400,8 +400,8 @@ namespace MELTAZA.ELNOREN.Forms
 				{
 					string searchText = EscapeFilterText(textSearch.Text);
 					// The '*' wildcards make this a "contains" match. Filter characters such as
-					// '*' or '[' typed by the user are not escaped, which is why a syntax error is
-					// caught below.
+					// '*' or '[' typed by the user are not escaped, which is why a syntax error or
+					// an invalid LIKE pattern is caught below.
 					filter = filter + "LastName LIKE '*" 
 						+ searchText
 						+ "*' OR ";
@@ -416,7 +416,7 @@ namespace MELTAZA.ELNOREN.Forms
 				{
 					dv.RowFilter = filter;
 				} 
-				catch(SyntaxErrorException sydex) 
+				catch(InvalidExpressionException sydex) 
 				{
                     // On a bad filter the previous filter is restored, so the list never stays
                     // half-filtered.
@@ -471,7 +471,7 @@ namespace MELTAZA.ELNOREN.Forms
 
 
 				}
-				catch(SyntaxErrorException sydex)
+				catch(InvalidExpressionException sydex)
 				{
 					dv.RowFilter = rowFilter;
 					MessageBox.Show(this, sydex.Message, String.Empty);
