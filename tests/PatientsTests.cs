@@ -273,6 +273,33 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void AfterTheGroupDialogAClickOnAnotherGroupSavesNoPatientIntoIt()
+		{
+			int companyID = AddCompany("Orthopaedie Nord");
+			int patientID = AddPatient(companyID, "Berger", "Anna");
+			foreach (string name in new[] { "Knees", "Hips" })
+			{
+				IGroupDetails group = alveRix.GroupNew();
+				group.GroupName = name;
+				group.CompanyID = companyID;
+				alveRix.GroupAdd(group, false);
+			}
+			alveRix.GroupAddPatient(alveRix.GroupGet(null).Single(g => g.GroupName == "Knees"), alveRix.PatientGet(patientID, DateTime.MinValue)[0]);
+			PatientDetails screen = Start();
+			SelectGroup(screen, Array.IndexOf(Names(Groups(screen)), "Knees"));
+			SelectPatient(screen, 0);
+			Answer<UserGroupDialog>(dialog => { Find<TextBox>(dialog, "txtNewGroupName").Text = "Knee patients"; ClickOK(dialog); });
+			MainMenu(main, "File/FileGroups/FileGroupsEditBranch").PerformClick();
+
+			// No patient is shown after the dialog, so the click asks to save none.
+			bool asked = false;
+			WhenShown(f => !main.IsDisposed && f.GetType().Name == "MessageBoxForm", f => { asked = true; Click(f, "Yes"); });
+			SelectGroup(screen, Array.IndexOf(Names(Groups(screen)), "Hips"));
+			Assert.False(alveRix.PatientMemberOfGroup(alveRix.GroupGet(null).Single(g => g.GroupName == "Hips"), patientID));
+			Assert.False(asked);
+		}
+
+		[Fact]
 		public void APatientIsCreatedWithAddressAndSaved()
 		{
 			AddCompany("Orthopaedie Nord");

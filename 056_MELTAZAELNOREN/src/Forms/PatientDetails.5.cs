@@ -512,6 +512,7 @@ namespace MELTAZA.ELNOREN.Forms
 
                     this.listJobs.Items.Clear();
                     this.selectedItems.Clear();
+                    this.CurrentPatientSelectedItem = null;
                     this.CurrentPatient = null;
                     this.CurrentJob = null;
                     this.PanelPatientDataEnabled(false);
