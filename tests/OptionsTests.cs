@@ -309,16 +309,19 @@ namespace DataStation.Tests
 			user.ConfigData.RejectChanges();
 		}
 
-		[Fact]
-		public void ABackupIntoAFolderThatCannotBeMadeFailsOnTheResultLine()
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void ABackupIntoAFolderThatCannotBeMadeFailsOnTheResultLine(bool refused)
 		{
 			using (DataBaseBackup dialog = new DataBaseBackup(Program.DatabaseConnection(settings), settings))
 			{
 				dialog.ConnectionParameter.DatabaseFilename = databaseFile;
 				dialog.TranslateUI();
 				dialog.Show();
-				// The folder would lie under the database file.
-				Find<TextBox>(dialog, "textBoxBackupFile").Text = Path.Combine(Path.Combine(databaseFile, "Backup"), name + ".bak");
+				// The folder would lie under the database file, or under /sys, where the system
+				// refuses to make a folder even for root.
+				Find<TextBox>(dialog, "textBoxBackupFile").Text = Path.Combine(Path.Combine(refused ? "/sys/" + name : databaseFile, "Backup"), name + ".bak");
 				Find<Button>(dialog, "buttonBackup").PerformClick();
 				Assert.StartsWith("Failed: backup", Find<Label>(dialog, "labelResult").Text);
 			}

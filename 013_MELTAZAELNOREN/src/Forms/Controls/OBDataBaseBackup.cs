@@ -125,10 +125,10 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 				{
 					Directory.CreateDirectory(folder);
 				}
-				catch (IOException)
+				catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
 				{
-					// A folder that cannot be made fails the backup below, which the result line
-					// shows.
+					// A folder that cannot be made, or that the system refuses, fails the backup
+					// below, which the result line shows.
 				}
 				if (RunTask("backup", file))
 				{
