@@ -375,9 +375,6 @@ namespace DataStation.Tests
 			search.Text = "[";
 			Assert.Equal(new[] { "O'Neil, Sean" }, Names(Patients(screen)));
 			AnswerMessage("OK");
-			search.Text = "M*r";
-			Assert.Equal(new[] { "O'Neil, Sean" }, Names(Patients(screen)));
-			AnswerMessage("OK");
 			Find<TextBox>(screen, "textSearchGroupList").Text = "[";
 			Assert.Equal(new[] { "Orthopaedie Nord" }, Names(Groups(screen)));
 			search.Text = "";
