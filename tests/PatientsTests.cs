@@ -330,6 +330,36 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void ARenamedStoredPhotoKeepsItsNewName()
+		{
+			int patientID = AddPatient(AddCompany("Orthopaedie Nord"), "Berger", "Anna");
+			IImages stored = alveRix.ImageNew();
+			stored.Owner = "Patient";
+			stored.OwnerID = patientID;
+			stored.Name = "knee";
+			stored.ImageBmp = new System.Drawing.Bitmap(4, 3);
+			alveRix.ImageAdd(stored, true);
+			PatientDetails screen = Start();
+			SelectGroup(screen, 0);
+			SelectPatient(screen, 0);
+
+			Find<SelectionHandle>(screen, "selectionHandlePatientNotes").IsExpanded = true;
+			ZensaRexNoteObj notes = Find<ZensaRexNoteObj>(screen, "obNotePatient");
+			TabControl tabs = Find<TabControl>(notes, "tabControl1");
+			tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Text == "knee");
+			Answer<DialogFormOneTextbox>(dialog => { dialog.TextBoxText = "left knee"; ClickOK(dialog); });
+			((ToolStripMenuItem)typeof(OBNote).GetField("renameImageToolStripMenuItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+				.GetValue(notes)).PerformClick();
+			AnswerMessage("Yes");
+			MainMenu(main, "extras/Refresh").PerformClick();
+			SelectGroup(screen, 0);
+			SelectPatient(screen, 0);
+
+			Assert.Equal("left knee", alveRix.ImageGet(alveRix.PatientGet(patientID, DateTime.MinValue)[0]).Single().Name);
+			Assert.Equal(new[] { "left knee" }, tabs.TabPages.Cast<TabPage>().Skip(1).Select(t => t.Text));
+		}
+
+		[Fact]
 		public void PatientsAreFilteredByTheSearchText()
 		{
 			int companyID = AddCompany("Orthopaedie Nord");

@@ -11,8 +11,9 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 	/// <summary>
 	/// A note with photos: the first tab holds the note text, each further tab one image of
 	/// ImageList. "Add photo" loads an image file as a new image (Status Added); an image tab's
-	/// context menu deletes (Status Deleted, or dropped when never stored), renames or exports
-	/// the image. The user's changes set Modified.
+	/// context menu deletes (Status Deleted, or dropped when never stored), renames (a stored
+	/// image as Deleted and a renamed copy Added) or exports the image. The user's changes set
+	/// Modified.
 	/// </summary>
 	public class OBNote : UserControl
 	{
@@ -321,6 +322,17 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 				if (name != tabControl1.SelectedTab.Text)
 				{
 					tabControl1.SelectedTab.Text = name;
+					if (image.ImageID >= 0)
+					{
+						// Storing knows only added and deleted images: a stored one is deleted and a
+						// renamed copy added.
+						Images renamed = new Images();
+						renamed.ImageBmp = image.ImageBmp;
+						renamed.Status = ImageStatus.Added;
+						image.Status = ImageStatus.Deleted;
+						imageList.Add(renamed);
+						tabControl1.SelectedTab.Tag = image = renamed;
+					}
 					image.Name = name;
 					OnImagesChanged();
 				}
