@@ -387,6 +387,36 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void APhotoDeletedRightAfterItWasSavedStaysDeleted()
+		{
+			int patientID = AddPatient(AddCompany("Orthopaedie Nord"), "Berger", "Anna");
+			PatientDetails screen = Start();
+			SelectGroup(screen, 0);
+			SelectPatient(screen, 0);
+			Find<SelectionHandle>(screen, "selectionHandlePatientNotes").IsExpanded = true;
+			ZensaRexNoteObj notes = Find<ZensaRexNoteObj>(screen, "obNotePatient");
+			string photo = Path.Combine(Path.GetTempPath(), "knee-" + Guid.NewGuid().ToString("N") + ".png");
+			new System.Drawing.Bitmap(4, 3).Save(photo, System.Drawing.Imaging.ImageFormat.Png);
+			typeof(OBNote).GetMethod("AddImageFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+				.Invoke(notes, new object[] { photo });
+			Find<Button>(screen, "buttonNewJob").PerformClick();
+			Assert.True(main.Controls.OfType<OBHeaderStrip>().Single().SelectTab("Patient"));
+
+			// The note still shows the photo just stored; it is deleted without reloading the patient.
+			TabControl tabs = Find<TabControl>(notes, "tabControl1");
+			tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Text == Path.GetFileNameWithoutExtension(photo));
+			((ToolStripMenuItem)typeof(OBNote).GetField("deleteImageToolStripMenuItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+				.GetValue(notes)).PerformClick();
+			AnswerMessage("Yes");
+			MainMenu(main, "extras/Refresh").PerformClick();
+			SelectGroup(screen, 0);
+			SelectPatient(screen, 0);
+
+			Assert.Null(alveRix.ImageGet(alveRix.PatientGet(patientID, DateTime.MinValue)[0]));
+			Assert.Single(tabs.TabPages);
+		}
+
+		[Fact]
 		public void PatientsAreFilteredByTheSearchText()
 		{
 			int companyID = AddCompany("Orthopaedie Nord");

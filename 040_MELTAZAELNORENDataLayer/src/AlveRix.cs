@@ -2715,6 +2715,10 @@ namespace MELTAZA.ELNOREN.DataLayer
 
                     if (nRows > 0)
                     {
+                        if (imageSrc.ImageID < 0)
+                        {
+                            imageSrc.ImageID = obda.ExecuteScalarSQL("SELECT MAX(ImageID) FROM Images");
+                        }
                         imageSrc.Status = ImageStatus.Unchanged;
                     }
                 }
