@@ -203,6 +203,26 @@ namespace DataStation.Tests
 			public IInvalidElement AddInvalidElement(Control control, string invalidityMessage) { Controls.Add(control); return null; }
 			public IInvalidElement AddInvalidElement(string invalidityMessage) { return null; }
 		}
+
+		/// <summary>
+		/// Adds a new photo to a note as its "add photo" button does; returns the photo's name.
+		/// </summary>
+		static string AddPhoto(ZensaRexNoteObj notes)
+		{
+			string photo = Path.Combine(Path.GetTempPath(), "knee-" + Guid.NewGuid().ToString("N") + ".png");
+			new System.Drawing.Bitmap(4, 3).Save(photo, System.Drawing.Imaging.ImageFormat.Png);
+			typeof(OBNote).GetMethod("AddImageFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(notes, new object[] { photo });
+			return Path.GetFileNameWithoutExtension(photo);
+		}
+
+		/// <summary>
+		/// Clicks an item of the context menu of a note's image tab.
+		/// </summary>
+		static void ClickImageMenu(ZensaRexNoteObj notes, string item)
+		{
+			((ToolStripMenuItem)typeof(OBNote).GetField(item, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(notes)).PerformClick();
+		}
+
 		#endregion
 
 		[Fact]
@@ -343,17 +363,14 @@ namespace DataStation.Tests
 			Find<SelectionHandle>(screen, "selectionHandlePatientNotes").IsExpanded = true;
 			ZensaRexNoteObj notes = Find<ZensaRexNoteObj>(screen, "obNotePatient");
 			notes.Controls.Find("tabPageNote", true).Single().Controls.OfType<RichTextBox>().Single().Text = "check in 6 weeks";
-			string photo = Path.Combine(Path.GetTempPath(), "knee-" + Guid.NewGuid().ToString("N") + ".png");
-			new System.Drawing.Bitmap(4, 3).Save(photo, System.Drawing.Imaging.ImageFormat.Png);
-			typeof(OBNote).GetMethod("AddImageFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-				.Invoke(notes, new object[] { photo });
+			string photo = AddPhoto(notes);
 			AnswerMessage("Yes");
 			MainMenu(main, "extras/Refresh").PerformClick();
 
 			IPatientDetails patient = alveRix.PatientGet(patientID, DateTime.MinValue)[0];
 			Assert.Equal("Anna Maria", patient.FirstName);
 			Assert.Equal("check in 6 weeks", patient.Notes);
-			Assert.Equal(Path.GetFileNameWithoutExtension(photo), alveRix.ImageGet(patient).Single().Name);
+			Assert.Equal(photo, alveRix.ImageGet(patient).Single().Name);
 		}
 
 		[Fact]
@@ -375,8 +392,7 @@ namespace DataStation.Tests
 			TabControl tabs = Find<TabControl>(notes, "tabControl1");
 			tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Text == "knee");
 			Answer<DialogFormOneTextbox>(dialog => { dialog.TextBoxText = "left knee"; ClickOK(dialog); });
-			((ToolStripMenuItem)typeof(OBNote).GetField("renameImageToolStripMenuItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-				.GetValue(notes)).PerformClick();
+			ClickImageMenu(notes, "renameImageToolStripMenuItem");
 			AnswerMessage("Yes");
 			MainMenu(main, "extras/Refresh").PerformClick();
 			SelectGroup(screen, 0);
@@ -395,18 +411,14 @@ namespace DataStation.Tests
 			SelectPatient(screen, 0);
 			Find<SelectionHandle>(screen, "selectionHandlePatientNotes").IsExpanded = true;
 			ZensaRexNoteObj notes = Find<ZensaRexNoteObj>(screen, "obNotePatient");
-			string photo = Path.Combine(Path.GetTempPath(), "knee-" + Guid.NewGuid().ToString("N") + ".png");
-			new System.Drawing.Bitmap(4, 3).Save(photo, System.Drawing.Imaging.ImageFormat.Png);
-			typeof(OBNote).GetMethod("AddImageFile", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-				.Invoke(notes, new object[] { photo });
+			string photo = AddPhoto(notes);
 			Find<Button>(screen, "buttonNewJob").PerformClick();
 			Assert.True(main.Controls.OfType<OBHeaderStrip>().Single().SelectTab("Patient"));
 
 			// The note still shows the photo just stored; it is deleted without reloading the patient.
 			TabControl tabs = Find<TabControl>(notes, "tabControl1");
-			tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Text == Path.GetFileNameWithoutExtension(photo));
-			((ToolStripMenuItem)typeof(OBNote).GetField("deleteImageToolStripMenuItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-				.GetValue(notes)).PerformClick();
+			tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Text == photo);
+			ClickImageMenu(notes, "deleteImageToolStripMenuItem");
 			AnswerMessage("Yes");
 			MainMenu(main, "extras/Refresh").PerformClick();
 			SelectGroup(screen, 0);
