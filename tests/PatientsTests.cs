@@ -429,6 +429,27 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void APhotoAddedToANewPatientIsStoredWithIt()
+		{
+			AddCompany("Orthopaedie Nord");
+			PatientDetails screen = Start();
+			SelectGroup(screen, 0);
+			Find<Button>(screen, "buttonNewPatient").PerformClick();
+			Find<TextBox>(screen, "textLastName").Text = "Berger";
+			Find<TextBox>(screen, "textFirstName").Text = "Anna";
+			ZensaRexNoteObj notes = Find<ZensaRexNoteObj>(screen, "obNotePatient");
+			string photo = AddPhoto(notes);
+			AnswerMessage("Yes");
+			MainMenu(main, "extras/Refresh").PerformClick();
+			SelectGroup(screen, 0);
+			SelectPatient(screen, 0);
+
+			IPatientDetails patient = alveRix.PatientGet(alveRix.CompanyGet(null)[0], DateTime.MinValue).Single();
+			Assert.Equal(photo, alveRix.ImageGet(patient).Single().Name);
+			Assert.Contains(Find<TabControl>(notes, "tabControl1").TabPages.Cast<TabPage>(), t => t.Text == photo);
+		}
+
+		[Fact]
 		public void PatientsAreFilteredByTheSearchText()
 		{
 			int companyID = AddCompany("Orthopaedie Nord");

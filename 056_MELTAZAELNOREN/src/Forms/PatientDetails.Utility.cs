@@ -924,6 +924,7 @@ namespace MELTAZA.ELNOREN.Forms
 				this.CurrentPatient.CompanyID = this.GetCurrentCompanyID();
 			}
 			this.CurrentPatient.Notes = this.obNotePatient.NotesText;
+			this.CurrentPatient.ImageList = GetImagesFromObNote(this.obNotePatient);
 			return this.CurrentPatient;
 		}
 		
