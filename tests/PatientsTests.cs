@@ -205,6 +205,21 @@ namespace DataStation.Tests
 		}
 
 		/// <summary>
+		/// Starts in the patients screen of a new company's group and begins a new patient with
+		/// the given name.
+		/// </summary>
+		PatientDetails StartWithNewPatient(string lastName, string firstName)
+		{
+			AddCompany("Orthopaedie Nord");
+			PatientDetails screen = Start();
+			SelectGroup(screen, 0);
+			Find<Button>(screen, "buttonNewPatient").PerformClick();
+			Find<TextBox>(screen, "textLastName").Text = lastName;
+			Find<TextBox>(screen, "textFirstName").Text = firstName;
+			return screen;
+		}
+
+		/// <summary>
 		/// Adds a new photo to a note as its "add photo" button does; returns the photo's name.
 		/// </summary>
 		static string AddPhoto(ZensaRexNoteObj notes)
@@ -322,13 +337,7 @@ namespace DataStation.Tests
 		[Fact]
 		public void APatientIsCreatedWithAddressAndSaved()
 		{
-			AddCompany("Orthopaedie Nord");
-			PatientDetails screen = Start();
-			SelectGroup(screen, 0);
-
-			Find<Button>(screen, "buttonNewPatient").PerformClick();
-			Find<TextBox>(screen, "textLastName").Text = "Berger";
-			Find<TextBox>(screen, "textFirstName").Text = "Anna";
+			PatientDetails screen = StartWithNewPatient("Berger", "Anna");
 			Find<RadioButton>(screen, "radioFemale").Checked = true;
 			Find<TextBox>(screen, "textInsurance").Text = "INS-42";
 			DateTimePicker birthday = Find<Control>(screen, "dateBirthday").Controls.OfType<DateTimePicker>().Single();
@@ -431,12 +440,7 @@ namespace DataStation.Tests
 		[Fact]
 		public void APhotoAddedToANewPatientIsStoredWithIt()
 		{
-			AddCompany("Orthopaedie Nord");
-			PatientDetails screen = Start();
-			SelectGroup(screen, 0);
-			Find<Button>(screen, "buttonNewPatient").PerformClick();
-			Find<TextBox>(screen, "textLastName").Text = "Berger";
-			Find<TextBox>(screen, "textFirstName").Text = "Anna";
+			PatientDetails screen = StartWithNewPatient("Berger", "Anna");
 			ZensaRexNoteObj notes = Find<ZensaRexNoteObj>(screen, "obNotePatient");
 			string photo = AddPhoto(notes);
 			AnswerMessage("Yes");
