@@ -224,9 +224,9 @@ namespace MELTAZA.ELNOREN.Data
             {
                 try
                 {
-                    // Its false result is ignored here; CurrentDBVersion then reports "0000.0000",
-                    // and that value is stored.
-                    ConnectDatabase(dbName);
+                    // A failed connection ends the check here, so no fallback version is stored.
+                    if (ConnectDatabase(dbName) == false)
+                        return ApplicationUpdateStatus.NotPossible;
                     dbVersion = CurrentDBVersion(dbName);
                     appSettings.SetMachineSetting(dbName + "Version", dbVersion, true);
                 }
@@ -297,8 +297,8 @@ namespace MELTAZA.ELNOREN.Data
 
                 SqlCommand getVersion = new SqlCommand("select releaseVersion from DBConfig", dbCon);
                 // The cast throws if releaseVersion is not a string; the catch below then returns
-                // the fallback. If the table is empty, the result is null.
-                version = (string)getVersion.ExecuteScalar();
+                // the fallback. If the table is empty, the fallback is returned as well.
+                version = (string)getVersion.ExecuteScalar() ?? "0000.0000";
 
             }
             catch (Exception ex)
