@@ -52,7 +52,7 @@ namespace AlteRix
         {
             int iTop = 0, iLeft = 0;
             Rectangle rectSource = this.ClientRectangle;
-            Graphics gr = this.CreateGraphics();
+            Graphics gr = e.Graphics;
             SolidBrush oBackBrush = new SolidBrush((this.Enabled ? Color.FromArgb(255, 255, 255, 255) 
                                                     : Color.FromArgb(255, 211, 223, 237)));
             SolidBrush oEmptyBrush = new SolidBrush(Color.FromArgb(255, 211, 223, 237));
