@@ -23,9 +23,8 @@ namespace MELTAZA.ELNOREN.Data
 
         public CountrySettingsCompa(DirectoryInfo obRootPath) : this()
 		{
-			// This assigns the field and does not load the config file. Only the ObRootPath setter
-			// loads it.
-			this.obRootPath = obRootPath;
+			// This goes through the ObRootPath setter, which loads the config file.
+			this.ObRootPath = obRootPath;
 		}
 
         public CountrySettingsCompa()
