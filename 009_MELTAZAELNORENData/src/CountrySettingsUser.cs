@@ -5,6 +5,7 @@ using System.Data;
 using System.Globalization;
 using System.Security;
 using System.Windows.Forms;
+using System.Xml;
 
 namespace MELTAZA.ELNOREN.Data
 {
@@ -22,13 +23,17 @@ namespace MELTAZA.ELNOREN.Data
 		#region constructors, destructor
 
 		/// <summary>
-		/// Runs the parameterless constructor first, which already loads from the application data
-		/// path; the path set here only affects later saves and resets.
+		/// Runs the parameterless constructor first, which loads from the application data
+		/// path; the settings are then loaded again from the path set here.
 		/// </summary>
 		public CountrySettingsUser( string userDataPath ) : this()
 		{
 			settingsFilePath = Path.Combine( userDataPath, countrySettingsFile );
 
+			userSettings = new DataSet();
+			userSettings.Locale = CultureInfo.InvariantCulture;
+
+			LoadUserSettings( settingsFilePath, userSettings );
 		}
 
 		public CountrySettingsUser() : base ( "UserSettings")
@@ -125,6 +130,14 @@ namespace MELTAZA.ELNOREN.Data
 			
 				}
 				catch ( SecurityException ex )
+				{
+					System.Console.WriteLine( ex.Message );
+				}
+				catch ( XmlException ex )
+				{
+					System.Console.WriteLine( ex.Message );
+				}
+				catch ( IOException ex )
 				{
 					System.Console.WriteLine( ex.Message );
 				}
