@@ -78,6 +78,7 @@ internal static class CalcMaxLoadPrecise
     static int RuleNr;
     static int RuleTimer;
     static bool RuleTimerActive;
+    static int RuleTimeoutRule;
 
     static int[] NextRule = new int[4];
 
@@ -428,6 +429,7 @@ internal static class CalcMaxLoadPrecise
                         {
                             RuleTimer = timer;
                             RuleTimerActive = true;
+                            RuleTimeoutRule = timeoutRule;
                         }
                     }
                     break;
@@ -442,7 +444,7 @@ internal static class CalcMaxLoadPrecise
         if (RuleTimerActive && RuleTimer <= 0)
         {
             RuleTimerActive = false;
-            NextRule[0] = timeoutRule;
+            NextRule[0] = RuleTimeoutRule;
             NextRule[1] = 0;
             NextRule[2] = 0;
         }
