@@ -939,7 +939,7 @@ namespace MELTAZA.ELNOREN.Editors
                 KneeAngle = knee;
                 // A negative angle below the threshold (-9 for CBrace, otherwise -5) marks the
                 // zero setting as negative. This runs only when the angle changed.
-                if (((CLegType == cLegTypes.CBrace && knee < -9)  || knee < -5))
+                if (((CLegType == cLegTypes.CBrace && knee < -9)  || (CLegType != cLegTypes.CBrace && knee < -5)))
                 {
                     this.ZeroSetting = ZeroSetting.KniewiNeg;
                     if (this.ZeroSettingChanged != null)
