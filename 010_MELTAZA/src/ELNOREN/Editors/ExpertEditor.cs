@@ -199,6 +199,10 @@ namespace MELTAZA.ELNOREN.Editors
 
             // pic_offs must be set before fillJobAndLegValues, which uses it to choose the button
             // images.
+            pic_offs = 0;
+            pb_valuesInLeg.Visible = true;
+            pb_valuesInCBrace.Visible = false;
+            toeHeelShadow1.PictureType = ToeHeelShadow.ToeHeelPictureType.Standard;
             if (BackgroundEditor.Me.CLegType == cLegTypes.CompactBasic || BackgroundEditor.Me.CLegType == cLegTypes.CompactNeu)
             {
                 kneeArcShadow1.PictureType = KneeArcShadow.ArcPictureType.Compact;
