@@ -332,6 +332,7 @@ namespace MELTAZA.ELNOREN.Editors
             else // no values available
             {
                 // Without job data the job column shows "- - -" and only device values are listed.
+                cmdSaveToLeg.Enabled = false;
                 this.cmdSaveToLeg.BackgroundImage = this.imageList.Images[3 + pic_offs];
 
                 // display values from leg
