@@ -326,6 +326,12 @@ namespace MELTAZA.ELNOREN.Editors
 						BackgroundEditor.Me.SetStandMode(false);
 					}
 				}
+				else
+				{
+					// Not confirmed: read the device's stand mode again so the radio buttons
+					// mirror it instead of the unconfirmed choice.
+					BackgroundEditor.Me.GetStandModeStatus();
+				}
 			}
 
 		}
