@@ -131,8 +131,8 @@ namespace MELTAZA.ELNOREN.Applications
                                     pluginContext = new PluginContext();
                                     pluginContext.AnyText = apdefFiles[i];
                                     // Instances for the second and later files receive the
-                                    // translation object itself, not the data blob.
-                                    pluginContext.AnyObject = ObTranslation;
+                                    // data blob, like the first one.
+                                    pluginContext.AnyObject = GetDataBlob();
                                     aPlugin.PerformAction(pluginContext);
 
                                     listOfAboutPlugins.Add(aPlugin);
