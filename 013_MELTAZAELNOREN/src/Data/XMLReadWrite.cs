@@ -11,7 +11,7 @@ namespace MELTAZA.ELNOREN.Data
 	public class XMLReadWrite
 	{
 		/// <summary>
-		/// Holds the loaded or created document; null until LoadXml or CreateXMLDocument runs, and
+		/// Holds the loaded or created document; null until LoadXml succeeds or CreateXMLDocument runs, and
 		/// every accessor returns a default while it is null.
 		/// </summary>
 		private XmlDocument xmlDoc;
@@ -53,9 +53,10 @@ namespace MELTAZA.ELNOREN.Data
 			}
 			catch(Exception ex)
 			{
-				// Load failures are discarded; the document stays empty and later reads return
-				// empty results.
+				// Load failures drop the document, so later reads return defaults and saves
+				// leave the file untouched.
 				string exMessage = ex.Message;
+				this.xmlDoc = null;
 			}
 			finally 
 			{
