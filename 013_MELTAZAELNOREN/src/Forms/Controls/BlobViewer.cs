@@ -688,6 +688,8 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 		{
 			// dgOrder holds a DataView only after a section has been selected.
 			DataView dv = (DataView)dgOrder.DataSource;
+			if ( dv == null)
+				return;
 
 			if ( chkOrderDataShowModified.Checked)
 				dv.RowStateFilter = DataViewRowState.ModifiedCurrent;
