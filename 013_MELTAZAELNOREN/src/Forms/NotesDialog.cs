@@ -186,8 +186,15 @@ namespace MELTAZA.ELNOREN.Forms
         {
             if (this.zensaRexNote.ImageListModified)
             {
-                this.Datablob.SetParentValue(this.PaDataLvl, "Notes", String.Empty);
-				this.Datablob.SetParentValue(this.PaDataLvl, "Notes",this.zensaRexNote.NotesText);
+                if (this.UseParentDataValue == true)
+                {
+                    this.Datablob.SetParentValue(this.PaDataLvl, "Notes", String.Empty);
+                    this.Datablob.SetParentValue(this.PaDataLvl, "Notes", this.zensaRexNote.NotesText);
+                }
+                else
+                {
+                    this.Datablob.SetJobValue("JobNote", this.zensaRexNote.NotesText, MELTAZA.ELNOREN.Data.Category.USER_DEFINED, "noeditor", "EmbeddedPackages", "JobNotePackage");
+                }
         
             }
 			else
