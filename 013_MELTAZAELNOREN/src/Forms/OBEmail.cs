@@ -395,6 +395,7 @@ namespace MELTAZA.ELNOREN.Forms
                 radioButtonFax.Enabled = false;
                 radioButtonEmail.Enabled = false;
             }
+            checkBoxConfirmation.Checked = StrEq(e.ProdInf.OrderConfirmation, "true");
         }
 
         private void SwEditionDependend()
@@ -413,6 +414,11 @@ namespace MELTAZA.ELNOREN.Forms
             {
                 labelConfirmationOfOrder.Visible = false;
                 checkBoxConfirmation.Visible = false;
+            }
+            else
+            {
+                labelConfirmationOfOrder.Visible = true;
+                checkBoxConfirmation.Visible = true;
             }
         }
 
