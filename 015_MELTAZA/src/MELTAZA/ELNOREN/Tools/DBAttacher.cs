@@ -258,8 +258,8 @@ namespace MELTAZA.ELNOREN.Tools
                             // already stored.
                             isSucceeded = CheckReturnValue( returnValue );
 
-                            // This statement names a fixed database, not DataBaseName.
-                            string strSql = "ALTER DATABASE [dmjobs.dat] SET MULTI_USER WITH ROLLBACK IMMEDIATE";
+                            // This statement names DataBaseName, bracket-quoted with "]" doubled.
+                            string strSql = "ALTER DATABASE [" + this.dataBaseName.Replace( "]", "]]" ) + "] SET MULTI_USER WITH ROLLBACK IMMEDIATE";
                             iodb.ExecuteNonQuery( strSql );
                         }
                         catch ( Exception ex )
@@ -453,10 +453,23 @@ namespace MELTAZA.ELNOREN.Tools
                         }
                         finally
                         {
-                            // This runs in finally, so it executes whether the detach succeeded or
-                            // failed. It names a fixed database, not DataBaseName.
-                            strSql = "ALTER DATABASE [dmjobs.dat] SET MULTI_USER WITH ROLLBACK IMMEDIATE";
-                            iodb.ExecuteNonQuery( strSql );
+                            // This runs in finally. When the detach did not succeed, DataBaseName
+                            // still exists and is returned to multi-user mode.
+                            if ( !isSucceeded )
+                            {
+                                try
+                                {
+                                    strSql = "ALTER DATABASE [" + this.dataBaseName.Replace( "]", "]]" ) + "] SET MULTI_USER WITH ROLLBACK IMMEDIATE";
+                                    iodb.ExecuteNonQuery( strSql );
+                                }
+                                catch ( Exception ex )
+                                {
+                                    if ( parentForm != null )
+                                    {
+                                        MessageBox.Show( this.parentForm, ex.Message );
+                                    }
+                                }
+                            }
                         }
                     }
                 }
