@@ -60,6 +60,9 @@ namespace MELTAZA.ELNOREN.Data
 		{
 			// The source query reads CompanyGUID from the CompanyDetails_Import side table, so it
 			// is null for companies that have never been imported.
+			// The return value is discarded; the call runs only so the home company's GUID gets
+			// written into the source database before source rows are matched.
+			this.FindHomeCompany(m_homeCompanyID);
 			DataTable sourceTable = m_OBDAsource.QueryDT(this.BuildSourceSelectCmd(), true);
 			sourceTable.TableName = "SourceCompanyDetails";
 			DataView sourceTableView = new DataView(sourceTable);
@@ -72,9 +75,6 @@ namespace MELTAZA.ELNOREN.Data
 			DataView targetTableView = new DataView(targetTable);
 			targetTableView.Sort = "CompanyGUID";
 
-			// The return value is discarded; the call runs only so the home company's GUID gets
-			// written into the source database before source rows are matched.
-			this.FindHomeCompany(m_homeCompanyID);
 			// Rows added here stay in the added state in targetTable, and the Update call below
 			// writes them to the server with the insert command.
 			this.UpdateServerCompanyDetails(sourceTableView, targetTableView);
@@ -103,13 +103,9 @@ namespace MELTAZA.ELNOREN.Data
 						Guid guid = DBUtilities.ConvertToGUID(foundTable.Rows[0]["CompanyGUID"]);
 						if( guid != Guid.Empty )
 						{
-							// Store this guid in the source with the home company
-							string guidsql = "UPDATE CompanyDetails ";
-							// The "N" format writes 32 hex digits with no hyphens, which fits the
-							// TEXT(32) ImportGUID column that CreateGUIDTable sets up.
-							guidsql += "SET CompanyGUID='" + guid.ToString("N") + "' ";
-							guidsql += "WHERE CompanyID=" + localHomeCompanyID.ToString(System.Globalization.CultureInfo.InvariantCulture) + ";";
-							m_OBDAsource.ExecuteNonQuery(guidsql);
+							// Store this guid in the source's CompanyDetails_Import side table with the
+							// home company
+							this.StoreGUID(guid, localHomeCompanyID);
 						}
 					}
 				}
@@ -221,25 +217,34 @@ namespace MELTAZA.ELNOREN.Data
 			Guid guid = DBUtilities.ConvertToGUID(obj);
 			if( guid == Guid.Empty )
 			{
-				// Check if there is an entry in the CompanyDetails_Import table
 				// Generate a id if none is there
 				guid = Guid.NewGuid();
-				string cmd = "SELECT * FROM [CompanyDetails_Import] WHERE sourceID=" + companyID;
-				DataTable found = m_OBDAsource.QueryDT( cmd, false );
-				if( found != null && found.Rows.Count > 0 )
-				{
-					// The row can exist with an empty ImportGUID. It is overwritten here rather
-					// than inserted, which keeps one row per sourceID.
-					cmd = "UPDATE [CompanyDetails_Import] SET sourceID=" + companyID + ", ImportGUID='" + guid.ToString("N") + "' WHERE sourceID=" + companyID;
-					m_OBDAsource.ExecuteNonQuery(cmd);
-				}
-				else
-				{
-					cmd = "INSERT INTO [CompanyDetails_Import] (sourceID, ImportGUID) VALUES (" + companyID + ", '" + guid.ToString("N") + "')";
-					m_OBDAsource.ExecuteNonQuery(cmd);
-				}
+				this.StoreGUID(guid, companyID);
 			}
 			return guid;
+		}
+		/// <summary>
+		/// Saves the GUID for a source company in CompanyDetails_Import, in its row there or in a
+		/// new one. The "N" format writes 32 hex digits with no hyphens, which fits the TEXT(32)
+		/// ImportGUID column that CreateGUIDTable sets up.
+		/// </summary>
+		private void StoreGUID(Guid guid, int companyID)
+		{
+			// Check if there is an entry in the CompanyDetails_Import table
+			string cmd = "SELECT * FROM [CompanyDetails_Import] WHERE sourceID=" + companyID;
+			DataTable found = m_OBDAsource.QueryDT( cmd, false );
+			if( found != null && found.Rows.Count > 0 )
+			{
+				// The row can exist with an empty ImportGUID. It is overwritten here rather
+				// than inserted, which keeps one row per sourceID.
+				cmd = "UPDATE [CompanyDetails_Import] SET sourceID=" + companyID + ", ImportGUID='" + guid.ToString("N") + "' WHERE sourceID=" + companyID;
+				m_OBDAsource.ExecuteNonQuery(cmd);
+			}
+			else
+			{
+				cmd = "INSERT INTO [CompanyDetails_Import] (sourceID, ImportGUID) VALUES (" + companyID + ", '" + guid.ToString("N") + "')";
+				m_OBDAsource.ExecuteNonQuery(cmd);
+			}
 		}
 		/// <summary>
 		/// Parameter sizes limit how much text is sent to the server, for example 50 characters for
