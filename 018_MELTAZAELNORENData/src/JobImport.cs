@@ -496,8 +496,8 @@ namespace MELTAZA.ELNOREN.Data
                 /// <summary>
                 /// Returns null, and so skips the row, when the patient is not in the target, when
                 /// the job is not in the source JobIndex, or when its GUID is already in the
-                /// target. The view is loaded once in StartImport and is not refreshed, so jobs
-                /// added earlier in the same run are not found in it.
+                /// target. StartImport reloads the view after each added job, so jobs added
+                /// earlier in the same run are found in it.
                 /// </summary>
                 private IJobIndex FillJob(DataRow row, DataView tDVJobGuid)
                 {
@@ -741,7 +741,7 @@ namespace MELTAZA.ELNOREN.Data
 
             #region GetTargetJobGuids()
                 /// <summary>
-                /// All target JobGUIDs are loaded once. The sort on JobGUID is required for
+                /// All target JobGUIDs are loaded on each call. The sort on JobGUID is required for
                 /// DataView.Find in JobNotImported.
                 /// </summary>
                 private DataView GetTargetJobGuids()
@@ -812,7 +812,7 @@ namespace MELTAZA.ELNOREN.Data
 
                         this.obdaTarget.Open();
 
-                        // Loaded once, before any job type is processed.
+                        // Loaded before any job type is processed, and reloaded after each added job.
                         DataView tDVJobGuid = GetTargetJobGuids();
 
                         foreach (string jobType in jobTypes)
@@ -853,6 +853,8 @@ namespace MELTAZA.ELNOREN.Data
                                         RaiseEnsureCompatible(blob, jobType);
 
                                         this.dsdl.JobAdd(job, blob, true, true);
+
+                                        tDVJobGuid = GetTargetJobGuids();
                                     }
                                 }
                             }
