@@ -77,8 +77,9 @@ namespace PatientProfile
 		// implementation for IEnumerable
 		public System.Collections.IEnumerator GetEnumerator()
 		{
-			// Returns this instance rather than a fresh enumerator, so every foreach starts from
-			// wherever m_nPosition currently is.
+			// Returns this instance rather than a fresh enumerator, after moving the cursor back
+			// before the first item.
+			Reset();
 			return this;
 		}
 	
@@ -474,7 +475,7 @@ namespace PatientProfile
 
 		/// <summary>
 		/// Fills the inputs and standard programs allowed for the current CH1/CH2 strengths and
-		/// CoCo setting. It returns false when either channel is None.
+		/// CoCo setting. It returns false when no signal combination matches.
 		/// </summary>
 		public bool FilterInputDeviceCombinations()
 		{
@@ -485,10 +486,6 @@ namespace PatientProfile
 			PatientInitialize();
 
 			// filter inputs by signal values
-			if( m_eSignalCH1 == eSignalStrength.essNone || m_eSignalCH2 == eSignalStrength.essNone)
-			{
-				return false;
-			}
 			
 			// Devices and programs are added in this order, and that order is the row order in the
 			// selection panel.
