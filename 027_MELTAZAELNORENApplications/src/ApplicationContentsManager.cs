@@ -19,7 +19,7 @@ namespace MELTAZA.ELNOREN.Applications
 
         public ApplicationContentsManager()
             :
-            this(Assembly.GetExecutingAssembly().Location)
+            this(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location))
         {
 
         }
@@ -793,7 +793,7 @@ namespace MELTAZA.ELNOREN.Applications
             foreach (IJobTypeConfiguration jtConfig in this.JobTypeConfigurations.Values)
             {
                 // An unlinked configuration uses "", giving a key such as ":" or "App1:". Null
-                // would make the ContainsKey lookup in UpdateJobTypeConfigHeader throw.
+                // gives the same key as "" in UpdateJobTypeConfigHeader.
                 string applicationID = "";
                 string jobTypeDefinitionID = "";
                 if(jtConfig.ApplicationDefinition != null)
@@ -821,14 +821,14 @@ namespace MELTAZA.ELNOREN.Applications
         {
             IApplicationDefinition appDefinition = null;
             IJobTypeDefinition jobTypeDefinition = null;
-            // ContainsKey throws ArgumentNullException for a null ID, so callers must pass ""
-            // rather than null. PopulateJobTypeConfigurationsFromTable can pass a null read from
-            // the row when a column is empty.
-            if (this.ApplicationDefinitions.ContainsKey(applicationID))
+            // ContainsKey throws ArgumentNullException for a null ID, so a null ID is not looked
+            // up. PopulateJobTypeConfigurationsFromTable can pass a null read from the row when a
+            // column is empty.
+            if (applicationID != null && this.ApplicationDefinitions.ContainsKey(applicationID))
             {
                 appDefinition = this.ApplicationDefinitions[applicationID];
             }
-            if (this.JobTypeDefinitions.ContainsKey(jobTypeDefinitionID))
+            if (jobTypeDefinitionID != null && this.JobTypeDefinitions.ContainsKey(jobTypeDefinitionID))
             {
                 jobTypeDefinition = this.JobTypeDefinitions[jobTypeDefinitionID];
             }
