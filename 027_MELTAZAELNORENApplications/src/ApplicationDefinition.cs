@@ -206,6 +206,9 @@ namespace MELTAZA.ELNOREN.Applications
                 TextIDShort = applicationDefinition.TextIDShort;
                 AppVersion = applicationDefinition.AppVersion;
                 KitBuild = applicationDefinition.KitBuild;
+                ProductID = applicationDefinition.ProductID;
+                AllowsOrdering = applicationDefinition.AllowsOrdering;
+                IsDummy = applicationDefinition.IsDummy;
                 ImportableJobTypes.AddRange(applicationDefinition.ImportableJobTypes);
             }
         }
