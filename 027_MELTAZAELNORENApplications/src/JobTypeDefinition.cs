@@ -180,6 +180,9 @@ namespace MELTAZA.ELNOREN.Applications
                 RequiresSelectionPlugin = sourceDefinition.RequiresSelectionPlugin;
                 PrintingDLLFilename = sourceDefinition.PrintingDLLFilename;
                 CompatibilityDLLFilename = sourceDefinition.CompatibilityDLLFilename;
+                Import = sourceDefinition.Import;
+                DeliverablesOTS = sourceDefinition.DeliverablesOTS;
+                DeliverablesCustom = sourceDefinition.DeliverablesCustom;
                 EquivalentJobTypeNames.AddRange(sourceDefinition.EquivalentJobTypeNames);
             }
         }
