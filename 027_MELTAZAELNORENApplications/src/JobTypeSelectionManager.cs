@@ -430,7 +430,7 @@ namespace MELTAZA.ELNOREN.Applications
 						foreach(IEditorDefinition editorDefinition in editorDefinitionCombination.EditorDefinitions)
 						{
 							EditorSelectionStatus editorSelectionStatus = GetSelectionStatusForEditor(editorDefinition);
-							if (editorSelectionStatus != null)
+							if (editorSelectionStatus != null && this.fixedEditors.Contains(editorDefinition) == false)
 							{
 								// Flips the editor's current state. Children follow the new parent
 								// state when the editor implies sub-editor selection.
