@@ -640,7 +640,7 @@ namespace ValvoVik
 				else if (!m_bAttentionDlgMode)
 				{
 					// self adjust checkbox
-					nBottom = m_oBottomBtn.Top - 8 - DRHTABH;
+					nBottom = cy - 8 - DRHTABH - m_oChkLastDevice.Height;
 				}
 				else
 				{
