@@ -168,8 +168,14 @@ namespace MELTAZA.ELNOREN.Data
 					// handler lets close requests arrive meanwhile, and this flag makes the
 					// closing handler refuse them.
 					updating = true;
-					updateMng.StartImport();
-					updating = false;
+					try
+					{
+						updateMng.StartImport();
+					}
+					finally
+					{
+						updating = false;
+					}
 				}
 			}
 		}
