@@ -418,7 +418,8 @@ namespace MELTAZA.ELNOREN.Data
                     if (DataBaseContainsJobTypes(dbUpdate) == true)
                         {
                         if (obdaTarget.Open())
-                            {   InitImportProgressForm();
+                            {   this.cancelImport = false;
+                                InitImportProgressForm();
 
                                 // Events and adapters have to be wired to the plugin before any
                                 // Get... call, since those calls raise progress and translation
@@ -820,6 +821,9 @@ namespace MELTAZA.ELNOREN.Data
         DataRowView[] GetImportedJobTypes(DataRowView drvDataBase)
             {
             DataRowView[] drvsJobTypes = null;
+
+            if (drvDataBase == null)
+                return drvsJobTypes;
 
             // The cast assumes the ImportDbID column is typed int. A missing ImportJobTypes table
             // makes the DataView constructor throw.
@@ -1243,7 +1247,7 @@ namespace MELTAZA.ELNOREN.Data
             {   bool update = true;
 
                 if (drv != null && drv.Row.Table.Columns.Contains("ImportStatus"))
-                    {string status = (string)drv["ImportStatus"];
+                    {string status = DBUtilities.ConvertToString(drv["ImportStatus"]);
                     if (String.Compare("never", status, StringComparison.OrdinalIgnoreCase) == 0)
                         update = false;
                     }
