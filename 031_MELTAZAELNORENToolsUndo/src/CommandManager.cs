@@ -31,6 +31,7 @@ namespace MELTAZA.ELNOREN.Tools.Undo
 				// during the event.
 				OnUndoableCommandExecution();
 				commandHistory.Push(cmd);
+				commandFuture.Clear();
 			}
 		}
 
