@@ -5,17 +5,25 @@ namespace MELTAZA.ELNOREN.Tools.Undo
   /// </summary>
   public class UndoableSubCommand : UndoableCommand {
     private IUndoable undoableObject;
+    private bool undone;
     public UndoableSubCommand(IUndoable undoableObject) {
       this.undoableObject = undoableObject;
     }
 
     /// <summary>
-    /// Empty, so a redo through the manager does not call IUndoable.Redo.
+    /// The object has made its change itself, so the first run does nothing; a redo through the
+    /// manager after an undo delegates to IUndoable.Redo.
     /// </summary>
-    public override void Execute() {}
+    public override void Execute() {
+      if (undone) {
+        undoableObject.Redo();
+        undone = false;
+      }
+    }
 
     public override void Undo() {
       undoableObject.Undo();
+      undone = true;
     }
    }
 }
