@@ -172,8 +172,8 @@ namespace MELTAZA.ELNOREN.Data
 
             if ((configData != null) && (configData.Tables.Count > 0))
             {
-                // The field is replaced with the caller's value, so the "Default" set in the
-                // constructor is never used as a fallback on a miss.
+                // The field is replaced with the caller's value; on a miss the "Default" job type
+                // is used instead.
                 this.jobType = jobType;
                 // The dataset must contain a "JobType" table whenever it has any tables at all.
                 this.jobTypeView = new System.Data.DataView(configData.Tables["JobType"]);
@@ -182,6 +182,13 @@ namespace MELTAZA.ELNOREN.Data
                 this.jobTypeView.Sort = "Type";
                 // filter the base table with job types by job type.
                 this.jobTypeView.RowFilter = "Type='" + EscapeFilterValue(this.jobType) + "'";
+
+                if (this.jobTypeView.Count == 0)
+                {
+                    // fall back to the default job type when the job type cannot be found.
+                    this.jobType = "Default";
+                    this.jobTypeView.RowFilter = "Type='" + EscapeFilterValue(this.jobType) + "'";
+                }
 
                 if ((this.jobTypeView != null) && (this.jobTypeView.Count > 0))
                 {
