@@ -36,9 +36,9 @@ namespace MELTAZA.ELNOREN.Data
             this.faxAllowed = string.Empty;
             this.emailAddressCC = string.Empty;
             this.emailAliasCC = string.Empty;
-            // Starting at "false", which is not empty, blocks loading from the row unless
-            // Overwrite is set.
-            this.sendOrderAsFax = "false";
+            // Starting empty lets the first load from a row fill the fax setting; until then it
+            // reads as "false". Order confirmation starts at "false", which is not empty.
+            this.sendOrderAsFax = string.Empty;
             this.orderConfirmation = "false";
         }
 
@@ -252,7 +252,7 @@ namespace MELTAZA.ELNOREN.Data
         {
             get
             {
-                return this.sendOrderAsFax;
+                return (this.sendOrderAsFax.Length == 0) ? "false" : this.sendOrderAsFax;
             }
 
             set
@@ -282,7 +282,7 @@ namespace MELTAZA.ELNOREN.Data
             this.EmailAddressCC = this.GetValue("emailAddressCC");
             this.EmailAliasCC = this.GetValue("emailAliasCC");
             this.PartDeliveryAllowed = this.GetValue("partDeliveryAllowed");
-            // A row value differing from "false" is ignored while Overwrite is off.
+            // An empty field accepts the row value on the first load.
             this.SendOrderAsFax = this.GetValue("SendOrderAsFax");
         }
     }
