@@ -52,14 +52,14 @@ namespace MELTAZA.ELNOREN.Data
         protected override void SetValues()
         {    // setup the values.
             this.CountryID = this.GetValue("CountryID");
-            this.EmailAlias = this.GetValue("EmailAlias");
-            this.EmailAddress = this.GetValue("EmailAddress");
-            this.CcEmailAddress = this.GetValue("CCEmailAddress");
-            this.CcEmailAlias = this.GetValue("CCEmailAlias");
-            // With Overwrite false, as it is by default, these setters reject the row's
-            // deliverables and confirmation values.
-            this.Deliverables = this.GetDeliverable("Deliverables");
-            this.OrderConfirmation = this.GetBool("OrderConfirmation");
+            this.emailAlias = this.GetValue("EmailAlias");
+            this.emailAddress = this.GetValue("EmailAddress");
+            this.ccEmailAddress = this.GetValue("CCEmailAddress");
+            this.ccEmailAlias = this.GetValue("CCEmailAlias");
+            // These values are stored directly so the row's data is loaded whatever
+            // Overwrite is set to.
+            base.Deliverables = this.GetDeliverable("Deliverables");
+            this.orderConfirmation = this.GetBool("OrderConfirmation");
             // The field is assigned directly, bypassing the Overwrite check in the property.
             this.sentBy = this.GetBool("SentBy");
         }
