@@ -85,6 +85,10 @@ namespace MELTAZA.ELNOREN.Data
                 }
                 // For a Compact file, the server is shown as the file's folder and the database as
                 // its file name. The stored serverName and databaseName are ignored then.
+                if (sqlCeFilename != null && sqlCeFilename.Length == 0)
+                {
+                    return "";
+                }
                 return Path.GetDirectoryName(sqlCeFilename);
             }
             set
