@@ -26,15 +26,15 @@ namespace MELTAZA.ELNOREN.Data
 		/// </summary>
 		public override string ToString()
 		{
-			// A null name throws here; only empty strings are handled. If both names are set, the
+			// A null name is treated like an empty one. If both names are set, the
 			// generic message is returned.
-			if (m_serverName.Length==0 && m_dbName.Length==0)
+			if ((m_serverName==null || m_serverName.Length==0) && (m_dbName==null || m_dbName.Length==0))
 				return "Server name and database name not specified.";
 
-			else if (m_serverName.Length==0)
+			else if (m_serverName==null || m_serverName.Length==0)
 				return "Server name not specified.  DB Name = " + m_dbName;
 			
-			else if (m_dbName.Length==0)
+			else if (m_dbName==null || m_dbName.Length==0)
 				return "Database name not specified.  Server = " + m_serverName;
 
 			return "Error with server/database names";
