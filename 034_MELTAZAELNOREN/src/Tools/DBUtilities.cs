@@ -915,7 +915,7 @@ namespace MELTAZA.ELNOREN.Tools
 				}
                 else if (val is System.Int16)
                 {
-                    retVal = (DeliverablesType)val;
+                    retVal = (DeliverablesType)Convert.ToInt32(val);
                 }
 			}
 
@@ -988,11 +988,12 @@ namespace MELTAZA.ELNOREN.Tools
                     // Whole numbers are parsed invariantly first so "1,000"-style group separators
                     // are refused; only then is the current culture tried, so "2,5" in a German
                     // culture reads as 2.5 and rounds to 2.
-                    bool intResultParse = int.TryParse(intResult, NumberStyles.Integer, CultureInfo.InvariantCulture, out rv);
+                    int intValue;
+                    bool intResultParse = int.TryParse(intResult, NumberStyles.Integer, CultureInfo.InvariantCulture, out intValue);
 
                     if (intResultParse == true)
                     {
-                        return rv;
+                        return intValue;
                     }
 
                     double doubleResult;
@@ -1192,7 +1193,7 @@ namespace MELTAZA.ELNOREN.Tools
 		{
 			bool sameArrays = true;
 
-			// If either array is null the result is true, so null compares equal to any array.
+			// Two null arrays count as equal, null and non-null as different.
 			if( arr1!=null && arr2!=null )
 			{
 				//if lengths are not the same, the arrays aren't the same
@@ -1211,6 +1212,10 @@ namespace MELTAZA.ELNOREN.Tools
 				{
 					sameArrays = false;
 				}
+			}
+			else if( arr1!=null || arr2!=null )
+			{
+				sameArrays = false;
 			}
 
 			return sameArrays;
@@ -1289,7 +1294,7 @@ namespace MELTAZA.ELNOREN.Tools
 
             // Accepts 1 to 40 ASCII letters, apostrophes, hyphens and whitespace; accented letters
             // are refused.
-            if (Regex.IsMatch(name, @"^[a-zA-Z''-'\s]{1,40}$"))
+            if (Regex.IsMatch(name, @"^[a-zA-Z'\-\s]{1,40}$"))
             {
                 rv = true;
             }
