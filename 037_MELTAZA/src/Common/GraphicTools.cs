@@ -16,7 +16,10 @@ namespace Common
             {
                 // Average character width times (length + 2), plus 30 px. Example: "Auto" measured
                 // at 40 px gives 10 px a character, times 6 = 60, plus 30 = 90.
-                num = (int)(ctrl.CreateGraphics().MeasureString(ctrl.Text, ctrl.Font).Width / ((float)ctrl.Text.Length) * (ctrl.Text.Length + 2));
+                if(ctrl.Text.Length > 0)
+                {
+                    num = (int)(ctrl.CreateGraphics().MeasureString(ctrl.Text, ctrl.Font).Width / ((float)ctrl.Text.Length) * (ctrl.Text.Length + 2));
+                }
                 num += 30;
             }
             return num;
@@ -46,7 +49,7 @@ namespace Common
 
         public static int GetDynamicCtrlLen4Lable(Label ctrl)
         {
-            if(ctrl == null)
+            if(ctrl == null || ctrl.Text.Length == 0)
             {
                 return 0;
             }
@@ -57,7 +60,7 @@ namespace Common
         public static int GetDynamicCtrlLen4RadioBtn(RadioButton ctrl)
         {
             int num = 0;
-            if(ctrl != null)
+            if(ctrl != null && ctrl.Text.Length > 0)
             {
                 // Three spare characters and no fixed margin.
                 num = (int)(ctrl.CreateGraphics().MeasureString(ctrl.Text, ctrl.Font).Width / ((float)ctrl.Text.Length) * (ctrl.Text.Length + 3));
