@@ -361,7 +361,12 @@ namespace MELTAZA.ELNOREN.Editors{
                 m_oElb.BtnEMGsaveEnable = false;
             }
             mnuStripEditor=null;
-            m_oEditors=null;
+            if (m_oEditors != null) {
+                m_oEditors.m_aData.Remove(this);
+                if (m_oEditors.Count == 0) {
+                    m_oEditors = null;
+                }
+            }
         }
 
         private static ElbSftEditors m_oEditors = null;
@@ -3337,6 +3342,7 @@ namespace MELTAZA.ELNOREN.Editors{
             if (m_oElb.SignalDumpRunning()) {
                 bool bProc = false;
                 m_oElb.SignalDumpStart(false, ref bProc);
+                SignalDumpModeChanged(false);
                 EMGbuttonTextChanged();
                 PaintBattCtrl(true);
             }
@@ -3450,7 +3456,7 @@ namespace MELTAZA.ELNOREN.Editors{
         }
 
         /// <summary>
-        /// This call needs an open wizard, because it disables the wizard's bottom button.
+        /// When a wizard is open, this call disables the wizard's bottom button.
         /// </summary>
         public void OBBAConnectionStop(bool bCancelledDuringConnectionProcess) {
             m_oElb.OBBA_modeSet(ValvoVik.eOBBAmode.eObbamShutdown);
@@ -3459,7 +3465,9 @@ namespace MELTAZA.ELNOREN.Editors{
 
 
             DlgProgressInfoOBBAPortInvoke(0, (int)MELTAZA.Vienna.ElbSftCommon.eOBBAinfo.eOBBAinfoUserDecision, "");
-            m_oWizardDlg.BottomBtnEnabled = false;
+            if (m_oWizardDlg != null) {
+                m_oWizardDlg.BottomBtnEnabled = false;
+            }
             m_oOBBAdriver.StopBluetoothConnection();
         }
         // used for wizard only when during OBBA the cancel button is clicked..
