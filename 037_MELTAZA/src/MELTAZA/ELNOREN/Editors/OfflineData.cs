@@ -43,6 +43,11 @@ namespace MELTAZA.ELNOREN.Editors
 
 			// REQUIRED to resolve loaded assemblies - otherwise .Net framework assembly
 			// resolver fails to load application-specific assemblies and throws a SerializationException
+			typeAssemblies = new Hashtable();
+			foreach (System.Reflection.Assembly loaded in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				typeAssemblies[loaded.GetName().Name] = loaded;
+			}
 			ResolveEventHandler reh = new ResolveEventHandler(CurrentDomain_AssemblyResolve);
 			// The handler is attached only for this one Deserialize call. The finally block
 			// removes it again whether deserialising succeeds or fails.
@@ -63,8 +68,8 @@ namespace MELTAZA.ELNOREN.Editors
 		}
 
 		/// <summary>
-		/// Answers the framework's lookup with the assembly stored under the requested full name.
-		/// Returning null lets the lookup fail.
+		/// Answers the framework's lookup with the loaded assembly of the requested simple name, the
+		/// name that the Simple assembly style writes. Returning null lets the lookup fail.
 		/// </summary>
 		protected System.Reflection.Assembly CurrentDomain_AssemblyResolve
 			(object sender, ResolveEventArgs args)
