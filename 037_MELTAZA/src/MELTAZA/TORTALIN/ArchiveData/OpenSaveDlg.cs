@@ -882,7 +882,7 @@ namespace MELTAZA.TORTALIN.ArchiveData
 
             private bool Import(string fileName) {
                 try {
-                    using(BinaryReader imp=new BinaryReader(File.Open(fileName,FileMode.Open))) {
+                    using(BinaryReader imp=new BinaryReader(File.Open(fileName,FileMode.Open,FileAccess.Read))) {
                         byte[ ] buf=null;
                         char[ ] flags=new char[16];
                         // Reads an 8-character header into the first eight slots of a 16-slot
