@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using System.Runtime.InteropServices;
 
 namespace MELTAZA.TORTALIN.EMG
 {
@@ -32,6 +33,8 @@ namespace MELTAZA.TORTALIN.EMG
 		#endregion
 		#region private members
 		private int _ViewTime = 60000;
+		[DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
 		bool _Enabled;
 		#endregion
 		#region Constructor
@@ -100,7 +103,16 @@ namespace MELTAZA.TORTALIN.EMG
 						if (OnPaintEMGFeedBack != null && 0xFF == OnPaintEMGFeedBack (m_Index, hWnd, 0))
 						{
 							IntPtr hFont = Font.ToHfont();
-							MELTAZA.TORTALIN.ValvoVik.EMG.ElbbowEMG.DLLPaintEMGFeedBack (_ViewTime, m_Index, hWnd, null, hFont);
+							try
+							{
+								MELTAZA.TORTALIN.ValvoVik.EMG.ElbbowEMG.DLLPaintEMGFeedBack (_ViewTime, m_Index, hWnd, null, hFont);
+							}
+							finally
+							{
+								// Under Mono, ToHfont returns the font's own handle, not a new one, and gdi32 has no DeleteObject.
+								if (Type.GetType("Mono.Runtime") == null)
+									DeleteObject(hFont);
+							}
 						}
 					}
 				}
