@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
+using System.Runtime.InteropServices;
 using MELTAZA.TORTALIN.ValvoVik.EMG;
 
 namespace MELTAZA.TORTALIN.EMG
@@ -223,10 +224,23 @@ namespace MELTAZA.TORTALIN.EMG
           base.OnHandleCreated(e);
       }
 
+      [DllImport("gdi32.dll")]
+      private static extern bool DeleteObject(IntPtr hObject);
+
       private byte OnPaintEMGFeedBack(byte idx, IntPtr hWnd, byte refresh)
       {
-         // This creates a new GDI font handle on every feedback paint.
-         return OnPaintEMGFeedBack(idx, hWnd, emgPic.Font.ToHfont());
+         // On Windows this creates a new GDI font handle on every feedback paint and deletes it afterwards.
+         IntPtr hFont = emgPic.Font.ToHfont();
+         try
+         {
+            return OnPaintEMGFeedBack(idx, hWnd, hFont);
+         }
+         finally
+         {
+            // Under Mono, ToHfont returns the font's own handle, not a new one, and gdi32 has no DeleteObject.
+            if (Type.GetType("Mono.Runtime") == null)
+               DeleteObject(hFont);
+         }
       }
 
       protected virtual byte OnPaintEMGFeedBack(byte idx, IntPtr hWnd, IntPtr hFont )
