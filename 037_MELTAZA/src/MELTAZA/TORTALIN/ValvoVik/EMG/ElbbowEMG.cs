@@ -36,16 +36,16 @@ namespace MELTAZA.TORTALIN.ValvoVik.EMG
 
       protected override void SetEMGEle(byte idx, short emgBits)
       {
-         DLLSetEMGEle(idx, emgBits);
+         dllSetEMGEle(idx, emgBits);
       }
 
       public virtual double SetBlueBoost(double val)
       {
-         return MELTAZA.TORTALIN.ValvoVik.EMG.ElbbowEMG.SetEMGBoost(this.Index, 0, val);
+         return MELTAZA.TORTALIN.ValvoVik.EMG.ElbbowEMG.DLLSetEMGBoost(this.Index, 0, val);
       }
       public virtual double SetRedBoost(double val)
       {
-         return MELTAZA.TORTALIN.ValvoVik.EMG.ElbbowEMG.SetEMGBoost(this.Index, 1, val);
+         return MELTAZA.TORTALIN.ValvoVik.EMG.ElbbowEMG.DLLSetEMGBoost(this.Index, 1, val);
       }
       public virtual void SetShCoCoTH(byte idx, byte val, Color color)
       {
@@ -168,10 +168,13 @@ namespace MELTAZA.TORTALIN.ValvoVik.EMG
 
 
       /// <summary>
-      /// The electrode value is marshalled as an object, so SetEMGEle passes a boxed short.
+      /// The electrode value is marshalled as an object; SetEMGEle passes its short through dllSetEMGEle.
       /// </summary>
       [DllImport("ValvoVikCtrl", EntryPoint = "SetEMGEle")]
        public static extern void DLLSetEMGEle(byte idx, object nEle);
+
+      [DllImport("ValvoVikCtrl", EntryPoint = "SetEMGEle")]
+      private static extern void dllSetEMGEle(byte idx, short nEle);
 
 
       [DllImport("ValvoVikCtrl", EntryPoint = "PaintEMG")]
