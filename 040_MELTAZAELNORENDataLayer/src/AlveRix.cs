@@ -1533,6 +1533,7 @@ namespace MELTAZA.ELNOREN.DataLayer
                     if (lastPatientID == patientID)
                     {
                         dv.Delete(i);
+                        i--;
                     }
                     lastPatientID = patientID;
                 }
@@ -2165,7 +2166,7 @@ namespace MELTAZA.ELNOREN.DataLayer
             sql += "JobIndex.DateSaved, JobIndex.JobType, JobIndex.PatientID, JobIndex.JobGUID, ";
             sql += "JobIndex.ts, JobIndex.Notes, JobIndex.Deliverables, JobIndex.Status, ";
             sql += "JobIndex.Application, JobIndex.AppVersion, Orders.DateSent ";
-            sql += "FROM JobIndex LEFT OUTER JOIN Orders ON JobIndex.JobID = Orders.JobID ";
+            sql += "FROM JobIndex LEFT OUTER JOIN (SELECT JobID, MAX(DateSent) AS DateSent FROM Orders GROUP BY JobID) AS Orders ON JobIndex.JobID = Orders.JobID ";
             sql += "WHERE (JobIndex.PatientID = " + patientID.ToString() + ")";
 
             switch (sort)
@@ -3012,7 +3013,7 @@ namespace MELTAZA.ELNOREN.DataLayer
                 {
                     for (cnt = 0; cnt < array1.Length; cnt++)
                     {
-                        if (Home != null && array1[cnt].AddressID != Home[0].AddressID)
+                        if (Home == null || array1[cnt].AddressID != Home[0].AddressID)
                         {
                             addArray[index] = array1[cnt];
                             index++;
@@ -3419,7 +3420,7 @@ namespace MELTAZA.ELNOREN.DataLayer
                     cmd = order.BuildUpdateCmd();
                     if (cmd != null)
                     {
-                        obda.ExecuteNonQuery(cmd);
+                        rowsAffected = obda.ExecuteNonQuery(cmd);
                     }
                 }
             }
