@@ -1335,7 +1335,8 @@ namespace MELTAZA.ELNOREN.DataLayer
 						// Update the database with this data
 						obda.Update(pnTable, false);
 						// Column 0 of the new row is read as the new PropertyID. If the update
-						// fails, the error is only written to the console and -1 is returned.
+						// fails, the error is written to the console, the new row is removed
+						// from the cached table and the exception is passed on.
 						if (row[0] != DBNull.Value)
 						{
 							retVal = (int)row[0];
@@ -1344,6 +1345,8 @@ namespace MELTAZA.ELNOREN.DataLayer
 					catch (Exception ex)
 					{
 						Console.WriteLine(ex.Message);
+						pnTable.Rows.Remove(row);
+						throw;
 					}
 				}
 			}
