@@ -187,7 +187,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 			// these columns are always written, even when empty.
 			if(companyName.Length >= 0)
 			{
-				p = new SqlParameter("@CompanyName", SqlDbType.NVarChar, 50);
+				p = new SqlParameter("@CompanyName", SqlDbType.NVarChar, 255);
 				p.Value = companyName;
 				sCmd.Parameters.Add(p);
 			}
@@ -213,7 +213,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 			}
 			if(notes.Length > 0)
 			{
-				p = new SqlParameter("@Notes", SqlDbType.NVarChar, 190);
+				p = new SqlParameter("@Notes", SqlDbType.NVarChar, 500);
 				p.Value = notes;
 				sCmd.Parameters.Add(p);
 			}
@@ -287,7 +287,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 				if(companyName.Length >= 0)
 				{
 					updateCols.Add("CompanyName=@CompanyName");
-					p = new SqlParameter("@CompanyName", SqlDbType.NVarChar, 50);
+					p = new SqlParameter("@CompanyName", SqlDbType.NVarChar, 255);
 					p.Value = companyName;
 					sCmd.Parameters.Add(p);
 				}
@@ -321,7 +321,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 				if(notes.Length >= 0)
 				{
 					updateCols.Add("Notes=@Notes");
-					p = new SqlParameter("@Notes", SqlDbType.NVarChar, 190);
+					p = new SqlParameter("@Notes", SqlDbType.NVarChar, 500);
 					p.Value = notes;
 					sCmd.Parameters.Add(p);
 				}
@@ -480,7 +480,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 				if(notes.Length > 0)
 				{
 					queryCols.Add("Notes=@Notes");
-					p = new SqlParameter("@Notes", SqlDbType.NVarChar, 190);
+					p = new SqlParameter("@Notes", SqlDbType.NVarChar, 500);
 					p.Value = notes;
 					cmd.Parameters.Add(p);
 				}
