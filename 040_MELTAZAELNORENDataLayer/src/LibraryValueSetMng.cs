@@ -100,9 +100,9 @@ namespace MELTAZA.ELNOREN.DataLayer
 		{
 			SqlCommand cmd = new SqlCommand();
 			cmd.CommandType = CommandType.Text;
-			// Gets the highest id after an insert. It only matches the row just added if nothing
-			// else has inserted into that table in between.
-			cmd.CommandText = "select max(id) from " + QuoteTableName(tableName);
+			// Gets the id of the row just added on this connection. Run it on the same connection
+			// as the insert.
+			cmd.CommandText = "select max(id) from " + QuoteTableName(tableName) + " where id = @@IDENTITY";
 			return cmd;
 		}
 
