@@ -291,7 +291,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 
             if (notes.Length > 0)
             {
-                param = new SqlParameter("@Notes", SqlDbType.NVarChar, 500);
+                param = new SqlParameter("@Notes", SqlDbType.NText);
                 param.Value = notes;
                 retVal.Parameters.Add(param);
             }
@@ -559,9 +559,8 @@ namespace MELTAZA.ELNOREN.DataLayer
                 param.Value = lastAccess;
                 cmd.Parameters.Add(param);
 
-                // The update sends Notes as NText with no size, while the insert uses
-                // NVarChar(500). The setter trims notes to 1073741823 characters, which matches
-                // the NText limit, not 500.
+                // The update sends Notes as NText with no size, as the insert does. The setter
+                // trims notes to 1073741823 characters, which matches the NText limit.
                 if (notes.Length > 0)
                 {
                     varNames.Add("Notes=@Notes");
