@@ -1723,7 +1723,15 @@ namespace MELTAZA.ELNOREN.DataLayer
 
                     if (technicianDetails.TechnicianID >= 0)
                     {
-                        SqlCommand cmd = technicianDetails.UpdateCommand();
+                        SqlCommand cmd = new SqlCommand("SELECT ts FROM TechnicianDetails WHERE TechnicianID=@TechnicianID");
+                        cmd.Parameters.AddWithValue("@TechnicianID", technicianDetails.TechnicianID);
+                        DataTable tsDT = obda.QueryDT(cmd, true);
+                        if (!enforceStoring && tsDT != null && tsDT.Rows.Count > 0 && HasDataChanged(tsDT.Rows[0], technicianDetails.TimeStamp))
+                        {
+                            string msg = "Another user changed the data for technician " + technicianDetails.LastName + "!";
+                            throw new DBConcurrencyException(msg);
+                        }
+                        cmd = technicianDetails.UpdateCommand();
                         DataTable techDT = obda.QueryDT(cmd, true);
                         if (techDT != null)
                         {

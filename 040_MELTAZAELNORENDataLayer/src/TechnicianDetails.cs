@@ -233,7 +233,7 @@ namespace MELTAZA.ELNOREN.DataLayer
             SqlCommand cmd = new SqlCommand();
             // The trailing SELECT returns the updated row, including the new ts value. This lets
             // the caller refresh its timestamp for later concurrency checks. The ts value is not
-            // compared in the WHERE clause.
+            // compared in the WHERE clause; TechnicianAdd compares it before the update.
             cmd.CommandText = "UPDATE [dbo].[TechnicianDetails] SET [FirstName] = @FirstName, " +
                 "[LastName] = @LastName, [AddressID] = @AddressID, [TechnicianGUID] = @TechnicianGUID, " +
                 "[ImportID] = @ImportID, [CompanyID] = @CompanyID " +
