@@ -427,11 +427,11 @@ namespace MELTAZA.ELNOREN.DataLayer
 					sqlText = AppendWhere( sqlText , "LastLogin=@LastLogin" );
 				}
 
-				if( encPup.Length > 0 )
+				if( this.EncPUP.Length > 0 )
 				{
 					p1 = sqlCmd.Parameters.Add( "@PUP" , SqlDbType.NVarChar);
 					p1.Direction = ParameterDirection.Input;
-					p1.Value  = this.encPup;
+					p1.Value  = this.EncPUP;
 	
 					sqlText = AppendWhere( sqlText , "PUP=@PUP" );
 				}
@@ -446,11 +446,11 @@ namespace MELTAZA.ELNOREN.DataLayer
 	
 					sqlText = AppendWhere( sqlText , "UserName=@UserName" );
 				}
-				if( this.encObtp.Length > 0 )
+				if( this.EncOBTP.Length > 0 )
 				{
 					p1 = sqlCmd.Parameters.Add( "@OBTP" , SqlDbType.NVarChar);
 					p1.Direction = ParameterDirection.Input;
-					p1.Value  = this.encObtp;
+					p1.Value  = this.EncOBTP;
 	
 					sqlText = AppendWhere( sqlText , "OBTP=@OBTP" );
 				}
