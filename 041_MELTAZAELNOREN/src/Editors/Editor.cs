@@ -1904,8 +1904,8 @@ namespace MELTAZA.ELNOREN.Editors
 							existingMenuItems.Add(tempMenuItem.GlobalMenuName, tempMenuItem);
 
 							// The item goes in at the index of the first existing top-level item
-							// with a larger MergeOrder.
-							int targetIndex = 0;
+							// with a larger MergeOrder, or at the end when there is none.
+							int targetIndex = targetMenu.MenuItems.Count;
 							
 							// find the the location where this item should be inserted
 							// we can find this by examining where existing menu items are
