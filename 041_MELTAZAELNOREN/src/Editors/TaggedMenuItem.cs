@@ -68,8 +68,10 @@ namespace MELTAZA.ELNOREN.Editors
 				TaggedMenuItem itemFromStore;
 				foreach (Object currentArrayElement in equivalentMenus) {
 					if (!ReferenceEquals(currentArrayElement, equivalentMenu)) {
-						itemFromStore = (TaggedMenuItem) currentArrayElement;
-						itemFromStore.AddEquivalentMenu(equivalentMenu);
+						itemFromStore = currentArrayElement as TaggedMenuItem;
+						if (itemFromStore != null) {
+							itemFromStore.AddEquivalentMenu(equivalentMenu);
+						}
 					}
 				}
 			
@@ -93,7 +95,7 @@ namespace MELTAZA.ELNOREN.Editors
 		  {
 		    foreach (var item in equivalentMenus)
 		    {
-          TaggedMenuItem tagItem = (TaggedMenuItem) item;
+          MenuItem tagItem = (MenuItem) item;
           newEnabledState |= tagItem.Enabled;
 		      newVisibleState |= tagItem.Visible;
 		    }
@@ -103,7 +105,22 @@ namespace MELTAZA.ELNOREN.Editors
 		}
 		public void ClearEquivalentMenus() {
 			if (equivalentMenus != null) {
+				foreach (Object item in equivalentMenus) {
+					DetachEquivalentMenu(item);
+				}
 				equivalentMenus.Clear();
+			}
+		}
+
+		private void DetachEquivalentMenu(Object item) {
+			TaggedMenuItem tagged = item as TaggedMenuItem;
+			if (tagged != null) {
+				tagged.EnabledChanged -= TaggedMenuItem_EnabledChanged;
+				tagged.VisibleChanged -= TaggedMenuItem_VisibleChanged;
+				this.Click -= tagged.interfaceMenu_Click;
+				if (ReferenceEquals(tagged.interfaceMenu, this)) {
+					tagged.interfaceMenu = null;
+				}
 			}
 		}
 		
@@ -143,13 +160,18 @@ namespace MELTAZA.ELNOREN.Editors
 					var toRemove = new ArrayList();
 					if (equivalentMenus != null) {
 						foreach (Object currentArrayElement in equivalentMenus) {
-							if (((TaggedMenuItem) currentArrayElement).OwnerName == ownerName) {
+							TaggedMenuItem taggedElement = currentArrayElement as TaggedMenuItem;
+							if (taggedElement == null) {
+								continue;
+							}
+							if (taggedElement.OwnerName == ownerName) {
 								toRemove.Add(currentArrayElement);
 							}
-							((TaggedMenuItem) currentArrayElement).ClearEquivalentMenus(ownerName);
+							taggedElement.ClearEquivalentMenus(ownerName);
 						}
 					}
 					foreach (Object itemToRemove in toRemove) {
+						DetachEquivalentMenu(itemToRemove);
 						equivalentMenus.Remove(itemToRemove);
 					}
 				}
