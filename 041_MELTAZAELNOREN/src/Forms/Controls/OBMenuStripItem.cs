@@ -103,7 +103,7 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 			if (itemToClone.MergeType == MenuMerge.Add) {
 				returnMe.MergeAction = MergeAction.Insert;
 			} else if (itemToClone.MergeType == MenuMerge.MergeItems) {
-				returnMe.MergeAction = MergeAction.Insert;
+				returnMe.MergeAction = MergeAction.MatchOnly;
 			} else if (itemToClone.MergeType == MenuMerge.Remove) {
 				returnMe.MergeAction = MergeAction.Remove;
 			} else if (itemToClone.MergeType == MenuMerge.Replace) {
