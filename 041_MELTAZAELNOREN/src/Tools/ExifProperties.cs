@@ -48,8 +48,7 @@ namespace MELTAZA.ELNOREN.Tools
                 {
                 return image;
                 }
-            // Assigning null to a different image throws in GetProperties, because PropertyIdList
-            // is read without a check.
+            // Assigning null clears the entries from the previous image and reads no tags.
             set
                 {
                 if (image != value)
@@ -170,6 +169,8 @@ namespace MELTAZA.ELNOREN.Tools
                     }
                 }
                
+            if (ExifImage == null)
+                return;
             ExifImage.PropertyIdList.GetEnumerator().Reset();
             foreach (int id in ExifImage.PropertyIdList)
                 {
