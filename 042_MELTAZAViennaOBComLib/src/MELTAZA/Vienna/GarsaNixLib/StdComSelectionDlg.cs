@@ -375,9 +375,15 @@ namespace MELTAZA.Vienna.OBComLib
         {
           comModul.PortSettings.ConnectionType = MELTAZA.Vienna.OBComLib.Common.ConnectionType.COM;
         }
+        // A speed box holding text that is not a number stops the connect attempt.
+        int baudRate;
+        if (!Int32.TryParse(cmbSpeed.Text, out baudRate))
+        {
+          MessageBox.Show("Selected speed is not valid", "GarsaNixLib: ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
+          return;
+        }
         comModul.PortSettings.PortName = cmbPort.Text;
-        // Int32.Parse throws if the speed box holds text that is not a number.
-        comModul.PortSettings.BaudRate = Int32.Parse(cmbSpeed.Text);
+        comModul.PortSettings.BaudRate = baudRate;
         
         // A checked inquiry box asks the module to search for devices instead of retrying the last
         // one. Without the box, the last device is always tried first.
