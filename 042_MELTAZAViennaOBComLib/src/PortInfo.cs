@@ -207,8 +207,8 @@ namespace MELTAZA.Vienna.OBComLib
             bool retVal = false;
             foreach(OBCommPort.SerInfo item in serInfo)
             {
-                // portShortName is searched in the friendly name, not in strPortName.
-                if((item.strFriendlyName.IndexOf(portShortName) != -1)
+                // portShortName is compared with strPortName as a whole name.
+                if((item.strPortName == portShortName)
                  &&(item.strFriendlyName.IndexOf("EvvoDor USB Bluetooth Adapter") != -1))
                 {
                     retVal = true;
