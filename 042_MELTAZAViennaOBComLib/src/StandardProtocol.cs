@@ -325,15 +325,15 @@ namespace MELTAZA.Vienna.OBComLib
 		/// </summary>
 		public byte[] SendSync(MemoryStream data, uint timeout)
 		{
-			internalSend(data);
-			
 			// This rewinds data to position 0 and reads it whole, so the first payload byte
 			// becomes the expected reply command.
 			byte[] bytes =  GetDataFromStream(data);
 
 			syncCmd = Convert.ToChar(bytes[0]);
-			syncCmdRequested = true;
+			syncRaw = false;
             syncCmdReply = null;
+			syncCmdRequested = true;
+			internalSend(data);
 			bool rVal = syncEvent.WaitOne((int)timeout, true);
 			if(rVal == false)
 			{
@@ -352,12 +352,11 @@ namespace MELTAZA.Vienna.OBComLib
 		public byte[] SendSyncRaw(MemoryStream data, uint timeout)
 		{
 			byte[] bytes =  GetDataFromStream(data);
-			syncRaw = true;
-			((OBBinStreamController)Parent.Source).OnSendBytes(bytes, (uint)data.Length, null);
-			
 			syncCmd = Convert.ToChar(bytes[0]);
-			syncCmdRequested = true;
+			syncRaw = true;
             syncCmdReply = null;
+			syncCmdRequested = true;
+			((OBBinStreamController)Parent.Source).OnSendBytes(bytes, (uint)data.Length, null);
 			bool rVal = syncEvent.WaitOne((int)timeout, true);
 			if(rVal == false)
 			{
