@@ -23,6 +23,7 @@ namespace MELTAZA.ELNOREN.Data {
         private string dbDefaultServerName = "";
         private string dbDefaultUserName = "";
         private string dbDefaultUserPassword = "";
+        private string dbDefaultUserPasswordEncrypted = "";
         private bool dbUseSQLServerSecurity = false;
         // translation
         private OBTranslation translator = null;
@@ -139,7 +140,7 @@ namespace MELTAZA.ELNOREN.Data {
             prevCompatibility.OBRootPath = OBRootPath;
             prevCompatibility.JobBlob = JobBlob;
             prevCompatibility.CommonAppSettings = CommonAppSettings;
-            prevCompatibility.SetDatabaseDefaults(DBDefaultServerName, DBDefaultUserName, DBDefaultServerName);
+            prevCompatibility.SetDatabaseDefaults(DBDefaultServerName, DBDefaultUserName, dbDefaultUserPasswordEncrypted);
             prevCompatibility.UpdateBlob();
             //since we forced the previous compatibility method to be called, we need to mark the blob as having already
             //been set to the previous compat version so that it is not called again
@@ -153,7 +154,7 @@ namespace MELTAZA.ELNOREN.Data {
             prevCompatibility.OBRootPath = OBRootPath;
             prevCompatibility.JobBlob = JobBlob;
             prevCompatibility.CommonAppSettings = CommonAppSettings;
-            prevCompatibility.SetDatabaseDefaults(DBDefaultServerName, DBDefaultUserName, DBDefaultServerName);
+            prevCompatibility.SetDatabaseDefaults(DBDefaultServerName, DBDefaultUserName, dbDefaultUserPasswordEncrypted);
             prevCompatibility.UpdateBlob();
             //merge all of the messages from the other compatibility class into this class
             foreach (KeyValuePair<string, string> message in prevCompatibility.customerMessages) {
@@ -371,6 +372,7 @@ namespace MELTAZA.ELNOREN.Data {
             if (userPassword != null && userPassword != "") {
                 Crypto crypto = new Crypto();
                 DBDefaultUserPassword = crypto.DecryptPwd(userPassword);
+                dbDefaultUserPasswordEncrypted = userPassword;
             }
             // SQL Server security is used only when both a user name and a password are given.
             // Otherwise the default login method is used.
