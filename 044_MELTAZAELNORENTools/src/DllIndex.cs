@@ -310,11 +310,9 @@ namespace MELTAZA.ELNOREN.Tools
 
             if (foundIt)
             {
-                // Looks the matched version up again by its FileVersion string so that the row
-                // also gets added to the loaded list. This assumes FileVersion splits into the
-                // same numbers as the Major to Private columns. If it doesn't, an empty name comes
-                // back.
-                foundFileName = FindExact(originalName, foundFileVersion, dv);
+                // Looks the matched version up again by its Major to Private columns so that the
+                // row also gets added to the loaded list.
+                foundFileName = FindExact(originalName, dv[index]["Major"] + "." + dv[index]["Minor"] + "." + dv[index]["Build"] + "." + dv[index]["Private"], dv);
             }
 
             LogFindBestMatch(foundIt, dv, originalName, version, foundFileVersion, foundFileName, index);
@@ -406,13 +404,17 @@ namespace MELTAZA.ELNOREN.Tools
                             }
 
                             // When the session cache is on and holds an entry for this name, that
-                            // entry replaces any exclusion result found just above.
+                            // entry is used unless the exclusion list already gave a result.
                             if (this.useSessionCache == true && this.sessionDLLs != null)
                             {
-                                name = FindInSessionCache(originalName);
-                                if (string.IsNullOrEmpty(name) == false)
+                                string cachedName = FindInSessionCache(originalName);
+                                if (string.IsNullOrEmpty(cachedName) == false)
                                 {
                                     foundInCache = true;
+                                    if (string.IsNullOrEmpty(name))
+                                    {
+                                        name = cachedName;
+                                    }
                                 }
                             }
 
