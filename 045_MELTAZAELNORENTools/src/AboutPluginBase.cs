@@ -85,8 +85,8 @@ namespace MELTAZA.ELNOREN.Tools
                 if ( this.appData != null && this.appData.Rows.Count > 0 && this.appData.Columns.Contains("version") )
                 {
                     // The "as string" cast gives null when the cell is DBNull or not a string, so
-                    // callers checking Length can throw on a malformed pkd file.
-                    appVersion = this.appData.Rows[0]["version"] as string;
+                    // an empty string is used instead for a malformed pkd file.
+                    appVersion = this.appData.Rows[0]["version"] as string ?? string.Empty;
 					if ( this.appData.Columns.Contains("kitBuild") )
 					{
 						string kitBuild = this.appData.Rows[0]["kitBuild"] as string;
