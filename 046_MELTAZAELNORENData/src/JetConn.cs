@@ -129,9 +129,8 @@ namespace MELTAZA.ELNOREN.Data
             {
                 case "System.String":
                 case "System.Char[]":
-                    // A string column with MaxLength -1 (unlimited) also lands here, so it becomes
-                    // a short text column with size 0 rather than a memo.
-                    if (col.MaxLength <= 255)
+                    // A string column with MaxLength -1 (unlimited) becomes a memo column.
+                    if (col.MaxLength >= 0 && col.MaxLength <= 255)
                         jetType = DataTypeEnum.adVarWChar;
                     else
                         jetType = DataTypeEnum.adLongVarWChar;
@@ -145,7 +144,7 @@ namespace MELTAZA.ELNOREN.Data
                     jetType = DataTypeEnum.adInteger;
                     break;
                 case "System.Byte[]":
-                    jetType = DataTypeEnum.adBinary;
+                    jetType = col.MaxLength < 0 ? DataTypeEnum.adLongVarBinary : DataTypeEnum.adBinary;
                     break;
                 case "System.Boolean":
                     jetType = DataTypeEnum.adBoolean;
@@ -487,10 +486,9 @@ namespace MELTAZA.ELNOREN.Data
                 Type type = col.DefaultValue.GetType();
                 switch (type.Name)
                 {
-                    // A column without a default gets 0 as its default, whatever its type.
+                    // A column without a default gets no database default.
                     case "DBNull":
                         {
-                            column.Properties["Default"].Value = 0;
                             break;
                         }
                     case "String":
@@ -503,9 +501,8 @@ namespace MELTAZA.ELNOREN.Data
                             column.Properties["Default"].Value = (bool)col.DefaultValue;
                             break;
                         }
-                    // Decimal columns get precision 18 and scale 4 only when their DataColumn
-                    // default is DBNull... no: only when DefaultValue is a Decimal; a DBNull
-                    // default takes the branch above and keeps the provider precision.
+                    // Decimal columns get precision 18 and scale 4 whatever their default; it is
+                    // also set after the switch for every numeric column.
                     case "Decimal":
                         {
                             column.Precision = 18;
@@ -515,17 +512,29 @@ namespace MELTAZA.ELNOREN.Data
                     default:
                         break;
                 }
+                if (column.Type == DataTypeEnum.adNumeric)
+                {
+                    column.Precision = 18;
+                    column.NumericScale = 4;
+                }
                 table.Columns.Append(column, DataTypeEnum.adIUnknown, 0);
 
-                // Each key column adds its own index named PrimaryKey, so a composite key tries to
-                // add a second index of the same name, which ends in the catch.
+                // The index named PrimaryKey is added once, with the key column that comes last,
+                // and holds all key columns.
                 if (IsPrimaryKey(col.ColumnName, keys))
                 {
-                    Index index = new Index();
-                    index.Name = "PrimaryKey";
-                    index.PrimaryKey = true;
-                    index.Columns.Append(col.ColumnName, column.Type, column.DefinedSize);
-                    table.Indexes.Append(index, null);
+                    bool lastKey = true;
+                    foreach (DataColumn key in keys)
+                        if (key.Ordinal > col.Ordinal) lastKey = false;
+                    if (lastKey)
+                    {
+                        Index index = new Index();
+                        index.Name = "PrimaryKey";
+                        index.PrimaryKey = true;
+                        foreach (DataColumn key in keys)
+                            index.Columns.Append(key.ColumnName, ColType(key), ColSize(key));
+                        table.Indexes.Append(index, null);
+                    }
                 }
             }
             catch (Exception e)
@@ -683,8 +692,8 @@ namespace MELTAZA.ELNOREN.Data
                 // child (referencing) columns.
                 DataColumn[] foreing = dtrel.ParentColumns;
                 DataColumn[] primas = dtrel.ChildColumns;
-                Rule delRule = dtrel.ChildKeyConstraint.DeleteRule;
-                Rule upRule = dtrel.ChildKeyConstraint.UpdateRule;
+                Rule delRule = dtrel.ChildKeyConstraint != null ? dtrel.ChildKeyConstraint.DeleteRule : Rule.None;
+                Rule upRule = dtrel.ChildKeyConstraint != null ? dtrel.ChildKeyConstraint.UpdateRule : Rule.None;
 
                 string foreignColumnNameString = String.Empty;
                 foreach (DataColumn primaryColumn in primas)
@@ -1050,16 +1059,20 @@ namespace MELTAZA.ELNOREN.Data
         {
             DataTable dt = null;
             string[] restrictions = new string[4] { null, null, tableName, null };
+            bool opened = false;
             try
             {
-                // Opens the shared connection and leaves it open; if it is already open, Open
-                // throws and null is returned.
-                dbConnection.Open();
+                // Uses the open connection if there is one; otherwise it opens, reads and closes.
+                opened = !ConnectionOpen() && Open();
                 dt = dbConnection.GetOleDbSchemaTable(OleDbSchemaGuid.Columns, restrictions);
             }
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+            }
+            finally
+            {
+                if (opened) Close();
             }
             return dt;
         }
@@ -1088,6 +1101,7 @@ namespace MELTAZA.ELNOREN.Data
         public void Init(string connString)
         {
             mConnection = connString;
+            mDatabase = new OleDbConnectionStringBuilder(connString).DataSource;
             if (dbConnection == null) dbConnection = new OleDbConnection(mConnection);
         }
 
