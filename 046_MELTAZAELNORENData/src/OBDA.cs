@@ -321,7 +321,8 @@ namespace MELTAZA.ELNOREN.Data
 		public void InitObDataAdapter(	string dbType,
 										string connectionString )
 		{
-			string type = this.dbType.ToUpper(CultureInfo.InvariantCulture);
+			this.dbType = dbType.ToLower(CultureInfo.InvariantCulture);
+			string type = this.dbType;
 
 			IDbConnection idbConn = oDb as IDbConnection;
 			if(idbConn != null)
@@ -771,6 +772,7 @@ namespace MELTAZA.ELNOREN.Data
 
 			while (tabList.Count < ds.Tables.Count) 
 			{
+				int countBefore = tabList.Count;
 
 				foreach(DataTable dt in ds.Tables)
 				{
@@ -790,6 +792,19 @@ namespace MELTAZA.ELNOREN.Data
 						{
 							tabAdded.Add(dt.TableName, dt);
 							tabList.Add(dt);
+						}
+					}
+				}
+
+				if (tabList.Count == countBefore)
+				{
+					foreach(DataTable dt in ds.Tables)
+					{
+						if (!tabAdded.ContainsKey(dt.TableName))
+						{
+							tabAdded.Add(dt.TableName, dt);
+							tabList.Add(dt);
+							break;
 						}
 					}
 				}
@@ -1016,14 +1031,13 @@ namespace MELTAZA.ELNOREN.Data
 							{
 								jet.Close();
 								jet.Open();
-								ret = jet.AddRelations(structure);
+								jet.AddRelations(structure);
 							}
 							else
 							{
 								this.lastError = jet.LastError;
 							}
 							jet.Close();
-							ret = true;
 						}
 					}
 					catch(Exception innerEx)
