@@ -227,7 +227,7 @@ namespace MELTAZA.ELNOREN.Data
 					{
 						res = "((" +
 							expr.Expression1 + 
-							" " + opListSql[(int) expr.Op] + " " +
+							" " + opListJet[(int) expr.Op] + " " +
 							expr.Expression2 + ") ";
 					}
 					else
@@ -235,7 +235,7 @@ namespace MELTAZA.ELNOREN.Data
 						res = res + ") " + 
 							searchList[(int) expr.Cond] +
 							" ((" + expr.Expression1 +
-							" " + opListSql[(int) expr.Op] +
+							" " + opListJet[(int) expr.Op] +
 							" " + expr.Expression2 + ") ";	
 					}
 
@@ -245,7 +245,7 @@ namespace MELTAZA.ELNOREN.Data
 							searchList[(int) w.Cond] +
 							" (" +
 							w.Expression1 + 
-							" " + opListSql[(int) w.Op] + 
+							" " + opListJet[(int) w.Op] + 
 							" " + w.Expression2 + ") ";
 					}
 				}
