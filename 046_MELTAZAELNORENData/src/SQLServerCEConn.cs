@@ -113,9 +113,9 @@ namespace MELTAZA.ELNOREN.Data
                 // Runs only after a successful insert, reusing the SELECT @@IDENTITY command built
                 // by UpdateDB; it is bound to the connection current when UpdateDB first ran, so
                 // that connection must still be open here.
-                int val = ConvertToInt(getIdentity.ExecuteScalar());
-                // ConvertToInt returns -1 for anything that is not a boxed int, so a null or
-                // other-typed identity leaves the row untouched.
+                object identity = getIdentity.ExecuteScalar();
+                int val = (identity == null || identity == DBNull.Value) ? -1 : Convert.ToInt32(identity, CultureInfo.InvariantCulture);
+                // A null or DBNull identity gives -1 and leaves the row untouched.
                 if (val >= 0)
                 {
                     // The new identity is written to column 0, so the table's first column must be
@@ -145,9 +145,10 @@ namespace MELTAZA.ELNOREN.Data
                 }
                 catch (Exception ex)
                 {
-                    // A failed fill still returns the empty table created above, not null; the
-                    // error shows only on the console.
+                    // A failed fill returns null rather than the table created above; the error
+                    // shows only on the console.
                     Console.WriteLine(ex.Message);
+                    dt = null;
                 }
             }//using
             return dt;
@@ -295,9 +296,9 @@ namespace MELTAZA.ELNOREN.Data
             {
                 dbConnection.Close();
             }
-            // Returns whether the connection is still open, so true here means the close did not
-            // take effect, the reverse of the summary above.
-            return IsConnectionOpen(dbConnection);
+            // Returns whether the connection is no longer open, so true here means the close took
+            // effect, as in the summary above.
+            return !IsConnectionOpen(dbConnection);
         }
 
         public bool ConnectionOpen()
@@ -376,6 +377,7 @@ namespace MELTAZA.ELNOREN.Data
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
+                    val = -1;
                 }
             }
             return val;
