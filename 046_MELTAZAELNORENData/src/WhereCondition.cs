@@ -79,8 +79,9 @@ namespace MELTAZA.ELNOREN.Data {
       /// </summary>
       /// <returns>An enumerator for the structure</returns>
       public IEnumerator GetEnumerator() {
-         // Returns this instance, so all enumerations share one position; a second foreach starts
-         // where the last stopped unless Reset is called.
+         // Returns this instance, so all enumerations share one position; the position is reset
+         // here so each foreach starts from the first item.
+         Reset();
          return (IEnumerator)this;
       }
 
