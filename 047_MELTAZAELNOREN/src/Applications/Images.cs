@@ -242,13 +242,13 @@ namespace MELTAZA.ELNOREN.Applications
         public override string ToString()
 		{
 			// Falls back from Name to the file name to the type name; fileName is null unless set,
-			// so the second test throws when Name is empty.
+			// and a null or empty file name is skipped.
 			string ret = base.ToString();
 			if (name.Length > 0)
 			{
 				ret = name;
 			}
-			else if (fileName.Length > 0)
+			else if (!String.IsNullOrEmpty(fileName))
 			{
 				ret = fileName;
 			}
