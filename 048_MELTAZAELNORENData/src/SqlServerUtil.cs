@@ -182,10 +182,8 @@ namespace MELTAZA.ELNOREN.Data
         public static bool AddDatabaseUser(SqlConnection serverConnection, string loginName, string userName, string databaseName)
         {
             bool userAdded = false;
-            // This Server is built from the server name alone. It opens its own SMO connection
-            // with default integrated security and does not use the credentials of
-            // serverConnection.
-            Server srv = new Server(serverConnection.DataSource);
+            // This Server is built on serverConnection, so it uses that connection's credentials.
+            Server srv = new Server(new ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(serverConnection.ConnectionString)));
             // The database must exist. A missing name gives a null db, and the next line throws
             // outside the try.
             Database db = srv.Databases[databaseName];
@@ -326,7 +324,7 @@ namespace MELTAZA.ELNOREN.Data
         public static bool DeleteDatabaseUser(SqlConnection serverConnection, string userName, string databaseName)
         {
             bool userDeleted = false;
-            Server srv = new Server(serverConnection.DataSource);
+            Server srv = new Server(new ServerConnection(new Microsoft.Data.SqlClient.SqlConnection(serverConnection.ConnectionString)));
             // Returns false when the database or the user is missing, as well as when the drop
             // fails.
             if (srv.Databases.Contains(databaseName))
@@ -920,7 +918,8 @@ namespace MELTAZA.ELNOREN.Data
                 try
                 {
                     int result = sqlCommand.ExecuteNonQuery();
-                    if (result >= 0)
+                    // DBCC affects no rows and returns -1; a failed reseed throws instead.
+                    if (result >= -1)
                     {
                         identityReset = true;
                     }
