@@ -404,6 +404,8 @@ namespace MELTAZA.ELNOREN.Printing
                         tmpCheckBox.Checked = Value;
                         this.Sections["Detail"].Controls.RemoveAt(i);
                         this.Sections["Detail"].Controls.Add(tmpCheckBox);
+                        --i;
+                        --intControlCount;
                         ControlFound = true;
                     }
                 }
@@ -1000,6 +1002,8 @@ namespace MELTAZA.ELNOREN.Printing
                                 // again, which places it last in the collection.
                                 this.Sections["Detail"].Controls.RemoveAt(i);
                                 this.Sections["Detail"].Controls.Add(tmpLine);
+                                --i;
+                                --intControlCount;
                             }
                             else
                             {
