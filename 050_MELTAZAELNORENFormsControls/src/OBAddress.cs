@@ -114,8 +114,7 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 						this.localAddress.Country = this.localCountryID;
 					}
 
-					// If no listed region has this code, the combo box keeps its previous
-					// selection.
+					// If no listed region has this code, the combo box selection is cleared.
 					this.SelectCountryItem(this.localCountryID);
 				}
 
@@ -511,6 +510,8 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 					return;
 				}
 			}
+
+			this.comboBoxCountry.SelectedIndex = -1;
 		}
 
 		private void SetAddressCountry(IAddressDetails address)
@@ -779,7 +780,8 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 				this.textBoxMobile.Text = address.Mobile;
 				this.textBoxPhone.Text = address.Phone;
 				
-				this.SelectCountryItem(address.Country);
+				// A record without a country shows the control's own country.
+				this.SelectCountryItem(String.IsNullOrEmpty(address.Country) ? this.localCountryID : address.Country);
 			
 				// Refresh reapplies layout, labels, required markers and length limits. Loading a
 				// record therefore also picks up changed Options or Translation.
