@@ -26,6 +26,7 @@ namespace MELTAZA.ELNOREN.Tools
         /// completion ends another's wait.
         /// </summary>
         private static bool copyFinished = false;
+        private static string copyError = null;
         private static bool sdsLoggingActive = false;
 
 		public OBFileUtilities()
@@ -106,9 +107,10 @@ namespace MELTAZA.ELNOREN.Tools
             Key.SetValue(string.Empty, sKeyValue, RegistryValueKind.String);
 
             RegistryKey key2 = Key.CreateSubKey(@"shell\open\command");
-            // The file path is appended unquoted as " %1". Paths containing spaces reach the
-            // executable split into several arguments.
-            key2.SetValue(string.Empty, executablePath + " %1", RegistryValueKind.String);
+            // The executable path and the file path are quoted, so paths containing spaces reach
+            // the executable as single arguments.
+            string quotedExe = executablePath.StartsWith("\"") ? executablePath : "\"" + executablePath + "\"";
+            key2.SetValue(string.Empty, quotedExe + " \"%1\"", RegistryValueKind.String);
 
             if (icon.Length > 0)
             {
@@ -266,7 +268,7 @@ namespace MELTAZA.ELNOREN.Tools
             if (File.Exists(dmjobsPath))
             {
                 // This check repeats the one above. The file can disappear between the check and
-                // the copy, and File.Copy then reports that in its result, which is not read.
+                // the copy, and File.Copy then reports that in its result.
                 if (File.Exists(dmjobsPath))
                 { 
                     // check for space on hard drive 
@@ -286,10 +288,15 @@ namespace MELTAZA.ELNOREN.Tools
                         dmjobsBackupPath = Path.Combine(dmjobsBackupPath, dmjobsFilename);
                         // copy the file
                         CopyFileAsync(dmjobsPath, dmjobsBackupPath);
+                        if (copyError != null)
+                        {
+                            dmjobsBackupPath = string.Empty;
+                        }
                     }
                 }
             }
-            // The result is empty when the source is missing or the free-space check fails.
+            // The result is empty when the source is missing, the free-space check fails or the
+            // copy fails.
             return dmjobsBackupPath;
         }
 
@@ -376,6 +383,7 @@ namespace MELTAZA.ELNOREN.Tools
             bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bw_RunWorkerCompleted);
 
             copyFinished = false;
+            copyError = null;
 
             string[] args = { dmjobsPath, dmjobsBackupPath };
             bw.RunWorkerAsync(args);
@@ -390,6 +398,7 @@ namespace MELTAZA.ELNOREN.Tools
         }
         private static void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            copyError = e.Result as string;
             copyFinished = true;
         }
 
