@@ -11,8 +11,8 @@ using System.Runtime;
 namespace MELTAZA.ELNOREN.Tools
 {
     /// <summary>
-    /// Read/write checks based on explicit and inherited Allow rules. Deny rules are not taken into
-    /// account.
+    /// Read/write checks based on explicit and inherited rules. For the current user the first
+    /// read/write rule decides, Allow or Deny; the group check does not take Deny rules into account.
     /// </summary>
     public class SecurityFnc
     {
@@ -34,7 +34,7 @@ namespace MELTAZA.ELNOREN.Tools
                     {
                         if (ReadWriteAccess(rule))
                         {
-                            returnValue = true;
+                            returnValue = rule.AccessControlType == AccessControlType.Allow;
                             break;
                         }
                     }
