@@ -256,9 +256,9 @@ namespace MELTAZA.ELNOREN.Data
 
             if (cacheText)
             {
-                if (cachedText.ContainsKey("k" + textID))
+                if (cachedText.ContainsKey("k" + textID + ":" + language))
                 {
-                    retVal = (String)(cachedText["k" + textID]);
+                    retVal = (String)(cachedText["k" + textID + ":" + language]);
                     if (retVal == "")
                     {
                         // an empty cached entry means missing text
@@ -332,7 +332,7 @@ namespace MELTAZA.ELNOREN.Data
                         retVal = (String)(retValObj);
                         if (cacheText)
                         {
-                            cachedText.Add("k" + textID, retVal);
+                            cachedText.Add("k" + textID + ":" + language, retVal);
                         }
                         // sometimes the result is an empty string which
                         // indicates that this column may not exist for an
