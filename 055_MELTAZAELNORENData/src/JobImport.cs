@@ -103,6 +103,10 @@ internal class JobImport : ImportBase
                 if (lp.ToInt32() > 0)
                 {
                     FreeLibrary(lp);
+                    lp = IntPtr.Zero;
+                    SetEmgBuffer = null;
+                    DllConvertData = null;
+                    DllSetEmGProp = null;
                 }
 			}
 			this.disposed = true;
@@ -161,9 +165,10 @@ internal class JobImport : ImportBase
 
 			if (StrEq("Myosoft", jobType))
 			{
-				// Writes the record's samples into the shared buffer. Records shorter than 30000
-				// bytes are not converted, so they get whatever samples the previous record left
-				// behind.
+				// Writes the record's samples into the shared buffer. The sample area is cleared
+				// first, so records shorter than 30000 bytes, which are not converted, get an
+				// empty signal.
+				Array.Clear(dataBuffer, 136, dataBuffer.Length - 136);
 				ConvertToMyotest(DBUtilities.ConvertToByteArray(drv["Data"]), dataBuffer, 30000);
 
 				IPackage package = new PropertyPackage(MYOFAB_ARCHIVE_CLASS, comment, MYOFAB_ARCHIVE_VERSION);
