@@ -78,6 +78,7 @@ namespace MELTAZA.ELNOREN.Applications
             this.jobIndex = value as IJobIndex;
             if (jobIndex != null)
             {
+               this.patientDetails = null;
                this.txtNote.Text = jobIndex.Notes;
                this.imageList = jobIndex.ImageList;
 
