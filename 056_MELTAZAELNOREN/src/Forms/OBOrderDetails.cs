@@ -174,6 +174,7 @@ namespace MELTAZA.ELNOREN.Forms
 				{
 					comboBoxOrderSelect.Enabled = true;
 				}
+				comboBoxOrderSelect.SelectedIndexChanged -= new EventHandler(this.comboBoxOrderSelect_SelectedIndexChanged);
 				comboBoxOrderSelect.SelectedIndexChanged += new EventHandler(this.comboBoxOrderSelect_SelectedIndexChanged);
 			}
 			ShowComboBox();
@@ -201,12 +202,12 @@ namespace MELTAZA.ELNOREN.Forms
 				{
 					// RTF ignores the line breaks from AppendLine, so \par sets the visible line
 					// breaks; the double \par leaves a blank line after the note.
-					infoString = order.OrderNote + @"\par\par ";
+					infoString = RtfEscape(order.OrderNote) + @"\par\par ";
 					sb.AppendLine(infoString);
 				}
 				if (!string.IsNullOrEmpty(order.CustomerOrderRef))
 				{
-					infoString = @"\b " + GetTranslation(12001, "Order reference") + @":\b0  " + order.CustomerOrderRef + @"\par ";
+					infoString = @"\b " + GetTranslation(12001, "Order reference") + @":\b0  " + RtfEscape(order.CustomerOrderRef) + @"\par ";
 					sb.AppendLine(infoString);
 				}
 				// A negative TechnicianID means no contact person; any other value needs DataLayer
@@ -216,18 +217,18 @@ namespace MELTAZA.ELNOREN.Forms
 					ITechnicianDetails[] technicians = dsdl.TechnicianGet(order.TechnicianID);
 					if (technicians != null && technicians. Length > 0)
 					{
-						infoString = @"\b " + GetTranslation(12002, "Contact person") + @":\b0  " + technicians [ 0 ].DisplayName + @"\par ";
+						infoString = @"\b " + GetTranslation(12002, "Contact person") + @":\b0  " + RtfEscape(technicians [ 0 ].DisplayName) + @"\par ";
 						sb.AppendLine(infoString);
 					}
 				}
                 if (!string.IsNullOrEmpty(order.FileType))
                 {
-                    infoString = @"\b " + GetTranslation ( 21121, "FileType" ) + @":\b0  " + order.FileType + @"\par ";
+                    infoString = @"\b " + GetTranslation ( 21121, "FileType" ) + @":\b0  " + RtfEscape(order.FileType) + @"\par ";
                     sb.AppendLine(infoString);
                 }
                 if (!string.IsNullOrEmpty(order.FileName))
                 {
-                    infoString = @"\b " + GetTranslation ( 21122, "FileName" ) + @":\b0  " + order.FileName + @"\par ";
+                    infoString = @"\b " + GetTranslation ( 21122, "FileName" ) + @":\b0  " + RtfEscape(order.FileName) + @"\par ";
                     sb.AppendLine(infoString);
                 }
 				// Dates not later than DBUtilities.MinDate count as unset and are left out; shown
@@ -259,6 +260,15 @@ namespace MELTAZA.ELNOREN.Forms
 			info = info + @"\viewkind4\uc1\pard\f0\fs18 ";
 			
 			return (info);
+		}
+
+		private static string RtfEscape(string text)
+		{
+			if (text == null)
+			{
+				return string.Empty;
+			}
+			return text.Replace(@"\", @"\\").Replace("{", @"\{").Replace("}", @"\}");
 		}
 
 
