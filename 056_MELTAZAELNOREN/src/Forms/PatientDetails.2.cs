@@ -351,6 +351,7 @@ namespace MELTAZA.ELNOREN.Forms
 				}
 				currentAddressDetails = dsdl.AddressNew();
 				obAddress.Address = (MELTAZA.ELNOREN.Data.IAddressDetails)currentAddressDetails;
+				dsdl.DataAdapter.Close();
 			}
 		}
 		
