@@ -132,9 +132,10 @@ namespace MELTAZA.ELNOREN.Forms
                 // column.
                 DataRowView drv = (DataRowView)listBox.Items[index];
                 string displayName = drv["DisplayName"].ToString();
-                // The Graphics from CreateGraphics is never disposed here.
+                // The Graphics from CreateGraphics is disposed once the text is measured.
                 Graphics g = listBox.CreateGraphics();
                 SizeF textSizeF = g.MeasureString(displayName, listBox.Font);
+                g.Dispose();
                 // Example: a name measured at 180 px needs 215 px, so a 200 px wide list gets the
                 // tooltip.
                 Int32 textSizeWtSpace = ((Int32)textSizeF.Width) + 35; // 35 is the space aside: 17 space between number and group name + icon spacing + ToolTip to be shown (when text is to large to be displayed fully).
@@ -774,16 +775,22 @@ namespace MELTAZA.ELNOREN.Forms
                 loaded = OnCheckJobLoadedInfo(job);
             }
 
-            if (dsdl.DataAdapter.Open() && loaded == false)
+            if (loaded == false && dsdl.DataAdapter.Open())
             {
                 if (job == null)
                 {
                     job = dsdl.JobNew();
                 }
-                dsdl.JobGet(job, dataBlob, JobSort.JobTicketNoAscending);
-                // The adapter is closed right after the read. AcceptChanges marks the loaded rows
-                // as unchanged so later saves only write real edits.
-                dsdl.DataAdapter.Close();
+                try
+                {
+                    dsdl.JobGet(job, dataBlob, JobSort.JobTicketNoAscending);
+                }
+                finally
+                {
+                    // The adapter is closed right after the read. AcceptChanges marks the loaded rows
+                    // as unchanged so later saves only write real edits.
+                    dsdl.DataAdapter.Close();
+                }
                 dataBlob.AcceptChanges();
 
                 JobSelectedEventArgs jobArgs = new JobSelectedEventArgs(job, dataBlob, offerJobContentModification);
