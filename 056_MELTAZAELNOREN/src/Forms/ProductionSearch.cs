@@ -668,6 +668,12 @@ namespace MELTAZA.ELNOREN.Forms
 
                     dv = (DataView)listPatients.DataSource;
                     dv.RowFilter = "PatientID=" + jrv["PatientID"].ToString();
+                    if (dv.Count > 0)
+                    {
+                        DataView cv = (DataView)listCompanies.DataSource;
+                        cv.RowFilter = "CompanyID=" + ((DataRowView)dv[0])["CompanyID"].ToString();
+                    }
+                    this.ShowOrderDetails();
                     
                 }
                 else
