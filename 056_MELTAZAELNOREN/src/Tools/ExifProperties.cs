@@ -448,11 +448,11 @@ namespace MELTAZA.ELNOREN.Tools
 			PropertyItem item = null;
 
 			//null out the array
-			foreach (DictionaryEntry entry in this.properties)
+			foreach (object key in new ArrayList(this.properties.Keys))
 			{
-				if (this.properties[entry.Key] != null)
+				if (this.properties[key] != null)
 				{
-					this.properties[entry.Key] = null;
+					this.properties[key] = null;
 				}
 			}
 
