@@ -193,8 +193,9 @@ namespace MELTAZA.ELNOREN.Tools
       public static Image ResampleImage(Image inImage, int newWidth, int newHeight, bool copyProps, Color clearColor)
       {
          // Create a new Bitmap with same dimensions as input image
-         // and with the same pixel format
-         Bitmap newBitmap = new Bitmap(newWidth, newHeight, inImage.PixelFormat);
+         // and with the same pixel format, or 32bpp ARGB when the input is indexed
+         PixelFormat newFormat = (inImage.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : inImage.PixelFormat;
+         Bitmap newBitmap = new Bitmap(newWidth, newHeight, newFormat);
 
          // Set the new Bitmap resolution to the same as the input image
          newBitmap.SetResolution(inImage.HorizontalResolution, inImage.VerticalResolution);
