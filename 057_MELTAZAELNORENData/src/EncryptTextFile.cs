@@ -598,9 +598,9 @@ namespace MELTAZA.ELNOREN.Data
 				}
 				return sb.ToString();
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				return ex.ToString();
+				throw;
 			}
 		}
 
