@@ -607,7 +607,7 @@ namespace MELTAZA.ELNOREN.Data
 			}					
 			else if (StrEq("CustomerNumber",keyOrPropertyName))
 			{
-				this.companyDetails.CustomerNumber = DBUtilities.ConvertCountryIDs(val); 
+				this.companyDetails.CustomerNumber = DBUtilities.ConvertToString(val); 
 			}
 		}
 
