@@ -41,7 +41,7 @@ namespace MELTAZA.ELNOREN.Data
             try
             {
 				// Read in file all at once
-                sr = new System.IO.StreamReader (fileName ,System.Text.Encoding.UTF7);
+                sr = new System.IO.StreamReader (fileName ,System.Text.Encoding.UTF8);
 
                 fileAsXML = sr.ReadToEnd();
                 // Closing here releases the file before Load opens it again; the second Close in
@@ -56,6 +56,10 @@ namespace MELTAZA.ELNOREN.Data
                 // Load reopens the file by name and takes its encoding from the file itself, so
                 // the parse does not depend on the text read above.
                 xmlDoc.Load(fileName);
+
+                DataSet loadedSet = new DataSet();
+                loadedSet.ReadXml(new XmlNodeReader(xmlDoc));
+                dataSet = loadedSet;
 
                 xmlNodeReader = new XmlNodeReader(xmlDoc);
                 string str = string.Empty;
