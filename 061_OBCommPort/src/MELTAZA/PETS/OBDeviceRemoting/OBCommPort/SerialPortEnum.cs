@@ -169,10 +169,13 @@ namespace MELTAZA.PETS.OBDeviceRemoting.OBCommPort
                         // and the port name "COM4".
                         int leftParan = devStr.IndexOf( '(' );
                         int rightParan = devStr.LastIndexOf( ')' );
-                        sInfo.strPortDesc = devStr.Substring( 0, leftParan );
-                        sInfo.strPortName = devStr.Substring( leftParan + 1, rightParan - leftParan - 1 );
-                        serInfoAr.Add( sInfo );
-                        foundValidDevice = true;
+                        if ( leftParan != -1 && rightParan > leftParan )
+                        {
+                            sInfo.strPortDesc = devStr.Substring( 0, leftParan );
+                            sInfo.strPortName = devStr.Substring( leftParan + 1, rightParan - leftParan - 1 );
+                            serInfoAr.Add( sInfo );
+                            foundValidDevice = true;
+                        }
                     }
                 }
             }
