@@ -225,10 +225,27 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 			}
 			else 
 			{
-				// On a mismatch the match restarts with the next byte, and the mismatching byte is
-				// not retried as a first byte. With match "AAB", the input "AAAB" is therefore not
-				// found.
+				// On a mismatch the match falls back to the longest start of the match bytes that
+				// ends with the mismatching byte, so with match "AAB" the input "AAAB" is found.
+				int matched = iTruthCount;
 				iTruthCount = 0;
+				for (int k = matched; k > 0; k--)
+				{
+					if (matchBytes[k - 1] != data)
+					{
+						continue;
+					}
+					int i = 0;
+					while (i < k - 1 && matchBytes[i] == matchBytes[matched - k + 1 + i])
+					{
+						i++;
+					}
+					if (i == k - 1)
+					{
+						iTruthCount = k;
+						break;
+					}
+				}
 			}
 
 			// If no match completed, then there is no result yet
