@@ -37,6 +37,11 @@ namespace MELTAZA.PETS.OBDeviceRemoting
                 PutByte(data[1]);
                 PutByte(data[0]);
             }
+            else if (this.Width == 2)
+            {
+                PutByte(data[0]);
+                PutByte(data[1]);
+            }
 
             // A zero remainder after data plus CRC means the frame is intact.
             if (crcReg == 0) return(true);
