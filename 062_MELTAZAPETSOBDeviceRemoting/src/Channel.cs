@@ -396,6 +396,10 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 											bytes = (byte[])dataList.ToArray(typeof(byte));
 											this.lastPosition = -1;
 										}
+										else
+										{
+											lastPosition = j;
+										}
 										bBreak = true;
 										source.ProtocolTimeout = false;
 										break;
@@ -597,6 +601,7 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 			}
 			catch(Exception)
 			{
+				queueLocked = false;
 			}
 		}
 		private void QLTick()
