@@ -363,7 +363,7 @@ namespace MELTAZA.PETS.OBDeviceRemoting
             {
                 // With the Continous method, or when an alive command is forced, the alive timer
                 // keeps its rhythm and is not restarted by traffic.
-                if ((this.CheckAliveMethod != CheckAliveMethod.Continous) && (!bForceAliveCmd))
+                if ((this.CheckAliveMethod != CheckAliveMethod.Continous) && (!bForceAliveCmd) && (!relaxedDeviceTimoutActive))
                 {
                     timerAlive.Enabled = false;
                     timerAlive.Enabled = true;
