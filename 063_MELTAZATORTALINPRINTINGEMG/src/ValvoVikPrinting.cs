@@ -43,12 +43,12 @@ namespace MELTAZA.TORTALIN.PRINTING.EMG
 
         protected override double Ch1Setting
         {
-            get { return (double)this.DataBlob.GetPrintValue("CH1Setting", 0); }
+            get { return Convert.ToDouble(this.DataBlob.GetPrintValue("CH1Setting", 0)); }
         }
 
         protected override double Ch2Setting
         {
-            get { return (double)this.DataBlob.GetPrintValue("CH2Setting", 0); }
+            get { return Convert.ToDouble(this.DataBlob.GetPrintValue("CH2Setting", 0)); }
         }
 
         protected override string BoostCaption4printing()
