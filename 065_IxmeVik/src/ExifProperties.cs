@@ -51,7 +51,7 @@ namespace IxmeVik
                 if (image != value)
                 {
                     image = value;
-                    // Setting null here throws inside GetProperties when it reads PropertyIdList.
+                    // Setting null here leaves every key with a null value.
                     GetProperties();
                 }
             }
@@ -176,13 +176,16 @@ namespace IxmeVik
             PropertyItem item = null;
 
             // clear all the currently selected properties
-            foreach (DictionaryEntry entry in properties)
+            foreach (object key in new ArrayList(properties.Keys))
             {
-                // Assigning to an existing key while enumerating does not change the key count;
-                // adding or removing keys here would invalidate the enumerator.
-                if (properties[entry.Key] != null)
-                    properties[entry.Key] = null;
+                // Enumerating a copy of the keys lets values be assigned without
+                // invalidating the enumerator.
+                if (properties[key] != null)
+                    properties[key] = null;
             }
+
+            if (ExifImage == null)
+                return;
 
             // loop through the actual properties supported by the image
             ExifImage.PropertyIdList.GetEnumerator().Reset();
