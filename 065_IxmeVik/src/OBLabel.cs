@@ -141,8 +141,10 @@ namespace IxmeVik
                             ClientRectangle.Width - paddingRight, format).ToSize();
                         if (textSize.Height > (ClientSize.Height - paddingBottom))
                         {
-                            fitFont = new Font(fitFont.FontFamily, fitFont.Size-1, fitFont.Style,
-                                GraphicsUnit.Pixel, 0);
+                            Font smallerFont = new Font(fitFont.FontFamily, fitFont.Size-1, fitFont.Style,
+                                fitFont.Unit, 0);
+                            fitFont.Dispose();
+                            fitFont = smallerFont;
                         }
                         else
                         {
@@ -265,6 +267,8 @@ namespace IxmeVik
 
             // Free resources
             format.Dispose();
+            if (drawFont != Font)
+                drawFont.Dispose();
         }
 
         public override string Text
