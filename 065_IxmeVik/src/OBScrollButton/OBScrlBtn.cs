@@ -72,6 +72,7 @@ OnAutoScroll(m_nSlowPeriodsEllapsed++, ref bAutoScrollStop);
      if (bAutoScrollStop == true)
      {
      	m_oBtnTimer.Stop();	// make not refire
+     	return;
 	}
 
     
