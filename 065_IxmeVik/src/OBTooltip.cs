@@ -258,7 +258,7 @@ namespace IxmeVik
 				// interval.
 				if (showTimer != null && value > -1)
 				{
-					showTimer.Interval = delay;
+					showTimer.Interval = Math.Max(1, delay);
 				}
 			}
 		}
