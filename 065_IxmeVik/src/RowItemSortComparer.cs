@@ -14,11 +14,11 @@ namespace IxmeVik
 			if (x != null && y != null && x is ZenleViaItem && y is ZenleViaItem)
 			{
 				int retVal = ((ZenleViaItem)x).SortIndex.CompareTo(((ZenleViaItem)y).SortIndex);
-				// Equal indexes are reported as greater instead of equal, so the comparer is not
+				// Equal indexes are reported as equal, so the comparer is
 				// symmetric for ties.
 				if (retVal == 0)
 				{
-					retVal = 1;
+					retVal = 0;
 				}
 				return retVal;
 			}
