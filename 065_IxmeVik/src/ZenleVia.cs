@@ -554,7 +554,7 @@ namespace IxmeVik
 		{
 			bool prevSelectingItem = selectingItem;
 
-			if (allItems.ContainsKey(key))
+			if (key != null && allItems.ContainsKey(key))
 			{
 				ZenleViaItem itemToSelect =(ZenleViaItem) allItems[key];
 
@@ -839,8 +839,8 @@ namespace IxmeVik
 
 			while (IndexOffset+scrollIndex > 0 && !targetItemOnScreen)
 			{
-				ZenleViaItem doomedItem = (ZenleViaItem)items[scrollIndex + IndexOffset];
 				IndexOffset--;
+				ZenleViaItem doomedItem = (ZenleViaItem)items[scrollIndex + IndexOffset];
 				backScrolledWidth -= doomedItem.Width;
 				if (targetItem.Left - backScrolledWidth > 0)
 				{
