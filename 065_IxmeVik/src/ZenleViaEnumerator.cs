@@ -95,7 +95,11 @@ namespace IxmeVik
 						//Need to use the enumerator from the group itself if its not the current
 						//selection, so that we look at the group only.
 						this.subGroupEnumerator = (ZenleViaEnumerator)((ZenleViaItemGroup)items[currentPos]).GetEnumerator();
-						this.subGroupEnumerator.MoveNext();
+						if (!this.subGroupEnumerator.MoveNext())
+						{
+							this.subGroupEnumerator = null;
+							return this.MoveNext();
+						}
 					}
 					return true;
 				}
