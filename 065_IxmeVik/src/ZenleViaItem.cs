@@ -428,7 +428,7 @@ namespace IxmeVik
 				lblDisplayName.Height = m_byDisplNameTextLineNo * 12;
 			}
 
-			lblDisplayName.Top = this.Bottom - lblDisplayName.Height - 2;
+			lblDisplayName.Top = this.ClientSize.Height - lblDisplayName.Height - 2;
 
 			if (CollapsedViewInDropDown == true && InColumn == true)
 			{
@@ -540,7 +540,7 @@ namespace IxmeVik
 					}
 					else if (InColumn == true)
 					{
-						this.Height = UnselectedImage.Height + picItem.Height * 2;
+						this.Height = UnselectedImage.Height + picItem.Top * 2;
 					}
 					else
 					{
