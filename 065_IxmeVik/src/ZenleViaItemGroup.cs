@@ -751,7 +751,7 @@ namespace IxmeVik
 			set
 			{
 				currentItem.Greyed = value;
-				PicItem.Greyed = true;
+				PicItem.Greyed = value;
 			}
 		}
 
