@@ -309,6 +309,18 @@ namespace DataStation.Tests
 			user.ConfigData.RejectChanges();
 		}
 
+		[Fact]
+		public void TheFaxSettingOfTheCountrysRowIsTakenForTheOrders()
+		{
+			ICountrySettings defaults = CountrySettingsPluginHandler.SelectPlugin("Default", CountrySettingsPluginHandler.CollecCountrySettingsPlugins(AppDomain.CurrentDomain.BaseDirectory));
+			defaults.ConfigData.ReadXml(new StringReader("<CountrySettings><JobType Type=\"Default\"><Country ID=\"AT\"><OTS><emailAddress>orders@example.at</emailAddress>"
+				+ "<FaxAllowed>true</FaxAllowed><SendOrderAsFax>true</SendOrderAsFax></OTS></Country></JobType></CountrySettings>"));
+			ProductionInfo forAustria = new ProductionInfo();
+			CountrySettingsPluginHandler.FromDefaultPlugin(defaults, new SupportAddress(), forAustria, "AT");
+			Assert.Equal("orders@example.at", forAustria.EmailAddress);
+			Assert.Equal("true", forAustria.SendOrderAsFax);
+		}
+
 		[Theory]
 		[InlineData(false)]
 		[InlineData(true)]
