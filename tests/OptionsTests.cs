@@ -321,6 +321,14 @@ namespace DataStation.Tests
 			Assert.Equal("true", forAustria.SendOrderAsFax);
 		}
 
+		[Fact]
+		public void ATruncatedFileOfTheUsersCountrySettingsLeavesTheUserPlugInLoaded()
+		{
+			File.WriteAllText(UserCountrySettingsFile, "<CountrySettings><Settings><JobType>C-So");
+			var plugins = CountrySettingsPluginHandler.CollecCountrySettingsPlugins(AppDomain.CurrentDomain.BaseDirectory);
+			Assert.NotNull(CountrySettingsPluginHandler.SelectPlugin("UserSettings", plugins));
+		}
+
 		[Theory]
 		[InlineData(false)]
 		[InlineData(true)]
