@@ -455,6 +455,7 @@ namespace MELTAZA.ELNOREN.Editors
             else
             {
                 // Without job data the device button always shows its greyed image.
+                cmdSaveToLeg.Enabled = false;
                 cmdSaveToLeg.BackgroundImage = imageList.Images[3 + pic_offs];
 
                 List<Slider> valuesList = BackgroundEditor.Me.GetSliderList();
