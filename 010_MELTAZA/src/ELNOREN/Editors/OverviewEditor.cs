@@ -118,6 +118,10 @@ namespace MELTAZA.ELNOREN.Editors
             BackgroundEditor.Me.SliderChanged += new BackgroundEditor.SliderChangedDelegate(Me_SliderChanged);
             BackgroundEditor.Me.ReloadJobValues += new BackgroundEditor.ReloadJobValuesDelegate(Me_ReloadJobValues);
 
+            pic_offs = 0;
+            pb_valuesInLeg.Visible = true;
+            pb_valuesInCBrace.Visible = false;
+            toeHeelShadow1.PictureType = ShadowBasePanel.CPictureType.CLegFacelift;
             // ERROR is shown with the compact picture.
             if (BackgroundEditor.Me.CLegType == cLegTypes.ERROR || BackgroundEditor.Me.CLegType == cLegTypes.CompactNeu)
 	        {
