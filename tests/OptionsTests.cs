@@ -169,6 +169,26 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void AnAddressEditedOnTheEmailTabKeepsTheJobTypesOrderConfirmation()
+		{
+			IUserCountrySettings user = (IUserCountrySettings)CountrySettingsPluginHandler.SelectPlugin("UserSettings", CountrySettingsPluginHandler.CollecCountrySettingsPlugins(AppDomain.CurrentDomain.BaseDirectory));
+			user.AddSettings("C-Soft", "AT", "DigitalAndPrint", "Orders", "orders@example.at", "", "", "false", "true");
+			user.SaveConfigData();
+			using (OptionsDialog dialog = Open())
+				Run(dialog, d => {
+					Tab(d, "tabPageEmail");
+					Find<Button>(d, "buttonEditAddress").PerformClick();
+					Find<TextBox>(d, "textBoxEmailAddress").Text = "new@example.at";
+					OK(d);
+				});
+			ProductionInfo saved = new ProductionInfo();
+			saved.Deliverables = DeliverablesType.DigitalAndPrint;
+			((IUserCountrySettings)CountrySettingsPluginHandler.SelectPlugin("UserSettings", CountrySettingsPluginHandler.CollecCountrySettingsPlugins(AppDomain.CurrentDomain.BaseDirectory))).GetSettings("AT", "C-Soft", saved, new SupportAddress());
+			Assert.Equal("new@example.at", saved.EmailAddress);
+			Assert.Equal("true", saved.OrderConfirmation, true);
+		}
+
+		[Fact]
 		public void TheDatabaseTabNamesTheDatabaseOfTheNextStart()
 		{
 			string other = Path.Combine(Path.GetTempPath(), name + "-other.sdf");
