@@ -166,6 +166,16 @@ namespace DataStation.Tests
 			Assert.Equal("72 kg", values["PatientWeight"]);
 		}
 
+		[Fact]
+		public void TheBlobViewerShowsOnlyModifiedOrderDataOfAJobWithoutOrders()
+		{
+			using (BlobViewerFrm viewer = new BlobViewerFrm(new DataBlob()))
+			{
+				viewer.Show();
+				Find<CheckBox>(viewer, "chkOrderDataShowModified").Checked = true;
+			}
+		}
+
 		/// <summary>
 		/// Takes the mail file that the e-mail note shows (as the mail client wrote it) and closes
 		/// the note.
