@@ -325,6 +325,13 @@ namespace MELTAZA.Vienna.OBComLib
 			expectedLength = 0;
 		}
 
+		// The wait is armed before sending, so a reply that arrives at once is the sync reply.
+		syncCmd = Convert.ToChar(sendbytes[1]);
+		syncCmdRequested = true;
+		syncCmdReply = null;
+
+		syncEvent.Reset();
+
 		Send(0, data);
 
 		if(sendbytes[1] != 'q' && sendbytes[1] != 0x1B && acceptWithoutCRLF == false)
@@ -333,14 +340,6 @@ namespace MELTAZA.Vienna.OBComLib
 			Send("2q", null);
 			Send("2q", null);	
 		}
-
-		// The wait is armed only after sending. A reply that arrives before this point is not
-		// treated as the sync reply.
-		syncCmd = Convert.ToChar(sendbytes[1]);
-		syncCmdRequested = true;
-		syncCmdReply = null;
-
-		syncEvent.Reset();
 
 		// Returns null on timeout and clears the request, so a late reply then goes out as a
 		// normal event.
