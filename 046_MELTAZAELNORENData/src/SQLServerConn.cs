@@ -571,7 +571,7 @@ namespace MELTAZA.ELNOREN.Data
                     }
                 }
             }
-            return ConnectionOpen();
+            return !ConnectionOpen();
         }
 
         /// <summary>
@@ -749,8 +749,7 @@ namespace MELTAZA.ELNOREN.Data
 
         public int ExecuteNonQuery(object cmd)
         {
-            // Unlike the text overload this one returns 0 on failure, so a failed command looks
-            // the same as one that changed no rows.
+            // A failing command gives -1, as in the text overload; 0 means no command was run.
             int retVal = 0;
             SqlCommand sqlCmd = cmd as SqlCommand;
 
@@ -780,6 +779,7 @@ namespace MELTAZA.ELNOREN.Data
             catch (Exception exp)
             {
                 lastError = exp.Message;
+                retVal = -1;
             }
             return retVal;
         }
@@ -1178,9 +1178,9 @@ namespace MELTAZA.ELNOREN.Data
             }
             catch(Exception exp)
             {
-                // On failure the table is still returned, empty or partly filled, and not null, so
-                // callers cannot tell an error from an empty result.
+                // On failure null is returned rather than the table created above.
                 OBFileUtilities.WriteSDTSLog("OBDataAdapter", "FillDataTable Error: " + exp.Message);
+                dt = null;
             }
             finally
             {
