@@ -405,8 +405,7 @@ namespace MELTAZA.ELNOREN.Data
         /// <returns>the number of rows affected</returns>
         private int CmdExecuteNonQuery(OleDbCommand jetCmd)
         {
-            // Unlike the string overload, a failure here returns 0, which cannot be told apart
-            // from no rows affected without LastError.
+            // As in the string overload, a failure here returns -1.
             int rowsAffected = 0;
             try
             {
@@ -416,6 +415,7 @@ namespace MELTAZA.ELNOREN.Data
             catch (Exception e)
             {
                 lastError = e.Message;
+                rowsAffected = -1;
             }
             return rowsAffected;
         }
@@ -642,8 +642,7 @@ namespace MELTAZA.ELNOREN.Data
             da.SelectCommand = cmd;
             try
             {
-                // On failure the empty table is still returned, not null; the error text is in
-                // LastError.
+                // On failure null is returned; the error text is in LastError.
                 resultTable = new DataTable("Result");
                 resultTable.Locale = CultureInfo.InvariantCulture;
                 da.Fill(resultTable);
@@ -651,6 +650,7 @@ namespace MELTAZA.ELNOREN.Data
             catch (Exception e)
             {
                 lastError = e.Message;
+                resultTable = null;
             }
             finally
             {
@@ -835,8 +835,6 @@ namespace MELTAZA.ELNOREN.Data
         /// <returns>true if the connection is closed.</returns>
         public Boolean Close()
         {
-            // Returns false when closed, so the result is the inverse of what the doc comment
-            // says.
             if (dbConnection != null)
             {
                 if (dbConnection.State == ConnectionState.Open)
@@ -852,7 +850,7 @@ namespace MELTAZA.ELNOREN.Data
                     }
                 }
             }
-            return ConnectionOpen();
+            return !ConnectionOpen();
         }
 
         /// <summary>
