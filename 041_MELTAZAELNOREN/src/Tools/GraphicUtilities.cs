@@ -143,10 +143,10 @@ namespace MELTAZA.ELNOREN.Tools {
 		public static System.Drawing.Image ResampleImage(System.Drawing.Image inImage,
 		                                                 int newWidth, int newHeight, bool copyProps, Color clearColor)
  		{
-			// Output keeps the source pixel format, so indexed sources cannot be used here:
+			// Output keeps the source pixel format, or 32bpp ARGB for an indexed source:
 			// Graphics.FromImage throws for indexed formats.
 			System.Drawing.Bitmap outBitmap =
-			   new System.Drawing.Bitmap(newWidth, newHeight, inImage.PixelFormat);
+			   new System.Drawing.Bitmap(newWidth, newHeight, (inImage.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : inImage.PixelFormat);
 			
 			outBitmap.SetResolution(inImage.HorizontalResolution, inImage.VerticalResolution);
 			
