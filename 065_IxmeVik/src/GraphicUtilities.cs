@@ -95,12 +95,13 @@ namespace IxmeVik
 		}
 
 		/// <summary>
-		/// The output keeps the source pixel format and DPI. The aspect ratio is not kept, so the
-		/// caller picks both dimensions.
+		/// The output keeps the source pixel format (32bpp ARGB for an indexed source, on which no
+		/// Graphics can be created) and DPI. The aspect ratio is not kept, so the caller picks both
+		/// dimensions.
 		/// </summary>
 		public static Image ResampleImage(Image inImage, int newWidth, int newHeight, bool copyProps, Color clearColor)
 		{
-			Bitmap outBitmap = new Bitmap(newWidth, newHeight, inImage.PixelFormat);
+			Bitmap outBitmap = new Bitmap(newWidth, newHeight, (inImage.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : inImage.PixelFormat);
 			outBitmap.SetResolution(inImage.HorizontalResolution, inImage.VerticalResolution);
 
 			Graphics g = Graphics.FromImage(outBitmap);
