@@ -188,6 +188,33 @@ namespace DataStation.Tests
 			Assert.False(check.IsValid());
 		}
 
+		/// <summary>A handler that fails once does not stop the link's later events.</summary>
+		[Fact]
+		public void TheLinkKeepsDeliveringAfterAHandlerFailedOnce()
+		{
+			Channel channel = new Channel();
+			channel.Source = new KneeDeviceStandIn();
+			int seen = 0;
+			bool ready = false;
+			channel.OnStatusChange += delegate(Channel c, Channel.ChannelStatusChange status)
+			{
+				ready |= status.SourceStatus == DataSourceStatus.Ready;
+				if (seen++ == 0)
+					throw new InvalidOperationException();
+			};
+			channel.Start();
+			try
+			{
+				Assert.True(Pump(() => ready, 10));
+			}
+			finally
+			{
+				channel.Stop();
+				channel.WaitTillStopped();
+				channel.CleanUp();
+			}
+		}
+
 		/// <summary>CalcMaxLoadPrecise (internal): its result is g_MAX_AVERAGE, 0 until it is found.</summary>
 		private static readonly Type Calc = typeof(BackgroundEditor).Assembly.GetType("CalcMaxLoadPrecise");
 
