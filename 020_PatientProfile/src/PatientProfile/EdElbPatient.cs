@@ -676,6 +676,7 @@ namespace PatientProfile
 		// implementation for IEnumerable
 		public System.Collections.IEnumerator GetEnumerator()
 		{
+			Reset();
 			return this;
 		}
 	
@@ -879,6 +880,7 @@ namespace PatientProfile
 		// implementation for IEnumerable
 		public System.Collections.IEnumerator GetEnumerator()
 		{
+			Reset();
 			return this;
 		}
 	
