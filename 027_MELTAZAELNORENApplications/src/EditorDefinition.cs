@@ -296,6 +296,7 @@ namespace MELTAZA.ELNOREN.Applications
                 this.EditorDirectory = sourceDefinition.EditorDirectory;
                 this.EditorClassName = sourceDefinition.EditorClassName;
                 this.IsVisible = sourceDefinition.IsVisible;
+                this.ProductionOnly = sourceDefinition.ProductionOnly;
                 // Sub-editors are shared, not cloned, and are moved under this object: their
                 // ParentEditor now points here instead of at the source. Keys that already exist
                 // are kept as they are.
