@@ -489,5 +489,18 @@ namespace DataStation.Tests
 			patient.CoCoAbility = true;
 			Assert.Equal(new[] { 7 }, Programs(patient));
 		}
+
+		[Fact]
+		public void AChannelWithoutSignalOffersTheSwitchesOrOneElectrode()
+		{
+			OBElbPatient patient = new OBElbPatient(null);
+			patient.CoCoAbility = false;
+			Assert.Equal(new[] { eInputDeviceCombi.eIdc2SW, eInputDeviceCombi.eIdc1SW1LT, eInputDeviceCombi.eIdc1SW4ST }, Inputs(patient));
+			Assert.Equal(new[] { 3, 4, 5, 8 }, Programs(patient));
+
+			patient.SignalCH1 = eSignalStrength.essHigh;
+			Assert.Equal(new[] { eInputDeviceCombi.eIdc1ELE1LT }, Inputs(patient));
+			Assert.Equal(new[] { 9 }, Programs(patient));
+		}
 	}
 }
