@@ -139,6 +139,17 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void AConfigurationWithoutAnApplicationIsLoadedWithTheOthers()
+		{
+			ApplicationContentsManager contents = new ApplicationContentsManager(Application.StartupPath);
+			contents.PopulateFromXML(WriteDefinitions(
+				"<Application><id>Sample</id></Application><JobTypeDefinition><id>Sample</id></JobTypeDefinition>" +
+				Editor("Base", "") + Configuration("Plain", 0, "Base") +
+				Configuration("Loose", 1, "Base").Replace("<applicationID>Sample</applicationID>", "")));
+			Assert.Equal(new[] { "Plain", "Loose" }, contents.GetJobTypeDefinition("Sample").ValidJobTypeConfigurations.Select(c => c.ID));
+		}
+
+		[Fact]
 		public void SelectionFollowsTheEditorHierarchyToAConfiguration()
 		{
 			JobTypeSelectionManager manager = new JobTypeSelectionManager();
