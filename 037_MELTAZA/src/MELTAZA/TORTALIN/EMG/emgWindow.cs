@@ -93,8 +93,8 @@ namespace MELTAZA.TORTALIN.EMG
               // stored.
               if (value == BoostState.Imported)
               {
-                  ElbbowEMG.SetEMGBoost(Index, 0, 1);
-                  ElbbowEMG.SetEMGBoost(Index, 1, 1);
+                  ElbbowEMG.DLLSetEMGBoost(Index, 0, 1);
+                  ElbbowEMG.DLLSetEMGBoost(Index, 1, 1);
               }
               _BoostState = value;
           }
