@@ -401,11 +401,11 @@ namespace MELTAZA.ELNOREN.Data
             retVal.CommandText = updSQL;
             retVal.CommandType = CommandType.Text;
 
-            retVal.Parameters.Add("@CompanyName", SqlDbType.NVarChar, 50, "CompanyName");
+            retVal.Parameters.Add("@CompanyName", SqlDbType.NVarChar, 255, "CompanyName");
             retVal.Parameters.Add("@CountryID", SqlDbType.NVarChar, 3, "CountryID");
             retVal.Parameters.Add("@CustomerNumber", SqlDbType.NVarChar, 10, "CustomerNumber");
             retVal.Parameters.Add("@BusinessUnitID", SqlDbType.NVarChar, 20, "BusinessUnitID");
-            retVal.Parameters.Add("@Notes", SqlDbType.NVarChar, 190, "Notes");
+            retVal.Parameters.Add("@Notes", SqlDbType.NVarChar, 500, "Notes");
             retVal.Parameters.Add("@CompanyGUID", SqlDbType.UniqueIdentifier, 16, "CompanyGUID");
             retVal.Parameters.Add("@ImportID", SqlDbType.Int, 4, "ImportID");
             retVal.Parameters.Add("@ImportGUID", SqlDbType.UniqueIdentifier, 16, "ImportGUID");
@@ -439,11 +439,11 @@ namespace MELTAZA.ELNOREN.Data
             retVal.CommandText = updSQL;
             retVal.CommandType = CommandType.Text;
 
-            retVal.Parameters.Add("@CompanyName", SqlDbType.NVarChar, 50, "CompanyName");
+            retVal.Parameters.Add("@CompanyName", SqlDbType.NVarChar, 255, "CompanyName");
             retVal.Parameters.Add("@CountryID", SqlDbType.NVarChar, 3, "CountryID");
             retVal.Parameters.Add("@CustomerNumber", SqlDbType.NVarChar, 10, "CustomerNumber");
             retVal.Parameters.Add("@BusinessUnitID", SqlDbType.NVarChar, 20, "BusinessUnitID");
-            retVal.Parameters.Add("@Notes", SqlDbType.NVarChar, 190, "Notes");
+            retVal.Parameters.Add("@Notes", SqlDbType.NVarChar, 500, "Notes");
             retVal.Parameters.Add("@CompanyGUID", SqlDbType.UniqueIdentifier, 16, "CompanyGUID");
             retVal.Parameters.Add("@ImportGUID", SqlDbType.UniqueIdentifier, 16, "ImportGUID");
             retVal.Parameters.Add("@ImportID", SqlDbType.Int, 4, "ImportID");
