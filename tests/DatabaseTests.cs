@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using MELTAZA.ELNOREN;
 using MELTAZA.ELNOREN.Applications;
 using MELTAZA.ELNOREN.Data;
@@ -117,6 +118,24 @@ namespace DataStation.Tests
 			Assert.Equal("left", read.GetJobValue("Side"));
 			Assert.Equal(12, read.GetJobValue("Steps"));
 			Assert.Equal(new byte[] { 1, 2, 3 }, (byte[])alveRix.ImageGet(jobs[0])[0].ImageByte);
+		}
+
+		[Fact]
+		public void AJobWithTwoOrdersIsListedOnceForItsPatient()
+		{
+			AlveRix alveRix = Open(NewDatabaseFile());
+			IPatientDetails patient = alveRix.PatientGet(AddPatient(alveRix, "Berger"), DateTime.MinValue)[0];
+			IJobIndex job = alveRix.JobNew();
+			job.PatientID = patient.PatientID;
+			job.CustomersJobRef = "J-17";
+			int jobID = alveRix.JobAdd(job, patient, false, false);
+			for (int i = 0; i < 2; i++) {
+				IOrders order = alveRix.OrderNew();
+				order.JobID = jobID;
+				alveRix.OrderAdd(order);
+			}
+			Assert.Equal(2, alveRix.OrderGet(job, null).Length);
+			Assert.Equal(new[] { jobID }, alveRix.JobGet(patient, null, JobSort.NoSort).Select(j => j.JobID));
 		}
 
 		[Fact]
