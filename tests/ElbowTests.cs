@@ -177,6 +177,21 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void SavingTheEMGDuringTheDumpStopsItAndTheButtonSaysSo()
+		{
+			Connect();
+			Button dump = Find<Button>(customizing, "btnEMGstartStop");
+			string idle = dump.Text;
+			dump.PerformClick();
+
+			// The elbow's EMG save button; the archive dialog is closed.
+			Native(customizing, 815, 0, 0);
+			Assert.False(customizing.DllWrapper.SignalDumpRunning());
+			Assert.False(customizing.SignalDump);
+			Assert.Equal(idle, dump.Text);
+		}
+
+		[Fact]
 		public void ChoosingAnInputDeviceAndAProgramUploadsTheProgramToTheElbow()
 		{
 			Connect();
