@@ -268,11 +268,11 @@ namespace MELTAZA.ELNOREN.Data
 			obdCmd.CommandText = cmd;
 			obdCmd.CommandType = CommandType.Text;
 
-			obdCmd.Parameters.Add("@CompanyName", SqlDbType.NVarChar, 50,"CompanyName");
+			obdCmd.Parameters.Add("@CompanyName", SqlDbType.NVarChar, 255,"CompanyName");
 			obdCmd.Parameters.Add("@CountryID", SqlDbType.NVarChar, 3,"CountryID");
 			obdCmd.Parameters.Add("@CustomerNumber", SqlDbType.NVarChar, 10,"CustomerNumber");
 			obdCmd.Parameters.Add("@BusinessUnitID", SqlDbType.NVarChar, 20,"BusinessUnitID");
-			obdCmd.Parameters.Add("@Notes", SqlDbType.NVarChar, 190,"Notes");
+			obdCmd.Parameters.Add("@Notes", SqlDbType.NVarChar, 500,"Notes");
 			obdCmd.Parameters.Add("@CompanyGUID", SqlDbType.UniqueIdentifier, 16,"CompanyGUID");
 			obdCmd.Parameters.Add("@ImportID", SqlDbType.Int, 4, "ImportID");
 			obdCmd.Parameters.Add("@ImportGUID", SqlDbType.UniqueIdentifier, 16, "ImportGUID");
@@ -302,11 +302,11 @@ namespace MELTAZA.ELNOREN.Data
 			obdCmd.CommandText = cmd;
 			obdCmd.CommandType = CommandType.Text;
 
-			obdCmd.Parameters.Add("@CompanyName", SqlDbType.NVarChar, 50,"CompanyName");
+			obdCmd.Parameters.Add("@CompanyName", SqlDbType.NVarChar, 255,"CompanyName");
 			obdCmd.Parameters.Add("@CountryID", SqlDbType.NVarChar, 3,"CountryID");
 			obdCmd.Parameters.Add("@CustomerNumber", SqlDbType.NVarChar, 10,"CustomerNumber");
 			obdCmd.Parameters.Add("@BusinessUnitID", SqlDbType.NVarChar, 20,"BusinessUnitID");
-			obdCmd.Parameters.Add("@Notes", SqlDbType.NVarChar, 190,"Notes");
+			obdCmd.Parameters.Add("@Notes", SqlDbType.NVarChar, 500,"Notes");
 			obdCmd.Parameters.Add("@CompanyGUID", SqlDbType.UniqueIdentifier, 16,"CompanyGUID");
 			obdCmd.Parameters.Add("@ImportGUID", SqlDbType.UniqueIdentifier, 16,"ImportGUID");
 			obdCmd.Parameters.Add("@ImportID", SqlDbType.Int, 4,"ImportID");
