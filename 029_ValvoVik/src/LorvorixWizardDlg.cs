@@ -667,7 +667,7 @@ namespace ValvoVik
 		/// <param name="e"></param>
 		private void LorvorixWizardDlg_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			System.Drawing.Graphics g = this.CreateGraphics();
+			System.Drawing.Graphics g = e.Graphics;
 
 			// draw background inside outter and inner
 			SolidBrush	brushOrg = new SolidBrush(OBCI.ClrOrange);
