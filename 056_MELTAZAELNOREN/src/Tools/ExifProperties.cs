@@ -329,8 +329,7 @@ namespace MELTAZA.ELNOREN.Tools
 				{
 
 					image = value;
-					// The properties are loaded again from the new image; setting it to null
-					// throws there.
+					// The properties are loaded again from the new image; null clears them.
 					GetProperties();
 				}
 			}
@@ -457,6 +456,8 @@ namespace MELTAZA.ELNOREN.Tools
 			}
 
 			//retrieve the values
+			if (ExifImage == null)
+				return;
 			ExifImage.PropertyIdList.GetEnumerator().Reset();
 
 			foreach (int id in ExifImage.PropertyIdList)
