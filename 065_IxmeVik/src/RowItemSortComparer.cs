@@ -13,14 +13,7 @@ namespace IxmeVik
 		{
 			if (x != null && y != null && x is ZenleViaItem && y is ZenleViaItem)
 			{
-				int retVal = ((ZenleViaItem)x).SortIndex.CompareTo(((ZenleViaItem)y).SortIndex);
-				// Equal indexes are reported as equal, so the comparer is
-				// symmetric for ties.
-				if (retVal == 0)
-				{
-					retVal = 0;
-				}
-				return retVal;
+				return ((ZenleViaItem)x).SortIndex.CompareTo(((ZenleViaItem)y).SortIndex);
 			}
 			else
 			{
