@@ -15,8 +15,8 @@ using Xunit;
 namespace DataStation.Tests
 {
 	/// <summary>
-	/// The patients screen (056 PatientDetails) in the main window on a fresh database: the jobs of
-	/// issue 5 as a user does them, the modal dialogs answered as they show.
+	/// The patients screen (056 PatientDetails) in the main window on a fresh database: its jobs as
+	/// a user does them, the modal dialogs answered as they show.
 	/// </summary>
 	public class PatientsTests : IDisposable
 	{
