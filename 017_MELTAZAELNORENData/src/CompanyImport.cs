@@ -247,7 +247,7 @@ namespace MELTAZA.ELNOREN.Data
 			}
 		}
 		/// <summary>
-		/// Parameter sizes limit how much text is sent to the server, for example 50 characters for
+		/// Parameter sizes limit how much text is sent to the server, for example 255 characters for
 		/// CompanyName and 3 for CountryID.
 		/// </summary>
 		private static SqlCommand UpdateCmd()
