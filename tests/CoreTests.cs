@@ -34,6 +34,22 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void SettingAnAddressValueOfAPatientWithoutAddressAddsTheAddress()
+		{
+			DataBlob blob = new DataBlob();
+			DataSet parent = blob.CreateParentDataSet();
+			parent.Tables["AddressDetails"].Columns.Add("Street", typeof(string));
+			parent.Tables["AddressDetails"].Rows.Add(7, "Old Road");
+			parent.Tables["Companies"].Rows.Add(1, 7);
+			parent.Tables["Patients"].Rows.Add(2, 1, DBNull.Value);
+			parent.Tables["JobIndex"].Rows.Add(2, 3);
+			blob.SetParentDataView(parent);
+
+			Assert.True(blob.SetParentAddressValue("Street", ParentDataLevel.PatientLevel, "Main Street"));
+			Assert.Equal("Old Road", blob.GetParentAddressValue("Street", ParentDataLevel.CompanyLevel, null));
+		}
+
+		[Fact]
 		public void CommandManagerUndoesAndRedoesAComboSelection()
 		{
 			OBComboBox combo = new OBComboBox();

@@ -486,7 +486,7 @@ namespace MELTAZA.ELNOREN.Data {
 					//get a non-colliding fake ID for the new address record:
 					int fakeID = -1;
 					DataSet parentDS = this.parentData.Table.DataSet;
-					DataRow[] addressIDRows = parentDS.Tables[this.parentDataAddressTableName].Select(this.parentDataAddressIDFieldName, this.parentDataAddressIDFieldName + " ASC");
+					DataRow[] addressIDRows = parentDS.Tables[this.parentDataAddressTableName].Select("", this.parentDataAddressIDFieldName + " ASC");
 					if(addressIDRows.Length > 0) {
 						fakeID = (int)addressIDRows[0][this.parentDataAddressIDFieldName] - 1;
 					}
