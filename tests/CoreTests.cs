@@ -46,6 +46,7 @@ namespace DataStation.Tests
 			blob.SetParentDataView(parent);
 
 			Assert.True(blob.SetParentAddressValue("Street", ParentDataLevel.PatientLevel, "Main Street"));
+			Assert.Equal("Main Street", blob.GetParentAddressValue("Street", ParentDataLevel.PatientLevel, null));
 			Assert.Equal("Old Road", blob.GetParentAddressValue("Street", ParentDataLevel.CompanyLevel, null));
 		}
 

@@ -493,6 +493,7 @@ namespace MELTAZA.ELNOREN.Data {
 					//create the new address row
 					addressRow = parentDS.Tables[this.parentDataAddressTableName].NewRow();
 					addressRow[this.parentDataAddressIDFieldName] = fakeID;
+					addressRow[key] = value;
 
 					System.Console.WriteLine("Creating new address entry automatically: " + fakeID);
 					parentDS.Tables[this.parentDataAddressTableName].Rows.Add(addressRow);
