@@ -51,6 +51,20 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void SummaryOfAJobWithoutCustomersReferenceShowsItsDate()
+		{
+			DataBlob blob = new DataBlob();
+			DataSet parent = blob.CreateParentDataSet();
+			parent.Tables["JobIndex"].Columns.Add("DateCreated", typeof(DateTime));
+			parent.Tables["JobIndex"].Columns.Add("CustomersJobRef", typeof(string));
+			DateTime created = new DateTime(2020, 5, 4, 10, 30, 0);
+			parent.Tables["JobIndex"].Rows.Add(DBNull.Value, 3, created, DBNull.Value);
+			blob.SetParentDataView(parent);
+
+			Assert.Equal(created.ToShortDateString() + " " + created.ToShortTimeString() + " - ", blob.SummaryString);
+		}
+
+		[Fact]
 		public void CommandManagerUndoesAndRedoesAComboSelection()
 		{
 			OBComboBox combo = new OBComboBox();

@@ -598,14 +598,14 @@ namespace MELTAZA.ELNOREN.Data {
 			get {
 				string retval = "";
 
-				object jobDateCreated = GetParentValue(ParentDataLevel.JobLevel, "DateCreated");
+				object jobDateCreated = GetParentValue(ParentDataLevel.JobLevel, "DateCreated", null);
 				if (jobDateCreated != null) {
 					DateTime date = (DateTime) jobDateCreated;
 
 					retval = date.ToShortDateString() + " " + ((DateTime) jobDateCreated).ToShortTimeString() + " - ";					
 				}
 
-				object ojr = GetParentValue(ParentDataLevel.JobLevel, "CustomersJobRef");
+				object ojr = GetParentValue(ParentDataLevel.JobLevel, "CustomersJobRef", null);
 				if (ojr != null) {
 					string ojrstr = (string) ojr;
 					if (ojrstr.Length > 0) {
