@@ -342,6 +342,28 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void TheOrderConfirmationOfTheCountrysRowIsTakenForTheOrders()
+		{
+			string root = Path.Combine(Path.GetTempPath(), name);
+			Directory.CreateDirectory(root);
+			try
+			{
+				File.WriteAllText(Path.Combine(root, "CountrySettings.config"), "<CountrySettings><Country ID=\"AT\"><JobType Type=\"C-Soft\" deliverables=\"ots\">"
+					+ "<emailAddress>orders@example.at</emailAddress><orderConfirmation>true</orderConfirmation></JobType></Country></CountrySettings>");
+				ICountrySettings older = CountrySettingsPluginHandler.SelectPlugin("Compatibility", CountrySettingsPluginHandler.CollecCountrySettingsPlugins(AppDomain.CurrentDomain.BaseDirectory));
+				older.ObRootPath = new DirectoryInfo(root);
+				ProductionInfo forAustria = new ProductionInfo();
+				CountrySettingsPluginHandler.FromCompatibilityPlugin(older, new SupportAddress(), forAustria, "C-Soft", "AT");
+				Assert.Equal("orders@example.at", forAustria.EmailAddress);
+				Assert.Equal("true", forAustria.OrderConfirmation);
+			}
+			finally
+			{
+				Directory.Delete(root, true);
+			}
+		}
+
+		[Fact]
 		public void ATruncatedFileOfTheUsersCountrySettingsLeavesTheUserPlugInLoaded()
 		{
 			File.WriteAllText(UserCountrySettingsFile, "<CountrySettings><Settings><JobType>C-So");

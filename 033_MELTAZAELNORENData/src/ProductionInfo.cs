@@ -36,10 +36,10 @@ namespace MELTAZA.ELNOREN.Data
             this.faxAllowed = string.Empty;
             this.emailAddressCC = string.Empty;
             this.emailAliasCC = string.Empty;
-            // Starting empty lets the first load from a row fill the fax setting; until then it
-            // reads as "false". Order confirmation starts at "false", which is not empty.
+            // Starting empty lets the first load from a row fill the fax and order confirmation
+            // settings; until then they read as "false".
             this.sendOrderAsFax = string.Empty;
-            this.orderConfirmation = "false";
+            this.orderConfirmation = string.Empty;
         }
 
         public ProductionInfo(DataRow sourceRow) : this()
@@ -52,7 +52,7 @@ namespace MELTAZA.ELNOREN.Data
         {
             get
             {
-                return this.orderConfirmation;
+                return (this.orderConfirmation.Length == 0) ? "false" : this.orderConfirmation;
             }
 
             set
@@ -270,7 +270,8 @@ namespace MELTAZA.ELNOREN.Data
         }
 
         /// <summary>
-        /// OrderConfirmation is not read from the row, so it stays at "false".
+        /// Reads the settings from the row's columns; a field already filled changes only while
+        /// Overwrite is set.
         /// </summary>
         protected override void SetValues()
         {
@@ -284,6 +285,7 @@ namespace MELTAZA.ELNOREN.Data
             this.PartDeliveryAllowed = this.GetValue("partDeliveryAllowed");
             // An empty field accepts the row value on the first load.
             this.SendOrderAsFax = this.GetValue("SendOrderAsFax");
+            this.OrderConfirmation = this.GetValue("orderConfirmation");
         }
     }
 }
