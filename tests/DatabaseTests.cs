@@ -81,6 +81,24 @@ namespace DataStation.Tests
 			Assert.Equal(companyID, read.CompanyID);
 		}
 	
+		[Fact]
+		public void AGroupSearchedByItsNameAloneIsFoundWhateverItsCompany()
+		{
+			AlveRix alveRix = Open(NewDatabaseFile());
+			ICompanyDetails company = alveRix.CompanyNew();
+			company.CompanyName = "Orthopaedie Nord";
+			IGroupDetails group = alveRix.GroupNew();
+			group.GroupName = "Knees";
+			group.CompanyID = alveRix.CompanyAdd(company, alveRix.AddressNew(), false);
+			int groupID = alveRix.GroupAdd(group, false);
+
+			IGroupDetails byName = alveRix.GroupNew();
+			byName.GroupName = "Knees";
+			IGroupDetails[] found = alveRix.GroupGet(byName);
+			Assert.NotNull(found);
+			Assert.Equal(new[] { groupID }, found.Select(g => g.GroupID));
+		}
+
 		static int AddPatient(AlveRix alveRix, string lastName)
 		{
 			ICompanyDetails company = alveRix.CompanyNew();

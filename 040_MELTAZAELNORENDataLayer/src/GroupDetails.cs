@@ -33,6 +33,7 @@ namespace MELTAZA.ELNOREN.DataLayer
 
 			addressID = -1;
 			importID = -1;
+			companyID = -1;
 
 			// MinValue keeps LastAccess at or below DBUtilities.MinDate until it is set, so
 			// BuildQueryCmd returns all of the group's patients.
@@ -150,8 +151,8 @@ namespace MELTAZA.ELNOREN.DataLayer
 			{
 				searchCols.Add("AddressID=" + this.AddressID.ToString(CultureInfo.InvariantCulture));
 			}
-			// companyID is not set to -1 in the constructor, so it starts at 0 and filters on
-			// CompanyID=0 unless it is changed.
+			// companyID starts at -1, so a search with no company set lists the groups of every
+			// company.
 			if(this.companyID >= 0)
 			{
 				searchCols.Add("CompanyID=" + this.companyID.ToString(CultureInfo.InvariantCulture));
