@@ -173,6 +173,23 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void AnUpdateWhoseInsertBreaksTheKeyIsReportedAsFailed()
+		{
+			string file = NewDatabaseFile();
+			OBDA obda = new OBDA();
+			obda.InitObDataAdapter(DbmsSys.pocketpc.ToString(), Path.GetDirectoryName(file), Path.GetFileName(file), "", "");
+			Assert.True(obda.Open());
+			DataTable links = obda.QueryDT("SELECT * FROM luPatientGroups", true);
+			links.Rows.Add(1, 2);
+			links.Rows.Add(1, 2);
+			System.Data.SqlClient.SqlCommand insert = new System.Data.SqlClient.SqlCommand("INSERT INTO luPatientGroups (PatientID, GroupID) VALUES (@PatientID, @GroupID)");
+			insert.Parameters.Add("@PatientID", SqlDbType.Int, 4, "PatientID");
+			insert.Parameters.Add("@GroupID", SqlDbType.Int, 4, "GroupID");
+			Assert.False(obda.Update(links, null, null, insert));
+			obda.Close();
+		}
+
+		[Fact]
 		public void ProductionSearchFindsAPatientByName()
 		{
 			AlveRix alveRix = Open(NewDatabaseFile());

@@ -694,8 +694,7 @@ namespace MELTAZA.ELNOREN.Data
 			IDbConnection idbConn = oDb as IDbConnection;
 			if(idbConn != null)
 			{
-				idbConn.UpdateDB(data, deleteCmd, updateCmd, insertCmd);
-				ret = true;
+				ret = idbConn.UpdateDB(data, deleteCmd, updateCmd, insertCmd) >= 0;
 			}
 			return ret;
 		}

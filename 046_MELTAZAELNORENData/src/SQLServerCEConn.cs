@@ -678,7 +678,7 @@ namespace MELTAZA.ELNOREN.Data
         /// <param name="deleteCmd">database delete command</param>
         /// <param name="updateCmd">database update command</param>     
         /// <param name="insertCmd">database insert command</param>  
-        /// <returns>records affected</returns>
+        /// <returns>records affected, -1 if an update failed</returns>
         public int UpdateDB(DataTable serverChanges, Object deleteCmd, Object updateCmd, Object insertCmd)
         {
             //the best way to update table is to use SqlCeResultSet.
@@ -738,9 +738,10 @@ namespace MELTAZA.ELNOREN.Data
                 }
                 catch (Exception ex)
                 {
-                    // Any failure stops the remaining groups; the count returned covers only the
-                    // groups already written, and rows in the failed group stay pending.
+                    // Any failure stops the remaining groups and gives -1, and rows in the failed
+                    // group stay pending.
                     Console.WriteLine(ex.Message);
+                    retValue = -1;
                 }
             }
             return retValue;
