@@ -1339,7 +1339,7 @@ namespace MELTAZA.ELNOREN.Data
         /// Do the update of DB with the serverChanges of DataTable
         /// </summary>
         /// <param name="serverChanges">DataTable to updated</param>
-        /// <returns>Number of affected rows</returns>
+        /// <returns>Number of affected rows, -1 if an update failed</returns>
         public int UpdateDB(DataTable serverChanges, object deleteCmd, object updateCmd, object insertCmd)
         {
             int retVal = 0;
@@ -1421,10 +1421,10 @@ namespace MELTAZA.ELNOREN.Data
             }
             catch (Exception exp)
             {
-                // Any failure stops the remaining batches, and the count returned covers only the
-                // rows sent before the error; the message is kept in LastError instead of being
-                // thrown.
+                // Any failure stops the remaining batches and gives -1; the message is kept in
+                // LastError instead of being thrown.
                 lastError = exp.Message;
+                retVal = -1;
             }
             return retVal;
         }
