@@ -598,10 +598,10 @@ namespace MELTAZA.ELNOREN.Data
             }
             catch (Exception e)
             {
-                // Errors stop the remaining passes; the count returned covers only the passes
-                // already done.
+                // Errors stop the remaining passes and give -1.
                 Console.WriteLine(e.Message);
                 lastError = e.Message;
+                cnt = -1;
             }
             return cnt;
         }
