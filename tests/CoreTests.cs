@@ -100,6 +100,14 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void PhoneNumbersOfDigitsAndTheirSignsAreValidAndTextIsNot()
+		{
+			Assert.True(DBUtilities.ValidatePhone("0511123456"));
+			Assert.True(DBUtilities.ValidatePhone("+49 (511) 123-456"));
+			Assert.False(DBUtilities.ValidatePhone("office-2"));
+		}
+
+		[Fact]
 		public void PluginManagerFindsTheAssemblyThatImplementsAPluginInterface()
 		{
 			PluginManager manager = new PluginManager(Application.StartupPath, typeof(IObPlugin));

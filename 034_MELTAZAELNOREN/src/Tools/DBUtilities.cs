@@ -1328,9 +1328,9 @@ namespace MELTAZA.ELNOREN.Tools
 		static public bool ValidatePhone(string phone)
 		{
 			bool retVal = false;
-			// The pattern reads as an empty group, then one or more ')' characters, then a digit,
-			// so only text containing ")" followed by a digit matches.
-			if(System.Text.RegularExpressions.Regex.IsMatch(phone,@"()-+[0-9]"))
+			// Digits, spaces and the signs ( ) - + only, at least one character; letters or other
+			// signs are refused.
+			if(System.Text.RegularExpressions.Regex.IsMatch(phone,@"^[()\-+0-9 ]+$"))
 			{
 				retVal=true;
 			}
