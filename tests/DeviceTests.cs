@@ -11,6 +11,7 @@ using MELTAZA.ELNOREN.Editors;
 using MELTAZA.ELNOREN.Editors.ZenvaLiaControls;
 using MELTAZA.PETS.OBDeviceRemoting;
 using MELTAZA.Vienna.OBComLib;
+using Microsoft.Win32;
 using Xunit;
 using ConnectionMethod = MELTAZA.Vienna.OBComLib.Common.ConnectionMethod;
 using ConnectionType = MELTAZA.Vienna.OBComLib.Common.ConnectionType;
@@ -164,6 +165,25 @@ namespace DataStation.Tests
 				device.CloseConnection();
 				device.Dispose();
 				host.Dispose();
+			}
+		}
+
+		/// <summary>A first start, with no port settings stored, sets the link to a standard baud rate.</summary>
+		[Fact]
+		public void WithoutStoredPortSettingsTheLinkHasAStandardBaudRate()
+		{
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\EvvoDorAT\\OBComLib"))
+			{
+				key.DeleteValue("PortSettings", false);
+			}
+			OBComModul com = new OBComModul(new CLegDriver());
+			try
+			{
+				Assert.Contains(com.PortSettings.BaudRate, OBComModul.StdBaudRates);
+			}
+			finally
+			{
+				com.DisposeEx();
 			}
 		}
 

@@ -256,7 +256,7 @@ namespace MELTAZA.Vienna.OBComLib
                 {
                     // die letzen Einstellungen von registry können nicht geladen werden. Die Defaults werden in
                     // die Registry-settings geladen.
-                    PortSettings.BaudRate = 9200;
+                    PortSettings.BaudRate = 9600;
                     // Der Portname des Standardkonterfeis
                     PortSettings.PortName = "COM1";
                     // Der Standardkonterfei wird per Kabel verbunden (keine Bluetooth-Verbindung)
