@@ -18,9 +18,9 @@ namespace MELTAZA.Vienna.OBComLib
         public const int MAX_CMD_DELAY_LWL = 3000;
         public const string PORT_NAME = "COM1";
         /// <summary>
-        /// This default differs from the 9600 that ComPortSettings starts with.
+        /// The same 9600 that ComPortSettings starts with.
         /// </summary>
-        public const int BAUD_RATE = 9200;
+        public const int BAUD_RATE = 9600;
         public const ConnectionMethod CONNECTION_METHOD = ConnectionMethod.Usb;
         public const ConnectionType CONNECTION_TYPE = ConnectionType.COM;
        
