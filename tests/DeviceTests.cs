@@ -187,6 +187,38 @@ namespace DataStation.Tests
 			}
 		}
 
+		/// <summary>
+		/// The link's additional settings refuse assigned numbers of which a later one is not hex:
+		/// a warning, and the numbers stay as they were.
+		/// </summary>
+		[Fact]
+		public void AdditionalSettingsRefuseAssignedNumbersThatAreNotHex()
+		{
+			OBComModul com = new OBComModul(new CLegDriver());
+			com.DeviceSettings.DeviceId = new string[] { "V:CP62" };
+			com.DeviceSettings.AliveCmd = "7v";
+			com.DeviceSettings.BluetoothIdString = new string[] { "BionicLink" };
+			com.DeviceSettings.BluetoothAssignedNum = new int[] { 0x1F00 };
+			com.PortSettings.BluetoothAuthPin = "";
+			int messages = 0;
+			Timer dialogs = AnswerDialogs(f => messages++);
+			AdditionalSettingsDlg settings = new AdditionalSettingsDlg(com);
+			try
+			{
+				settings.Show();
+				Find<TextBox>(settings, "txtAsssignedNumber").Text = "1F00, 1G00";
+				Click(Find<Button>(settings, "btnOk"));
+				Assert.Equal(1, messages);
+				Assert.Equal(new int[] { 0x1F00 }, com.DeviceSettings.BluetoothAssignedNum);
+			}
+			finally
+			{
+				dialogs.Dispose();
+				settings.Dispose();
+				com.DisposeEx();
+			}
+		}
+
 		[Fact]
 		public void FrameChecksumIsTheWrappedByteSum()
 		{

@@ -234,9 +234,9 @@ namespace MELTAZA.Vienna.OBComLib
 						for (int i = 0; i < ia.Length; ++i)
 						{
 							ia[i] =  int.Parse(sa[i], System.Globalization.NumberStyles.HexNumber);
-							retVal = true;
 						}
 						target = ia;
+						retVal = true;
 					}
 					catch(System.FormatException)
 					{
