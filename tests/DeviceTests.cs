@@ -240,6 +240,21 @@ namespace DataStation.Tests
 			Assert.False(check.IsValid());
 		}
 
+		/// <summary>A protocol of several items holds the channel from its first item and is complete only after its last.</summary>
+		[Fact]
+		public void ProtocolIsCompleteOnlyAfterItsLastItem()
+		{
+			Protocol protocol = new Protocol();
+			ByteMatchProtocolItem match = new ByteMatchProtocolItem();
+			match.SetMatchBytes(new byte[] { 10 });
+			BufferProtocolItem buffer = new BufferProtocolItem();
+			buffer.BufferSize = 2;
+			protocol.ItemsIn.Add(match);
+			protocol.ItemsIn.Add(buffer);
+			Assert.Equal(new[] { StreamControl.FrameStart, StreamControl.FrameStart, StreamControl.FrameOk },
+				new byte[] { 10, 0x37, 0x76 }.Select(b => protocol.OnByteReceived(null, b)).ToArray());
+		}
+
 		/// <summary>A handler that fails once does not stop the link's later events.</summary>
 		[Fact]
 		public void TheLinkKeepsDeliveringAfterAHandlerFailedOnce()

@@ -166,11 +166,13 @@ namespace MELTAZA.PETS.OBDeviceRemoting
 				case ProtocolControl.Finished:
 				{
 					iCurrentItem++;
+					// FrameOk is returned only when the last item in the sequence has finished.
 					if (iCurrentItem == itemsIn.Count)
+					{
 						iCurrentItem = 0;
-					// FrameOk is returned for every finished item, not only the last one in the
-					// sequence.
-					return StreamControl.FrameOk;
+						return StreamControl.FrameOk;
+					}
+					break;
 				}
 
 				case ProtocolControl.Abort:
