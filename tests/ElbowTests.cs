@@ -224,6 +224,28 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void TheSelectionRowScrollsRightToAWideLastItem()
+		{
+			using (Form form = new Form())
+			{
+				IxmeVik.ZenleVia row = new IxmeVik.ZenleVia();
+				form.Controls.Add(row);
+				form.Show();
+				for (int i = 0; i < 4; i++)
+					row.AddItem("program" + i, "Program " + i, new System.Drawing.Bitmap(64, 48), new System.Drawing.Bitmap(64, 48));
+				// The last item is wider than the row and starts past its right edge.
+				IxmeVik.ZenleViaItem wide = row.AddItem("wide", "Wide", new System.Drawing.Bitmap(400, 48), new System.Drawing.Bitmap(400, 48));
+				Control panel = Find<Panel>(row, "panelContents");
+				Button right = Find<Button>(row, "btnScrollRight");
+				Assert.True(wide.Width > panel.ClientSize.Width && wide.Left >= panel.ClientSize.Width);
+
+				for (int i = 0; i < 5 && right.Enabled; i++)
+					right.PerformClick();
+				Assert.InRange(wide.Left, 0, panel.ClientSize.Width - 1);
+			}
+		}
+
+		[Fact]
 		public void SavingTheProgramUnderANewNameAddsItToTheElbowsPrograms()
 		{
 			Connect();

@@ -903,8 +903,8 @@ namespace IxmeVik
 		}
 		/// <summary>
 		/// True when there is nothing more to scroll to the right. An empty row counts as fully
-		/// visible. A last item wider than the panel is always treated as visible, because its Left
-		/// cannot be both past the right edge and have its right edge below zero.
+		/// visible. A last item wider than the panel counts as visible while part of it lies in the
+		/// panel, and as not visible while it lies wholly past either edge.
 		/// </summary>
 		private bool endOfListVisible()
 		{
@@ -914,8 +914,8 @@ namespace IxmeVik
 
 				if (item.Width > panelContents.ClientSize.Width)
 				{
-					if (item.Left > panelContents.ClientSize.Width
-						&& item.Left+item.Width < 0)
+					if (item.Left >= panelContents.ClientSize.Width
+						|| item.Left+item.Width < 0)
 					{
 						return false;
 					}
