@@ -358,6 +358,16 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void TheWizardShowsWithoutAnOwnerOrAControlToLockTo()
+		{
+			using (ValvoVik.LorvorixWizardDlg wizard = new ValvoVik.LorvorixWizardDlg())
+			{
+				wizard.Show();
+				Assert.True(wizard.Visible);
+			}
+		}
+
+		[Fact]
 		public void TheElbowsSettingsAreKeptInTheJobAndGivenBackOffline()
 		{
 			ValvoVik.sSettings settings = new ValvoVik.sSettings();

@@ -283,9 +283,8 @@ namespace ValvoVik
 				Owner.Move += ownerMoveEventHandler;
 				
 			}
-			// Positions the dialog once at load, before the owner has moved. Without a live
-			// ControlToLockTo this needs an Owner, because Owner_Move then reads Owner.Top and
-			// Owner.Left.
+			// Positions the dialog once at load, before the owner has moved: at the live
+			// ControlToLockTo, else beside the Owner.
 			Owner_Move(null, null);
 		}
 
@@ -311,8 +310,9 @@ namespace ValvoVik
 				Point p = controlToLockTo.PointToScreen(new Point(0, 0));
 				this.Top = p.Y + m_nThisWizardPosTop;
 				this.Left = p.X + m_nThisWizardPosLeft;
-			}  else { 
-				// Fallback placement: 50 px right of and below the owner's top-left corner.
+			}  else if (Owner != null) { 
+				// Fallback placement: 50 px right of and below the owner's top-left corner. With
+				// neither, the dialog keeps the place that Windows Forms gives it.
 				this.Top = Owner.Top + 50; 
 				this.Left = Owner.Left + 50; 
 			}
