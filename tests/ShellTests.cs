@@ -53,5 +53,24 @@ namespace DataStation.Tests
 				Assert.Equal(2, shownRuns);
 			}
 		}
+
+		[Fact]
+		public void AnOlderScreenMenuMergedTwiceRunsItsCommandOnce()
+		{
+			using (MenuStrip strip = new MenuStrip())
+			{
+				TaggedMenuItem command = new TaggedMenuItem();
+				command.GlobalMenuName = "OlderScreenCommand";
+				command.Text = "Command";
+				int runs = 0;
+				command.Click += delegate { runs++; };
+				ArrayList menus = new ArrayList { command };
+				Editor.NegotiateMenus(strip, menus, "Screen", true);
+				Editor.NegotiateMenus(strip, menus, "Screen", true);
+
+				strip.Items.Cast<ToolStripItem>().Single().PerformClick();
+				Assert.Equal(1, runs);
+			}
+		}
 	}
 }

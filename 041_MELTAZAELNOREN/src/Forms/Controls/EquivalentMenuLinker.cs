@@ -144,12 +144,18 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 
         public void AddEquivalentMenu(TaggedMenuItem newItem)
         {
-            equivalentMenuItems.Add(newItem);
+            if (!equivalentMenuItems.Contains(newItem))
+                equivalentMenuItems.Add(newItem);
             EquivalentMenuEventMapper eventMap = CreateEventMappings(newItem);
             if (eventMap != null)
             {
-                // Hashtable.Add throws if the same TaggedMenuItem is added twice without first
-                // being removed.
+                // A re-added item replaces its old mapping, whose handlers are unhooked first, so
+                // Hashtable.Add does not throw on a duplicate key.
+                if (eventHandlers.Contains(newItem))
+                {
+                    RemoveEventMappings((EquivalentMenuEventMapper)eventHandlers[newItem], newItem);
+                    eventHandlers.Remove(newItem);
+                }
                 eventHandlers.Add(newItem, eventMap);
             }
         }
