@@ -356,6 +356,26 @@ namespace DataStation.Tests
 			}
 		}
 
+		[Fact]
+		public void ACopiedChartIsANewChartAtTheOffsetAndTheSourceChartStaysWhereItWas()
+		{
+			OBActiveReport source = new OBActiveReport();
+			DataDynamics.ActiveReports.ChartControl chart = new DataDynamics.ActiveReports.ChartControl();
+			chart.Name = "myoChart";
+			chart.Location = new PointF(0.25f, 1f);
+			chart.Size = new SizeF(7f, 3f);
+			chart.ChartAreas.Add(new DataDynamics.ActiveReports.Chart.ChartArea());
+			source.Sections["Detail"].Controls.Add(chart);
+			OBActiveReport target = new OBActiveReport();
+			Assert.Equal(OBActiveReport.ALL_OK, target.DetailSectionCopy(source, 2, -1, -1));
+			Assert.Equal(OBActiveReport.ALL_OK, target.DetailSectionCopy(source, 6, -1, -1));
+
+			Assert.Equal(1f, chart.Top);
+			DataDynamics.ActiveReports.ChartControl[] copies = target.Sections["Detail"].Controls.Cast<DataDynamics.ActiveReports.ChartControl>().ToArray();
+			Assert.Equal(new[] { 3f, 7f }, copies.Select(c => c.Top));
+			Assert.All(copies, c => Assert.Equal(1, c.ChartAreas.Count));
+		}
+
 		static DataTable OrderableItems(params object[] articlesAndQuantities)
 		{
 			DataTable items = new DataTable("AZU_OBCD_OrderableItems");

@@ -618,9 +618,26 @@ namespace MELTAZA.ELNOREN.Printing
                         case "ChartControl":
                             DataDynamics.ActiveReports.ChartControl currentChartControl = (DataDynamics.ActiveReports.ChartControl)SourceReport.Sections["Detail"].Controls[i];
 
-                            // The chart is not duplicated. The source's own instance gets the
-                            // offset and is added to this report.
-                            DataDynamics.ActiveReports.ChartControl newChartControl = currentChartControl;
+                            // The copy takes the source's series and chart areas (the same
+                            // objects); the source chart stays where it is.
+                            DataDynamics.ActiveReports.ChartControl newChartControl = new DataDynamics.ActiveReports.ChartControl();
+                            newChartControl.DataField = currentChartControl.DataField;
+                            newChartControl.Size = currentChartControl.Size;
+                            newChartControl.Location = currentChartControl.Location;
+                            if (!string.IsNullOrEmpty(currentChartControl.Name))
+                            {
+                                newChartControl.Name = reportMNemonic + currentChartControl.Name;
+                            }
+                            newChartControl.Tag = currentChartControl.Tag;
+                            newChartControl.Visible = currentChartControl.Visible;
+                            foreach (DataDynamics.ActiveReports.Chart.Series currentSeries in currentChartControl.Series)
+                            {
+                                newChartControl.Series.Add(currentSeries);
+                            }
+                            for (int j = 0; j < currentChartControl.ChartAreas.Count; ++j)
+                            {
+                                newChartControl.ChartAreas.Add(currentChartControl.ChartAreas[j]);
+                            }
                             newChartControl.Top = newChartControl.Top + (float)VerticalOffset;
 
                             this.Sections["Detail"].Controls.Add(newChartControl);
