@@ -45,6 +45,18 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void ACheckOfRowsWhoseSpecificationKeyDoesNotFitTheFilesReportsTheTableAsOutOfDate()
+		{
+			DBConnectionParameter connection = new DBConnectionParameter();
+			connection.DatabaseFilename = NewDatabaseFile();
+			DataSet schema = AlveRixSchema.Load();
+			schema.Tables["DataTypes"].PrimaryKey = new DataColumn[0];
+			Assert.False(new DBConfigureCE(connection, schema).CheckDBStatus());
+			schema.Tables["DataTypes"].PrimaryKey = new[] { schema.Tables["DataTypes"].Columns["DataTypeName"] };
+			Assert.False(new DBConfigureCE(connection, schema).CheckDBStatus());
+		}
+
+		[Fact]
 		public void CompanyGroupAndPatientAreStoredAndReadBack()
 		{
 			AlveRix alveRix = Open(NewDatabaseFile());

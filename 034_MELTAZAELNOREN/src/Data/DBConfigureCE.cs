@@ -274,8 +274,9 @@ namespace MELTAZA.ELNOREN.Data
             // out current table
             foreach (DataRow rSQL in specification.Tables[name].Rows)
             {
-                // The key values come from the spec's primary key. When the spec has no key, this
-                // is an empty array, and Find then throws MissingPrimaryKeyException.
+                // The key values come from the spec's primary key. Find throws when they do not fit
+                // the file's key (no key on either side, or a key of other length or type), and the
+                // table is then reported as out of date.
                 object[] keyFields = new object[rSQL.Table.PrimaryKey.Length];
                 for (int n = 0; n < keyFields.Length; n++)
                 {
@@ -286,7 +287,7 @@ namespace MELTAZA.ELNOREN.Data
                 {
                     rCE = tblCE.Rows.Find(keyFields);
                 }
-                catch (MissingPrimaryKeyException)
+                catch (Exception)
                 {
                     Log("Table " + name + " has a missing primary key");
                     return false;
