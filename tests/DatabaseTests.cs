@@ -57,6 +57,16 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void ATableWithoutAKeyIsCreated()
+		{
+			DataSet schema = new DataSet();
+			schema.Tables.Add("Notes").Columns.Add("Text", typeof(string)).MaxLength = 50;
+			DBConnectionParameter connection = new DBConnectionParameter();
+			connection.DatabaseFilename = Path.Combine(Path.GetTempPath(), "ds-test-" + Guid.NewGuid().ToString("N") + ".sdf");
+			Assert.True(new DBConfigureCE(connection, schema).EnsureDBStatus());
+		}
+
+		[Fact]
 		public void CompanyGroupAndPatientAreStoredAndReadBack()
 		{
 			AlveRix alveRix = Open(NewDatabaseFile());

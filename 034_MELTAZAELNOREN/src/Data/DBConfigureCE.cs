@@ -422,8 +422,8 @@ namespace MELTAZA.ELNOREN.Data
             else
             {
                 // This removes the comma left after the last column. AppendLine ends that column
-                // with ",\r\n", so the comma sits three characters from the end.
-                sb.Remove(sb.Length - 3, 1);    // Remove the last ','
+                // with "," and Environment.NewLine, so the comma sits just before the line break.
+                sb.Remove(sb.Length - Environment.NewLine.Length - 1, 1);    // Remove the last ','
             }
             sb.AppendLine(")");
 
