@@ -51,6 +51,21 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void AJobsViewMakesOrderSectionsOnlyForThatJobsOrdersUnderTheConfiguredIDField()
+		{
+			DataBlob blob = new DataBlob();
+			blob.SetParentDataIDFieldName(ParentDataLevel.pdlOrder, "OrderNo");
+			DataSet parent = blob.CreateParentDataSet();
+			parent.Tables["JobIndex"].Rows.Add(DBNull.Value, 3);
+			parent.Tables["JobIndex"].Rows.Add(DBNull.Value, 4);
+			parent.Tables["Orders"].Rows.Add(3, 10);
+			parent.Tables["Orders"].Rows.Add(4, 11);
+			blob.SetParentDataView(parent, 3);
+
+			Assert.Equal(new[] { 10 }, blob.GetAllOrderSections().Cast<IDataBlobOrderSection>().Select(o => o.OrderID));
+		}
+
+		[Fact]
 		public void SummaryOfAJobWithoutCustomersReferenceShowsItsDate()
 		{
 			DataBlob blob = new DataBlob();

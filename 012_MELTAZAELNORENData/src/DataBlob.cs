@@ -656,10 +656,10 @@ namespace MELTAZA.ELNOREN.Data {
 
 		private void UpdateAvailableOrders() {
 			// Search the current parent data view for any orders that are attached and create new entries
-			if(this.parentData != null && this.parentData.Table.ChildRelations.Contains(this.parentDataJobOrderRelationshipName)) {
-				foreach(DataRow orderRow in this.parentData.Table.ChildRelations[this.parentDataJobOrderRelationshipName].ChildTable.Rows) {
-					if(orderRow["orderID"] != null && orderRow["orderID"] != DBNull.Value) {
-						this.GetOrderSection((int) orderRow["orderID"]);
+			if(this.parentData != null && this.parentData.Count > 0 && this.parentData.Table.ChildRelations.Contains(this.parentDataJobOrderRelationshipName)) {
+				foreach(DataRow orderRow in this.parentData[0].Row.GetChildRows(this.parentDataJobOrderRelationshipName)) {
+					if(orderRow[this.parentDataOrderIDFieldName] != null && orderRow[this.parentDataOrderIDFieldName] != DBNull.Value) {
+						this.GetOrderSection((int) orderRow[this.parentDataOrderIDFieldName]);
 					}
 				}
 			}
