@@ -66,6 +66,18 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void AnOrderAddressValueOfAJobWithoutOrdersIsTheDefaultAndIsNotSet()
+		{
+			DataBlob blob = new DataBlob();
+			DataSet parent = blob.CreateParentDataSet();
+			parent.Tables["JobIndex"].Rows.Add(DBNull.Value, 3);
+			blob.SetParentDataView(parent);
+
+			Assert.Equal("none", blob.GetParentAddressValue("Street", ParentDataLevel.pdlOrder, "none"));
+			Assert.False(blob.SetParentAddressValue("Street", ParentDataLevel.pdlOrder, "Main Street"));
+		}
+
+		[Fact]
 		public void SummaryOfAJobWithoutCustomersReferenceShowsItsDate()
 		{
 			DataBlob blob = new DataBlob();

@@ -430,7 +430,7 @@ namespace MELTAZA.ELNOREN.Data {
 		}
 
 		public object GetParentAddressValue(string key, ParentDataLevel whichAddressLevel, object defaultValue) {
-			if(whichAddressLevel == ParentDataLevel.pdlOrder) {
+			if(whichAddressLevel == ParentDataLevel.pdlOrder && this.GetMostRecentOrder() != null) {
 				return GetParentAddressValue(key, whichAddressLevel, this.GetMostRecentOrder().OrderID, defaultValue);
 			} else {
 				return GetParentAddressValue(key, whichAddressLevel, 0, defaultValue);
@@ -461,7 +461,7 @@ namespace MELTAZA.ELNOREN.Data {
 		}
 
 		public bool SetParentAddressValue(string key, ParentDataLevel whichAddressLevel, object value) {
-			if (whichAddressLevel == ParentDataLevel.pdlOrder) {
+			if (whichAddressLevel == ParentDataLevel.pdlOrder && this.GetMostRecentOrder() != null) {
 				return SetParentAddressValue(key, whichAddressLevel, this.GetMostRecentOrder().OrderID, value);
 			} else {
 				return SetParentAddressValue(key, whichAddressLevel, 0, value);
