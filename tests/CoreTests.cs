@@ -34,6 +34,18 @@ namespace DataStation.Tests
 		}
 
 		[Fact]
+		public void AJobValueReadAfterSerialisingAllElementsTwiceKeepsItsValue()
+		{
+			DataBlob blob = new DataBlob();
+			blob.SetJobValue("Weight", 72.5, Category.JobPublic, "test");
+
+			blob.GetJobDataSet(SerialiseMode.smSerialiseAllElements);
+			blob.GetJobDataSet(SerialiseMode.smSerialiseAllElements);
+
+			Assert.Equal(72.5, blob.GetJobValue("Weight"));
+		}
+
+		[Fact]
 		public void SettingAnAddressValueOfAPatientWithoutAddressAddsTheAddress()
 		{
 			DataBlob blob = new DataBlob();

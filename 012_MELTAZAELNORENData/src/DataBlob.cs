@@ -2134,7 +2134,7 @@ namespace MELTAZA.ELNOREN.Data {
 				string val = "";
 				object o;
 				foreach(DataRow dr in this.data.Tables[BlobDataTableName].Rows) {
-					if(dr.RowState != DataRowState.Deleted) {
+					if(dr.RowState != DataRowState.Deleted && !(bool) dr[BlobColumn_IsSerialised]) {
 						o = dr[BlobColumn_Value];
 						if(sMode == SerialiseMode.smSerialiseAllElements || (o.GetType().IsClass && o.GetType() != typeof(string) && o.GetType().IsSerializable)) {
 							val = this.SerialiseObject(o);
