@@ -2416,7 +2416,7 @@ namespace MELTAZA.ELNOREN.Data {
 			#region Assembly resolution stuff
 			private System.Reflection.Assembly CurrentDomain_AssemblyResolve(object sender, System.ResolveEventArgs args) {
 				System.Console.WriteLine("Unresolved name: " + args.Name);
-				Assembly retval = (Assembly) typeAssemblies[args.Name];
+				Assembly retval = (Assembly) typeAssemblies[new AssemblyName(args.Name).Name];
 				return retval;
 			}
 
