@@ -76,7 +76,7 @@ namespace MELTAZA.ELNOREN.Editors
 		{
 			Console.WriteLine("Unresolved name: " + args.Name);
 			System.Reflection.Assembly assembly = (System.Reflection.Assembly)
-				typeAssemblies[args.Name];
+				typeAssemblies[new System.Reflection.AssemblyName(args.Name).Name];
 			return assembly;
 		}
 	}
