@@ -114,21 +114,18 @@ namespace MELTAZA.ELNOREN.Forms.Controls
         {
             // Added even when it is the main entry, but it is hooked only when it is a different
             // object, so the main entry never gets two sets of handlers. An item added again is
-            // listed once.
-            if (!equivalentMenuItems.Contains(newItem))
-                equivalentMenuItems.Add(newItem);
+            // first removed with its handlers, so it is listed and hooked once.
+            RemoveEquivalentMenu((object)newItem);
+            equivalentMenuItems.Add(newItem);
 
             if (!object.ReferenceEquals(this.mainEntry, newItem))
             {
                 EquivalentMenuEventMapper eventMap = CreateEventMappings(newItem);
 
-                // A re-added item replaces its old mapping, whose handlers are unhooked first, so
-                // Hashtable.Add does not throw on a duplicate key.
+                // A re-added item replaces its old mapping, so Hashtable.Add does not throw on a
+                // duplicate key.
                 if (eventHandlers.Contains(newItem))
-                {
-                    RemoveEventMappings((EquivalentMenuEventMapper)eventHandlers[newItem], newItem);
                     eventHandlers.Remove(newItem);
-                }
 
                 if (eventMap != null)
                 {
@@ -144,18 +141,13 @@ namespace MELTAZA.ELNOREN.Forms.Controls
 
         public void AddEquivalentMenu(TaggedMenuItem newItem)
         {
-            if (!equivalentMenuItems.Contains(newItem))
-                equivalentMenuItems.Add(newItem);
+            // An item added again is first removed with its handlers, so Hashtable.Add does not
+            // throw on a duplicate key and the item is listed and hooked once.
+            RemoveEquivalentMenu((object)newItem);
+            equivalentMenuItems.Add(newItem);
             EquivalentMenuEventMapper eventMap = CreateEventMappings(newItem);
             if (eventMap != null)
             {
-                // A re-added item replaces its old mapping, whose handlers are unhooked first, so
-                // Hashtable.Add does not throw on a duplicate key.
-                if (eventHandlers.Contains(newItem))
-                {
-                    RemoveEventMappings((EquivalentMenuEventMapper)eventHandlers[newItem], newItem);
-                    eventHandlers.Remove(newItem);
-                }
                 eventHandlers.Add(newItem, eventMap);
             }
         }
